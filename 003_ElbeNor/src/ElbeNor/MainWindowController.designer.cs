@@ -1,0 +1,11 @@
+using MonoMac.Foundation;
+
+namespace ElbeNor
+{
+    public partial class MainWindowController
+    {
+        void ReleaseDesignerOutlets()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using MonoMac.Foundation;
+
+namespace ElbeNor
+{
+	[Register ("WizardFinishPage")]
+	partial class WizardFinishPage
+	{
+		void ReleaseDesignerOutlets ()
+		{
+		}
+	}
+}

@@ -1,0 +1,138 @@
+using System.IO;
+using System.Drawing;
+
+namespace ZenleRex.Graphics
+{
+    /// <summary>
+    /// Positional binary format: the name arguments are ignored, so reads must ask for the same
+    /// types in the same order as the writes.
+    /// </summary>
+    public class TaxFormBinaryWriterReader : TaxFormWriterReader
+    {
+        private BinaryWriter outFile;
+        private BinaryReader inFile;
+
+        /// <summary>
+        /// Each instance works one way. The other stream stays null, so writing on a reading
+        /// instance, or the reverse, throws.
+        /// </summary>
+        public TaxFormBinaryWriterReader(BinaryWriter outFile)
+        {
+            this.outFile = outFile;
+            this.inFile = null;
+        }
+
+        public TaxFormBinaryWriterReader(BinaryReader inFile)
+        {
+            this.outFile = null;
+            this.inFile = inFile;
+        }
+
+        public override void Flush()
+        {
+            if (outFile != null)
+            {
+                outFile.Flush();
+            }
+        }
+
+        /// <summary>
+        /// Closing the BinaryWriter or BinaryReader also closes its underlying stream.
+        /// </summary>
+        public override void Close()
+        {
+            if (outFile != null)
+            {
+                outFile.Close();
+            }
+
+            if (inFile != null)
+            {
+                inFile.Close();
+            }
+        }
+
+        /// <summary>
+        /// The form id goes out as a single byte.
+        /// </summary>
+        public override void NewForm(byte id)
+        {
+            Write("NewPrimitive", id);
+        }
+
+        public override void EndForm()
+        {
+        }
+
+        /// <summary>
+        /// The format has no header markers, so these do nothing.
+        /// </summary>
+        public override void StartHeader()
+        {
+        }
+
+        public override void EndHeader()
+        {
+        }
+
+
+        public override void Write(string name, string val)
+        {
+            // BinaryWriter stores the string with a length prefix; a null string throws
+            // ArgumentNullException.
+            outFile.Write((string)val);
+        }
+        public override void Write(string name, float val)
+        {
+            outFile.Write((float)val);
+        }
+        public override void Write(string name, int val)
+        {
+            outFile.Write((int)val);
+        }
+        public override void Write(string name, byte val)
+        {
+            outFile.Write((byte)val);
+        }
+        public override void Write(string name, STPoint val)
+        {
+            // X then Y, 4 bytes each. ReadPoint relies on C# evaluating arguments left to right to
+            // read them back in this order.
+            outFile.Write((int)val.X);
+            outFile.Write((int)val.Y);
+        }
+        public override void Write(string name, STPointF val)
+        {
+            outFile.Write((float)val.X);
+            outFile.Write((float)val.Y);
+        }
+        public override int GetNewFormId(string name)
+        {
+            return (int)ReadInt(name);
+        }
+        public override string ReadString(string name)
+        {
+            return (string)inFile.ReadString();
+        }
+        public override float ReadFloat(string name)
+        {
+            return (float)inFile.ReadSingle();
+        }
+        public override byte ReadByte(string name)
+        {
+            return (byte)inFile.ReadByte();
+        }
+        public override int ReadInt(string name)
+        {
+            return (int)inFile.ReadInt32();
+        }
+        public override STPoint ReadPoint(string name)
+        {
+            return new STPoint(ReadInt("X"), ReadInt("Y"));
+        }
+        public override STPointF ReadPointF(string name)
+        {
+            return new STPointF(ReadFloat("X"), ReadFloat("Y"));
+        }
+    }
+}
