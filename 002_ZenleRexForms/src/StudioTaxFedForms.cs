@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Collections.Specialized;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms

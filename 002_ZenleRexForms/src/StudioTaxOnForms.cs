@@ -1,8 +1,7 @@
 using System.Collections.Specialized;
 using System.Data;
 using ZenleRex.Graphics;
-using StudioTax.TaxEngine;
-using StudioTax.XmlFiles;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Forms
 {

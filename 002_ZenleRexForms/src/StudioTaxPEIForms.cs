@@ -1,7 +1,6 @@
 using System.Collections.Specialized;
 using ZenleRex.Graphics;
-using StudioTax.TaxEngine;
-using StudioTax.XmlFiles;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Forms
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Specialized;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex.Graphics;
 
 #pragma warning disable 219

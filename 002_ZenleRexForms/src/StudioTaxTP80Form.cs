@@ -1,7 +1,7 @@
 #pragma warning disable 219
 
 using System.Collections.Specialized;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Forms
 {

@@ -1,5 +1,5 @@
 using System.Collections.Specialized;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms

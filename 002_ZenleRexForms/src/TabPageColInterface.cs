@@ -1,4 +1,3 @@
-using AppKit;
 using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms

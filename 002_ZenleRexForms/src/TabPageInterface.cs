@@ -1,5 +1,4 @@
 using System;
-using AppKit;
 
 namespace ZenleRex.Forms
 {

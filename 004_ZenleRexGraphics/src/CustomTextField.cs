@@ -5,7 +5,7 @@ using MonoMac.AppKit;
 using MonoMac.ObjCRuntime;
 using MonoMac.CoreGraphics;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Graphics {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using AppKit;
 
 namespace ZenleRex.Graphics
 {

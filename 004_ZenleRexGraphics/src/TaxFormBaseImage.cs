@@ -3,9 +3,7 @@ using System.IO;
 using System.Windows;
 using System.Collections;
 using System.Reflection;
-using AppKit;
 using System.Drawing;
-using Foundation;
 
 namespace ZenleRex.Graphics
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using MonoMac.AppKit;
 using MonoMac.Foundation;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Graphics
 {

@@ -6,7 +6,7 @@ using System.Drawing;
 using MonoMac.AppKit;
 using MonoMac.CoreGraphics;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 namespace ZenleRex.Graphics
 {
 	/// <seealso cref="TaxFormBaseCRAPrintElm"/>

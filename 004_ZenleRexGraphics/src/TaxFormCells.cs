@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using MonoMac.AppKit;
 using MonoMac.Foundation;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Graphics
 {

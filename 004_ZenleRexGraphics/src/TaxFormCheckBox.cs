@@ -5,7 +5,7 @@ using System.IO;
 using MonoMac.AppKit;
 using MonoMac.CoreGraphics;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 
 namespace ZenleRex.Graphics

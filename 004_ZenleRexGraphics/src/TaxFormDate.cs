@@ -3,7 +3,7 @@ using System.Drawing;
 using MonoMac.AppKit;
 using MonoMac.CoreGraphics;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 
 namespace ZenleRex.Graphics

@@ -1,4 +1,4 @@
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex.Graphics
 {

@@ -7,7 +7,7 @@ using MonoMac.Foundation;
 using MonoMac.AppKit;
 using MonoMac.CoreGraphics;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 
 namespace ZenleRex.Graphics

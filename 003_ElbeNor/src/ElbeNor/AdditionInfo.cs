@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
 

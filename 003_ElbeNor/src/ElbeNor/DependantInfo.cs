@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
 using ZenleRex;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 namespace ElbeNor
 {
 	[Register("DependantInfo")]

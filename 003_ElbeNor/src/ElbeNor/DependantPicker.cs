@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using System.Data;
-using StudioTax.TaxEngine.TaxDataRep;
-using StudioTax.MacForms;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 namespace ElbeNor
 {

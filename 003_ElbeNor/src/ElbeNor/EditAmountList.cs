@@ -3,7 +3,7 @@ using System.Linq;
 
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex;
 namespace ElbeNor
 {

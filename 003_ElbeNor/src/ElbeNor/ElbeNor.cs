@@ -2,10 +2,8 @@ using MonoMac.Foundation;
 using MonoMac.AppKit;
 using MonoMac.ObjCRuntime;
 using System.CodeDom.Compiler;
-using TaxForm;
 using ZenleRex;
-using ElbeNor.MacGraphics;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -4,7 +4,7 @@ using MonoMac.Foundation;
 using MonoMac.AppKit;
 
 using ZenleRex;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 using System.Collections.Generic;
 

@@ -2,9 +2,8 @@ using MonoMac.AppKit;
 using MonoMac.Foundation;
 using System;
 using System.Linq;
-using StudioTax.TaxEngine; 
-using StudioTax.TaxEngine.TaxDataRep;
-using StudioTax.MacForms;
+using ZenleRex.TaxEngine; 
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 
 namespace ElbeNor

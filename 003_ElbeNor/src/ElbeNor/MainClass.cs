@@ -5,7 +5,7 @@ using System.IO;
 using MonoMac.ObjCRuntime;
 using System.Globalization;
 using System.Threading;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -9,13 +9,11 @@ using System.Globalization;
 using System.Reflection;
 using MonoMac.AppKit;
 using MonoMac.Foundation;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 using ZenleRex;
 using ZenleRex.Forms;
 using ZenleRex.Graphics;
-using StudioTax.Resources;
-using TaxFormMacGraphics;
 
 
 namespace ElbeNor

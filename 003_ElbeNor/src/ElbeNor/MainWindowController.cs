@@ -1,17 +1,8 @@
 using System;
-using System.Timers;
 using System.Linq;
-using System.Data.OleDb;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
-using Zalmelin.FormsManagerLibrary;
-using BarCodeLibrary;
-using System.Net.Http;
-using Zalmelin.DownloadLibrary;
-using TaxEngineCSharp;
-using System.Security.Cryptography;
-using System.Net.Http.Headers;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -2,11 +2,9 @@ using System;
 using System.Data;
 using System.Text;
 
-using TaxMacUI;
 
 using  ZenleRex;
-using StudioTax.TaxEngine;
-using StudioTax.TaxDataMgr;
+using ZenleRex.TaxEngine;
 
 using MonoMac.Foundation;
 using MonoMac.AppKit;

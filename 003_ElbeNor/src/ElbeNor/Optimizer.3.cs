@@ -1,7 +1,7 @@
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
-using StudioTax.TaxEngine.TaxDataRep;
+using ZenleRex.TaxEngine;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 namespace ElbeNor
 {

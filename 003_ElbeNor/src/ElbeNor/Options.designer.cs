@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -1,6 +1,3 @@
-using AppKit;
-using Dorvarel.MacFormsMgr;
-using Dorvarel.StudioTax;
 
 namespace ElbeNor
 {

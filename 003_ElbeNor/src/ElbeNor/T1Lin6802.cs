@@ -1,7 +1,7 @@
 using System;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

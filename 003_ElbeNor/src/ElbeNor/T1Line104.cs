@@ -1,6 +1,6 @@
 using System;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 using MonoMac.AppKit;
 using MonoMac.Foundation;

@@ -9,9 +9,8 @@ using MonoMac.AppKit;
 using MonoMac.CoreGraphics;
 
 using ZenleRex;
-using StudioTax.IO;
 using ZenleRex.Forms;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -8,7 +8,7 @@ using ZenleRex.Forms;
 
 using System.IO;
     
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor 
 {

@@ -3,7 +3,7 @@ using System;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -8,7 +8,7 @@ using MonoMac.Foundation;
 using MonoMac.AppKit;
 using MonoMac.CoreAnimation;
 using ZenleRex;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using System.Drawing;
 namespace ElbeNor
 {

@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex.Graphics;
-using StudioTax.Controllers;
 
 namespace ElbeNor
 {

@@ -4,7 +4,7 @@ using MonoMac.AppKit;
 
 using ZenleRex;
 using ZenleRex.Graphics;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {

@@ -3,7 +3,7 @@ using System.Data;
 
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 using System.Drawing;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Specialized;
 
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex.Forms;
 
 	namespace ZenleRex

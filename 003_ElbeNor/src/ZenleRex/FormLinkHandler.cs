@@ -1,6 +1,6 @@
 namespace ZenleRex
 {
-    using StudioTax.TaxEngine;
+    using ZenleRex.TaxEngine;
 
     /// <summary>
     /// This is the funnel through which all forms will funnel their LinkEvents.

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using StudioTax.TaxEngine.TaxUtili;
-using StudioTax.TaxEngine.TaxUtili.Attachments;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex
 {

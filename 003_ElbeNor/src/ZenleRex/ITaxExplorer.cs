@@ -1,5 +1,4 @@
-using StudioTax.TaxEngine.TaxUtili;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 
-using StudioTax.TaxEngine;
-using StudioTax.TaxEngine.TaxDataRep;
+using ZenleRex.TaxEngine;
+using static ZenleRex.TaxEngine.TaxDataRep;
 
 namespace ZenleRex
 {

@@ -1,5 +1,5 @@
 using System;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 using ZenleRex.Graphics;
 
 namespace ZenleRex

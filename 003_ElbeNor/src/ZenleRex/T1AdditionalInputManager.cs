@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using StudioTax.TaxEngine;
+using ZenleRex.TaxEngine;
 
 namespace ZenleRex
 {
