@@ -128,7 +128,7 @@ namespace ElbeNor
                 this.ActivateReturn(tp);
             };
 
-            _formExplorer.SelectionChanged += delegate (object sender, ZenleRex.TaxEngine.Form frm)
+            _formExplorer.SelectionChanged += delegate (object sender, Form frm)
             {
                 if (frm == null) return;
                 switch (frm.Type)

@@ -15,12 +15,6 @@ namespace ElbeNor
 	public delegate void ReportErrorCallback(NSObject sender, TaxEngineSeverity sev, MSGID msgId);
 	public delegate void ReportErrorCallback1(NSObject sender, TaxEngineSeverity sev, MSGID msgId, string info);
 
-	//Events:
-	public delegate void ProcessRequireRefresh(object sender);
-	public delegate void ProcessEnableNext(object sender, bool enable);
-	public delegate void ProcessEnableFinish(object sender, bool enable);
-	public delegate void ProcessReportError(object sender, TaxEngineSeverity sev, MSGID msgId);
-	public delegate void ProcessReportError1(object sender, TaxEngineSeverity sev, MSGID msgId, string info);
 
 	public partial class WizardMaritalStatus : NSViewController, WizardPageInterface
 	{

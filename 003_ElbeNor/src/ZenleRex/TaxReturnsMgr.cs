@@ -107,18 +107,18 @@ namespace ZenleRex
 				taxProc = new NewfoundlandTaxProcessor(taxEngine, retId);
 				break;
 			case "Prince Edward Island":
-			case "le-du-Prince-douard":
+			case "Île-du-Prince-Édouard":
 				taxProc = new PEITaxProcessor(taxEngine, retId);
 				break;
 			case "Nova Scotia":
-			case "Nouvelle-cosse":
+			case "Nouvelle-Écosse":
 				taxProc = new NovascotiaTaxProcessor(taxEngine, retId);
 				break;
 			case "New Brunswick":
 			case "Nouveau-Brunswick":
 				taxProc = new NewBrunswickTaxProcessor(taxEngine, retId);
 				break;
-			case "Qubec":
+			case "Québec":
 				// Only the Quebec processor takes newRet.
 				taxProc = new QuebecTaxProcessor(taxEngine, retId, newRet);
 				break;
