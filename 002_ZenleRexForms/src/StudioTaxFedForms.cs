@@ -12,16 +12,16 @@ namespace ZenleRex.Forms
 	/// of some schedules when the province is QC, and it decides which forms go into full and
 	/// condensed printouts.
 	/// </summary>
-	public class StudioTaxFedForms : StudioTaxForms
+	public class StudioTaxFedForms : ZenleRexForms
 	{
 		/// <summary>
 		/// Cached Quebec form list, built on first use by AllForms and then reused.
 		/// </summary>
-		private static StudioTaxForm[] qcFedForms = null;
+		private static ZenleRexForm[] qcFedForms = null;
 		/// <summary>
 		/// Cached copy of fedForms, with the Netfile-only removals when that product is running.
 		/// </summary>
-		private static StudioTaxForm[] _fedCopyForms = null;
+		private static ZenleRexForm[] _fedCopyForms = null;
 		/// <summary>
 		/// Page file lists for multi-page forms. They are passed to the StudioTaxForm constructors
 		/// that take a string array.
@@ -60,12 +60,12 @@ namespace ZenleRex.Forms
 		/// swapping them in keeps those ids. AllForms reads this array by position: 0 is FS1, 1 is
 		/// FS2, 2 is FS10, 3 is FS11 and 4 is FS8. Reordering it changes which form is substituted.
 		/// </summary>
-		private static StudioTaxForm []qcForms = new StudioTaxForm[]{
-			new StudioTaxForm(79, "FS1", "Quebec\\"+"5005-s1-p1.tfd", "Quebec\\"+"5005-s1-p2.tfd", "Schedule1: Federal Tax", "Annexe1: Impôt fédéral", false),
-				new StudioTaxForm(81, "FS2", "Quebec\\"+"5005-s2.tfd", "Schedule2: Federal Amounts Transferred From Your Spouse or Common-law Partner", "Annexe2: Montants fédéraux transférés de votre époux ou conjoint de fait", true),
-				new StudioTaxForm(90, "FS10", "Quebec\\"+"5005-s10.tfd", "Schedule10: Employment Insurance (EI) and Provincial Parental Insurance Plan (PPIP) Premiums", "Annexe10: Cotisations à l'assurance-emploi (AE) et au Régime provincial d'assurance parentale (RPAP)", true),
-				new StudioTaxForm(91, "FS11", "Quebec\\"+"5005-s11.tfd", "Schedule11: Federal Tuition and Education Amounts", "Annexe11: Frais de scolarité et montant relatif aux études fédéraux", true),
-				new StudioTaxForm(88, "FS8", "Quebec\\"+"5005-s8.tfd", "Schedule8: CPP Contributions on Self-Employment and Other Earnings", "Annexe8: Cotisations au RPC pour le revenu d’un travail indépendant et pour d’autres revenus", true)};
+		private static ZenleRexForm []qcForms = new ZenleRexForm[]{
+			new ZenleRexForm(79, "FS1", "Quebec\\"+"5005-s1-p1.tfd", "Quebec\\"+"5005-s1-p2.tfd", "Schedule1: Federal Tax", "Annexe1: Impôt fédéral", false),
+				new ZenleRexForm(81, "FS2", "Quebec\\"+"5005-s2.tfd", "Schedule2: Federal Amounts Transferred From Your Spouse or Common-law Partner", "Annexe2: Montants fédéraux transférés de votre époux ou conjoint de fait", true),
+				new ZenleRexForm(90, "FS10", "Quebec\\"+"5005-s10.tfd", "Schedule10: Employment Insurance (EI) and Provincial Parental Insurance Plan (PPIP) Premiums", "Annexe10: Cotisations à l'assurance-emploi (AE) et au Régime provincial d'assurance parentale (RPAP)", true),
+				new ZenleRexForm(91, "FS11", "Quebec\\"+"5005-s11.tfd", "Schedule11: Federal Tuition and Education Amounts", "Annexe11: Frais de scolarité et montant relatif aux études fédéraux", true),
+				new ZenleRexForm(88, "FS8", "Quebec\\"+"5005-s8.tfd", "Schedule8: CPP Contributions on Self-Employment and Other Earnings", "Annexe8: Cotisations au RPC pour le revenu d’un travail indépendant et pour d’autres revenus", true)};
 		// the next lines are to be used to facilitate future addition of new federal forms
 		private static int _fedFrmId=79;
 		/// <summary>
@@ -74,66 +74,66 @@ namespace ZenleRex.Forms
 		/// order written, starting at 79: FS1 is 79, SUM 80, FS2 81 and so on. Inserting an entry
 		/// in the middle shifts the id of every later entry.
 		/// </summary>
-		private static StudioTaxForm []fedForms = new StudioTaxForm[]{
+		private static ZenleRexForm []fedForms = new ZenleRexForm[]{
 			// The entries 0 to 3 do not exist
 			null,
 			null,
 			null,
 			null,
-			new StudioTaxForm(_fedFrmId++, "FS1", "Federal\\"+"5000-s1-p1.tfd", "Federal\\"+"5000-s1-p2.tfd", "Schedule1: Federal Tax", "Annexe1: Impôt fédéral", false),
-			new StudioTaxForm(_fedFrmId++, "SUM", "Federal\\"+"summary-s.tfd", "Summary: Summary", "Résumé: Résumé", false),
-			new StudioTaxForm(_fedFrmId++, "FS2", "Federal\\"+"5000-s2.tfd", "Schedule2: Federal Amounts Transferred From Your Spouse or Common-law Partner", "Annexe2: Montants fédéraux transférés de votre époux ou conjoint de fait", true),
-			new StudioTaxForm(_fedFrmId++, "FS3", "Federal\\"+"5000-s3-p1.tfd", "Federal\\"+"5000-s3-p2.tfd", "Schedule3: Capital Gains (or Losses)", "Annexe3: Gains (ou pertes) en capital", true),
-			new StudioTaxS3AttachForm(_fedFrmId++),
-			new StudioTaxForm(_fedFrmId++, "FS4", "Federal\\"+"5000-s4.tfd", "Schedule4: Statement of Investment Income", "Annexe4: État des revenus de placements", true),
-			new StudioTaxS5Form(_fedFrmId++, "FS5", -1, "Schedule5: Details of Dependant", "Annexe5: Renseignements sur les personnes à charge"),
-			new StudioTaxForm(_fedFrmId++, "FS6", "Federal\\"+"5000-s6-p1.tfd", "Federal\\"+"5000-s6-p2.tfd", "Schedule6: Working Income Tax Benefit", "Annexe6: Prestation fiscale pour le revenu de travail", true),
-			new StudioTaxForm(_fedFrmId++, "FS7", "Federal\\"+"5000-s7-p1.tfd", "Federal\\"+"5000-s7-p2.tfd", "Schedule7: RRSP and PRPP Unused Contributions, Transfers, and HBP or LLP Activities", "Annexe7: REER et RPAC - Cotisations inutilisées, transferts et opérations dans le cadre du RAP ou du REEP", true),
-			new StudioTaxForm(_fedFrmId++, "FS8", "Federal\\"+"5000-s8.tfd", "Schedule8: CPP Contributions on Self-Employment and Other Earnings", "Annexe8: Cotisations au RPC pour le revenu d’un travail indépendant et pour d’autres revenus", true),
-			new StudioTaxForm(_fedFrmId++, "FS9", "Federal\\"+"5000-s9.tfd", "Schedule9: Donations and Gifts", "Annexe9: Dons", true),
-			new StudioTaxForm(_fedFrmId++, "FS11", "Federal\\"+"5000-s11.tfd", "Schedule11: Federal Tuition and Education Amounts", "Annexe11: Frais de scolarité et montant relatif aux études fédéraux", true),
-			new StudioTaxForm(_fedFrmId++, "FS13", "Federal\\"+"5000-s13.tfd", "Schedule13: Employment Insurance Premiums on Self-Employment and Other Eligible Earnings", "Annexe13: Cotisations à l'assurance-emploi pour le revenu d'un travail indépendant et pour d'autres revenus admissibles", true),
-			new StudioTaxForm(_fedFrmId++, "T1DD", -1, t1dd, "Direct deposit enrolment form", "Formulaire d'inscription au dépôt direct", true),
-			new StudioTaxForm(_fedFrmId++, "FT1032", "Federal\\"+"t1032p1.tfd", "Federal\\"+"t1032p2.tfd", "T1032: Joint election to split pension income", "T1032: Choix conjoint visant le fractionnement du revenu de pension", true),
-			new StudioTaxForm(_fedFrmId++, "FT1170", "Federal\\"+"T1170.tfd", "T1170: Capital gains on ifts of certain capital property", "T1170: Capital gains on gifts of certain capital property", true),
-			new StudioTaxForm(_fedFrmId++, "FT1172", "Federal\\"+"T1172.tfd", "T1172: Additional tax on accumulated income payments from RESPs", "T1172: Impôt supplémentaire sur les paiements de revenu accumulé de REEE", true),
-			new StudioTaxForm(_fedFrmId++, "FT1206", -1, t1206, "T1206: Tax on split income", "T1206: Impôt sur le revenu fractionné", true),			
-			new StudioTaxForm(_fedFrmId++, "FT1212", "Federal\\"+"T1212.tfd", "T1212: Statement of deferred security options benefits", "T1212: État du report des avantages liés aux options d’achat de titres", true),
-			new StudioTaxForm(_fedFrmId++, "T1223", "Federal\\"+"T1223P1.tfd", "Federal\\"+"T1223P2.tfd", "T1223: Clergy residence deduction", "T1223: Déduction pour la résidence d'un membre du clergé", true),
-			new StudioTaxForm(_fedFrmId++, "FT1229", "Federal\\"+"T1229.tfd", "T1229: Statement of exploration and development expenses and depletion allowance", "T1229: État de frais d’exploration et d’aménagement et de déductions pour épuisement", true),
-			new StudioTaxForm(_fedFrmId++, "FT2204", "Federal\\"+"T2204P1.tfd", "Federal\\"+"T2204P2.tfd", "T2204: CPP and EI employee overpayment", "T2204: Paiement en trop de cotisations de RPC et AE", true),
-			new StudioTaxForm(_fedFrmId++, "FT2209", "Federal\\"+"T2209.tfd", "T2209: Federal foreign tax credits", "T2209: Crédits fédéraux pour impôt étranger", true),
-			new StudioTaxForm(_fedFrmId++, "FT2017", "Federal\\"+"T2017p1.tfd", "Federal\\"+"T2017p2.tfd", "T2017: Summary of reserves on dispositions of capital property", "T2017: Sommaire des provisions concernant des dispositions d'immobilisations", true),
-			new StudioTaxForm(_fedFrmId++, "FT2036", "Federal\\"+"T2036.tfd", "T2036: Provincial or territorial foreign tax credit", "T2036: Crédit provincial ou territorial pour impôt étranger", true),
-			new StudioTaxForm(_fedFrmId++, "FT2038", -1, t2038Form, "T2038(IND): Investment tax credit (individuals)", "T2038(IND): Crédit d'impôt à l'investissement (particuliers)", true),
-			new StudioTaxForm(_fedFrmId++, "FT2222", "Federal\\"+"t2222p1.tfd", "Federal\\"+"t2222p2.tfd", "T2222: Northern residents deductions", "T1222: Déductions pour les habitants de régions éloignées ", true),
-			new StudioTaxForm(_fedFrmId++, "FT5004", "Federal\\"+"T5004.tfd", "T5004: Claim for tax shelter loss or deduction", "T5004: Demande des pertes et des déductions rattachées à un abri fiscal", true),
-			new StudioTaxForm(_fedFrmId++, "FT626", "Federal\\"+"T626P1.tfd", "Federal\\"+"T626P2.tfd", "T626:Overseas employment tax credit", "T626:Crédit d'impôt pour emploi à l'étranger", true),
-			new StudioTaxForm(_fedFrmId++, "FT657", -1, t657Form, "T657:Calculation of capital gains deduction", "T657:Calcul de la déduction pour gains en capital", true),
-			new StudioTaxForm(_fedFrmId++, "FT691", -1, t691Form, "T691: Alternative minimum tax", "T691: Impôt minimum de remplacement", true),
-			new StudioTaxForm(_fedFrmId++, "FT778", -1, t778Form, "T778: Child care expenses deduction", "T778: Déduction pour frais de garde d'enfants", true),
-			new StudioTaxForm(_fedFrmId++, "FT929", "Federal\\"+"T929.tfd", "T929: Disability supports deduction", "T929: Déduction de soutien aux personnes handicapées", true),
-			new StudioTaxForm(_fedFrmId++, "FT936", "Federal\\"+"T936p1.tfd", "Federal\\"+"T936p2.tfd", "T936: Calculation of cumulative net investment loss (CNIL)", "T936: Calcul de la perte nette cumulative sur placements (PNCP)", true),
-			new StudioTaxForm(_fedFrmId++, "GST370", -1, gst, "GST370: Employee and partner gst/hst rebate application", "GST370: Demande de remboursement de la tps/tvh à l'intention des salariés et des associés", true),
-			new StudioTaxForm(_fedFrmId++, "FT1M(1)", 0, t1m, "T1M(1):MOVING EXPENSES DEDUCTION", "T1M(1):DÉDUCTION POUR FRAIS DE DÉMÉNAGEMENT", true),
-			new StudioTaxForm(_fedFrmId++, "FT1M(2)", 1, t1m, "T1M(2):MOVING EXPENSES DEDUCTION", "T1M(2):DÉDUCTION POUR FRAIS DE DÉMÉNAGEMENT", true),
-			new StudioTaxForm(_fedFrmId++, "FT1M(3)", 2, t1m, "T1M(3):MOVING EXPENSES DEDUCTION", "T1M(3):DÉDUCTION POUR FRAIS DE DÉMÉNAGEMENT", true),
-			new StudioTaxForm(_fedFrmId++, "FT1A", "Federal\\"+"T1AP1.tfd", "Federal\\"+"T1AP2.tfd", "T1A: Request for loss carryback", "T1A: Demande de report rétrospectif d'une perte", true),
-			new StudioTaxForm(_fedFrmId++, "BusLoss", "Federal\\"+"L217Loss.tfd", "Loss: Allowable business investment loss", "Perte: Perte déductible au titre d'un placement d'entreprise", true),
-			new StudioTaxForm(_fedFrmId++, "FWK", -1, fws, "Federal Worksheet", "Grilles de calcul fédérales", true),
-			new StudioTaxForm(_fedFrmId++, "FTL2", "Federal\\"+"TL2p1.tfd", "Federal\\"+"TL2p2.tfd", "TL2: Claim for meals and lodging expenses", "TL2: Déduction de frais de repas et d’hébergement", true),
-			new StudioTaxForm(_fedFrmId++, "T1ADJ", "Federal\\"+"T1ADJ.tfd", "T1-ADJ:T1 Adjustment Request", "T1-ADJ:Demande de Redressement d'une T1", true),
-			new StudioTaxForm(_fedFrmId++, "FT183", "Federal\\"+"T183P1.tfd", "Federal\\"+"T183P2.tfd", "T183:Information return for electronic filing of an individual's income tax and benefit return", "T183:Déclaration de renseignements pour la transmission électronique d'une déclaration de revenus et de prestations d'un particulier", true),
-			new StudioTaxForm(_fedFrmId++, "T1013", "Federal\\"+"T1013P1.tfd", "Federal\\"+"T1013P2.tfd", "T1013:Authorizing or Cancelling a Representative", "T1013:Demander ou annuler l'autorisation d'un représentant", true),
-			new StudioTaxForm(_fedFrmId++, "RC71", "Federal\\"+"RC71P1.tfd", "Federal\\"+"RC71P2.tfd", "RC71:Statement of discounting transaction", "RC71:Déclaration relative à l'opération d'escompte", true),
-			new StudioTaxForm(_fedFrmId++, "RC267", "Federal\\"+"RC267.tfd", "RC267: Contributions to a United States Employer-Sponsored Retirement Plan", "RC267: Cotisations à un régime de retraite des États-Unis offert par un employeur", true),
-			new StudioTaxForm(_fedFrmId++, "RC268", "Federal\\"+"RC268.tfd", "RC268: Contributions to a United States Retirement Plan by a Commuter from Canada", "RC268: Cotisations à un régime de retraite des États-Unis par un frontalier du Canada", true),
-			new StudioTaxForm(_fedFrmId++, "RC269", -1, rc269, "RC269: Contributions to a Foreign Employer-Sponsored Pension Plan or to a Social Security Arrangement (other than a United States Arrangement)", "RC269: Cotisations à un régime de pension étranger offert par un employeur ou à un arrangement de sécurité sociale (autre qu'un arrangement des États- Unis)", true),
-			new StudioTaxForm(_fedFrmId++, "RC310", "Federal\\"+"RC310.tfd", "RC310: Election for Special Relief for Tax Deferral Election on Employee Security Options", "RC310: Choix pour allègement spécial concernant le choix en vue ...", true),
-			new StudioTaxForm(_fedFrmId++, "RC359", "Federal\\"+"RC359.tfd", "RC359: Tax on Excess Employees Profit-SharingPlan Amounts", "RC359: Impôt sur les excédents aux régimes de participation des employés aux bénéfices", true),
-			new StudioTaxForm(_fedFrmId++, "RC381", -1, rc381, "RC381: Inter-provincial calculation for CPP and QPP contributions and overpayments for 2013", "RC381: Calcul interprovincial pour les cotisations et les paiements en trop au RPC et au RRQ pour 2013", true),
-			new StudioTaxForm(_fedFrmId++, "RC383", "Federal\\"+"RC383.tfd", "RC383: Tax-exempt Earned Income Information for a Pooled Registered Pension Plan", "RC383: Renseignements sur le revenu exonéré d'impôt gagné pour un régime de pension agréé collectif", true),
-			new StudioTaxForm(_fedFrmId++, "GSTC", -1, gstc, "GST/HST: Goods and Services Tax/Harmonized Sales Credit", "TPS/TVH: crédit pour la taxe sur les produits et services/taxe de vente harmonisée", true),
+			new ZenleRexForm(_fedFrmId++, "FS1", "Federal\\"+"5000-s1-p1.tfd", "Federal\\"+"5000-s1-p2.tfd", "Schedule1: Federal Tax", "Annexe1: Impôt fédéral", false),
+			new ZenleRexForm(_fedFrmId++, "SUM", "Federal\\"+"summary-s.tfd", "Summary: Summary", "Résumé: Résumé", false),
+			new ZenleRexForm(_fedFrmId++, "FS2", "Federal\\"+"5000-s2.tfd", "Schedule2: Federal Amounts Transferred From Your Spouse or Common-law Partner", "Annexe2: Montants fédéraux transférés de votre époux ou conjoint de fait", true),
+			new ZenleRexForm(_fedFrmId++, "FS3", "Federal\\"+"5000-s3-p1.tfd", "Federal\\"+"5000-s3-p2.tfd", "Schedule3: Capital Gains (or Losses)", "Annexe3: Gains (ou pertes) en capital", true),
+			new ZenleRexS3AttachForm(_fedFrmId++),
+			new ZenleRexForm(_fedFrmId++, "FS4", "Federal\\"+"5000-s4.tfd", "Schedule4: Statement of Investment Income", "Annexe4: État des revenus de placements", true),
+			new ZenleRexS5Form(_fedFrmId++, "FS5", -1, "Schedule5: Details of Dependant", "Annexe5: Renseignements sur les personnes à charge"),
+			new ZenleRexForm(_fedFrmId++, "FS6", "Federal\\"+"5000-s6-p1.tfd", "Federal\\"+"5000-s6-p2.tfd", "Schedule6: Working Income Tax Benefit", "Annexe6: Prestation fiscale pour le revenu de travail", true),
+			new ZenleRexForm(_fedFrmId++, "FS7", "Federal\\"+"5000-s7-p1.tfd", "Federal\\"+"5000-s7-p2.tfd", "Schedule7: RRSP and PRPP Unused Contributions, Transfers, and HBP or LLP Activities", "Annexe7: REER et RPAC - Cotisations inutilisées, transferts et opérations dans le cadre du RAP ou du REEP", true),
+			new ZenleRexForm(_fedFrmId++, "FS8", "Federal\\"+"5000-s8.tfd", "Schedule8: CPP Contributions on Self-Employment and Other Earnings", "Annexe8: Cotisations au RPC pour le revenu d’un travail indépendant et pour d’autres revenus", true),
+			new ZenleRexForm(_fedFrmId++, "FS9", "Federal\\"+"5000-s9.tfd", "Schedule9: Donations and Gifts", "Annexe9: Dons", true),
+			new ZenleRexForm(_fedFrmId++, "FS11", "Federal\\"+"5000-s11.tfd", "Schedule11: Federal Tuition and Education Amounts", "Annexe11: Frais de scolarité et montant relatif aux études fédéraux", true),
+			new ZenleRexForm(_fedFrmId++, "FS13", "Federal\\"+"5000-s13.tfd", "Schedule13: Employment Insurance Premiums on Self-Employment and Other Eligible Earnings", "Annexe13: Cotisations à l'assurance-emploi pour le revenu d'un travail indépendant et pour d'autres revenus admissibles", true),
+			new ZenleRexForm(_fedFrmId++, "T1DD", -1, t1dd, "Direct deposit enrolment form", "Formulaire d'inscription au dépôt direct", true),
+			new ZenleRexForm(_fedFrmId++, "FT1032", "Federal\\"+"t1032p1.tfd", "Federal\\"+"t1032p2.tfd", "T1032: Joint election to split pension income", "T1032: Choix conjoint visant le fractionnement du revenu de pension", true),
+			new ZenleRexForm(_fedFrmId++, "FT1170", "Federal\\"+"T1170.tfd", "T1170: Capital gains on ifts of certain capital property", "T1170: Capital gains on gifts of certain capital property", true),
+			new ZenleRexForm(_fedFrmId++, "FT1172", "Federal\\"+"T1172.tfd", "T1172: Additional tax on accumulated income payments from RESPs", "T1172: Impôt supplémentaire sur les paiements de revenu accumulé de REEE", true),
+			new ZenleRexForm(_fedFrmId++, "FT1206", -1, t1206, "T1206: Tax on split income", "T1206: Impôt sur le revenu fractionné", true),			
+			new ZenleRexForm(_fedFrmId++, "FT1212", "Federal\\"+"T1212.tfd", "T1212: Statement of deferred security options benefits", "T1212: État du report des avantages liés aux options d’achat de titres", true),
+			new ZenleRexForm(_fedFrmId++, "T1223", "Federal\\"+"T1223P1.tfd", "Federal\\"+"T1223P2.tfd", "T1223: Clergy residence deduction", "T1223: Déduction pour la résidence d'un membre du clergé", true),
+			new ZenleRexForm(_fedFrmId++, "FT1229", "Federal\\"+"T1229.tfd", "T1229: Statement of exploration and development expenses and depletion allowance", "T1229: État de frais d’exploration et d’aménagement et de déductions pour épuisement", true),
+			new ZenleRexForm(_fedFrmId++, "FT2204", "Federal\\"+"T2204P1.tfd", "Federal\\"+"T2204P2.tfd", "T2204: CPP and EI employee overpayment", "T2204: Paiement en trop de cotisations de RPC et AE", true),
+			new ZenleRexForm(_fedFrmId++, "FT2209", "Federal\\"+"T2209.tfd", "T2209: Federal foreign tax credits", "T2209: Crédits fédéraux pour impôt étranger", true),
+			new ZenleRexForm(_fedFrmId++, "FT2017", "Federal\\"+"T2017p1.tfd", "Federal\\"+"T2017p2.tfd", "T2017: Summary of reserves on dispositions of capital property", "T2017: Sommaire des provisions concernant des dispositions d'immobilisations", true),
+			new ZenleRexForm(_fedFrmId++, "FT2036", "Federal\\"+"T2036.tfd", "T2036: Provincial or territorial foreign tax credit", "T2036: Crédit provincial ou territorial pour impôt étranger", true),
+			new ZenleRexForm(_fedFrmId++, "FT2038", -1, t2038Form, "T2038(IND): Investment tax credit (individuals)", "T2038(IND): Crédit d'impôt à l'investissement (particuliers)", true),
+			new ZenleRexForm(_fedFrmId++, "FT2222", "Federal\\"+"t2222p1.tfd", "Federal\\"+"t2222p2.tfd", "T2222: Northern residents deductions", "T1222: Déductions pour les habitants de régions éloignées ", true),
+			new ZenleRexForm(_fedFrmId++, "FT5004", "Federal\\"+"T5004.tfd", "T5004: Claim for tax shelter loss or deduction", "T5004: Demande des pertes et des déductions rattachées à un abri fiscal", true),
+			new ZenleRexForm(_fedFrmId++, "FT626", "Federal\\"+"T626P1.tfd", "Federal\\"+"T626P2.tfd", "T626:Overseas employment tax credit", "T626:Crédit d'impôt pour emploi à l'étranger", true),
+			new ZenleRexForm(_fedFrmId++, "FT657", -1, t657Form, "T657:Calculation of capital gains deduction", "T657:Calcul de la déduction pour gains en capital", true),
+			new ZenleRexForm(_fedFrmId++, "FT691", -1, t691Form, "T691: Alternative minimum tax", "T691: Impôt minimum de remplacement", true),
+			new ZenleRexForm(_fedFrmId++, "FT778", -1, t778Form, "T778: Child care expenses deduction", "T778: Déduction pour frais de garde d'enfants", true),
+			new ZenleRexForm(_fedFrmId++, "FT929", "Federal\\"+"T929.tfd", "T929: Disability supports deduction", "T929: Déduction de soutien aux personnes handicapées", true),
+			new ZenleRexForm(_fedFrmId++, "FT936", "Federal\\"+"T936p1.tfd", "Federal\\"+"T936p2.tfd", "T936: Calculation of cumulative net investment loss (CNIL)", "T936: Calcul de la perte nette cumulative sur placements (PNCP)", true),
+			new ZenleRexForm(_fedFrmId++, "GST370", -1, gst, "GST370: Employee and partner gst/hst rebate application", "GST370: Demande de remboursement de la tps/tvh à l'intention des salariés et des associés", true),
+			new ZenleRexForm(_fedFrmId++, "FT1M(1)", 0, t1m, "T1M(1):MOVING EXPENSES DEDUCTION", "T1M(1):DÉDUCTION POUR FRAIS DE DÉMÉNAGEMENT", true),
+			new ZenleRexForm(_fedFrmId++, "FT1M(2)", 1, t1m, "T1M(2):MOVING EXPENSES DEDUCTION", "T1M(2):DÉDUCTION POUR FRAIS DE DÉMÉNAGEMENT", true),
+			new ZenleRexForm(_fedFrmId++, "FT1M(3)", 2, t1m, "T1M(3):MOVING EXPENSES DEDUCTION", "T1M(3):DÉDUCTION POUR FRAIS DE DÉMÉNAGEMENT", true),
+			new ZenleRexForm(_fedFrmId++, "FT1A", "Federal\\"+"T1AP1.tfd", "Federal\\"+"T1AP2.tfd", "T1A: Request for loss carryback", "T1A: Demande de report rétrospectif d'une perte", true),
+			new ZenleRexForm(_fedFrmId++, "BusLoss", "Federal\\"+"L217Loss.tfd", "Loss: Allowable business investment loss", "Perte: Perte déductible au titre d'un placement d'entreprise", true),
+			new ZenleRexForm(_fedFrmId++, "FWK", -1, fws, "Federal Worksheet", "Grilles de calcul fédérales", true),
+			new ZenleRexForm(_fedFrmId++, "FTL2", "Federal\\"+"TL2p1.tfd", "Federal\\"+"TL2p2.tfd", "TL2: Claim for meals and lodging expenses", "TL2: Déduction de frais de repas et d’hébergement", true),
+			new ZenleRexForm(_fedFrmId++, "T1ADJ", "Federal\\"+"T1ADJ.tfd", "T1-ADJ:T1 Adjustment Request", "T1-ADJ:Demande de Redressement d'une T1", true),
+			new ZenleRexForm(_fedFrmId++, "FT183", "Federal\\"+"T183P1.tfd", "Federal\\"+"T183P2.tfd", "T183:Information return for electronic filing of an individual's income tax and benefit return", "T183:Déclaration de renseignements pour la transmission électronique d'une déclaration de revenus et de prestations d'un particulier", true),
+			new ZenleRexForm(_fedFrmId++, "T1013", "Federal\\"+"T1013P1.tfd", "Federal\\"+"T1013P2.tfd", "T1013:Authorizing or Cancelling a Representative", "T1013:Demander ou annuler l'autorisation d'un représentant", true),
+			new ZenleRexForm(_fedFrmId++, "RC71", "Federal\\"+"RC71P1.tfd", "Federal\\"+"RC71P2.tfd", "RC71:Statement of discounting transaction", "RC71:Déclaration relative à l'opération d'escompte", true),
+			new ZenleRexForm(_fedFrmId++, "RC267", "Federal\\"+"RC267.tfd", "RC267: Contributions to a United States Employer-Sponsored Retirement Plan", "RC267: Cotisations à un régime de retraite des États-Unis offert par un employeur", true),
+			new ZenleRexForm(_fedFrmId++, "RC268", "Federal\\"+"RC268.tfd", "RC268: Contributions to a United States Retirement Plan by a Commuter from Canada", "RC268: Cotisations à un régime de retraite des États-Unis par un frontalier du Canada", true),
+			new ZenleRexForm(_fedFrmId++, "RC269", -1, rc269, "RC269: Contributions to a Foreign Employer-Sponsored Pension Plan or to a Social Security Arrangement (other than a United States Arrangement)", "RC269: Cotisations à un régime de pension étranger offert par un employeur ou à un arrangement de sécurité sociale (autre qu'un arrangement des États- Unis)", true),
+			new ZenleRexForm(_fedFrmId++, "RC310", "Federal\\"+"RC310.tfd", "RC310: Election for Special Relief for Tax Deferral Election on Employee Security Options", "RC310: Choix pour allègement spécial concernant le choix en vue ...", true),
+			new ZenleRexForm(_fedFrmId++, "RC359", "Federal\\"+"RC359.tfd", "RC359: Tax on Excess Employees Profit-SharingPlan Amounts", "RC359: Impôt sur les excédents aux régimes de participation des employés aux bénéfices", true),
+			new ZenleRexForm(_fedFrmId++, "RC381", -1, rc381, "RC381: Inter-provincial calculation for CPP and QPP contributions and overpayments for 2013", "RC381: Calcul interprovincial pour les cotisations et les paiements en trop au RPC et au RRQ pour 2013", true),
+			new ZenleRexForm(_fedFrmId++, "RC383", "Federal\\"+"RC383.tfd", "RC383: Tax-exempt Earned Income Information for a Pooled Registered Pension Plan", "RC383: Renseignements sur le revenu exonéré d'impôt gagné pour un régime de pension agréé collectif", true),
+			new ZenleRexForm(_fedFrmId++, "GSTC", -1, gstc, "GST/HST: Goods and Services Tax/Harmonized Sales Credit", "TPS/TVH: crédit pour la taxe sur les produits et services/taxe de vente harmonisée", true),
 //T2124P1, business
 			new StudioTaxBusinessForm(_fedFrmId++, "FT2124(1)", 0, "T2125(1):Business activities", "T2125(1):Activités d’une entreprise"),
 			new StudioTaxBusinessForm(_fedFrmId++, "FT2124(2)", 1, "T2125(2):Business activities", "T2125(2):Activités d’une entreprise"),
@@ -156,39 +156,39 @@ namespace ZenleRex.Forms
 			new StudioTaxBusinessForm(_fedFrmId++, "FT2032(5)", 16, "T2125(5): Statement of professional activities", "T2125(5): État des résultats des activités d’une profession libérale"),
 			new StudioTaxBusinessForm(_fedFrmId++, "FT2032(6)", 17, "T2125(6): Statement of professional activities", "T2125(6): État des résultats des activités d’une profession libérale"),
 //			T776P1,rental
-			new StudioTaxForm(_fedFrmId++, "FT776(1)", 0, rental, "T776(1):Real Estate Rentals", "T776(1):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(2)", 1, rental, "T776(2):Real Estate Rentals", "T776(2):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(3)", 2, rental, "T776(3):Real Estate Rentals", "T776(3):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(4)", 3, rental, "T776(4):Real Estate Rentals", "T776(4):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(5)", 4, rental, "T776(5):Real Estate Rentals", "T776(5):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(6)", 5, rental, "T776(6):Real Estate Rentals", "T776(6):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(7)", 6, rental, "T776(7):Real Estate Rentals", "T776(7):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(8)", 7, rental, "T776(8):Real Estate Rentals", "T776(8):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(9)", 8, rental, "T776(9):Real Estate Rentals", "T776(9):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(10)", 9, rental, "T776(10):Real Estate Rentals", "T776(10):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(11)", 10, rental, "T776(11):Real Estate Rentals", "T776(11):Loyers De Biens Immeubles", true),
-			new StudioTaxForm(_fedFrmId++, "FT776(12)", 11, rental, "T776(12):Real Estate Rentals", "T776(12):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(1)", 0, rental, "T776(1):Real Estate Rentals", "T776(1):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(2)", 1, rental, "T776(2):Real Estate Rentals", "T776(2):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(3)", 2, rental, "T776(3):Real Estate Rentals", "T776(3):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(4)", 3, rental, "T776(4):Real Estate Rentals", "T776(4):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(5)", 4, rental, "T776(5):Real Estate Rentals", "T776(5):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(6)", 5, rental, "T776(6):Real Estate Rentals", "T776(6):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(7)", 6, rental, "T776(7):Real Estate Rentals", "T776(7):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(8)", 7, rental, "T776(8):Real Estate Rentals", "T776(8):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(9)", 8, rental, "T776(9):Real Estate Rentals", "T776(9):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(10)", 9, rental, "T776(10):Real Estate Rentals", "T776(10):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(11)", 10, rental, "T776(11):Real Estate Rentals", "T776(11):Loyers De Biens Immeubles", true),
+			new ZenleRexForm(_fedFrmId++, "FT776(12)", 11, rental, "T776(12):Real Estate Rentals", "T776(12):Loyers De Biens Immeubles", true),
 // employee, t777, t777p1		
-			new StudioTaxForm(_fedFrmId++, "FT777(1)", 0, t777, "T777(1):Statement of employment expenses", "T777(1):État des dépenses d’emploi", true),
-			new StudioTaxForm(_fedFrmId++, "FT777(2)", 1, t777, "T777(2):Statement of employment expenses", "T777(2):État des dépenses d’emploi", true),
-			new StudioTaxForm(_fedFrmId++, "FT777(3)", 2, t777, "T777(3):Statement of employment expenses", "T777(3):État des dépenses d’emploi", true),
-			new StudioTaxCAISForm(_fedFrmId++),
-			new StudioTaxForm(_fedFrmId++, "FT1175", "Federal\\"+"t1175p1.tfd", "Federal\\"+"t1175p2.tfd", "T1175:FARMING — Calculation of Capital Cost Allowance (CCA) and Business-use-of-home Expenses", "T1175:AGRICULTURE — Calcul de la déduction pour amortissement (DPA) et des frais d'utilisation de la résidence aux fins de l'entreprise", true),
+			new ZenleRexForm(_fedFrmId++, "FT777(1)", 0, t777, "T777(1):Statement of employment expenses", "T777(1):État des dépenses d’emploi", true),
+			new ZenleRexForm(_fedFrmId++, "FT777(2)", 1, t777, "T777(2):Statement of employment expenses", "T777(2):État des dépenses d’emploi", true),
+			new ZenleRexForm(_fedFrmId++, "FT777(3)", 2, t777, "T777(3):Statement of employment expenses", "T777(3):État des dépenses d’emploi", true),
+			new ZenleRexCAISForm(_fedFrmId++),
+			new ZenleRexForm(_fedFrmId++, "FT1175", "Federal\\"+"t1175p1.tfd", "Federal\\"+"t1175p2.tfd", "T1175:FARMING — Calculation of Capital Cost Allowance (CCA) and Business-use-of-home Expenses", "T1175:AGRICULTURE — Calcul de la déduction pour amortissement (DPA) et des frais d'utilisation de la résidence aux fins de l'entreprise", true),
 			//T2042P1, T2042P2, farming
-			new StudioTaxFarmingForm(_fedFrmId++, "FT2042(1)", 0, "T2042(1):Farming activities", "T2042(1):Entreprise agricole"),
-			new StudioTaxFarmingForm(_fedFrmId++, "FT2042(2)", 1, "T2042(2):Farming activities", "T2042(2):Entreprise agricole"),
-			new StudioTaxFarmingForm(_fedFrmId++, "FT2042(3)", 2, "T2042(3):Farming activities", "T2042(3):Entreprise agricole"),
-			new StudioTaxFarmingForm(_fedFrmId++, "FT2042(4)", 3, "T2042(4):Farming activities", "T2042(4):Entreprise agricole"),
-			new StudioTaxFarmingForm(_fedFrmId++, "FT2042(5)", 4, "T2042(5):Farming activities", "T2042(5):Entreprise agricole"),
-			new StudioTaxFarmingForm(_fedFrmId++, "FT2042(6)", 5, "T2042(6):Farming activities", "T2042(6):Entreprise agricole"),
+			new ZenleRexFarmingForm(_fedFrmId++, "FT2042(1)", 0, "T2042(1):Farming activities", "T2042(1):Entreprise agricole"),
+			new ZenleRexFarmingForm(_fedFrmId++, "FT2042(2)", 1, "T2042(2):Farming activities", "T2042(2):Entreprise agricole"),
+			new ZenleRexFarmingForm(_fedFrmId++, "FT2042(3)", 2, "T2042(3):Farming activities", "T2042(3):Entreprise agricole"),
+			new ZenleRexFarmingForm(_fedFrmId++, "FT2042(4)", 3, "T2042(4):Farming activities", "T2042(4):Entreprise agricole"),
+			new ZenleRexFarmingForm(_fedFrmId++, "FT2042(5)", 4, "T2042(5):Farming activities", "T2042(5):Entreprise agricole"),
+			new ZenleRexFarmingForm(_fedFrmId++, "FT2042(6)", 5, "T2042(6):Farming activities", "T2042(6):Entreprise agricole"),
 			// fishing, t2121p1
-			new StudioTaxFishingForm(_fedFrmId++, "FT2121(1)", 18, "T2121(1): Statement of fishing activities", "T2121(1): État des résultats des activités d’une entreprise de pêche"),
-			new StudioTaxFishingForm(_fedFrmId++, "FT2121(2)", 19, "T2121(2): Statement of fishing activities", "T2121(2): État des résultats des activités d’une entreprise de pêche"),
-			new StudioTaxFishingForm(_fedFrmId++, "FT2121(3)", 20, "T2121(3): Statement of fishing activities", "T2121(3): État des résultats des activités d’une entreprise de pêche"),
-			new StudioTaxFishingForm(_fedFrmId++, "FT2121(4)", 21, "T2121(4): Statement of fishing activities", "T2121(4): État des résultats des activités d’une entreprise de pêche"),
-			new StudioTaxFishingForm(_fedFrmId++, "FT2121(5)", 22, "T2121(5): Statement of fishing activities", "T2121(5): État des résultats des activités d’une entreprise de pêche"),
-			new StudioTaxFishingForm(_fedFrmId++, "FT2121(6)", 23, "T2121(6): Statement of fishing activities", "T2121(6): État des résultats des activités d’une entreprise de pêche"),
-			new StudioTaxForm(300, "Netfile", "Federal\\"+"Netfile.tfd", "NetFile: Additional Information", "NetFile: Informations additionnelles", false)
+			new ZenleRexFishingForm(_fedFrmId++, "FT2121(1)", 18, "T2121(1): Statement of fishing activities", "T2121(1): État des résultats des activités d’une entreprise de pêche"),
+			new ZenleRexFishingForm(_fedFrmId++, "FT2121(2)", 19, "T2121(2): Statement of fishing activities", "T2121(2): État des résultats des activités d’une entreprise de pêche"),
+			new ZenleRexFishingForm(_fedFrmId++, "FT2121(3)", 20, "T2121(3): Statement of fishing activities", "T2121(3): État des résultats des activités d’une entreprise de pêche"),
+			new ZenleRexFishingForm(_fedFrmId++, "FT2121(4)", 21, "T2121(4): Statement of fishing activities", "T2121(4): État des résultats des activités d’une entreprise de pêche"),
+			new ZenleRexFishingForm(_fedFrmId++, "FT2121(5)", 22, "T2121(5): Statement of fishing activities", "T2121(5): État des résultats des activités d’une entreprise de pêche"),
+			new ZenleRexFishingForm(_fedFrmId++, "FT2121(6)", 23, "T2121(6): Statement of fishing activities", "T2121(6): État des résultats des activités d’une entreprise de pêche"),
+			new ZenleRexForm(300, "Netfile", "Federal\\"+"Netfile.tfd", "NetFile: Additional Information", "NetFile: Informations additionnelles", false)
 		};
 		
 		public StudioTaxFedForms(TaxEngineManager taxEngine, TabPageColInterface tabG, int deviceWidth, int deviceHeight) : base(taxEngine, tabG, deviceWidth, deviceHeight)
@@ -235,7 +235,7 @@ namespace ZenleRex.Forms
 		/// fields are shared by every instance, and the QC array is never rebuilt, even if the
 		/// province changes later.
 		/// </summary>
-		public override StudioTaxForm[] AllForms
+		public override ZenleRexForm[] AllForms
 		{
 			get
 			{
@@ -248,9 +248,9 @@ namespace ZenleRex.Forms
 						// The Netfile product drops RC71, FT183 and T1013, so its copy is three
 						// slots shorter. A master list of N entries gives N - 3 slots here.
 						if(TaxApplication.IsProductVersionNetfile == true)
-							_fedCopyForms = new StudioTaxForm[fedForms.GetLength(0) - 3];
+							_fedCopyForms = new ZenleRexForm[fedForms.GetLength(0) - 3];
 						else
-							_fedCopyForms = new StudioTaxForm[fedForms.GetLength(0)];
+							_fedCopyForms = new ZenleRexForm[fedForms.GetLength(0)];
 						int j = 0;
 						for(int i = 0; i < fedForms.GetLength(0); i++)
 						{
@@ -273,7 +273,7 @@ namespace ZenleRex.Forms
 						{
 							// One slot larger than the copy, because FS10 has no federal
 							// counterpart and is appended at the end.
-							qcFedForms = new StudioTaxForm[_fedCopyForms.GetLength(0) + 1];
+							qcFedForms = new ZenleRexForm[_fedCopyForms.GetLength(0) + 1];
 							qcFedForms[0] = qcFedForms[1] = qcFedForms[2] = qcFedForms[3] = null;
 							// The copy loop starts at 4 to skip the leading null slots, since
 							// switching on the name of a null entry would throw.
@@ -754,7 +754,7 @@ namespace ZenleRex.Forms
 		/// Schedule 7, Schedule 11, FS13 and T691, so a change to one does not carry over to the
 		/// other.
 		/// </summary>
-		public override void BuildCondensedPrintForms(TaxProcessor processor, StudioTaxDynamicFormMgr frm)
+		public override void BuildCondensedPrintForms(TaxProcessor processor, ZenleRexDynamicFormMgr frm)
 		{
 			// Page files are located under the install directory with backslash separators.
 			string path = ApplicationStorage.InstallDir + "Support\\Forms\\Federal\\";

@@ -14,14 +14,14 @@ namespace ZenleRex.Forms
 		static string[] nt428 = new string[] { @"NWT\5012-c-p1.tfd", @"NWT\5012-c-p2.tfd" };
 		static string[] pws = new string[] { @"NWT\5012-d-p1.tfd", @"NWT\5012-d-p2.tfd", @"NWT\5012-d-p3.tfd" };
 
-		StudioTaxForm[] _NWTForms = new StudioTaxForm[]
+		ZenleRexForm[] _NWTForms = new ZenleRexForm[]
 			{
 				//Provincial Forms
-				new StudioTaxForm(20,"PF428",-1,nt428,"NT428: Northwest Territories Tax","NT428: Impôt des Territoires du Nord-Ouest",false),
-				new StudioTaxForm(21,"PF479","NWT\\5012-tc.tfd","NT479: Northwest Territories Credits","NT479: Crédits des Territoires du Nord-Ouest",false),
-				new StudioTaxForm(22,"PS2","NWT\\5012-s2.tfd",s2Enlabel,s2Frlabel,true),
-				new StudioTaxForm(23,"PS11","NWT\\5012-s11.tfd",s11Enlabel,s11Frlabel,true),
-				new StudioTaxForm(24,"PWS",-1,pws,wrkEnLabel,wrkFrLabel,true),
+				new ZenleRexForm(20,"PF428",-1,nt428,"NT428: Northwest Territories Tax","NT428: Impôt des Territoires du Nord-Ouest",false),
+				new ZenleRexForm(21,"PF479","NWT\\5012-tc.tfd","NT479: Northwest Territories Credits","NT479: Crédits des Territoires du Nord-Ouest",false),
+				new ZenleRexForm(22,"PS2","NWT\\5012-s2.tfd",s2Enlabel,s2Frlabel,true),
+				new ZenleRexForm(23,"PS11","NWT\\5012-s11.tfd",s11Enlabel,s11Frlabel,true),
+				new ZenleRexForm(24,"PWS",-1,pws,wrkEnLabel,wrkFrLabel,true),
 			};
 
 
@@ -34,7 +34,7 @@ namespace ZenleRex.Forms
 			
 		}
 
-		public override StudioTaxForm[] AllForms
+		public override ZenleRexForm[] AllForms
 		{
 			get { return _NWTForms; }
 		}

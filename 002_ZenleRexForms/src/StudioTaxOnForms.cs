@@ -14,18 +14,18 @@ namespace ZenleRex.Forms
 		/// This array is static, so every instance shares it, and changing an element changes it
 		/// for all instances.
 		/// </summary>
-		static StudioTaxForm[] onForms =  
+		static ZenleRexForm[] onForms =  
 			{
 				//Provincial Forms
-				new StudioTaxForm(20,"PF428",-1,on428,"ON428: Ontario Tax","ON428: Impôt de l'Ontario",false),
-				new StudioTaxForm(21,"OnBen","Ontario\\OnBen_p1.tfd","Ontario\\OnBen_p2.tfd","ON-BEN: Ontario OSHPTG, OEPTC and NOEC credits","ON-BEN: Crédits SPAPIFO, CIOCEIF et CCENO de l'ontario", false),
-				new StudioTaxForm(22,"PF479","Ontario\\5006-tc.tfd","ON479: Ontario Credits","ON479: Crédits de l'Ontario",false),
-				new StudioTaxForm(23,"PS2","Ontario\\5006-s2.tfd",s2Enlabel,s2Frlabel,true),
-				new StudioTaxForm(24,"PS11","Ontario\\5006-s11.tfd",s11Enlabel,s11Frlabel,true),
-				new StudioTaxForm(25,"S12","Ontario\\5006-s12.tfd","Schedule12: Ontario Healthy Homes Renovation Tax Credit","Annexe12: Crédit d'impôt de l'Ontario pour l'aménagement du logement axé sur le bien-être",true),
-				new StudioTaxS12AttachForm(26),
-				new StudioTaxForm(28,"OTB","Ontario\\OnTRp1.tfd","Ontario\\OnTRp2.tfd","OTB: Ontario Trillium benefit estimate","PTO: Montant estimatif du Prestation Trillium de l'Ontario",true),
-				new StudioTaxForm(29,"PWS",-1,wks,wrkEnLabel,wrkFrLabel,true),
+				new ZenleRexForm(20,"PF428",-1,on428,"ON428: Ontario Tax","ON428: Impôt de l'Ontario",false),
+				new ZenleRexForm(21,"OnBen","Ontario\\OnBen_p1.tfd","Ontario\\OnBen_p2.tfd","ON-BEN: Ontario OSHPTG, OEPTC and NOEC credits","ON-BEN: Crédits SPAPIFO, CIOCEIF et CCENO de l'ontario", false),
+				new ZenleRexForm(22,"PF479","Ontario\\5006-tc.tfd","ON479: Ontario Credits","ON479: Crédits de l'Ontario",false),
+				new ZenleRexForm(23,"PS2","Ontario\\5006-s2.tfd",s2Enlabel,s2Frlabel,true),
+				new ZenleRexForm(24,"PS11","Ontario\\5006-s11.tfd",s11Enlabel,s11Frlabel,true),
+				new ZenleRexForm(25,"S12","Ontario\\5006-s12.tfd","Schedule12: Ontario Healthy Homes Renovation Tax Credit","Annexe12: Crédit d'impôt de l'Ontario pour l'aménagement du logement axé sur le bien-être",true),
+				new ZenleRexS12AttachForm(26),
+				new ZenleRexForm(28,"OTB","Ontario\\OnTRp1.tfd","Ontario\\OnTRp2.tfd","OTB: Ontario Trillium benefit estimate","PTO: Montant estimatif du Prestation Trillium de l'Ontario",true),
+				new ZenleRexForm(29,"PWS",-1,wks,wrkEnLabel,wrkFrLabel,true),
 			};
 
 		public StudioTaxOnForms(TaxEngineManager taxEngine, TabPageColInterface tabG,
@@ -33,14 +33,14 @@ namespace ZenleRex.Forms
 		{
 		}
 
-		public override StudioTaxForm[] AllForms
+		public override ZenleRexForm[] AllForms
 		{
 			get { return onForms; }
 		}
 
-		public override void ReplaceFedForms(StudioTaxForms forms)
+		public override void ReplaceFedForms(ZenleRexForms forms)
 		{
-			StudioTaxForm f = forms.FindForm("SUM");
+			ZenleRexForm f = forms.FindForm("SUM");
 			if (f != null)
 			{
 				// Only the summary form's page files are replaced. If no SUM form is found, the
@@ -133,7 +133,7 @@ namespace ZenleRex.Forms
 			return formsToPrint;
 		}
 
-		protected override void AddSpecificForms(StudioTaxDynamicFormMgr frm, DataTable tab, string title)
+		protected override void AddSpecificForms(ZenleRexDynamicFormMgr frm, DataTable tab, string title)
 		{
 			////add OnBen lines
 			DataRow[] rows = tab.Select("Table = 'OnBen' or TabOv = 'OnBen'", "Field ASC");

@@ -12,13 +12,13 @@ namespace ZenleRex.Forms
 		/// <summary>
 		/// PEI defines no PF479 entry, so its credits have no separate form here.
 		/// </summary>
-		StudioTaxForm[] _PEIForms =  
+		ZenleRexForm[] _PEIForms =  
 			{
 				//Provincial Forms
-				new StudioTaxForm(20,"PF428",-1,p428,"PE428: Prince Edward Island Tax and Credits","PE428: Impôt et crédits de l’Île-du-Prince-Édouard",false),
-				new StudioTaxForm(21,"PS2","PEI\\5002-s2.tfd",s2Enlabel,s2Frlabel,true),
-				new StudioTaxForm(22,"PS11","PEI\\5002-s11.tfd",s11Enlabel,s11Frlabel,true),
-				new StudioTaxForm(23,"PWS",-1,pws,wrkEnLabel,wrkFrLabel,true),
+				new ZenleRexForm(20,"PF428",-1,p428,"PE428: Prince Edward Island Tax and Credits","PE428: Impôt et crédits de l’Île-du-Prince-Édouard",false),
+				new ZenleRexForm(21,"PS2","PEI\\5002-s2.tfd",s2Enlabel,s2Frlabel,true),
+				new ZenleRexForm(22,"PS11","PEI\\5002-s11.tfd",s11Enlabel,s11Frlabel,true),
+				new ZenleRexForm(23,"PWS",-1,pws,wrkEnLabel,wrkFrLabel,true),
 			};
 
 
@@ -26,7 +26,7 @@ namespace ZenleRex.Forms
 			int deviceWidth, int deviceHeight) : base(taxEngine, tabG, deviceWidth, deviceHeight)
 		{
 		}
-		public override StudioTaxForm[] AllForms
+		public override ZenleRexForm[] AllForms
 		{
 			get { return _PEIForms; }
 		}

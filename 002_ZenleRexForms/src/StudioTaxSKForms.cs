@@ -34,36 +34,36 @@ namespace ZenleRex.Forms
         /// The key strings are the names PrintForms and GetNonCondensedPrintForms add, so renaming
         /// one here means renaming it there too.
         /// </summary>
-        private StudioTaxForm[] _SaskatchewanForms = {
-                                                           new StudioTaxForm(20, "PF428", -1, p428
+        private ZenleRexForm[] _SaskatchewanForms = {
+                                                           new ZenleRexForm(20, "PF428", -1, p428
                                                                         , "SK428: Saskatchewan Income Tax and Credits"
                                                                         , "SK428: Impôt sur le revenu et crédits de la Saskatchewan")
-                                                        , new StudioTaxForm(21, "SK479",
+                                                        , new ZenleRexForm(21, "SK479",
                                                                         "Saskatchewan\\5008-tc.tfd"
                                                                         ,"SK479: Saskatchewan Credits"
                                                                         ,"SK479:  Crédits de la Saskatchewan")
-                                                         , new StudioTaxForm(22, "RC360", "Saskatchewan\\RC360.tfd"
+                                                         , new ZenleRexForm(22, "RC360", "Saskatchewan\\RC360.tfd"
                                                                         , "RC360: Saskatchewan Graduate Retention Program"
                                                                         ,"RC360: Programme pour la rétention des diplômés de la Saskatchewan")
-                                                           , new StudioTaxForm(23, "PS2", "Saskatchewan\\5008-s2.tfd"
+                                                           , new ZenleRexForm(23, "PS2", "Saskatchewan\\5008-s2.tfd"
                                                                         , StudioTaxProvForms.s2Enlabel
                                                                         , StudioTaxProvForms.s2Frlabel, true)
-                                                             , new StudioTaxForm(24, "PS11", "Saskatchewan\\5008-s11.tfd"
+                                                             , new ZenleRexForm(24, "PS11", "Saskatchewan\\5008-s11.tfd"
                                                                                  , StudioTaxProvForms.s11Enlabel
                                                                                  , StudioTaxProvForms.s11Frlabel
                                                                                  , true)
-                                                             , new StudioTaxForm(25, "SKT1237", "Saskatchewan\\t1237.tfd"
+                                                             , new ZenleRexForm(25, "SKT1237", "Saskatchewan\\t1237.tfd"
                                                                         , "T1237: Saskatchewan farm and small business capital gains tax credit"
                                                                         , "T1237: Crédit d'impôt de la saskatchewan pour gains en capital sur biens agricoles et actions de petites entreprises", true)
-                                                             , new StudioTaxForm(26, "SKT1284", "Saskatchewan\\t1284P1.tfd",
+                                                             , new ZenleRexForm(26, "SKT1284", "Saskatchewan\\t1284P1.tfd",
                                                                         "Saskatchewan\\t1284P2.tfd", "T1284: Saskatchewan Employee's Tools Tax Credit"
                                                                         , "T1284: Crédit d'impôt de la saskatchewan Relatif aux Outils d'un Employé"
                                                                         , true)
-                                                            ,new StudioTaxForm(27, "PWS"
+                                                            ,new ZenleRexForm(27, "PWS"
                                                                                ,"Saskatchewan\\5008-d-p1.tfd", "Saskatchewan\\5008-d-p2.tfd", StudioTaxProvForms.wrkEnLabel
                                                                                , StudioTaxProvForms.wrkFrLabel, true)
                                                        };
-        public override StudioTaxForm[] AllForms
+        public override ZenleRexForm[] AllForms
         {
             get { return _SaskatchewanForms; }
         }

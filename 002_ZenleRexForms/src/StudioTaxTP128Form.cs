@@ -10,7 +10,7 @@ namespace ZenleRex.Forms
     /// Summary description for StudioTaxTP128Form.
     /// 
     /// </summary>
-    public class StudioTaxTP128Form : StudioTaxForm
+    public class ZenleRexTP128Form : ZenleRexForm
     {
         /// <summary>
         /// TP128 pages followed by the TP1086 pages that can be attached to it.
@@ -18,7 +18,7 @@ namespace ZenleRex.Forms
         static string[] tp128 = new string[] { "Quebec\\TP128_p1.tfd", "Quebec\\TP128_p2.tfd" };
         static string[] tp1086 = new string[] { "Quebec\\TP1086_23_12_p1.tfd", "Quebec\\TP1086_23_12_p2.tfd", "Quebec\\TP1086_23_12_p3.tfd" };
         
-        public StudioTaxTP128Form(int id, string name, int row, string enDesc, string frDesc)
+        public ZenleRexTP128Form(int id, string name, int row, string enDesc, string frDesc)
             : base(id, name, row, enDesc, frDesc, true)
         {
             TpsFiles = new string[] {tp128[0], tp128[1], tp1086[0], tp1086[1], tp1086[2]};

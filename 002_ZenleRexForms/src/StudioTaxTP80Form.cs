@@ -8,7 +8,7 @@ namespace ZenleRex.Forms
     /// <summary>
     /// Description résumée de StudioTaxTP80Form.
     /// </summary>
-    public class StudioTaxTP80Form : StudioTaxForm
+    public class ZenleRexTP80Form : ZenleRexForm
     {
         /// <summary>
         /// Page layouts for TP80, TP1086 and TP80.1, listed in print order.
@@ -17,7 +17,7 @@ namespace ZenleRex.Forms
         static string[] tp80_1 = new string[] {"Quebec\\TP80_1_p1.tfd", "Quebec\\TP80_1_p2.tfd"};
         static string[] tp1086 = new string[] { "Quebec\\TP1086_23_12_p_p1.tfd", "Quebec\\TP1086_23_12_p_p2.tfd", "Quebec\\TP1086_23_12_p_p3.tfd" };
         
-        public StudioTaxTP80Form(int id, string name, int row, string enDesc, string frDesc)
+        public ZenleRexTP80Form(int id, string name, int row, string enDesc, string frDesc)
             : base(id, name, row, enDesc, frDesc, true)
         {
             // TpsFiles lists every page that might print, even pages AddPrintForms adds only under

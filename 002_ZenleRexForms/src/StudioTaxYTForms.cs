@@ -24,30 +24,30 @@ namespace ZenleRex.Forms
         /// Unlike Saskatchewan, Yukon uses keys PF432 and PF479 for its First Nations tax and
         /// credit forms.
         /// </summary>
-        private StudioTaxForm[] _YukonForms = {
-                                                           new StudioTaxForm(20, "PF428", -1, yt428
+        private ZenleRexForm[] _YukonForms = {
+                                                           new ZenleRexForm(20, "PF428", -1, yt428
                                                                         , "YT428: Yukon Tax"
                                                                         , "YT428: Impôt du Yukon")
-                                                           ,new StudioTaxForm(21, "PF432", "Yukon\\5011-c1.tfd"
+                                                           ,new ZenleRexForm(21, "PF432", "Yukon\\5011-c1.tfd"
                                                                         ,"YT432: Yukon First Nations Tax"
                                                                         ,"YT432: Impôt des Premières nations du Yukon")
-                                                        , new StudioTaxForm(22, "PF479",
+                                                        , new ZenleRexForm(22, "PF479",
                                                                         "Yukon\\5011-tc.tfd"
                                                                         ,"YT479: Yukon Credits"
                                                                         ,"YT479: Crédits du Yukon")
-                                                           , new StudioTaxForm(23, "PS2", "Yukon\\5011-s2.tfd"
+                                                           , new ZenleRexForm(23, "PS2", "Yukon\\5011-s2.tfd"
                                                                         , StudioTaxProvForms.s2Enlabel
                                                                         , StudioTaxProvForms.s2Frlabel, true)
-                                                             , new StudioTaxForm(24, "PS11", "Yukon\\5011-s11.tfd"
+                                                             , new ZenleRexForm(24, "PS11", "Yukon\\5011-s11.tfd"
                                                                                  , StudioTaxProvForms.s11Enlabel
                                                                                  , StudioTaxProvForms.s11Frlabel
                                                                                  , true)
-                                                            ,new StudioTaxForm(25, "PWS"
+                                                            ,new ZenleRexForm(25, "PWS"
                                                                             , "Yukon\\5011-d.tfd", StudioTaxProvForms.wrkEnLabel
                                                                             , StudioTaxProvForms.wrkFrLabel, true)
                                                        };
 
-        public override StudioTaxForm[] AllForms
+        public override ZenleRexForm[] AllForms
         {
             get { return _YukonForms; }
         }

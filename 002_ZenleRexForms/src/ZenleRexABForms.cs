@@ -7,7 +7,7 @@ using ZenleRex.TaxEngine;
 /// <summary>
 /// Alberta provincial forms: AB428, schedules 2 and 11, and a three-page worksheet.
 /// </summary>
-public class ZenleRexABForms : ZenleRexProvForms
+public class ZenleRexABForms : StudioTaxProvForms
 {
     /// <summary>
     /// The three worksheet pages go to the form built with -1, so they print as one multi-page

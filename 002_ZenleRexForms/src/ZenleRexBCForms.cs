@@ -8,7 +8,7 @@ using ZenleRex.TaxEngine;
 /// British Columbia provincial forms, including the Schedule 12 renovation credit and its
 /// continuation pages.
 /// </summary>
-public class ZenleRexBCForms : ZenleRexProvForms
+public class ZenleRexBCForms : StudioTaxProvForms
 {
 
     /// <summary>

@@ -8,13 +8,13 @@ namespace ZenleRex.Forms
     /// Prints the business or professional income pages for one income row, adding the capital-cost
     /// page only when land amounts call for it.
     /// </summary>
-    public class ZenleRexBusinessForm : ZenleRexForm
+    public class StudioTaxBusinessForm : ZenleRexForm
     {
         /// <summary>
         /// Rows 12 to 17 take the professional page list and every other row takes the business
         /// list; both lists are currently the same files.
         /// </summary>
-        public ZenleRexBusinessForm(int id, string name, int row, String enDesc, String frDesc)
+        public StudioTaxBusinessForm(int id, string name, int row, String enDesc, String frDesc)
             : base(id, name, row, (row < 12 || row > 17) ? t2125Form : t2125ProfForm, enDesc, frDesc, true) 
         {
         }

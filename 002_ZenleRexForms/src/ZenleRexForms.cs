@@ -77,6 +77,16 @@ namespace ZenleRex.Forms
 			this._currentScale = 0f;
 		}
 
+		public ZenleRexForm(int id, string name, string formFile, string enDesc, string frDesc)
+			: this(id, name, formFile, enDesc, frDesc, false)
+		{
+		}
+
+		public ZenleRexForm(int id, string name, int row, string[] fFiles, string enDesc, string frDesc)
+			: this(id, name, row, fFiles, enDesc, frDesc, false)
+		{
+		}
+
 
 		public	static		int currentId;
 		public	string		name;
@@ -734,11 +744,11 @@ namespace ZenleRex.Forms
         public bool Delete;
     }
 
-    public abstract class ZenleRexProvForms : ZenleRexForms
+    public abstract class StudioTaxProvForms : ZenleRexForms
     {
         protected bool PrintAll;
 
-        public ZenleRexProvForms(TaxEngineManager taxEngine, TabPageColInterface tabG, int deviceWidth, int deviceHeight) :
+        public StudioTaxProvForms(TaxEngineManager taxEngine, TabPageColInterface tabG, int deviceWidth, int deviceHeight) :
                 base(taxEngine, tabG, deviceWidth, deviceHeight)
         {
             this.PrintAll = false;

@@ -7,7 +7,7 @@ using ZenleRex.TaxEngine;
 /// <summary>
 /// Manitoba provincial forms. The form array is static and shared by all instances.
 /// </summary>
-public class ZenleRexMBForms : ZenleRexProvForms
+public class ZenleRexMBForms : StudioTaxProvForms
 {
 
     /// <summary>

@@ -7,7 +7,7 @@ using ZenleRex.TaxEngine;
 /// <summary>
 /// New Brunswick provincial forms.
 /// </summary>
-public class ZenleRexNBForms : ZenleRexProvForms
+public class ZenleRexNBForms : StudioTaxProvForms
 {
 
     private static string[] pws = new string[] { "NewBrunswick\\5004-d-p1.tfd", "NewBrunswick\\5004-d-p2.tfd" };

@@ -8,7 +8,7 @@ using ZenleRex.TaxEngine;
 /// Newfoundland and Labrador provincial forms. The folder name is spelled "Labrator" in every path,
 /// so the files must keep that spelling.
 /// </summary>
-public class ZenleRexNLForms : ZenleRexProvForms
+public class ZenleRexNLForms : StudioTaxProvForms
 {
 
     private static string[] pws = new string[] { "NewfoundlandLabrator\\5001-d-p1.tfd", "NewfoundlandLabrator\\5001-d-p2.tfd", "NewfoundlandLabrator\\5001-d-p3.tfd" };

@@ -7,7 +7,7 @@ using ZenleRex.TaxEngine;
 /// <summary>
 /// Nova Scotia provincial forms.
 /// </summary>
-public class ZenleRexNSForms : ZenleRexProvForms
+public class ZenleRexNSForms : StudioTaxProvForms
 {
     private static string[] pws = new string[] { "NovaScotia\\5003-d-p1.tfd", "NovaScotia\\5003-d-p2.tfd" };
     private static string[] ns428 = new string[] {  "NovaScotia\\5003-c-p1.tfd", "NovaScotia\\5003-c-p2.tfd", "NovaScotia\\5003-c-p3.tfd" };

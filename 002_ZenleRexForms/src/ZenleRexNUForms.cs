@@ -7,7 +7,7 @@ using ZenleRex.TaxEngine;
 /// <summary>
 /// Nunavut provincial forms.
 /// </summary>
-public class ZenleRexNUForms : ZenleRexProvForms
+public class ZenleRexNUForms : StudioTaxProvForms
 {
     private static string[] pws = new string[] { "Nunavut\\5014-d-p1.tfd", "Nunavut\\5014-d-p2.tfd" };
 

@@ -5,7 +5,7 @@ using ZenleRex.Graphics;
 
 namespace ZenleRex.Forms
 {
-    public class ZenleRexQCForms : ZenleRexProvForms
+    public class StudioTaxQCForms : StudioTaxProvForms
     {       
         private static string[] t1p_d_Form = new string[4] { 
             "Quebec\\tp1_D_p1.tfd", 
@@ -370,7 +370,7 @@ namespace ZenleRex.Forms
         
         public static int QC_MAX_PUB_FORMID = -1;
 
-        public ZenleRexQCForms(TaxEngineManager taxEngine, TabPageColInterface tabG, int deviceWidth, int deviceHeight)
+        public StudioTaxQCForms(TaxEngineManager taxEngine, TabPageColInterface tabG, int deviceWidth, int deviceHeight)
             : base(taxEngine, tabG, deviceWidth, deviceHeight)
         {
             

@@ -35,7 +35,7 @@ namespace ZenleRex.Graphics
 		{
 			// Keys and their order must match Read exactly.
 			outFile.Write("Location", origin);
-			outFile.Write("Name", z);
+			outFile.Write("Name", componentName);
 			outFile.Write("TextEn", englishText);
 			outFile.Write("TextFr", francaisText);
 			outFile.Write("Width", width );
@@ -48,7 +48,7 @@ namespace ZenleRex.Graphics
 		public override void Read( TaxFormWriterReader inFile)
 		{
 			origin = inFile.ReadPoint("Location");
-			z = inFile.ReadString("Name");
+			componentName = inFile.ReadString("Name");
 			englishText = inFile.ReadString("TextEn");
 			francaisText = inFile.ReadString("TextFr");
 			width = inFile.ReadInt("Width");

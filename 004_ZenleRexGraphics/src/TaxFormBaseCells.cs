@@ -188,7 +188,7 @@ namespace ZenleRex.Graphics
             outFile.Write("Location", origin);						// the location (origin) of the cells.
             // Read takes these entries back in this same order with the same keys, and the base
             // data comes last in both. Any entry added or moved here must be mirrored in Read.
-            outFile.Write("Name", z);								// cell name
+            outFile.Write("Name", componentName);								// cell name
             outFile.Write("Width", width);							// the total width of the cells
             outFile.Write("Height", height);						// the height
             outFile.Write("x_off", x_off);							// x-offset from start of this cells
@@ -217,7 +217,7 @@ namespace ZenleRex.Graphics
             // read all the fields of this class
             // the proper order has MUST be followed
             origin = inFile.ReadPoint("Location");
-            z = inFile.ReadString("Name");
+            componentName = inFile.ReadString("Name");
             width = inFile.ReadInt("Width");
             height = inFile.ReadInt("Height");
             // size is set only here. DistanceTo and Within measure with size, while Bbox and the

@@ -54,8 +54,8 @@ namespace ZenleRex.Graphics
         public override string ComponentName
         {
             // ComponentName reads and writes z, the same value saved under "Name".
-            get { return z; }
-            set { z = value; }
+            get { return componentName; }
+            set { componentName = value; }
         }
 
 
@@ -74,7 +74,7 @@ namespace ZenleRex.Graphics
 		/// <param name="outFile"></param>
 		public override void Write(TaxFormWriterReader outFile)
 		{
-			outFile.Write("Name", z);		// the field name
+			outFile.Write("Name", componentName);		// the field name
 			outFile.Write("FileName", fileName);		// the image file name
 			// Truncated to int, so a fractional origin such as 12.7 is saved, and read back, as
 			// 12.
@@ -92,7 +92,7 @@ namespace ZenleRex.Graphics
 		/// <param name="inFile"></param>
 		public override void Read(TaxFormWriterReader inFile)
 		{
-            z = inFile.ReadString("Name");		// the field name
+            componentName = inFile.ReadString("Name");		// the field name
 			fileName = inFile.ReadString("FileName");		// the image file name
 			STPoint pt = inFile.ReadPoint("Origin");   // the lower left corer
 			origin = new PointF((float)pt.X, (float)pt.Y);

@@ -61,8 +61,8 @@ namespace ZenleRex.Graphics
 		}
 		public override String ComponentName
 		{
-			get { return z; }
-            set { z = value; }
+			get { return componentName; }
+            set { componentName = value; }
 		}
 
 		/// <summary>

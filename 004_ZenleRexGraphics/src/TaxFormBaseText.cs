@@ -23,6 +23,7 @@ namespace ZenleRex.Graphics
         public const int LEFT_JUSTIFIED = 2;
         public const int MIDL_JUSTIFIED = 3;
         public const int RIGH_JUSTIFIED = 4;
+        public static class Justify { public const int RIGHT = RIGH_JUSTIFIED; }
         #endregion
         #region data
         protected bool isBold;

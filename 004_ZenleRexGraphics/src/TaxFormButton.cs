@@ -36,7 +36,7 @@ namespace ZenleRex.Graphics
             width = Math.Abs(p2.X - p1.X);
             englishText = EnText;
             francaisText = FrText;
-            z = nme;
+            componentName = nme;
             height = Math.Abs(p2.Y - p1.Y);
             InitComp();
         }
@@ -52,7 +52,7 @@ namespace ZenleRex.Graphics
             this.height = height;
             englishText = EnText;
             francaisText = FrText;
-            z = nme;
+            componentName = nme;
             InitComp();
         }
 
@@ -60,7 +60,7 @@ namespace ZenleRex.Graphics
         {
             // Creates a "Clear"/"Effacer" button 70 wide and 22 high, 175 units to the right,
             // named with "2" appended; pt1 is not used.
-            return new TaxFormButton(new STPoint(origin.X + 175, origin.Y), z + "2", "Clear", "Effacer", 22, 70);
+            return new TaxFormButton(new STPoint(origin.X + 175, origin.Y), componentName + "2", "Clear", "Effacer", 22, 70);
         }
         protected override void InitComp()
         {
@@ -145,7 +145,7 @@ namespace ZenleRex.Graphics
         public override void Dispose()
         {
         }
-        public override string ComponentName { get { return z; } set { z = value; } }
+        public override string ComponentName { get { return componentName; } set { componentName = value; } }
         public override Object WinForm { get { return buttonForm; } }
 
         public override void PlusWidth() { width++; }

@@ -89,8 +89,8 @@ namespace ZenleRex.Graphics
 		}
 		
 		public override string ComponentName {
-			get { return z; }
-			set { z = value; }
+			get { return componentName; }
+			set { componentName = value; }
 		}
 		#endregion
 		#region WinForm wrapper

@@ -275,11 +275,11 @@ namespace ZenleRex.Graphics{
         {
             get
             {
-                return z;
+                return componentName;
             }
             set
             {
-                z = value;
+                componentName = value;
             }
         }
 

@@ -170,8 +170,8 @@ namespace ZenleRex.Graphics
 		
 		public override string ComponentName
 		{
-			get{return z;}
-			set{z=value;}
+			get{return componentName;}
+			set{componentName=value;}
 		}
 		public override Object WinForm
 		{

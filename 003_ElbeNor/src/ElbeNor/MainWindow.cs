@@ -70,7 +70,7 @@ namespace ElbeNor
 
         //Editor forms
         private StudioTaxProvForms provincialForms;
-        private StudioTaxForms federalForms;
+        private ZenleRexForms federalForms;
         private AdditionInfo additionalInfoWindow;
 
         private int _retCounter;
@@ -817,15 +817,15 @@ namespace ElbeNor
                     this.provincialForms = new StudioTaxOnForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Alberta":
-                    this.provincialForms = new StudioTaxABForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexABForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "British Columbia":
                 case "Colombie-Britannique":
-                    this.provincialForms = new StudioTaxBCForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexBCForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Newfoundland and Labrador":
                 case "Terre-Neuve-et-Labrador":
-                    this.provincialForms = new StudioTaxNLForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexNLForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Prince Edward Island":
                 case "Île-du-Prince-Édouard":
@@ -833,17 +833,17 @@ namespace ElbeNor
                     break;
                 case "Nova Scotia":
                 case "Nouvelle-Écosse":
-                    this.provincialForms = new StudioTaxNSForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexNSForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "New Brunswick":
                 case "Nouveau-Brunswick":
-                    this.provincialForms = new StudioTaxNBForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexNBForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Québec":
                     this.provincialForms = new StudioTaxQCForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Manitoba":
-                    this.provincialForms = new StudioTaxMBForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexMBForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Saskatchewan":
                     this.provincialForms = new StudioTaxSKForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
@@ -856,7 +856,7 @@ namespace ElbeNor
                     this.provincialForms = new StudioTaxYTForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 case "Nunavut":
-                    this.provincialForms = new StudioTaxNUForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
+                    this.provincialForms = new ZenleRexNUForms(taxEngine, _provFormsTG, this.paperWidth, this.paperHeight);
                     break;
                 default:
                     if (propSymbol.StartsWith("Qu") && propSymbol.EndsWith("bec"))
@@ -888,7 +888,7 @@ namespace ElbeNor
             this.federalForms = new StudioTaxFedForms(taxEngine, _fedSchedTG, this.paperWidth, this.paperHeight);
             this.federalForms.InitForms();
 
-            StudioTaxForm[] forms = this.federalForms.AllForms;
+            ZenleRexForm[] forms = this.federalForms.AllForms;
 
             // Slots 0 to 3 of AllForms are the mandatory forms. They are always marked loaded and
             // listed in the explorer before the optional forms are added.
@@ -1367,7 +1367,7 @@ namespace ElbeNor
             if (federalForms.GoToForms(toForm, out newForm))
             {
                 _mainTabGroup.Select(_fedTabView);
-                StudioTaxForm form = federalForms.FindForm(toForm);
+                ZenleRexForm form = federalForms.FindForm(toForm);
                 if (form != null)
                     formDesc = form.ShortDesc;
 
@@ -1376,7 +1376,7 @@ namespace ElbeNor
             else if (provincialForms.GoToForms(toForm, out newForm))
             {
                 _mainTabGroup.Select(_provTabView);
-                StudioTaxForm form = provincialForms.FindForm(toForm);
+                ZenleRexForm form = provincialForms.FindForm(toForm);
                 if (form != null)
                     formDesc = form.ShortDesc;
 
@@ -1864,9 +1864,9 @@ namespace ElbeNor
                 {
                     this._clientErrorWindow = null;
 
-                    StudioTaxForm[] forms = this.federalForms.AllForms;
+                    ZenleRexForm[] forms = this.federalForms.AllForms;
 
-                    foreach (StudioTaxForm frm in forms)
+                    foreach (ZenleRexForm frm in forms)
                     {
                         if (frm != null && frm.changed)
                         {
@@ -1888,7 +1888,7 @@ namespace ElbeNor
 
                     forms = this.provincialForms.AllForms;
 
-                    foreach (StudioTaxForm frm in forms)
+                    foreach (ZenleRexForm frm in forms)
                     {
                         if (frm != null && frm.changed)
                         {
@@ -2973,7 +2973,7 @@ namespace ElbeNor
             if (_currentRLslip.Equals(tslip) && index == _lastRLslipIndex)
                 return;
 
-            StudioTaxDynamicFormMgr dynForms = new StudioTaxDynamicFormMgr(taxEngine, true);
+            ZenleRexDynamicFormMgr dynForms = new ZenleRexDynamicFormMgr(taxEngine, true);
             TSlipDefinitions.AddTslipDisplayInfo(dynForms, taxEngine, tslip, index);
 
             if (dynForms.FormList.Count >= 1)
@@ -3021,7 +3021,7 @@ namespace ElbeNor
             if (_currentTslip.Equals(tslip) && index == _lastTslipIndex)
                 return;
 
-            StudioTaxDynamicFormMgr dynForms = new StudioTaxDynamicFormMgr(taxEngine, true);
+            ZenleRexDynamicFormMgr dynForms = new ZenleRexDynamicFormMgr(taxEngine, true);
             TSlipDefinitions.AddTslipDisplayInfo(dynForms, taxEngine, tslip, index);
 
             if (dynForms.FormList.Count >= 1)

@@ -78,7 +78,7 @@ namespace ElbeNor
         public bool Print2DBar {get;set;}
         public bool NetfileExclYes { get; set; }
         public TaxProcessor taxProcessor {get;set;}
-        public StudioTaxForms federalForms {get;set;}
+        public ZenleRexForms federalForms {get;set;}
         public StudioTaxProvForms provincialForms {get;set;}
         #endregion
 
@@ -624,11 +624,11 @@ namespace ElbeNor
         public void ResolveQCFormList()
         {
             StringCollection c = provincialForms.PrintForms;
-            StudioTaxForm[] allforms = provincialForms.AllForms;
+            ZenleRexForm[] allforms = provincialForms.AllForms;
             int count = 0;
             foreach (String fName in c)
             {
-                foreach (StudioTaxForm form in allforms)
+                foreach (ZenleRexForm form in allforms)
                 {
                     if (form.name.Equals(fName))
                     {
@@ -661,7 +661,7 @@ namespace ElbeNor
 
             foreach (string s in c)
             {
-                foreach (StudioTaxForm form in allforms)
+                foreach (ZenleRexForm form in allforms)
                 {
                     if (form.name.Equals(s))
                     {
@@ -678,7 +678,7 @@ namespace ElbeNor
             }
             if (ForRecords)  // only Qc has condensed form.
             {
-                StudioTaxDynamicFormMgr condensedFormMgr = new StudioTaxDynamicFormMgr(taxEngine);
+                ZenleRexDynamicFormMgr condensedFormMgr = new ZenleRexDynamicFormMgr(taxEngine);
                 condensedFormMgr.GenerateAdditionalPrintInfo();
                 TSlipDefinitions.AddTslipPrintInfo_QC(condensedFormMgr, taxEngine);
                 this._condensedForms = condensedFormMgr.FormList;
@@ -710,7 +710,7 @@ namespace ElbeNor
             }
 
             StringCollection fed_forms = new StringCollection();
-            StudioTaxForm[] allforms = federalForms.AllForms;
+            ZenleRexForm[] allforms = federalForms.AllForms;
             // Records, no 2D barcode, or a netfile exclusion print the full uncondensed T1.
             // Otherwise the T1 body is replaced by condensed pages.
             if (ForRecords || !Print2DBar || NetfileExclYes)
@@ -742,7 +742,7 @@ namespace ElbeNor
                 tmpPrintList.Add(provincialForms.T1PD2);
                 tmpRows[0] = tmpRows[1] = -1;
                 idx = 2;
-                StudioTaxDynamicFormMgr condensedFormMgr = new StudioTaxDynamicFormMgr(taxEngine);
+                ZenleRexDynamicFormMgr condensedFormMgr = new ZenleRexDynamicFormMgr(taxEngine);
                 taxEngine.DisableNotification = true;
                 taxProcessor.ProcessNetfileOnlyLines();
                 // Condensed forms need the netfile-only lines. A failure while building leaves
@@ -784,7 +784,7 @@ namespace ElbeNor
             {
                 if (f.StartsWith("FS"))
                 {
-                    foreach (StudioTaxForm form in allforms)
+                    foreach (ZenleRexForm form in allforms)
                     {
                         if (form != null && form.name.Equals(f))
                         {
@@ -813,11 +813,11 @@ namespace ElbeNor
                 {
                     prov_forms = provincialForms.GetNonCondensedPrintForms(taxProcessor);
                 }
-                StudioTaxForm[] provforms = provincialForms.AllForms;
+                ZenleRexForm[] provforms = provincialForms.AllForms;
 
                 foreach (String s in prov_forms)
                 {
-                    foreach (StudioTaxForm form in provforms)
+                    foreach (ZenleRexForm form in provforms)
                     {
                         if (form.name.Equals(s))
                         {
@@ -838,7 +838,7 @@ namespace ElbeNor
             {
                 if (!f.StartsWith("FS"))
                 {
-                    foreach (StudioTaxForm form in allforms)
+                    foreach (ZenleRexForm form in allforms)
                     {
                         if (form != null && form.name.Equals(f))
                         {
@@ -859,7 +859,7 @@ namespace ElbeNor
             // Record copies end with the additional slip and info pages, each a condensed entry.
             if (ForRecords)
             {
-                StudioTaxDynamicFormMgr condensedFormMgr = new StudioTaxDynamicFormMgr(taxEngine);
+                ZenleRexDynamicFormMgr condensedFormMgr = new ZenleRexDynamicFormMgr(taxEngine);
                 condensedFormMgr.GenerateAdditionalPrintInfo();
                 TSlipDefinitions.AddTslipPrintInfo(condensedFormMgr, taxEngine);
                 this._condensedForms = condensedFormMgr.FormList;

@@ -21,14 +21,14 @@ namespace ElbeNor
 	{
 		#region Constructors
 
-        private StudioTaxForms fedForms;
-        private StudioTaxForms provForms;
+        private ZenleRexForms fedForms;
+        private ZenleRexForms provForms;
 
 		public TaxForms (IntPtr handle) : base (handle)
 		{
 		}
 
-        public TaxForms(StudioTaxForms fed, StudioTaxForms prov) : base ("TaxForms") {
+        public TaxForms(ZenleRexForms fed, ZenleRexForms prov) : base ("TaxForms") {
 			fedForms = fed;
 			provForms = prov;
 		}
@@ -145,7 +145,7 @@ namespace ElbeNor
 			}
 
 
-			StudioTaxForm[] provForm = provForms.AllForms;
+			ZenleRexForm[] provForm = provForms.AllForms;
 
 			int nbProvForm = provForm.Length;
 

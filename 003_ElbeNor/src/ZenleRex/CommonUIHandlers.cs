@@ -30,14 +30,14 @@ using ZenleRex.Forms;
 			/// </summary>
 			/// <param name="federalForms">Federal forms.</param>
 			/// <param name="provincialForms">Provincial forms.</param>
-			public void OpenUsedForms(StudioTaxForms federalForms, StudioTaxForms provincialForms)
+			public void OpenUsedForms(ZenleRexForms federalForms, ZenleRexForms provincialForms)
 			{
 				StringCollection rfCol = new StringCollection();
-				StudioTaxForm[] aForms = federalForms.AllForms;
+				ZenleRexForm[] aForms = federalForms.AllForms;
 				rfCol = federalForms.GetNonCondensedPrintForms(this.taxProcessor);
 				foreach(string strFormName in rfCol)
 				{
-					foreach(StudioTaxForm frm in aForms)
+					foreach(ZenleRexForm frm in aForms)
 					{
 						if(frm != null && !frm.loaded && frm.name.Equals(strFormName))
 						{
@@ -64,7 +64,7 @@ using ZenleRex.Forms;
 				{
 					for (int i = 0; i < max; i++)
 					{
-						StudioTaxForm frm = aForms[i];
+						ZenleRexForm frm = aForms[i];
 						if(frm != null && !frm.loaded && frm.name.Equals(strFormName))
 						{
 							provincialForms.AddForm(strFormName);
@@ -79,12 +79,12 @@ using ZenleRex.Forms;
 			/// </summary>
 			/// <param name="federalForms">Federal forms.</param>
 			/// <param name="provincialForms">Provincial forms.</param>
-			public void CloseUnusedForms(StudioTaxForms federalForms, StudioTaxForms provincialForms)
+			public void CloseUnusedForms(ZenleRexForms federalForms, ZenleRexForms provincialForms)
 			{
 				StringCollection rfCol = new StringCollection();
-				StudioTaxForm[] aForms = federalForms.AllForms;
+				ZenleRexForm[] aForms = federalForms.AllForms;
 				rfCol = federalForms.GetNonCondensedPrintForms(this.taxProcessor);
-				foreach(StudioTaxForm frm in aForms)
+				foreach(ZenleRexForm frm in aForms)
 				{
 					// A null entry passes this check but is then skipped by the null tests that
 					// follow.
@@ -121,7 +121,7 @@ using ZenleRex.Forms;
 				}
 				for (int i = 0; i < max; i++)
 				{
-					StudioTaxForm frm = aForms[i];
+					ZenleRexForm frm = aForms[i];
 					if(frm != null && (!frm.loaded || !frm.optional))
 					{
 						continue;
