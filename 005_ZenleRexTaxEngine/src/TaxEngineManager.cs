@@ -66,13 +66,20 @@ namespace ZenleRex.TaxEngine
 			id = retId;
 			foreach (DataTable tab in data.Tables)
 			{
-				tab.ColumnChanged += OnColumnChanged;
+				tab.ColumnChanging += OnColumnChanging;
 			}
 		}
 
-		void OnColumnChanged(object sender, DataColumnChangeEventArgs e)
+		/// <summary>
+		/// Records a value that changes (not one written again unchanged) for the next notices.
+		/// </summary>
+		void OnColumnChanging(object sender, DataColumnChangeEventArgs e)
 		{
 			DataTable tab = (DataTable)sender;
+			if (e.Row.RowState != DataRowState.Detached  &&  Equals(e.Row[e.Column], e.ProposedValue ?? DBNull.Value))
+			{
+				return;
+			}
 			ProcessColumnChangedEventArgs a = new ProcessColumnChangedEventArgs();
 			a.tableName = tab.TableName;
 			a.columnName = e.Column.ColumnName;
@@ -248,8 +255,8 @@ namespace ZenleRex.TaxEngine
 			if (tab.Columns[c] == null)
 			{
 				TaxDataRep.EnsureColumn(tab, c, v);
-				tab.ColumnChanged -= OnColumnChanged;
-				tab.ColumnChanged += OnColumnChanged;
+				tab.ColumnChanging -= OnColumnChanging;
+				tab.ColumnChanging += OnColumnChanging;
 			}
 			if (row < 0)
 			{
@@ -261,10 +268,7 @@ namespace ZenleRex.TaxEngine
 			}
 			DataColumn col = tab.Columns[c];
 			object val = Convert(v, col.DataType);
-			if (!tab.Rows[row][col].Equals(val))
-			{
-				tab.Rows[row][col] = val;
-			}
+			tab.Rows[row][col] = val;
 			if (t == "UserInfo"  &&  c == "Language"  &&  TaxApplication.CurrentEngineManager == this)
 			{
 				TaxApplication.SetLanguage(GetString("UserInfo", "Language"));
