@@ -104,11 +104,16 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// The folder of the last Save As; the home folder when none was saved.
+		/// The folder of the last Save As (the home folder when none was saved), ending with a
+		/// separator as callers append file names to it.
 		/// </summary>
 		public static string TaxFileSaveDir
 		{
-			get { return GetProperty(SaveDirKey) ?? Environment.GetEnvironmentVariable("HOME") ?? string.Empty; }
+			get
+			{
+				string dir = GetProperty(SaveDirKey) ?? Environment.GetEnvironmentVariable("HOME") ?? string.Empty;
+				return dir.Length == 0  ||  dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dir : dir + Path.DirectorySeparatorChar;
+			}
 			set { SetProperty(SaveDirKey, value); }
 		}
 

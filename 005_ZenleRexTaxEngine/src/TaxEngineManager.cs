@@ -71,12 +71,13 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// Records a value that changes (not one written again unchanged) for the next notices.
+		/// Records a value that changes (not one written again unchanged, nor one of a row not yet
+		/// added) for the next notices.
 		/// </summary>
 		void OnColumnChanging(object sender, DataColumnChangeEventArgs e)
 		{
 			DataTable tab = (DataTable)sender;
-			if (e.Row.RowState != DataRowState.Detached  &&  Equals(e.Row[e.Column], e.ProposedValue ?? DBNull.Value))
+			if (e.Row.RowState == DataRowState.Detached  ||  Equals(e.Row[e.Column], e.ProposedValue ?? DBNull.Value))
 			{
 				return;
 			}
@@ -246,7 +247,7 @@ namespace ZenleRex.TaxEngine
 
 		/// <summary>
 		/// Writes a value (row -1 = row 0; rows of a multi-row table are added up to
-		/// <paramref name="row"/>), then recalculates and notifies unless processing is suspended.
+		/// <paramref name="row"/>, a Seq column numbering them from 0), then recalculates and notifies unless processing is suspended.
 		/// A table or column the schema lacks is added on its first write.
 		/// </summary>
 		public void SetData(string t, string c, int row, object v)
@@ -264,7 +265,12 @@ namespace ZenleRex.TaxEngine
 			}
 			while (tab.Rows.Count <= row)
 			{
-				tab.Rows.Add(tab.NewRow());
+				DataRow r = tab.NewRow();
+				if (tab.Columns["Seq"] != null  &&  tab.Columns["Seq"].DataType == typeof(int))
+				{
+					r["Seq"] = tab.Rows.Count;
+				}
+				tab.Rows.Add(r);
 			}
 			DataColumn col = tab.Columns[c];
 			object val = Convert(v, col.DataType);
@@ -348,7 +354,8 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		public bool CanBeNegative(string t, string c)
 		{
-			return IsNumeric(t, c)  &&  (t.StartsWith("T2") || t.StartsWith("T776") || t == "T5013" || t == "UserT3");
+			return IsNumeric(t, c)  &&  (t.StartsWith("T2") || t.StartsWith("T776") || t == "T5013"
+				|| (t == "UserIncome"  &&  Array.IndexOf(new string[] { "Line122", "Line126", "Line135", "Line137", "Line139", "Line141", "Line143" }, c) >= 0));
 		}
 
 		public bool IsNumeric(string t, string c)
