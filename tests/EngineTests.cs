@@ -136,7 +136,11 @@ namespace Tests {
                 eng.SetData("UserInfo", "Language", "Francais");
                 eng.ReportError1(TaxEngineSeverity.Fatal, MSGID.UnableToOpenFile, "T4.tfd");
                 Assert.Equal("Vous pouvez encore enregistrer 3 nouvelles déclarations.", TaxEngineNLS.ErrorMessage1(MSGID.galnevanMess202, "3"));
+                var fr = new HashSet<string>();
+                foreach (MSGID id in System.Enum.GetValues(typeof(MSGID))) fr.Add(TaxEngineNLS.ErrorMessage(id));
                 eng.SetData("UserInfo", "Language", "English");
+                foreach (MSGID id in System.Enum.GetValues(typeof(MSGID)))
+                    Assert.True(TaxEngineNLS.ErrorMessage(id) != id.ToString() && !fr.Contains(TaxEngineNLS.ErrorMessage(id)), id.ToString());
             } finally {
                 TaxApplication.ProcessError -= h;
             }
