@@ -58,12 +58,16 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		public static TaxEngineManager CurrentEngineManager
 		{
+			get { return current ?? Blank; }
+		}
+
+		/// <summary>
+		/// The blank return (ID -1) that stands for no return.
+		/// </summary>
+		internal static TaxEngineManager Blank
+		{
 			get
 			{
-				if (current != null)
-				{
-					return current;
-				}
 				if (blank == null)
 				{
 					blank = new TaxEngineManager(-1);

@@ -92,11 +92,11 @@ namespace ZenleRex.TaxEngine
 
 		#region Reading and writing data
 		/// <summary>
-		/// The other open return with this id, or this one.
+		/// The open return with this id; null when none is open with it.
 		/// </summary>
 		TaxEngineManager For(int retId)
 		{
-			return retId == id ? this : TaxApplication.EngineForId(retId) ?? this;
+			return retId == id ? this : TaxApplication.EngineForId(retId);
 		}
 
 		/// <summary>
@@ -138,9 +138,12 @@ namespace ZenleRex.TaxEngine
 			return tab.Rows[row][col];
 		}
 
+		/// <summary>
+		/// A value of another open return; the empty value when no return has that id.
+		/// </summary>
 		public object GetData(int retId, string t, string c)
 		{
-			return For(retId).GetData(t, c);
+			return (For(retId) ?? TaxApplication.Blank).GetData(t, c);
 		}
 
 		public object GetPrintData(string t, string c)
@@ -207,7 +210,7 @@ namespace ZenleRex.TaxEngine
 
 		public int GetNumber(int retId, string t, string c)
 		{
-			return For(retId).GetInt(t, c);
+			return (For(retId) ?? TaxApplication.Blank).GetInt(t, c);
 		}
 
 		/// <summary>
@@ -282,14 +285,21 @@ namespace ZenleRex.TaxEngine
 			Process(t);
 		}
 
+		/// <summary>
+		/// Writes into another open return (the spouse's); nothing when no return has that id.
+		/// </summary>
 		public void SetData(int retId, string t, string c, object v)
 		{
-			For(retId).SetData(t, c, v);
+			SetData(retId, t, c, -1, v);
 		}
 
 		public void SetData(int retId, string t, string c, int row, object v)
 		{
-			For(retId).SetData(t, c, row, v);
+			TaxEngineManager e = For(retId);
+			if (e != null)
+			{
+				e.SetData(t, c, row, v);
+			}
 		}
 
 		/// <summary>
