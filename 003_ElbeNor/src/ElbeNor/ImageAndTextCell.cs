@@ -6,7 +6,7 @@ using MonoMac.AppKit;
 namespace ElbeNor
 {
 	/// <summary>
-	/// Outline-view cell showing an icon before its text (forms and returns explorers).
+	/// Outline-view cell showing an icon (NSCell.Image) before its text (forms and returns explorers).
 	/// </summary>
 	[Register ("ImageAndTextCell")]
 	public class ImageAndTextCell : NSTextFieldCell
@@ -18,7 +18,5 @@ namespace ElbeNor
 		public ImageAndTextCell (IntPtr handle) : base (handle)
 		{
 		}
-
-		public new NSImage Image { get; set; }
 	}
 }

@@ -40,6 +40,7 @@ namespace ElbeNor
 
 		public void ShowModal (NSWindow parent)
 		{
+			this.Window.Title = _withPrint ? "Print the return" : "NETFILE the return";
 			NSApplication.SharedApplication.BeginSheet (this.Window, parent);
 			NSApplication.SharedApplication.RunModalForWindow (this.Window);
 		}
