@@ -524,13 +524,18 @@ namespace MonoMac.AppKit
 		{
 			if (item == null || !expanded.Add(item))
 				return;
+			Delegate?.ItemWillExpand(new NSNotification());
 			ReloadData();
+			Delegate?.ItemDidExpand(new NSNotification());
 		}
 
 		public void CollapseItem(NSObject item)
 		{
-			if (expanded.Remove(item))
-				ReloadData();
+			if (!expanded.Remove(item))
+				return;
+			Delegate?.ItemWillCollapse(new NSNotification());
+			ReloadData();
+			Delegate?.ItemDidCollapse(new NSNotification());
 		}
 
 		public NSObject ItemAtRow(int row) { return row >= 0 && row < rows.Count ? rows[row] : null; }

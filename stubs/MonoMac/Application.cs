@@ -44,23 +44,36 @@ namespace MonoMac.AppKit
 		public static Action<NSWindow> ModalHandler;
 		public static readonly Queue<Action<NSWindow>> ModalHandlers = new Queue<Action<NSWindow>>();
 
-		public static NSApplication SharedApplication { get; private set; }
+		static NSApplication shared;
+		/// <summary>Made on first use when Init was not called (tests that build controllers without Main).</summary>
+		public static NSApplication SharedApplication { get { return shared ?? (shared = new NSApplication()); } }
 		readonly Queue<Action> posted = new Queue<Action>();
 		readonly Stack<Session> sessions = new Stack<Session>();
 		internal readonly List<NSWindow> shown = new List<NSWindow>();
-		bool stopped;
+		bool stopped, looping;
 		Thread mainThread;
 
 		class Session { public NSWindow Window; public bool Ended; public int Code = (int)NSRunResponse.Aborted; }
 
 		/// <summary>Makes a fresh application (each call starts over: no windows, no delegate).</summary>
-		public static void Init() { SharedApplication = new NSApplication(); }
+		public static void Init() { shared = new NSApplication(); }
 
 		public NSObject WeakDelegate { get; set; }
 		public NSApplicationDelegate Delegate { get { return WeakDelegate as NSApplicationDelegate; } set { WeakDelegate = value; } }
 		public NSMenu MainMenu { get; set; }
 		public bool Terminated { get; private set; }
 		public NSWindow[] Windows { get { return shown.ToArray(); } }
+		/// <summary>For tests: the first menu item of MainMenu (searched depth first) with this title.</summary>
+		public NSMenuItem FindMenuItem(string title) { return Find(MainMenu, title); }
+
+		static NSMenuItem Find(NSMenu m, string title)
+		{
+			foreach (var i in m?.Items ?? new NSMenuItem[0])
+				if ((i.Title == title ? i : Find(i.Submenu, title)) is NSMenuItem f)
+					return f;
+			return null;
+		}
+
 		public NSWindow ModalWindow { get { return sessions.Count > 0 ? sessions.Peek().Window : null; } }
 
 		/// <summary>Loads MainMenu.xib (its NSApplicationDelegate becomes the delegate), hands files named in
@@ -68,8 +81,6 @@ namespace MonoMac.AppKit
 		/// Terminate or Stop.</summary>
 		public static void Main(string[] args)
 		{
-			if (SharedApplication == null)
-				Init();
 			var app = SharedApplication;
 			app.mainThread = Thread.CurrentThread;
 			var top = NibLoader.Load("MainMenu", app);
@@ -86,6 +97,7 @@ namespace MonoMac.AppKit
 				AfterLaunch(app);
 				return;
 			}
+			app.looping = true;
 			while (true)
 			{
 				Action a;
@@ -94,24 +106,28 @@ namespace MonoMac.AppKit
 					while (app.posted.Count == 0 && !app.stopped)
 						Monitor.Wait(app.posted);
 					if (app.stopped)
+					{
+						app.looping = false;
 						return;
+					}
 					a = app.posted.Dequeue();
 				}
 				a();
 			}
 		}
 
+		// Actions for the main thread run in the run loop while it waits (no AfterLaunch), else at once.
 		internal static void Post(Action a)
 		{
-			var app = SharedApplication;
-			if (app == null) { a(); return; }
+			var app = shared;
+			if (app == null || !app.looping) { a(); return; }
 			lock (app.posted) { app.posted.Enqueue(a); Monitor.PulseAll(app.posted); }
 		}
 
 		internal static void Invoke(Action a)
 		{
-			var app = SharedApplication;
-			if (app == null || app.mainThread == null || app.mainThread == Thread.CurrentThread || app.stopped) { a(); return; }
+			var app = shared;
+			if (app == null || !app.looping || app.mainThread == Thread.CurrentThread) { a(); return; }
 			using (var done = new ManualResetEventSlim())
 			{
 				Post(() => { try { a(); } finally { done.Set(); } });
@@ -175,11 +191,6 @@ namespace MonoMac.AppKit
 		{
 			var s = sessions.FirstOrDefault(x => !x.Ended);
 			if (s != null) { s.Ended = true; s.Code = code; }
-		}
-
-		internal static bool SessionEnded(NSWindow w)
-		{
-			return SharedApplication?.sessions.FirstOrDefault(s => s.Window == w)?.Ended ?? true;
 		}
 
 		/// <summary>Sends an action by selector name: the target's method carrying [Action]/[Export] with that
@@ -261,13 +272,13 @@ namespace MonoMac.AppKit
 				return;
 			visible = true;
 			Console.WriteLine("[window] " + Title);
-			NSApplication.SharedApplication?.shown.Add(this);
+			NSApplication.SharedApplication.shown.Add(this);
 		}
 
 		internal void Hide()
 		{
 			visible = false;
-			NSApplication.SharedApplication?.shown.Remove(this);
+			NSApplication.SharedApplication.shown.Remove(this);
 		}
 
 		/// <summary>Trigger: the close button. The delegate's WindowShouldClose may veto; else Close.</summary>
@@ -318,8 +329,7 @@ namespace MonoMac.AppKit
 		{
 			Url = null;
 			Show();
-			var app = NSApplication.SharedApplication ?? new NSApplication();
-			int c = app.RunSession(this);
+			int c = NSApplication.SharedApplication.RunSession(this);
 			Hide();
 			return c >= 0 ? c : Url != null ? 1 : 0;
 		}

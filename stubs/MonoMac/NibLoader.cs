@@ -77,7 +77,7 @@ namespace MonoMac.AppKit
 		/// <summary>For tests: the object with id <paramref name="id"/> in the nib that <paramref name="owner"/> loaded.</summary>
 		public static NSObject Find(NSObject owner, string id)
 		{
-			return ids.TryGetValue(owner, out var d) && d.TryGetValue(id, out var o) ? o : null;
+			return owner != null && ids.TryGetValue(owner, out var d) && d.TryGetValue(id, out var o) ? o : null;
 		}
 
 		/// <summary>For tests: the value of property (outlet) <paramref name="name"/> of <paramref name="obj"/>, private too.</summary>
