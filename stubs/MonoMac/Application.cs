@@ -10,7 +10,22 @@
 //                    on OK, which calls StopModal). Sessions nest: a handler may start another session.
 //                    Panels: set panel.Url (OK, RunModal answers 1) or leave it null (Cancel, 0).
 //   Windows          the windows shown now (the screen); every window shown writes "[window] <title>" to stdout.
-//   Terminated       true once Terminate went through.
+//   Terminated       true once Terminate went through; ModalWindow: the window of the innermost modal session.
+//   FindMenuItem(title)  a MainMenu item, depth first.
+// Triggers (instance methods; each sends the xib's action to its target by selector name, then raises the event):
+//   NSControl.PerformClick(sender)      click: a switch/toggle/radio button changes State first; Activated
+//   NSPopUpButton.Choose(index|title)   pick an item, then action and Activated
+//   NSTextField.TypeText(text)          the user types text (the formatter may refuse it:
+//                                       DidFailToValidatePartialString); Changed
+//   NSTextField.EndEditing()            EditingEnded, then the action
+//   NSActionCell.PerformClick(sender)   a cell (e.g. a radio cell of an NSMatrix: the others turn off); Activated
+//   NSMenuItem.PerformClick()           a menu choice (a disabled item does nothing); Activated
+//   NSTableView.ClickRow(row), DoubleClickRow(row), NSControl.PerformDoubleClick()   Activated / DoubleClick
+//   NSOutlineView.SelectRow(row, false) the delegate's SelectionDidChange; ExpandItem, ReloadData ask the data
+//                                       source and show each cell (WillDisplayCell); TextAtRow(row), RowCount
+//   NSWindow.PerformClose(sender)       the delegate's WindowShouldClose may veto; else Close: WillClose, hidden
+// Lookups for tests: NSWindow.AllViews(), NSView.AllSubviews(), NibLoader.Find(owner, id),
+// NibLoader.Outlet(obj, name) (private outlets too).
 // The stand-in printer: NSPrintOperation.RunOperation appends the text drawn on each page to the file named by
 // the environment variable MONOMAC_PRINTER ("=== page N ===" line, then one line per string drawn).
 using System;
