@@ -65,8 +65,14 @@ namespace MonoMac.AppKit
 		public bool NeedsDisplay { get; set; }
 		public string ToolTip { get; set; }
 		public NSViewResizingMask AutoresizingMask { get; set; }
-		public bool WantsLayer { get { return wantsLayer; } set { wantsLayer = value; if (value && Layer == null) Layer = new CALayer { Frame = Frame }; } }
-		public CALayer Layer { get; set; }
+		CALayer layer;
+		public bool WantsLayer { get { return wantsLayer; } set { wantsLayer = value; } }
+		/// <summary>Exists once this view or a view above it wants a layer.</summary>
+		public CALayer Layer
+		{
+			get { return layer ?? (wantsLayer || Superview?.Layer != null ? layer = new CALayer { Frame = Frame } : null); }
+			set { layer = value; }
+		}
 		public void LockFocus() { }
 		public void UnlockFocus() { }
 		public void AddTrackingArea(NSTrackingArea area) { }

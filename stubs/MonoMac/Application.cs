@@ -4,6 +4,9 @@
 // Test hooks (all static on NSApplication unless said otherwise):
 //   AfterLaunch      Action<NSApplication>: called inside NSApplication.Main once FinishedLaunching is done.
 //                    When it returns, Main returns too (terminated or not); without it Main waits for Terminate/Stop.
+//                    It is not called when Stop/Terminate came during launching. What it throws goes on to
+//                    MainClass.Main (which writes a crash report and returns) and is kept in AfterLaunchError:
+//                    collect results in the hook and assert after Main returns.
 //   ModalHandlers    Queue<Action<NSWindow>>: each modal session (RunModalForWindow, NSSavePanel/NSOpenPanel.RunModal)
 //                    takes the next handler; when the queue is empty ModalHandler is used; with neither, the
 //                    session ends at once, cancelled. The handler acts inside the dialog (TypeText, PerformClick
@@ -56,6 +59,7 @@ namespace MonoMac.AppKit
 	public class NSApplication : NSResponder
 	{
 		public static Action<NSApplication> AfterLaunch;
+		public static Exception AfterLaunchError;
 		public static Action<NSWindow> ModalHandler;
 		public static readonly Queue<Action<NSWindow>> ModalHandlers = new Queue<Action<NSWindow>>();
 
@@ -65,7 +69,7 @@ namespace MonoMac.AppKit
 		readonly Queue<Action> posted = new Queue<Action>();
 		readonly Stack<Session> sessions = new Stack<Session>();
 		internal readonly List<NSWindow> shown = new List<NSWindow>();
-		bool stopped, looping;
+		bool stopped, looping, terminating;
 		Thread mainThread;
 
 		class Session { public NSWindow Window; public bool Ended; public int Code = (int)NSRunResponse.Aborted; }
@@ -107,9 +111,11 @@ namespace MonoMac.AppKit
 			app.Delegate?.FinishedLaunching(new NSNotification());
 			if (app.stopped)
 				return;
+			AfterLaunchError = null;
 			if (AfterLaunch != null)
 			{
-				AfterLaunch(app);
+				try { AfterLaunch(app); }
+				catch (Exception e) { AfterLaunchError = e; throw; }
 				return;
 			}
 			app.looping = true;
@@ -154,9 +160,12 @@ namespace MonoMac.AppKit
 		/// (the process does not exit).</summary>
 		public void Terminate(NSObject sender)
 		{
-			if (Terminated)
+			if (Terminated || terminating)
 				return;
-			var reply = Delegate?.ApplicationShouldTerminate(this) ?? NSApplicationTerminateReply.Now;
+			terminating = true;
+			NSApplicationTerminateReply reply;
+			try { reply = Delegate?.ApplicationShouldTerminate(this) ?? NSApplicationTerminateReply.Now; }
+			finally { terminating = false; }
 			if (reply != NSApplicationTerminateReply.Now)
 				return;
 			Terminated = true;
