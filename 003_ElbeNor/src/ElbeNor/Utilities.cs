@@ -23,17 +23,16 @@ namespace ElbeNor
 		}
 
 		/// <summary>
-		/// Turns a label into a link to url.
+		/// Turns a label into a link to url: shown in blue, url as its tool tip, a click opens it.
 		/// </summary>
 		public static void MakeLink(NSTextField field, string url)
 		{
-			var str = new NSMutableAttributedString(field.StringValue);
-			var range = new NSRange(0, field.StringValue.Length);
-			str.AddAttribute(NSAttributedString.LinkAttributeName, new NSUrl(url), range);
-			str.AddAttribute(NSAttributedString.ForegroundColorAttributeName, NSColor.Blue, range);
-			field.AllowsEditingTextAttributes = true;
-			field.Selectable = true;
-			field.AttributedStringValue = str;
+			field.TextColor = NSColor.Blue;
+			field.ToolTip = url;
+			field.Activated += delegate
+			{
+				System.Diagnostics.Process.Start(url);
+			};
 		}
 
 		/// <summary>
@@ -95,6 +94,7 @@ namespace ElbeNor
 
 		public DialogResult Show(NSWindow parent, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
 		{
+			NSWindow window = Window;	// loads the nib, and with it the outlets
 			DialogResult[] answers;
 			switch (buttons)
 			{
