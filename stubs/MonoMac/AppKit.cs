@@ -79,6 +79,8 @@ namespace MonoMac.AppKit
 
 		public virtual void DrawRect(RectangleF dirtyRect) { }
 		public virtual RectangleF RectForPage(int pageNumber) { return RectangleF.Empty; }
+		/// <summary>As Cocoa: a view that paginates itself answers true and its pages (Location = first, 1-based).</summary>
+		public virtual bool KnowsPageRange(ref NSRange range) { return false; }
 		public virtual RectangleF GetAlignmentRectForFrame(RectangleF frame) { return frame; }
 
 		/// <summary>All views under this one (depth first), for tests looking for a control.</summary>

@@ -30,7 +30,8 @@
 // Lookups for tests: NSWindow.AllViews(), NSView.AllSubviews(), NibLoader.Find(owner, id),
 // NibLoader.Outlet(obj, name) (private outlets too).
 // The stand-in printer: NSPrintOperation.RunOperation appends the text drawn on each page to the file named by
-// the environment variable MONOMAC_PRINTER ("=== page N ===" line, then one line per string drawn).
+// the environment variable MONOMAC_PRINTER ("=== page N ===" line, then one line per string drawn). Pages: the
+// view's KnowsPageRange when it answers true, else RectForPage(1, 2, ...) until it answers an empty rect.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -511,9 +512,10 @@ namespace MonoMac.AppKit
 		public NSPrintPanel PrintPanel { get; } = new NSPrintPanel();
 		public bool ShowsPrintPanel { get; set; } = true;
 
-		/// <summary>Asks the view for pages 1, 2, ... (RectForPage) until an empty rect, draws each page (the view
-		/// and its subviews' DrawRect, with a printing context) and appends the text drawn on it to the file named
-		/// by MONOMAC_PRINTER (nothing is written when it is unset).</summary>
+		/// <summary>Asks the view for its pages (RectForPage): those KnowsPageRange names when it answers true,
+		/// else 1, 2, ... until an empty rect (at most 1000); draws each page (the view and its subviews' DrawRect,
+		/// with a printing context) and appends the text drawn on it to the file named by MONOMAC_PRINTER (nothing
+		/// is written when it is unset).</summary>
 		public bool RunOperation()
 		{
 			var path = Environment.GetEnvironmentVariable("MONOMAC_PRINTER");
@@ -521,7 +523,9 @@ namespace MonoMac.AppKit
 			var saved = NSGraphicsContext.CurrentContext;
 			try
 			{
-				for (int n = 1; n < 10000; n++)
+				var range = new NSRange(1, 1000);
+				bool known = view.KnowsPageRange(ref range);
+				for (int n = range.Location; n < range.Location + range.Length; n++)
 				{
 					var r = view.RectForPage(n);
 					if (r.Width <= 0 || r.Height <= 0)
@@ -532,6 +536,8 @@ namespace MonoMac.AppKit
 					pages.Add(ctx.Texts);
 					NSGraphicsContext.CurrentContext = saved;
 				}
+				if (!known && pages.Count == range.Length)
+					Console.Error.WriteLine("[print] RectForPage never answered an empty rect; stopped after " + pages.Count + " pages");
 			}
 			finally
 			{
