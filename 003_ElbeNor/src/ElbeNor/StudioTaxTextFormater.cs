@@ -37,7 +37,7 @@ namespace ElbeNor
 			string upper = partialString.ToUpperInvariant ();
 			if ((_type == StudioTaxTextFormaterType.PC1 || _type == StudioTaxTextFormaterType.PC2) && IsValid (upper)) {
 				newString = upper;
-				return false;
+				return true;
 			}
 			return false;
 		}
