@@ -57,17 +57,22 @@ namespace FormCompiler
 				foreach (string f in Directory.GetFiles(dir, "*.txt"))
 					if (f != list)
 						pages[Path.GetFileNameWithoutExtension(f)] = new List<string>(File.ReadAllLines(f));
+				var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 				foreach (var pg in pages)
 				{
+					// A name that differs from another only by case (T2125p2, T2125P2) goes to a
+					// folder of its own, as build tools take such names for the same file.
+					string file = Path.Combine(seen.Add(pg.Key) ? outDir : Path.Combine(args[1], "_case", folder), pg.Key + ".tfd");
 					try
 					{
-						Compile(folder, pg.Value).SaveToFile(Path.Combine(outDir, pg.Key + ".tfd"));
+						Directory.CreateDirectory(Path.GetDirectoryName(file));
+						Compile(folder, pg.Value).SaveToFile(file);
 						n++;
 					}
 					catch (Exception ex)
 					{
 						Console.Error.WriteLine(folder + "/" + pg.Key + ": " + ex.Message);
-						File.Delete(Path.Combine(outDir, pg.Key + ".tfd"));
+						File.Delete(file);
 						errors++;
 					}
 				}
