@@ -309,7 +309,7 @@ namespace ElbeNor
         void ShowHelp(NSObject sender)
         {
             // InstallDir must end with a separator, or the help path joins into the folder name.
-            System.Diagnostics.Process.Start("file:///" + ApplicationStorage.InstallDir + "Support/WebHelp/index.htm");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ApplicationStorage.InstallDir + "Support/WebHelp/index.htm"));
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace ElbeNor
         [Action("ShowHowTo:")]
         void ShowHowTo(NSObject sender)
         {
-            System.Diagnostics.Process.Start("file:///" + ApplicationStorage.InstallDir + "Support/WebHelp/scr/How_to_....htm");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ApplicationStorage.InstallDir + "Support/WebHelp/scr/How_to_....htm"));
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace ElbeNor
         [Action("ShowTutorial:")]
         void ShowTutorial(NSObject sender)
         {
-            System.Diagnostics.Process.Start("file:///" + ApplicationStorage.InstallDir + "Support/WebHelp/scr/Tutorials.htm");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ApplicationStorage.InstallDir + "Support/WebHelp/scr/Tutorials.htm"));
         }
     }
 }

@@ -1206,25 +1206,25 @@ namespace ElbeNor
         [Action("HelpBnt:")]
         void HelpBnt(NSObject sender)
         {
-            System.Diagnostics.Process.Start("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/index.htm");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/index.htm"));
         }
 
         [Action("ToolBarHelp:")]
         void ToolBarHelp(NSObject sender)
         {
-            System.Diagnostics.Process.Start("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/index.htm");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/index.htm"));
         }
 
         [Action("TutorielsBnt:")]
         void TutorielsBnt(NSObject sender)
         {
-            System.Diagnostics.Process.Start("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/scr/Tutorials.htm"); 
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/scr/Tutorials.htm")); 
         }
 
         [Action("HowToBnt:")]
         void HowToBnt(NSObject sender)
         {
-            System.Diagnostics.Process.Start("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/scr/How_to_....htm"); 
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/scr/How_to_....htm")); 
 
         }
 #region interface
@@ -1677,13 +1677,13 @@ namespace ElbeNor
         [Action("Donate:")]
         void Donate(NSObject sender)
         {
-            System.Diagnostics.Process.Start("http://www.taxapp-donate.example/en/?page=4");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("http://www.taxapp-donate.example/en/?page=4"));
         }
 
         [Action("FaceBook:")]
         void FaceBook(NSObject sender)
         {
-            System.Diagnostics.Process.Start("https://www.facebook.com/ExampleTaxApp");
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("https://www.facebook.com/ExampleTaxApp"));
         }
 
         private void InitRecentReturns()

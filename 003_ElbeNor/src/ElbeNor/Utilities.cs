@@ -31,7 +31,7 @@ namespace ElbeNor
 			field.ToolTip = url;
 			field.Activated += delegate
 			{
-				System.Diagnostics.Process.Start(url);
+				NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl(url));
 			};
 		}
 
