@@ -3,6 +3,7 @@
 // one "key,value" line each (identification keys SIN, LNAME, FNAME, DOB, ADDR, CITY, PROV, PC; T1 lines by number).
 // It checks the SIN (Luhn), the names, the date of birth, the address and the lines 150, 260, 435 and 484 or 485,
 // and answers "OK <confirmation>" (made from a hash of the SIN and the data) or "ERRORS" then one error a line.
+// A SIN it has accepted once is refused afterwards (the return was already filed), as long as it runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ namespace NetfileService
 	public class NetfileServer
 	{
 		HttpListener listener;
+		readonly Dictionary<string, string> filed = new Dictionary<string, string>();
 
 		/// <summary>
 		/// Starts serving on 127.0.0.1:port, in the background.
@@ -53,7 +55,19 @@ namespace NetfileService
 				{
 					data = rd.ReadToEnd();
 				}
-				byte[] answer = Encoding.UTF8.GetBytes(Answer(data));
+				string text = Answer(data), sin = SinOf(data), conf;
+				lock (filed)
+				{
+					if (text.StartsWith("OK ")  &&  filed.TryGetValue(sin, out conf))
+					{
+						text = "ERRORS\nA return for SIN " + sin + " was already filed (confirmation " + conf + ")\n";
+					}
+					else if (text.StartsWith("OK "))
+					{
+						filed[sin] = text.Substring(3).Trim();
+					}
+				}
+				byte[] answer = Encoding.UTF8.GetBytes(text);
 				ctx.Response.ContentType = "text/plain; charset=utf-8";
 				ctx.Response.OutputStream.Write(answer, 0, answer.Length);
 				ctx.Response.Close();
@@ -65,15 +79,7 @@ namespace NetfileService
 		/// </summary>
 		public static string Answer(string data)
 		{
-			Dictionary<string, string> v = new Dictionary<string, string>();
-			foreach (string line in data.Split('\n'))
-			{
-				int i = line.IndexOf(',');
-				if (i > 0)
-				{
-					v[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
-				}
-			}
+			Dictionary<string, string> v = Values(data);
 			List<string> errors = new List<string>();
 			string sin = Get(v, "SIN");
 			if (!LuhnValid(sin))
@@ -106,6 +112,25 @@ namespace NetfileService
 				byte[] h = sha.ComputeHash(Encoding.UTF8.GetBytes(sin + "\n" + data));
 				return "OK " + BitConverter.ToString(h, 0, 4).Replace("-", "") + "\n";
 			}
+		}
+
+		static Dictionary<string, string> Values(string data)
+		{
+			Dictionary<string, string> v = new Dictionary<string, string>();
+			foreach (string line in data.Split('\n'))
+			{
+				int i = line.IndexOf(',');
+				if (i > 0)
+				{
+					v[line.Substring(0, i).Trim()] = line.Substring(i + 1).Trim();
+				}
+			}
+			return v;
+		}
+
+		static string SinOf(string data)
+		{
+			return Get(Values(data), "SIN");
 		}
 
 		static string Get(Dictionary<string, string> v, string key)
