@@ -1,0 +1,111 @@
+using Xunit;
+using ZenleRex.TaxEngine;
+
+namespace Tests {
+    // The 2013 federal return, against figures worked by hand from the 2013 rates and amounts.
+    public class FederalTests {
+        static int nextSin = 200000000;
+
+        static TaxEngineManager NewReturn(string dob) {
+            TaxEngineManager eng = TaxApplication.NewReturn(true);
+            new TaxFormProcessor(eng, eng.ID);
+            eng.SetData("UserInfo", "SIN", ++nextSin);
+            eng.SetData("UserInfo", "ResDec31", "Ontario");
+            eng.SetData("UserInfo", "DateOfBirth", dob);
+            return eng;
+        }
+
+        static void Near(double expected, double actual) {
+            Assert.InRange(actual, expected - 0.015, expected + 0.015);
+        }
+
+        [Fact]
+        public void EmployeeRefundWithRrspWithinLimitAndMedicalOverTheFlatThreshold() {
+            TaxEngineManager eng = NewReturn("19800101");
+            eng.StartTransaction();
+            eng.SetData("T4", "Line14", 0, 80000.0);
+            eng.SetData("T4", "Line16", 0, 2356.20);
+            eng.SetData("T4", "Line18", 0, 891.12);
+            eng.SetData("T4", "Line22", 0, 16000.0);
+            eng.SetData("RRSP1Details", "Amount", 0, 8000.0);
+            eng.SetData("UserSchedule7", "Limit", 5000.0);
+            eng.SetData("UserSchedule7", "Line10", 8000.0);
+            eng.SetData("UserFederalTax", "Line330_O", 2500.0);
+            eng.CommitTransaction();
+            Near(80000, eng.GetValue("UserIncome", "Line150"));
+            Near(5000, eng.GetValue("UserNetIncome", "Line208"));       // capped at the limit
+            Near(3000, eng.GetValue("UserSchedule7", "Line13"));        // carried forward
+            Near(75000, eng.GetValue("UserNetIncome", "Line236"));
+            Near(75000, eng.GetValue("UserTaxableIncome", "Line260"));
+            Near(348, eng.GetValue("UserFederalTax", "Line332"));       // 2,500 - 2,152 (3% would be 2,250)
+            // 11,038 + 2,356.20 + 891.12 + 1,117 + 348
+            Near(15750.32, eng.GetValue("UserFederalTax", "Line335"));
+            Near(13450.73, eng.GetValue("UserNetFederalTax", "Line404"));
+            Near(11088.18, eng.GetValue("UserNetFederalTax", "Line420"));
+            Near(4911.82, eng.GetValue("UserTaxResult", "Line484"));
+            Assert.Equal(0.0, eng.GetValue("UserTaxResult", "Line485"));
+            Assert.Equal(0.0, eng.GetValue("UserTaxResult", "Line448") + eng.GetValue("UserTaxResult", "Line450"));
+        }
+
+        [Fact]
+        public void RetireeAgeAndPensionAmountsMedicalAtThreePercentAndDonationsBalanceOwing() {
+            TaxEngineManager eng = NewReturn("19450301");
+            eng.StartTransaction();
+            eng.SetData("UserT4AOAS", "Line18", 0, 6600.0);
+            eng.SetData("UserT4AP", "Line20", 0, 8000.0);
+            eng.SetData("UserT4A", "Line16", 0, 30000.0);
+            eng.SetData("UserT4A", "Line22", 0, 3000.0);
+            eng.SetData("UserFederalTax", "Line330_O", 3000.0);
+            eng.SetData("S9Details", "Amount", 0, 1100.0);
+            eng.SetData("UserSchedule9", "ToNextY", 100.0);
+            eng.CommitTransaction();
+            Near(44600, eng.GetValue("UserIncome", "Line150"));
+            Near(30000, eng.GetValue("UserIncome", "Line115"));
+            Near(5348.30, eng.GetValue("UserFederalTax", "Line301"));   // 6,854 - 15% of (44,600 - 34,562)
+            Near(2000, eng.GetValue("UserFederalTax", "Line314"));
+            Near(1662, eng.GetValue("UserFederalTax", "Line332"));      // 3,000 - 3% of 44,600
+            Near(1000, eng.GetValue("UserSchedule9", "Claim"));
+            Near(262, eng.GetValue("UserFederalTax", "Line349"));       // 15% of 200 + 29% of 800
+            // 6,762.73 - (15% of 20,048.30 + 262)
+            Near(3493.48, eng.GetValue("UserNetFederalTax", "Line420"));
+            Near(493.48, eng.GetValue("UserTaxResult", "Line485"));
+            Assert.Equal(0.0, eng.GetValue("UserTaxResult", "Line484"));
+        }
+
+        [Fact]
+        public void PensionSplitBetweenLinkedSpousesMovesIncomeTaxAndCredits() {
+            TaxEngineManager a = NewReturn("19430101");
+            TaxEngineManager b = TaxApplication.EngineForId(a.NewSpouseReturn());
+            new TaxFormProcessor(b, b.ID);
+            b.SetData("UserInfo", "SIN", ++nextSin);
+            b.SetData("UserInfo", "ResDec31", "Ontario");
+            b.SetData("UserInfo", "DateOfBirth", "19450101");
+            b.SetData("UserInfo", "MaritalStatus", "1");
+            a.StartTransaction();
+            a.SetData("UserInfo", "MaritalStatus", "1");
+            a.SetData("UserT4A", "Line16", 0, 60000.0);
+            a.SetData("UserT4A", "Line22", 0, 10000.0);
+            a.SetData("T1032", "L6802", 60000.0);
+            a.SetData("T1032", "L6804_1", 10000.0);
+            a.SetData("T1032", "LSp", "Yes");
+            a.CommitTransaction();
+            // no split: all the income, tax and the spouse amount on the pensioner's return
+            Near(11038, a.GetValue("UserFederalTax", "Line303"));
+            Near(3916.42, a.GetValue("UserTaxResult", "Line484"));
+            Assert.Equal(0.0, b.GetValue("UserTaxResult", "Line484"));
+
+            a.SetData("T1032", "LSplit", "Yes");
+            foreach (TaxEngineManager e in new[] { a, b }) {
+                Near(30000, e.GetValue("UserNetIncome", "Line236"));
+                Near(0, e.GetValue("UserFederalTax", "Line303"));
+                Near(6854, e.GetValue("UserFederalTax", "Line301"));
+                Near(2000, e.GetValue("UserFederalTax", "Line314"));
+                Near(5000, e.GetValue("UserTaxResult", "Line437"));
+                Near(1516.20, e.GetValue("UserNetFederalTax", "Line420"));
+                Near(3483.80, e.GetValue("UserTaxResult", "Line484"));
+            }
+            Near(30000, a.GetValue("UserNetIncome", "Line210"));
+            Near(30000, b.GetValue("UserIncome", "Line116"));
+        }
+    }
+}
