@@ -23,6 +23,9 @@ namespace FormCompiler
 	///   Button X,Y "English" ["French"] link=KEY [Table.Column] [fn=..]
 	///   Line X,Y X2,Y2   Rect X,Y X2,Y2
 	///   Group ROLE|Table.Column ... End          a TaxFormCRAPrintElm holding the lines between
+	///   Amt Y "label" Table.Column ..., Field Y "label" Table.Column ..., YesNo Y "label" Table.Column
+	///                                            a row: label at the left, then an amount line
+	///                                            (x 1050), a text field (x 420) or boxes Yes and No
 	/// Any other key=value is handed to Read under that name (e.g. MaxLength=9, OPTS=9).
 	/// list.txt in a folder names blank titled pages, one a line: "file.tfd | English | French".
 	/// </summary>
@@ -87,9 +90,8 @@ namespace FormCompiler
 			var col = new TaxComponentWinCollection(fed, 1275, 1650);
 			List<TaxFormComponent> group = null;
 			string role = null;
-			foreach (string raw in lines)
+			foreach (string line in Expand(lines))
 			{
-				string line = raw.Trim();
 				if (line.Length == 0 || line.StartsWith("#")) continue;
 				var v = Parse(line, out string type, out List<string> texts, out List<string> points);
 				if (type == "Page")
@@ -127,6 +129,31 @@ namespace FormCompiler
 				}
 			}
 			return col;
+		}
+
+		/// <summary>
+		/// The shorthand rows: "Amt Y "label" Table.Column ..." is a label and an amount line on one
+		/// row, "Field" the same with a text field, "YesNo" a label and two check boxes Yes and No.
+		/// </summary>
+		static IEnumerable<string> Expand(List<string> lines)
+		{
+			foreach (string raw in lines)
+			{
+				string line = raw.Trim();
+				Match m = Regex.Match(line, "^(Amt|Field|YesNo) (\\d+) (\"[^\"]*\") ?(.*)$");
+				if (!m.Success) { yield return line; continue; }
+				string y = m.Groups[2].Value, rest = m.Groups[4].Value;
+				yield return "Label 60," + y + " " + m.Groups[3].Value;
+				if (m.Groups[1].Value == "Amt") yield return "Input 1050," + y + " " + rest;
+				else if (m.Groups[1].Value == "Field") yield return "Text 420," + y + " " + rest;
+				else
+				{
+					yield return "Check 900," + y + " name=Yes " + rest;
+					yield return "Label 925," + y + " \"Yes / Oui\"";
+					yield return "Check 1050," + y + " name=No " + rest;
+					yield return "Label 1075," + y + " \"No / Non\"";
+				}
+			}
 		}
 
 		static TaxFormComponent Make(string type, string line)
