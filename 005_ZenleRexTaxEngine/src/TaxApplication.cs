@@ -116,7 +116,8 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// Opens a return of a file; its id. It becomes current through <see cref="Activate"/>.
+		/// Opens the return stored in a file under the user's SIN; its id. It becomes current
+		/// through <see cref="Activate"/>.
 		/// </summary>
 		public static int Load(SQLiteDbDriver db, UserId user)
 		{
@@ -125,12 +126,21 @@ namespace ZenleRex.TaxEngine
 				ProcessStartLoading(null, db.FilePath);
 			}
 			TaxEngineManager e = CreateReturn();
-			e.SuspendProcessing(true);
-			e.SetData("UserInfo", "SIN", user.SIN);
-			e.SuspendProcessing(false);
-			if (ProcessEndLoading != null)
+			try
 			{
-				ProcessEndLoading(null);
+				e.Load(db, user.SIN);
+			}
+			catch
+			{
+				returns.Remove(e);
+				throw;
+			}
+			finally
+			{
+				if (ProcessEndLoading != null)
+				{
+					ProcessEndLoading(null);
+				}
 			}
 			return e.ID;
 		}

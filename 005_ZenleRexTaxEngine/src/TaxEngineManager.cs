@@ -49,6 +49,9 @@ namespace ZenleRex.TaxEngine
 		int transactions;
 		bool dataSaved = true;
 		string fileName = string.Empty;
+		string password = string.Empty;
+		SQLiteDbDriver db;
+		int savedSin;
 		TaxEngineManager spouse;
 		bool linked;
 		List<ProcessColumnChangedEventArgs> changes = new List<ProcessColumnChangedEventArgs>();
@@ -589,7 +592,14 @@ namespace ZenleRex.TaxEngine
 			return fileName;
 		}
 
-		public string Password { get; set; }
+		/// <summary>
+		/// The password of the return's file; "" for none. A change applies at the next Save As.
+		/// </summary>
+		public string Password
+		{
+			get { return password; }
+			set { password = value ?? string.Empty; }
+		}
 
 		public int NumberOfReturns()
 		{
@@ -597,10 +607,11 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// Closes the return: it leaves the open returns and gets id -1.
+		/// Closes the return and its file: it leaves the open returns and gets id -1.
 		/// </summary>
 		public void Close()
 		{
+			CloseDb();
 			if (spouse != null  &&  spouse.spouse == this)
 			{
 				spouse.spouse = null;
@@ -610,25 +621,71 @@ namespace ZenleRex.TaxEngine
 			id = -1;
 		}
 
+		/// <summary>
+		/// Closes the connection to the return's file; a later Save opens it again.
+		/// </summary>
 		public void CloseDb()
 		{
+			if (db != null)
+			{
+				db.Close();
+			}
 		}
 
 		public void CloseDriverDb()
 		{
+			CloseDb();
 		}
 
 		/// <summary>
-		/// Saves to the return's file (the return-file work writes the data).
+		/// Writes the return to its file, in place of what was stored for it; throws when the
+		/// return has no file or the write fails.
 		/// </summary>
 		public void Save()
 		{
+			if (db == null)
+			{
+				throw new InvalidOperationException("The return has no file");
+			}
+			WriteTo(db, savedSin);
+		}
+
+		/// <summary>
+		/// Writes the return into a file (a new one, or the one of the linked return) that becomes
+		/// the return's file.
+		/// </summary>
+		public void SaveAsToDb(SQLiteDbDriver db)
+		{
+			WriteTo(db, SIN);
+			this.db = db;
+			fileName = db.FilePath;
+			Password = db.Password;
+		}
+
+		void WriteTo(SQLiteDbDriver file, int oldSin)
+		{
+			int sin = SIN;
+			file.WriteReturn(oldSin, sin, ReturnData.Write(data, fedForms, provForms));
+			savedSin = sin;
 			dataSaved = true;
 		}
 
-		public void SaveAsToDb(SQLiteDbDriver db)
+		/// <summary>
+		/// Loads the return stored in a file under this SIN; the file becomes the return's file.
+		/// </summary>
+		internal void Load(SQLiteDbDriver file, int sin)
 		{
-			fileName = db.FilePath;
+			ReturnData.Read(file.ReadReturn(sin), data, fedForms, provForms);
+			foreach (DataTable tab in data.Tables)
+			{
+				tab.ColumnChanging -= OnColumnChanging;
+				tab.ColumnChanging += OnColumnChanging;
+			}
+			changes.Clear();
+			db = file;
+			fileName = file.FilePath;
+			Password = file.Password;
+			savedSin = sin;
 			dataSaved = true;
 		}
 
@@ -656,14 +713,73 @@ namespace ZenleRex.TaxEngine
 		public void RemoveFileFromHistory()
 		{
 			fileName = string.Empty;
+			db = null;
 		}
 
+		/// <summary>
+		/// What a new return takes from last year's: "Table column ..." copies the columns of every
+		/// row, "from>to" into another column.
+		/// </summary>
+		static readonly string[] lastYearData = {
+			"UserInfo Title FirstName Initial LastName SIN DateOfBirth Language MaritalStatus CareOf AptNumb StreetNo StreetNumb"
+				+ " StreetName PoBox RR City ProvTerr PostalCode PhoneHome PhoneWork PhExt ResDec31 ResCur ResSelf Citizen"
+				+ " ElectionsCanada GSTCredit SpouseFirstName SpouseLastName SpouseSIN SpouseDOB SpouseSelfEmployed ThemeCL",
+			"Dependant fname lname dob relat sin_d infirm infdesc addr child",
+			"UserSchedule9 ToNextY>FromLastY" };
+
+		/// <summary>
+		/// Fills the return with the identification and carry-forward amounts of the first return of
+		/// last year's file; throws Exception("PASSWORD") for a file with another password, and
+		/// when the file is not last year's.
+		/// </summary>
 		public void ImportFromLastYear(string file, string password)
 		{
+			SQLiteDbDriver last = new SQLiteDbDriver(file, password);
+			try
+			{
+				last.Open();
+				if (last.TaxYear != (TAX_YEAR - 1).ToString())
+				{
+					throw new Exception("Not a " + (TAX_YEAR - 1) + " return file: " + file);
+				}
+				List<UserId> users = last.ListUsers(null);
+				if (users.Count == 0)
+				{
+					throw new Exception("No return in " + file);
+				}
+				TaxDataRep old = new TaxDataRep();
+				ReturnData.Read(last.ReadReturn(users[0].SIN), old, new StringCollection(), new StringCollection());
+				StartTransaction();
+				foreach (string line in lastYearData)
+				{
+					string[] cols = line.Split(' ');
+					DataTable tab = old.Tables[cols[0]];
+					for (int r = 0; r < tab.Rows.Count; r++)
+					{
+						for (int i = 1; i < cols.Length; i++)
+						{
+							string[] names = cols[i].Split('>');
+							if (tab.Columns[names[0]] != null  &&  !tab.Rows[r].IsNull(names[0]))
+							{
+								SetData(cols[0], names[names.Length - 1], r, tab.Rows[r][names[0]]);
+							}
+						}
+					}
+				}
+				CommitTransaction();
+			}
+			finally
+			{
+				last.Close();
+			}
 		}
 
+		/// <summary>
+		/// Recalculates the return with its processor, rebuilt for a new province.
+		/// </summary>
 		public void ReInitIODbFromMemory()
 		{
+			Process(null);
 		}
 
 		/// <summary>
