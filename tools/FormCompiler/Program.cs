@@ -26,11 +26,13 @@ namespace FormCompiler
 	///   Amt Y "label" Table.Column ..., Field Y "label" Table.Column ..., YesNo Y "label" Table.Column
 	///                                            a row: label at the left, then an amount line
 	///                                            (x 1050), a text field (x 420) or boxes Yes and No
+	///   Include Folder/name                      the lines of another layout (forms/Folder/name.txt)
 	/// Any other key=value is handed to Read under that name (e.g. MaxLength=9, OPTS=9).
 	/// list.txt in a folder names blank titled pages, one a line: "file.tfd | English | French".
 	/// </summary>
 	public static class Program
 	{
+		static string root;
 		static readonly Dictionary<string, Func<TaxFormComponent>> Types = new Dictionary<string, Func<TaxFormComponent>> {
 			{ "Label", () => new TaxFormLabel() }, { "Input", () => new TaxFormInputLine() },
 			{ "Text", () => new TaxFormText() }, { "Check", () => new CheckBox() },
@@ -44,8 +46,10 @@ namespace FormCompiler
 		public static int Main(string[] args)
 		{
 			int n = 0, errors = 0;
+			root = args[0];
 			foreach (string dir in Directory.GetDirectories(args[0]))
 			{
+				if (Path.GetFileName(dir).StartsWith("_")) continue; // parts that layouts include
 				string folder = Path.GetFileName(dir), outDir = Path.Combine(args[1], folder);
 				Directory.CreateDirectory(outDir);
 				var pages = new Dictionary<string, List<string>>();
@@ -69,7 +73,7 @@ namespace FormCompiler
 					try
 					{
 						Directory.CreateDirectory(Path.GetDirectoryName(file));
-						Compile(folder, pg.Value).SaveToFile(file);
+						Compile(folder, pg.Key, pg.Value).SaveToFile(file);
 						n++;
 					}
 					catch (Exception ex)
@@ -84,9 +88,10 @@ namespace FormCompiler
 			return errors == 0 ? 0 : 1;
 		}
 
-		static TaxComponentWinCollection Compile(string folder, List<string> lines)
+		static TaxComponentWinCollection Compile(string folder, string name, List<string> lines)
 		{
-			bool fed = folder == "Federal";
+			// The T1 pages, summaries and federal schedules of a province's folder are federal forms.
+			bool fed = folder == "Federal" || Regex.IsMatch(name, "^(T1Gen|5005-|summary)");
 			var col = new TaxComponentWinCollection(fed, 1275, 1650);
 			List<TaxFormComponent> group = null;
 			string role = null;
@@ -140,6 +145,12 @@ namespace FormCompiler
 			foreach (string raw in lines)
 			{
 				string line = raw.Trim();
+				if (line.StartsWith("Include "))
+				{
+					foreach (string l in Expand(new List<string>(File.ReadAllLines(Path.Combine(root, line.Substring(8).Trim() + ".txt")))))
+						yield return l;
+					continue;
+				}
 				Match m = Regex.Match(line, "^(Amt|Field|YesNo) (\\d+) (\"[^\"]*\") ?(.*)$");
 				if (!m.Success) { yield return line; continue; }
 				string y = m.Groups[2].Value, rest = m.Groups[4].Value;
