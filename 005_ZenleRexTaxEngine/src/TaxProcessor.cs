@@ -73,50 +73,6 @@ namespace ZenleRex.TaxEngine
 			}
 		}
 
-		public virtual string GenBarCodeData()
-		{
-			return string.Empty;
-		}
-
-		public virtual string GenBarCodeDataForSFD(bool first)
-		{
-			return string.Empty;
-		}
-
-		public virtual int SFDBarCodeCount
-		{
-			get { return 0; }
-		}
-
-		public virtual bool canGenBarCode()
-		{
-			return false;
-		}
-
-		/// <summary>
-		/// Adds the lines only NETFILE needs; <see cref="PostProcessNetfile"/> removes them.
-		/// </summary>
-		public virtual void ProcessNetfileOnlyLines()
-		{
-		}
-
-		public virtual void PostProcessNetfile()
-		{
-		}
-
-		/// <summary>
-		/// The errors that stop the return from being filed by NETFILE.
-		/// </summary>
-		public virtual StringCollection ValidateForNetfile(bool isQuebec)
-		{
-			return new StringCollection();
-		}
-
-		public virtual StringCollection GetNetfileWarnings()
-		{
-			return new StringCollection();
-		}
-
 		/// <summary>
 		/// The provincial NETFILE/print mapping table (columns Table, Field, Col, TabOv, Type) of
 		/// the return's province, from the engine's ProvNetFile.txt (rows of "*" go to every province).
