@@ -45,6 +45,13 @@ namespace Tests {
             Near(4911.82, eng.GetValue("UserTaxResult", "Line484"));
             Assert.Equal(0.0, eng.GetValue("UserTaxResult", "Line485"));
             Assert.Equal(0.0, eng.GetValue("UserTaxResult", "Line448") + eng.GetValue("UserTaxResult", "Line450"));
+
+            // a Québec resident: EI at the Québec rate, the excess paid back, and the 16.5% abatement
+            eng.SetData("UserInfo", "ResDec31", "Québec");
+            Near(720.48, eng.GetValue("UserFederalTax", "Line312"));
+            Near(170.64, eng.GetValue("UserTaxResult", "Line450"));
+            Assert.True(eng.GetValue("UserTaxResult", "Line440") > 1800);
+            Near(0.165 * eng.GetValue("UserNetFederalTax", "Line406"), eng.GetValue("UserTaxResult", "Line440"));
         }
 
         [Fact]

@@ -248,7 +248,10 @@ namespace ZenleRex.TaxEngine
 			get { return ProvSymbol == "QC"; }
 		}
 
-		TaxEngineManager Spouse
+		/// <summary>
+		/// The linked spouse's return; null when the return is not linked.
+		/// </summary>
+		protected TaxEngineManager Spouse
 		{
 			get { return engine.IsLinkedReturns ? engine.SpouseEngineMgr : null; }
 		}
@@ -272,7 +275,7 @@ namespace ZenleRex.TaxEngine
 		/// True when this return claims the amounts for the children shared with a linked spouse:
 		/// the spouse with the higher net income claims them.
 		/// </summary>
-		bool ClaimsChildren
+		protected bool ClaimsChildren
 		{
 			get
 			{
@@ -303,9 +306,10 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// The pensioner's T1032: line A (L6802, eligible pension income), C (L_C), the elected
-		/// split E (L_E: half of C unless L_E_1 = "Yes" keeps the amount entered, at most half of C),
-		/// line M (L6804, tax deducted) and the tax that goes with the split (L_N).
+		/// The T1032 of the pensioner (or of a receiving spouse whose return is not linked): line A
+		/// (L6802, eligible pension income, or the sum of its parts), C (L_C), the elected split E
+		/// (L_E: the pensioner's is half of C unless L_E_1 = "Yes" keeps the amount entered; at most
+		/// half of C), line M (L6804, tax deducted) and the tax that goes with the split (L_N).
 		/// </summary>
 		void SplitPension()
 		{
@@ -319,7 +323,8 @@ namespace ZenleRex.TaxEngine
 				a = Total("T1032", "L6802", "L6802_1", "L6802_2", "L6802_3", "L6802_4", "L6802_5", "L6802_6");
 			}
 			Put("T1032", "L_C", a);
-			double e = Yes("T1032", "L_E_1")  ||  !Yes("T1032", "LSp") ? Math.Min(Pos(V("T1032", "L_E")), a / 2) : a / 2;
+			double e = Yes("T1032", "L_E_1")  ||  !Yes("T1032", "LSp") ? Pos(V("T1032", "L_E")) : a / 2;
+			e = a > 0 ? Math.Min(e, a / 2) : e;
 			Put("T1032", "L_E", e);
 			double m = Pos(V("T1032", "L6804_1") - V("T1032", "L6804_2") + V("T1032", "L6804_3"));
 			Put("T1032", "L6804", m);
