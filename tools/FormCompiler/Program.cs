@@ -25,7 +25,8 @@ namespace FormCompiler
 	///   Group ROLE|Table.Column ... End          a TaxFormCRAPrintElm holding the lines between
 	///   Amt Y "label" Table.Column ..., Field Y "label" Table.Column ..., YesNo Y "label" Table.Column
 	///                                            a row: label at the left, then an amount line
-	///                                            (x 1050), a text field (x 420) or boxes Yes and No
+	///                                            (x 1050), a text field (x 420) or boxes Yes and No;
+	///   PLine Y "label" Table.Column             the same as Amt, printed, in a Group bound to the column
 	///   Include Folder/name                      the lines of another layout (forms/Folder/name.txt)
 	/// Any other key=value is handed to Read under that name (e.g. MaxLength=9, OPTS=9).
 	/// list.txt in a folder names blank titled pages, one a line: "file.tfd | English | French".
@@ -151,11 +152,13 @@ namespace FormCompiler
 						yield return l;
 					continue;
 				}
-				Match m = Regex.Match(line, "^(Amt|Field|YesNo) (\\d+) (\"[^\"]*\") ?(.*)$");
+				Match m = Regex.Match(line, "^(Amt|Field|YesNo|PLine) (\\d+) (\"[^\"]*\") ?(.*)$");
 				if (!m.Success) { yield return line; continue; }
 				string y = m.Groups[2].Value, rest = m.Groups[4].Value;
+				if (m.Groups[1].Value == "PLine") yield return "Group " + rest.Split(' ')[0];
 				yield return "Label 60," + y + " " + m.Groups[3].Value;
 				if (m.Groups[1].Value == "Amt") yield return "Input 1050," + y + " " + rest;
+				else if (m.Groups[1].Value == "PLine") { yield return "Input 1050," + y + " ft=out " + rest; yield return "End"; }
 				else if (m.Groups[1].Value == "Field") yield return "Text 420," + y + " " + rest;
 				else
 				{
