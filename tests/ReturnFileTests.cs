@@ -125,6 +125,7 @@ namespace Tests {
             TaxEngineManager eng = NewReturn(255555555, "Ann");
             eng.SetData("Dependant", "fname", 0, "Tom");
             eng.SetData("UserSchedule9", "ToNextY", 480.0);
+            eng.SetData("UserSchedule7", "Line13", 1500.0);
             eng.SetData("UserIncome", "Line104", 1000.0);
             TaxEngineManager.TAX_YEAR = 2012;
             TaxEngineManager.TAX_YEARST = "2012";
@@ -146,6 +147,7 @@ namespace Tests {
             Assert.Equal("Ann Kovacs", eng.ReturnName);
             Assert.Equal("Tom", eng.GetString("Dependant", "fname", 0));
             Assert.Equal(480.0, eng.GetValue("UserSchedule9", "FromLastY"));
+            Assert.Equal(1500.0, eng.GetValue("UserSchedule7", "Line1"));
             Assert.Equal(0.0, eng.GetValue("UserIncome", "Line104"));
             eng.Close();
         }

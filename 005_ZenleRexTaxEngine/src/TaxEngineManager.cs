@@ -725,6 +725,7 @@ namespace ZenleRex.TaxEngine
 				+ " StreetName PoBox RR City ProvTerr PostalCode PhoneHome PhoneWork PhExt ResDec31 ResCur ResSelf Citizen"
 				+ " ElectionsCanada GSTCredit SpouseFirstName SpouseLastName SpouseSIN SpouseDOB SpouseSelfEmployed ThemeCL",
 			"Dependant fname lname dob relat sin_d infirm infdesc addr child",
+			"UserSchedule7 Line13>Line1",
 			"UserSchedule9 ToNextY>FromLastY" };
 
 		/// <summary>
@@ -750,23 +751,29 @@ namespace ZenleRex.TaxEngine
 				TaxDataRep old = new TaxDataRep();
 				ReturnData.Read(last.ReadReturn(users[0].SIN), old, new StringCollection(), new StringCollection());
 				StartTransaction();
-				foreach (string line in lastYearData)
+				try
 				{
-					string[] cols = line.Split(' ');
-					DataTable tab = old.Tables[cols[0]];
-					for (int r = 0; r < tab.Rows.Count; r++)
+					foreach (string line in lastYearData)
 					{
-						for (int i = 1; i < cols.Length; i++)
+						string[] cols = line.Split(' ');
+						DataTable tab = old.Tables[cols[0]];
+						for (int r = 0; r < tab.Rows.Count; r++)
 						{
-							string[] names = cols[i].Split('>');
-							if (tab.Columns[names[0]] != null  &&  !tab.Rows[r].IsNull(names[0]))
+							for (int i = 1; i < cols.Length; i++)
 							{
-								SetData(cols[0], names[names.Length - 1], r, tab.Rows[r][names[0]]);
+								string[] names = cols[i].Split('>');
+								if (tab.Columns[names[0]] != null  &&  !tab.Rows[r].IsNull(names[0]))
+								{
+									SetData(cols[0], names[names.Length - 1], r, tab.Rows[r][names[0]]);
+								}
 							}
 						}
 					}
 				}
-				CommitTransaction();
+				finally
+				{
+					CommitTransaction();
+				}
 			}
 			finally
 			{
