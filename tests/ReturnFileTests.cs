@@ -89,6 +89,10 @@ namespace Tests {
             Assert.Equal(300.0, eng.GetValue("T4", "Line14", 1));
             Assert.Equal("x", eng.GetString("BuiltAtRunTime", "Extra"));
             Assert.True(eng.GetFedForms().Contains("FT2209"));
+            // TaxReturnsMgr builds the processor (Loading) after the open: its computed values are no change to save.
+            eng.Loading = true;
+            eng.SetData("UserNetIncome", "Line236", 1.0);
+            eng.Loading = false;
             Assert.True(eng.IsLinkedReturns && eng.DataSaved);
             Assert.Equal("Bob", eng.SpouseEngineMgr.GetString("UserInfo", "FirstName"));
             Assert.Equal(path, eng.FileName(eng.ReturnName));

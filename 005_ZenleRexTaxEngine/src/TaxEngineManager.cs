@@ -75,7 +75,7 @@ namespace ZenleRex.TaxEngine
 
 		/// <summary>
 		/// Records a value that changes (not one written again unchanged, nor one of a row not yet
-		/// added) for the next notices.
+		/// added) for the next notices; it is a change to save unless a processor is being built.
 		/// </summary>
 		void OnColumnChanging(object sender, DataColumnChangeEventArgs e)
 		{
@@ -90,7 +90,7 @@ namespace ZenleRex.TaxEngine
 			a.row = TaxDataRep.IsMulti(tab) ? tab.Rows.IndexOf(e.Row) : -1;
 			a.newValue = e.ProposedValue;
 			changes.Add(a);
-			dataSaved = false;
+			dataSaved = dataSaved  &&  Loading;
 		}
 
 		#region Reading and writing data
