@@ -1,13 +1,23 @@
+using System;
+using System.Collections.Generic;
 using Xunit;
 using ZenleRex.TaxEngine;
 
 namespace Tests {
     // The 2013 federal return, against figures worked by hand from the 2013 rates and amounts.
-    public class FederalTests {
+    public class FederalTests : IDisposable {
         static int nextSin = 200000000;
+        readonly List<int> opened = new List<int>();
 
-        static TaxEngineManager NewReturn(string dob) {
+        // The returns of a test are closed after it, so no later test finds one current.
+        public void Dispose() {
+            foreach (int id in opened)
+                TaxApplication.RemoveReturnById(id);
+        }
+
+        TaxEngineManager NewReturn(string dob) {
             TaxEngineManager eng = TaxApplication.NewReturn(true);
+            opened.Add(eng.ID);
             new TaxFormProcessor(eng, eng.ID);
             eng.SetData("UserInfo", "SIN", ++nextSin);
             eng.SetData("UserInfo", "ResDec31", "Ontario");
@@ -83,6 +93,7 @@ namespace Tests {
         public void PensionSplitBetweenLinkedSpousesMovesIncomeTaxAndCredits() {
             TaxEngineManager a = NewReturn("19430101");
             TaxEngineManager b = TaxApplication.EngineForId(a.NewSpouseReturn());
+            opened.Add(b.ID);
             new TaxFormProcessor(b, b.ID);
             b.SetData("UserInfo", "SIN", ++nextSin);
             b.SetData("UserInfo", "ResDec31", "Ontario");
@@ -96,15 +107,17 @@ namespace Tests {
             a.SetData("T1032", "L6804_1", 10000.0);
             a.SetData("T1032", "LSp", "Yes");
             a.CommitTransaction();
-            // no split: all the income, tax and the spouse amount on the pensioner's return
+            // no split: all the income, tax, the spouse amount and the spouse's unused age amount
+            // (Schedule 2) on the pensioner's return
             Near(11038, a.GetValue("UserFederalTax", "Line303"));
-            Near(3916.42, a.GetValue("UserTaxResult", "Line484"));
+            Near(6854, a.GetValue("UserFederalTax", "Line326"));
+            Near(4944.52, a.GetValue("UserTaxResult", "Line484"));
             Assert.Equal(0.0, b.GetValue("UserTaxResult", "Line484"));
 
             a.SetData("T1032", "LSplit", "Yes");
             foreach (TaxEngineManager e in new[] { a, b }) {
                 Near(30000, e.GetValue("UserNetIncome", "Line236"));
-                Near(0, e.GetValue("UserFederalTax", "Line303"));
+                Near(0, e.GetValue("UserFederalTax", "Line303") + e.GetValue("UserFederalTax", "Line326"));
                 Near(6854, e.GetValue("UserFederalTax", "Line301"));
                 Near(2000, e.GetValue("UserFederalTax", "Line314"));
                 Near(5000, e.GetValue("UserTaxResult", "Line437"));

@@ -588,10 +588,39 @@ namespace ZenleRex.TaxEngine
 			Tuition(before);
 			Put(F, "Line324", DependantSum("TuiTr", "TuiTrCl"));
 			Medical(net);
+			if (Spouse != null  &&  married)
+			{
+				SpouseTransfer();
+			}
 			double l335 = Total(F, "Line335", "Line322", "Line323", "Line324", "Line326", "Line332");
 			Put(F, "Line338", CreditRate * l335);
 			Put(F, "Line349", Donations(net));
 			Total(F, "Line350", "Line338", "Line349");
+		}
+
+		/// <summary>
+		/// Schedule 2 of linked spouses (line 326): the amounts of the spouse's return that can be
+		/// transferred (age, pension, disability, children's amounts, the tuition designated to this
+		/// return) less what the spouse needs to bring the tax on the spouse's taxable income to
+		/// zero after the spouse's own basic, CPP/EI, employment and transit amounts.
+		/// </summary>
+		void SpouseTransfer()
+		{
+			const string F = "UserFederalTax";
+			TaxEngineManager sp = Spouse;
+			double avail = sp.GetValue("UserSchedule11", "Line24");
+			foreach (string c in new string[] { "Line301", "Line314", "Line316", "Line365", "Line367", "Line369", "Line370" })
+			{
+				avail += sp.GetValue(F, c);
+			}
+			double own = 0;
+			foreach (string c in new string[] { "Line300", "Line308", "Line310", "Line312", "Line362", "Line363", "Line364_1", "Line375" })
+			{
+				own += sp.GetValue(F, c);
+			}
+			double l9 = Pos(avail - Pos(sp.GetValue("UserTaxableIncome", "Line260") - own));
+			Put("UserSchedule2", "Line9", l9);
+			Put(F, "Line326", l9);
 		}
 
 		/// <summary>
