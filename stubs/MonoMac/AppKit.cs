@@ -505,16 +505,26 @@ namespace MonoMac.AppKit
 			rows.Clear();
 			if (DataSource != null)
 				AddRows(null);
-			foreach (var item in rows)
-				foreach (var col in columns)
+			// A reload asked for while the cells are shown (from WillDisplayCell) only marks the view for a later
+			// display, as in Cocoa: it rebuilds the rows but does not show the cells again.
+			if (!displaying)
+				try
 				{
-					var v = DataSource.GetObjectValue(this, col, item);
-					col.DataCell.StringValue = v?.ToString() ?? "";
-					Delegate?.WillDisplayCell(this, col.DataCell, col, item);
+					displaying = true;
+					foreach (var item in rows.ToArray())
+						foreach (var col in columns)
+						{
+							var v = DataSource.GetObjectValue(this, col, item);
+							col.DataCell.StringValue = v?.ToString() ?? "";
+							Delegate?.WillDisplayCell(this, col.DataCell, col, item);
+						}
 				}
+				finally { displaying = false; }
 			if (selectedRow >= rows.Count)
 				selectedRow = -1;
 		}
+
+		bool displaying;
 
 		void AddRows(NSObject parent)
 		{
