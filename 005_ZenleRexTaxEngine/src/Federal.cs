@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 
@@ -82,6 +83,7 @@ namespace ZenleRex.TaxEngine
 			computing = true;
 			try
 			{
+				prov = ProvSymbol;
 				Income();
 				NetIncome();
 				TaxableIncome();
@@ -115,9 +117,65 @@ namespace ZenleRex.TaxEngine
 		#endregion
 
 		#region Reading and writing
-		protected double V(string t, string c)
+		// Tables by name: the DataSet's own lookup by name is slow and a return has some 200 tables.
+		readonly Dictionary<string, DataTable> tables = new Dictionary<string, DataTable>(StringComparer.Ordinal);
+		DataSet tablesOf;
+		string prov;
+
+		/// <summary>
+		/// A table of the return, or null.
+		/// </summary>
+		protected DataTable Tab(string t)
 		{
-			return engine.GetValue(t, c);
+			if (tablesOf != engine.DataCache)
+			{
+				tables.Clear();
+				tablesOf = engine.DataCache;
+			}
+			DataTable tab;
+			if (!tables.TryGetValue(t, out tab)  ||  tab.DataSet != tablesOf)
+			{
+				tab = tablesOf.Tables[t];
+				if (tab != null)
+				{
+					tables[t] = tab;
+				}
+			}
+			return tab;
+		}
+
+		/// <summary>
+		/// A value of a row (null when empty or missing).
+		/// </summary>
+		object Raw(string t, string c, int row)
+		{
+			DataTable tab = Tab(t);
+			int i = tab == null  ||  row >= tab.Rows.Count ? -1 : tab.Columns.IndexOf(c);
+			object v = i < 0 ? null : tab.Rows[row][i];
+			return v == DBNull.Value ? null : v;
+		}
+
+		protected double V(string t, string c, int row = 0)
+		{
+			object v = Raw(t, c, row);
+			if (v is double)
+			{
+				return (double)v;
+			}
+			double d;
+			return v is int ? (int)v : v != null  &&  double.TryParse(v.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d) ? d : 0.0;
+		}
+
+		protected string Str(string t, string c, int row = 0)
+		{
+			object v = Raw(t, c, row);
+			return v == null ? string.Empty : Convert.ToString(v, CultureInfo.InvariantCulture);
+		}
+
+		protected int RowCount(string t)
+		{
+			DataTable tab = Tab(t);
+			return tab == null ? 0 : tab.Rows.Count;
 		}
 
 		/// <summary>
@@ -126,25 +184,23 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		protected double Slips(string t, string c)
 		{
-			DataTable tab = engine.FindTable(t);
+			DataTable tab = Tab(t);
 			if (tab == null  ||  tab.Columns[c] == null)
 			{
 				return 0.0;
 			}
+			bool perc = tab.Columns["Perc"] != null;
 			double sum = 0.0;
 			for (int i = 0; i < tab.Rows.Count; i++)
 			{
 				double share = 1.0;
-				if (tab.Columns["Perc"] != null)
+				string p = perc ? Str(t, "Perc", i).Trim().TrimEnd('%') : string.Empty;
+				double d;
+				if (p.Length > 0  &&  double.TryParse(p, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
 				{
-					string p = engine.GetString(t, "Perc", i).Trim().TrimEnd('%');
-					double d;
-					if (p.Length > 0  &&  double.TryParse(p, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-					{
-						share = d < 0 ? 0.0 : d / 100.0;
-					}
+					share = d < 0 ? 0.0 : d / 100.0;
 				}
-				sum += engine.GetValue(t, c, i) * share;
+				sum += V(t, c, i) * share;
 			}
 			return sum;
 		}
@@ -159,9 +215,14 @@ namespace ZenleRex.TaxEngine
 			return sum;
 		}
 
-		protected bool Yes(string t, string c)
+		/// <summary>
+		/// True for a checked box: as <see cref="TaxEngineManager.IsChecked"/>, a value other than empty,
+		/// "No", "N", "0", "false" or "###".
+		/// </summary>
+		protected bool Yes(string t, string c, int row = 0)
 		{
-			return engine.IsChecked(t, c);
+			string v = Str(t, c, row).Trim().ToLowerInvariant();
+			return v.Length > 0  &&  v != "no"  &&  v != "n"  &&  v != "0"  &&  v != "false"  &&  v != "###";
 		}
 
 		/// <summary>
@@ -170,17 +231,9 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		protected void Put(string t, string c, double v)
 		{
-			Put(engine, t, c, v);
-		}
-
-		static void Put(TaxEngineManager eng, string t, string c, double v)
-		{
-			if (eng == null)
-			{
-				return;
-			}
-			DataTable tab = eng.DataCache.EnsureTable(t, false);
-			DataColumn col = TaxDataRep.EnsureColumn(tab, c, v);
+			DataTable tab = Tab(t) ?? engine.DataCache.EnsureTable(t, false);
+			int i = tab.Columns.IndexOf(c);
+			DataColumn col = i < 0 ? TaxDataRep.EnsureColumn(tab, c, v) : tab.Columns[i];
 			if (tab.Rows.Count == 0)
 			{
 				tab.Rows.Add(tab.NewRow());
@@ -240,12 +293,29 @@ namespace ZenleRex.TaxEngine
 
 		protected int Age
 		{
-			get { return AgeOf(engine.GetString("UserInfo", "DateOfBirth")); }
+			get { return AgeOf(Str("UserInfo", "DateOfBirth")); }
+		}
+
+		/// <summary>
+		/// Married or common-law (UserInfo.MaritalStatus "1" or "2").
+		/// </summary>
+		protected bool IsMarried
+		{
+			get
+			{
+				string ms = Str("UserInfo", "MaritalStatus");
+				return ms == "1"  ||  ms == "2";
+			}
+		}
+
+		protected double Amounts(string detailsTable)
+		{
+			return Slips(detailsTable, "Amount");
 		}
 
 		protected bool IsQuebec
 		{
-			get { return ProvSymbol == "QC"; }
+			get { return prov == "QC"; }
 		}
 
 		/// <summary>
@@ -419,16 +489,11 @@ namespace ZenleRex.TaxEngine
 			return sum != 0 ? sum : Slips(t, actual) * grossUp;
 		}
 
-		int RowCount(string t)
-		{
-			return engine.RowCount(t);
-		}
-
 		bool AnyChecked(string t, string c)
 		{
 			for (int i = 0; i < RowCount(t); i++)
 			{
-				string v = engine.GetString(t, c, i);
+				string v = Str(t, c, i);
 				if (v == "Yes"  ||  v == "Y"  ||  v == "1"  ||  v == "True")
 				{
 					return true;
@@ -490,9 +555,9 @@ namespace ZenleRex.TaxEngine
 			double ei = 0.0;
 			for (int i = 0; i < RowCount("UserT4E"); i++)
 			{
-				if (engine.GetValue("UserT4E", "Line7", i) > 0)
+				if (V("UserT4E", "Line7", i) > 0)
 				{
-					ei += engine.GetValue("UserT4E", "Line15", i) == 0 ? engine.GetValue("UserT4E", "Line14", i) : engine.GetValue("UserT4E", "Line15", i);
+					ei += V("UserT4E", "Line15", i) == 0 ? V("UserT4E", "Line14", i) : V("UserT4E", "Line15", i);
 				}
 			}
 			ei = 0.30 * Math.Min(ei, Pos(l234 - EiRepayThreshold));
@@ -512,11 +577,11 @@ namespace ZenleRex.TaxEngine
 			const string S = "UserSchedule7";
 			if (RowCount("RRSP1Details") > 0)
 			{
-				Put(S, "Line2", engine.GetDetailedAmount("RRSP1Details"));
+				Put(S, "Line2", Amounts("RRSP1Details"));
 			}
 			if (RowCount("RRSP2Details") > 0)
 			{
-				Put(S, "Line3", engine.GetDetailedAmount("RRSP2Details"));
+				Put(S, "Line3", Amounts("RRSP2Details"));
 			}
 			Put(S, "Line4", V(S, "Line2") + V(S, "Line3") + Math.Min(2500, V(S, "Line3_1") + V(S, "Line3_2")));
 			double avail = Total(S, "Line5", "Line1", "Line4");
@@ -560,7 +625,7 @@ namespace ZenleRex.TaxEngine
 			const string F = "UserFederalTax";
 			int age = Age;
 			double net = V("UserNetIncome", "Line236");
-			bool married = engine.IsMaried;
+			bool married = IsMarried;
 			if (Spouse != null)
 			{
 				Put("UserInfo", "SpouceNetIncome", SpouseNetIncome);
@@ -637,13 +702,13 @@ namespace ZenleRex.TaxEngine
 			bool children = ClaimsChildren;
 			for (int i = 0; i < RowCount("Dependant"); i++)
 			{
-				if (engine.GetString("Dependant", "fname", i).Length == 0  &&  engine.GetString("Dependant", "lname", i).Length == 0)
+				if (Str("Dependant", "fname", i).Length == 0  &&  Str("Dependant", "lname", i).Length == 0)
 				{
 					continue;
 				}
-				int age = AgeOf(engine.GetString("Dependant", "dob", i));
-				bool infirm = engine.GetString("Dependant", "infirm", i) == "2";
-				double inc = engine.GetString("Dependant", "IncNil", i) == "Yes" ? 0 : Pos(engine.GetValue("Dependant", "inc", i));
+				int age = AgeOf(Str("Dependant", "dob", i));
+				bool infirm = Str("Dependant", "infirm", i) == "2";
+				double inc = Str("Dependant", "IncNil", i) == "Yes" ? 0 : Pos(V("Dependant", "inc", i));
 				bool child = age >= 0  &&  age < 18;
 				if (!married  &&  l305 == 0  &&  (child  ||  infirm))
 				{
@@ -657,9 +722,9 @@ namespace ZenleRex.TaxEngine
 				{
 					l367 += ChildAmount + (infirm ? FamilyCaregiver : 0);
 				}
-				if (infirm  &&  engine.GetString("Dependant", "claim", i) == "Yes")
+				if (infirm  &&  Str("Dependant", "claim", i) == "Yes")
 				{
-					double t = engine.GetValue("Dependant", "FWS_6", i);
+					double t = V("Dependant", "FWS_6", i);
 					l318 += t > 0 ? t : Pos(DisabilityAmount + (child ? DisabilitySupplement : 0) - Pos(inc - BasicAmount));
 				}
 			}
@@ -681,9 +746,9 @@ namespace ZenleRex.TaxEngine
 			double sum = 0;
 			for (int i = 0; i < RowCount("Dependant"); i++)
 			{
-				if (flag == null  ||  engine.GetString("Dependant", flag, i) != "No")
+				if (flag == null  ||  Str("Dependant", flag, i) != "No")
 				{
-					sum += Math.Min(max, Pos(engine.GetValue("Dependant", col, i)));
+					sum += Math.Min(max, Pos(V("Dependant", col, i)));
 				}
 			}
 			return sum;
@@ -739,19 +804,19 @@ namespace ZenleRex.TaxEngine
 			double l331 = 0;
 			for (int i = 0; i < RowCount("Dependant"); i++)
 			{
-				if (engine.GetString("Dependant", "MedClm", i) != "Yes")
+				if (Str("Dependant", "MedClm", i) != "Yes")
 				{
 					continue;
 				}
-				double med = engine.GetValue("Dependant", "med", i);
-				int age = AgeOf(engine.GetString("Dependant", "dob", i));
+				double med = V("Dependant", "med", i);
+				int age = AgeOf(Str("Dependant", "dob", i));
 				if (age >= 0  &&  age < 18)
 				{
 					own += med;
 				}
 				else
 				{
-					l331 += Pos(med - Math.Min(MedicalThreshold, MedicalRate * Pos(engine.GetValue("Dependant", "inc", i))));
+					l331 += Pos(med - Math.Min(MedicalThreshold, MedicalRate * Pos(V("Dependant", "inc", i))));
 				}
 			}
 			double l330 = Pos(own - V(F, "Line330_TF") + V(F, "Line330_FS"));
@@ -778,7 +843,7 @@ namespace ZenleRex.TaxEngine
 			Put(S, "Line1_1", Slips("T4", "Line46") + Slips("UserT4A", "Line46") + Slips("T5013", "Line103"));
 			if (RowCount("S9Details") > 0)
 			{
-				Put(S, "Line1_2", engine.GetDetailedAmount("S9Details"));
+				Put(S, "Line1_2", Amounts("S9Details"));
 			}
 			double l1 = Total(S, "Line1", "Line1_1", "Line1_2", "Line1_3", "Line1_4");
 			double claim = Pos(l1 + V(S, "FromLastY") + V(S, "FromSp") - V(S, "ToSp") - V(S, "ToNextY"));
@@ -848,11 +913,11 @@ namespace ZenleRex.TaxEngine
 			// refundable medical expense supplement
 			double earned = V("UserIncome", "Line101") + V("UserIncome", "Line104") + V("UserIncome", "Line135") + V("UserIncome", "Line137")
 				+ V("UserIncome", "Line139") + V("UserIncome", "Line141") + V("UserIncome", "Line143");
-			double family = V("UserNetIncome", "Line236") + (engine.IsMaried ? SpouseNetIncome : 0);
+			double family = V("UserNetIncome", "Line236") + (IsMarried ? SpouseNetIncome : 0);
 			Put(R, "Line452", earned < MedSupplementEarnings ? 0.0 : Pos(Math.Min(MedSupplementMax, 0.25 * (V("UserFederalTax", "Line332") + V("UserNetIncome", "Line215"))) - 0.05 * Pos(family - MedSupplementThreshold)));
 			if (RowCount("L476Details") > 0)
 			{
-				Put(R, "Line476", engine.GetDetailedAmount("L476Details"));
+				Put(R, "Line476", Amounts("L476Details"));
 			}
 			Put(R, "Line479", ProvincialCredits());
 			double l482 = Total(R, "Line482", "Line437", "Line440", "Line448", "Line450", "Line452", "Line453", "Line454", "Line456", "Line457", "Line476", "Line479");
