@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using MonoMac.AppKit;
 
@@ -6,6 +7,12 @@ namespace Tests {
     // Runs the program from MainClass.Main; the body acts on the start window once the program has launched.
     static class ProgramDriver {
         public static void Run(Action<ElbeNor.MainWindow> body) {
+            FreshProcess();
+            Messages.Clear();
+            NSApplication.ModalHandler = w => {
+                Messages.Add(w.Title + ": " + string.Join(" | ", w.AllViews().OfType<NSTextField>().Select(f => f.StringValue).Where(t => t.Length > 0)));
+                Console.WriteLine("  " + Messages.Last());
+            };
             NSApplication.AfterLaunch = app => body(app.Windows.OfType<ElbeNor.MainWindow>().First());
             try {
                 typeof(ElbeNor.MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
@@ -18,6 +25,19 @@ namespace Tests {
                 throw new Exception("The program failed", NSApplication.AfterLaunchError);
         }
 
+        // The windows of the modal sessions no test handler took (message boxes), with their texts; they end cancelled.
+        public static readonly List<string> Messages = new List<string>();
+
+        // As a new process: no open return, and no handlers left on the static events by the windows of earlier runs
+        // (they would answer a link or a notice too).
+        static void FreshProcess() {
+            foreach (Type t in new[] { typeof(ZenleRex.TaxEngine.TaxApplication), typeof(ZenleRex.T1AdditionalInputManager) })
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.Name == "current")
+                        f.SetValue(null, null);
+            Field<System.Collections.IList>(typeof(ZenleRex.TaxEngine.TaxApplication), "returns").Clear();
+        }
+
         // The next modal session (dialog, sheet, message box) runs h.
         public static void Modal(Action<NSWindow> h) { NSApplication.ModalHandlers.Enqueue(h); }
 
@@ -27,6 +47,72 @@ namespace Tests {
 
         public static void Menu(string title) { NSApplication.SharedApplication.FindMenuItem(title).PerformClick(); }
 
+        // A new return through the start window's New button and the quick start wizard: names, SIN, born 1970-01-01,
+        // an address in the province (prov its symbol); then each later page (marital status, more info, ...) goes to atPage before Next; without atPage the filer is single;
+        // correspondence in English, no GST/HST credit, no foreign property, not a Canadian citizen (no Elections Canada question).
+        public static void NewReturn(ElbeNor.MainWindow main, string first, string last, string sin, string prov, string province,
+                                     Action<NSViewController> atPage = null) {
+            Modal(w => {
+                NSWindowController wiz = w.WindowController;
+                Click(w, "Next >");
+                NSViewController info = Field<NSViewController>(wiz, "_infoPg"), addr = Field<NSViewController>(wiz, "_addrPg");
+                Type(info, "_firstName", first);
+                Type(info, "_lastName", last);
+                for (int i = 0; i < 3; i++)
+                    Type(info, "_sin" + (i + 1), sin.Substring(3 * i, 3));
+                Type(info, "_dobYear", "1970");
+                Outlet<NSPopUpButton>(info, "_dobMonth").Choose(0);
+                Outlet<NSPopUpButton>(info, "_dobDay").Choose(0);
+                Click(w, "Next >");
+                Type(addr, "_addressCity", "Town");
+                Outlet<NSPopUpButton>(addr, "_addressProv").Choose(prov);
+                Type(addr, "_addressPC1", "K1A");
+                Type(addr, "_addressPC2", "0B1");
+                Outlet<NSPopUpButton>(addr, "_addressDec31Prov").Choose(province);
+                WizardPages(w, page => {
+                    if (page is ElbeNor.WizardMaritalStatus && atPage == null)
+                        Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Single");
+                    if (page is ElbeNor.WizardLanguagePage)
+                        foreach (string c in new[] { "_languageEnglish", "_gstNo", "_foreignNo" })
+                            Outlet<NSButtonCell>(page, c).PerformClick(null);
+                    if (page is ElbeNor.WizardElectionCanada)
+                        Outlet<NSButton>(page, "_citizenNo").PerformClick(null);
+                    atPage?.Invoke(page);
+                });
+            });
+            Outlet<NSButton>(main, "_newBnt").PerformClick(null);
+        }
+
+        // From the wizard's current page: each next page goes to atPage, then Next, up to the last page; then Finish.
+        public static void WizardPages(NSWindow w, Action<NSViewController> atPage) {
+            NSWindowController wiz = w.WindowController;
+            var pages = Field<System.Collections.Generic.List<NSViewController>>(wiz, "_pages");
+            for (int i; (i = Field<int>(wiz, "_currentVcIndex")) < pages.Count - 1; ) {
+                Click(w, "Next >");
+                if (Field<int>(wiz, "_currentVcIndex") == i)
+                    throw new InvalidOperationException("The wizard stays on " + pages[i].GetType().Name);
+                atPage?.Invoke(pages[Field<int>(wiz, "_currentVcIndex")]);
+            }
+            Click(w, "Finish");
+        }
+
+        public static void Type(object owner, string field, string text) {
+            NSTextField f = Outlet<NSTextField>(owner, field);
+            f.TypeText(text);
+            f.EndEditing();
+        }
+
         public static T Outlet<T>(object owner, string name) { return (T)NibLoader.Outlet(owner, name); }
+
+        // A private field of the program (a controller's page, a cached dialog).
+        public static T Field<T>(object owner, string name) {
+            for (Type t = owner as Type ?? owner.GetType(); t != null; t = t.BaseType) {
+                var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static |
+                                         System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+                if (f != null)
+                    return (T)f.GetValue(f.IsStatic ? null : owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
     }
 }

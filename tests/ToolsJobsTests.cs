@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MonoMac.AppKit;
+using MonoMac.Foundation;
 using Xunit;
+using ZenleRex.TaxEngine;
 using static Tests.ProgramDriver;
 
 namespace Tests {
@@ -18,6 +22,78 @@ namespace Tests {
             Assert.Equal("About", about.Title);
             Assert.Equal("1.6.1", version);
             Assert.False(about.IsVisible);
+        }
+
+        // J4: the wizard on an existing return (Tools > Quick Start Wizard): a new SIN marks the return for a counted
+        // save, a married filer turned single loses the spouse's names and SIN, a new province replaces the tax
+        // processor, and the date of death and the pre-bankruptcy answers are kept; the toolbar and the T1GEN link show
+        // the kept answers again.
+        [Fact]
+        public void WizardOnAnExistingReturnAppliesItsChanges() {
+            var got = new List<string>();
+            TaxProcessor before = null, after = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario", page => {
+                    if (page is ElbeNor.WizardMaritalStatus) {
+                        Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Married");
+                        Type(page, "_firstNameTxt", "Bob");
+                        Type(page, "_lastNameTxt", "Smith");
+                        Type(page, "_sin1Txt", "193");
+                        Type(page, "_sin2Txt", "456");
+                        Type(page, "_sin3Txt", "787");
+                    }
+                    if (page is ElbeNor.WizardSpouseIncome)
+                        Type(page, "_netIncome", "20000");
+                });
+                before = Field<TaxProcessor>(main, "taxProcessor");
+                got.Add(before.ProvSymbol);
+                got.Add(TaxApplication.CurrentEngineManager.GetString("UserInfo", "SpouseFirstName") + " " + TaxApplication.CurrentEngineManager.GetString("UserInfo", "SpouseSIN"));
+                Modal(w => {
+                    Click(w, "Next >");
+                    NSViewController info = Field<NSViewController>(w.WindowController, "_infoPg");
+                    for (int i = 1; i <= 3; i++)
+                        Type(info, "_sin" + i, "");
+                    Type(info, "_sin1", "130");
+                    Type(info, "_sin2", "692");
+                    Type(info, "_sin3", "544");
+                    Click(w, "Next >");
+                    Outlet<NSPopUpButton>(Field<NSViewController>(w.WindowController, "_addrPg"), "_addressDec31Prov").Choose("Manitoba");
+                    WizardPages(w, page => {
+                        if (page is ElbeNor.WizardMaritalStatus)
+                            Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Single");
+                        if (page is ElbeNor.WizardMoreInfo) {
+                            Outlet<NSButton>(page, "_deceasedCheck").PerformClick(null);
+                            Outlet<NSDatePicker>(page, "_deceasedDate").DateValue = (NSDate)new DateTime(2013, 9, 15);
+                            Outlet<NSButton>(page, "_prebankruptCheck").PerformClick(null);
+                            Outlet<NSDatePicker>(page, "_bankrupcyDate").DateValue = (NSDate)new DateTime(2013, 3, 31);
+                            Type(page, "_postBankrupcyIncTxt", "1234.50");
+                        }
+                    });
+                });
+                Menu("Quick Start Wizard...");
+                after = Field<TaxProcessor>(main, "taxProcessor");
+                TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+                got.AddRange(new[] { "SIN", "ResDec31", "MaritalStatus", "SpouseFirstName", "SpouseLastName", "SpouseSIN", "DateOfDeath",
+                                     "BankruptDt", "PostBankruptInc" }.Select(c => c + "=" + eng.GetString("UserInfo", c)));
+                // The toolbar's Wizard and the T1GEN link open the wizard again, its last page showing the kept answers.
+                Action<NSWindow> look = w => {
+                    NSViewController more = Field<NSViewController>(w.WindowController, "_moreInfoPg");
+                    while (Field<int>(w.WindowController, "_currentVcIndex") < 5)
+                        Click(w, "Next >");
+                    got.Add(Outlet<NSButton>(more, "_deceasedCheck").State + " " + Outlet<NSButton>(more, "_prebankruptCheck").State + " "
+                        + Outlet<NSTextField>(more, "_postBankrupcyIncTxt").StringValue);
+                    Click(w, "Cancel");
+                };
+                Modal(look);
+                Outlet<NSButton>(main, "_toolBarWizard").PerformClick(null);
+                Modal(look);
+                eng.GotoForm(null, "T1GEN");
+            });
+            Assert.Equal(new[] { "ON", "Bob 193456787", "SIN=130692544", "ResDec31=Manitoba", "MaritalStatus=6", "SpouseFirstName=", "SpouseLastName=", "SpouseSIN=0",
+                                 "DateOfDeath=20130915", "BankruptDt=20130331", "PostBankruptInc=1234.5", "On On 1234.5", "On On 1234.5" }, got);
+            Assert.True(after.SinChanged);
+            Assert.NotSame(before, after);
+            Assert.Equal("MB", after.ProvSymbol);
         }
 
         // J43: the Help menu and the start window's buttons open the help, how-to and tutorial pages the program ships.

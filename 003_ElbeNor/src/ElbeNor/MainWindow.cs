@@ -2385,6 +2385,7 @@ namespace ElbeNor
 
                         this.SetCursor(true);
 
+                        bool sinChanged = this.taxProcessor.SinChanged;
                         this.taxProcessor.Deactivate();
                         this.taxProcessor = null;
                         this.taxEngine.ClearProcessors();
@@ -2424,6 +2425,7 @@ namespace ElbeNor
                         }
                         
                         this.ReSetProvince();
+                        this.taxProcessor.SinChanged = sinChanged;
                     }
                     else
                         taxEngine.RefreshTable("UserIncome");

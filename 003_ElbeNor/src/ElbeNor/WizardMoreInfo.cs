@@ -142,6 +142,19 @@ namespace ElbeNor
 				_entryDateCheck.State = NSCellStateValue.Off;
 				_entryDate.Enabled = false;
 			}
+			// The date of death, and the end of the pre-bankruptcy period with the income after it,
+			// are kept in UserInfo as yyyyMMdd dates; an empty date means the box is unchecked.
+			dd = taxEngine.GetString ("UserInfo", "DateOfDeath");
+			_deceasedCheck.State = dd.Length == 8 ? NSCellStateValue.On : NSCellStateValue.Off;
+			if (dd.Length == 8)
+				_deceasedDate.DateValue = (NSDate)DateTime.ParseExact (dd, "yyyyMMdd", null);
+			DeceasedCheck (null);
+			dd = taxEngine.GetString ("UserInfo", "BankruptDt");
+			_prebankruptCheck.State = dd.Length == 8 ? NSCellStateValue.On : NSCellStateValue.Off;
+			if (dd.Length == 8)
+				_bankrupcyDate.DateValue = (NSDate)DateTime.ParseExact (dd, "yyyyMMdd", null);
+			_postBankrupcyIncTxt.StringValue = dd.Length == 8 ? taxEngine.GetString ("UserInfo", "PostBankruptInc") : string.Empty;
+			PreBankruptCheck (null);
 
 			SetEnableNext ();
 			return;
@@ -256,7 +269,14 @@ namespace ElbeNor
 				                   "L5267", 0,
 				                   0.00);
 			}
-
+			taxEngine.SetData ("UserInfo", "DateOfDeath", 0, _deceasedCheck.State == NSCellStateValue.On ?
+			                   ((DateTime)_deceasedDate.DateValue).ToString ("yyyyMMdd") : string.Empty);
+			bool bankrupt = _prebankruptCheck.State == NSCellStateValue.On;
+			double inc = 0.00;
+			if (bankrupt)
+				double.TryParse (_postBankrupcyIncTxt.StringValue, out inc);
+			taxEngine.SetData ("UserInfo", "BankruptDt", 0, bankrupt ? ((DateTime)_bankrupcyDate.DateValue).ToString ("yyyyMMdd") : string.Empty);
+			taxEngine.SetData ("UserInfo", "PostBankruptInc", 0, inc);
 	    }
 		/// <summary>
 		/// Invoked each time the app is initialized
@@ -395,6 +415,7 @@ namespace ElbeNor
 
 		partial void PreBankruptCheck (NSObject sender)
 		{
+			_bankrupcyDate.Enabled = _postBankrupcyIncTxt.Enabled = _prebankruptCheck.State == NSCellStateValue.On;
 		}
 
 		/// <summary>
