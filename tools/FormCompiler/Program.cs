@@ -212,8 +212,9 @@ namespace FormCompiler
 				{ "Name", Get(v, "name") ?? "" }, { "FunctionName", Get(v, "fn") ?? "" }, { "Link", Get(v, "link") ?? "" },
 				{ "Label", texts.Count > 0 ? texts[0] : "" }, { "TextEn", texts.Count > 0 ? texts[0] : "" },
 				{ "TextFr", texts.Count > 1 ? texts[1] : texts.Count > 0 ? texts[0] : "" } };
-			// Input lines and the text/check fields default to typed input, or to a linked field when
-			// they name a link; labels of Read give bindings only with a table or a function name.
+			// Fields default to typed input, or to a linked field when they name a link. Write keeps
+			// the binding, link and field type only of a component with a table or a function name,
+			// so a button without a table gets the function name "Link".
 			string ft = Get(v, "ft") ?? (d["Link"].Length > 0 && type != "Button" ? "link" : type == "Button" ? "any" : "in");
 			d["FieldType"] = Array.IndexOf(FieldTypes, ft).ToString();
 			if (type == "Button" && !v.ContainsKey("TableName") && d["FunctionName"].Length == 0) d["FunctionName"] = "Link";
