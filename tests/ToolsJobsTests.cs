@@ -5,6 +5,7 @@ using System.Linq;
 using MonoMac.AppKit;
 using MonoMac.Foundation;
 using Xunit;
+using ZenleRex.Graphics;
 using ZenleRex.TaxEngine;
 using static Tests.ProgramDriver;
 
@@ -94,6 +95,25 @@ namespace Tests {
             Assert.True(after.SinChanged);
             Assert.NotSame(before, after);
             Assert.Equal("MB", after.ProvSymbol);
+        }
+
+        // J42: Tools > Options sets the forms refresh mode in the settings; the next start of the program uses it.
+        [Fact]
+        public void OptionsSetTheFormsRefreshModeForTheNextStart() {
+            var modes = new List<int>();
+            foreach (bool on in new[] { true, false })
+                Run(main => {
+                    modes.Add(TaxFormPage.FormsRefreshOption);
+                    Modal(w => {
+                        NSButton box = w.AllViews().OfType<NSButton>().First(b => b.Title.StartsWith("Refresh"));
+                        if ((box.State == NSCellStateValue.On) != on)
+                            box.PerformClick(null);
+                        Click(w, "Close");
+                    });
+                    Menu("Options...");
+                });
+            Run(main => modes.Add(TaxFormPage.FormsRefreshOption));
+            Assert.Equal(new[] { 5, 2 }, modes.Skip(1));
         }
 
         // J43: the Help menu and the start window's buttons open the help, how-to and tutorial pages the program ships.
