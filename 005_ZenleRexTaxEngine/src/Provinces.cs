@@ -72,6 +72,30 @@ namespace ZenleRex.TaxEngine
 			rates = r;
 		}
 
+		public override void ClearInputFields()
+		{
+			base.ClearInputFields();
+			ClearProvincial(engine);
+		}
+
+		/// <summary>
+		/// Clears the amounts of forms 428 and 479 a former province left (the contributions in polit stay).
+		/// </summary>
+		internal static void ClearProvincial(TaxEngineManager eng)
+		{
+			foreach (string t in new string[] { P, "P479" })
+			{
+				DataTable tab = eng == null ? null : eng.FindTable(t);
+				for (int i = 0; tab != null  &&  tab.Rows.Count > 0  &&  i < tab.Columns.Count; i++)
+				{
+					if (tab.Columns[i].DataType == typeof(double)  &&  tab.Columns[i].ColumnName != "polit"  &&  !tab.Columns[i].ColumnName.StartsWith("Line40MB"))
+					{
+						tab.Rows[0][i] = 0.0;
+					}
+				}
+			}
+		}
+
 		protected override double ProvincialTax()
 		{
 			ProvincialRates r = rates;

@@ -47,6 +47,12 @@ namespace ZenleRex.TaxEngine
 			return 0.0;
 		}
 
+		public override void ClearInputFields()
+		{
+			base.ClearInputFields();
+			ProvincialTaxProcessor.ClearProvincial(engine);
+		}
+
 		void TP1()
 		{
 			double fed101 = V("UserIncome", "Line101");
