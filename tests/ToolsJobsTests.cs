@@ -116,6 +116,60 @@ namespace Tests {
             Assert.Equal(new[] { 5, 2 }, modes.Skip(1));
         }
 
+        // A form's link (a Details button, a linked line) does this when clicked.
+        static void Link(string key) { TaxApplication.CurrentEngineManager.GotoForm(null, key); }
+
+        static string Get(string table, string col) { return TaxApplication.CurrentEngineManager.GetString(table, col); }
+
+        // J26: the CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
+        // a date without a four-digit year is not stored; the dialog shows the stored dates again.
+        [Fact]
+        public void Cpt30DatesAreStored() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    Type(w.WindowController, "elecYear", "2013");
+                    Outlet<NSPopUpButton>(w.WindowController, "elecMonth").Choose("April");
+                    Outlet<NSPopUpButton>(w.WindowController, "elecDay").Choose("30");
+                    Type(w.WindowController, "revocYear", "13");
+                    Outlet<NSPopUpButton>(w.WindowController, "revocMonth").Choose("December");
+                    Outlet<NSPopUpButton>(w.WindowController, "revocDay").Choose("1");
+                    Click(w, "OK");
+                });
+                Link("CPT30");
+                got.Add(Get("FS8", "CPT30dt1") + " " + Get("FS8", "CPT30dt2"));
+                Modal(w => {
+                    NSPopUpButton month = Outlet<NSPopUpButton>(w.WindowController, "elecMonth"), day = Outlet<NSPopUpButton>(w.WindowController, "elecDay");
+                    got.Add(month.SelectedItem.Title + " " + day.SelectedItem.Title);
+                    Click(w, "Cancel");
+                });
+                Link("CPT30");
+            });
+            Assert.Equal(new[] { "20130430 ", "April 30" }, got);
+        }
+
+        // J27: the Manitoba line 6130 link's dialog refuses a share above 1 and keeps the dialog open, then stores the
+        // share typed in P479.
+        [Fact]
+        public void ManitobaResidencyShareIsCheckedAndStored() {
+            string got = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "MB", "Manitoba");
+                Modal(w => {
+                    Type(w.WindowController, "percText", "1.5");
+                    Click(w, "OK");
+                    Assert.True(w.IsVisible);
+                    Type(w.WindowController, "percText", "0.25");
+                    Click(w, "OK");
+                });
+                Link("MBL6130");
+                got = Get("P479", "Line40MB0") + " " + Get("P479", "Line40MB1") + " " + Get("P479", "Line40MBS");
+            });
+            Assert.Contains(Messages, m => m.Contains("Error"));
+            Assert.Equal("0.25  Y", got);
+        }
+
         // J43: the Help menu and the start window's buttons open the help, how-to and tutorial pages the program ships.
         [Fact]
         public void HelpMenuAndStartWindowOpenTheHelpPages() {

@@ -77,7 +77,7 @@ namespace ElbeNor
                 elecYear.StringValue = elecParam.Substring(0, 4);
                 // The month and day numbers are used directly as popup indexes, e.g. "20110415"
                 // selects month index 4 and day index 15.
-                elecMonth.SelectItem(Convert.ToInt32(elecParam.Substring(4, 2)));
+                elecMonth.SelectItem(Convert.ToInt32(elecParam.Substring(4, 2)) - 1);
                 elecDay.SelectItem(Convert.ToInt32(elecParam.Substring(6,2)));
             }
 
@@ -85,7 +85,7 @@ namespace ElbeNor
             if (revocParam.Length == 8)
             {
                 revocYear.StringValue = revocParam.Substring(0, 4);
-                revocMonth.SelectItem(Convert.ToInt32(revocParam.Substring(4, 2)));
+                revocMonth.SelectItem(Convert.ToInt32(revocParam.Substring(4, 2)) - 1);
                 revocDay.SelectItem(Convert.ToInt32(revocParam.Substring(6, 2)));
             }
 
@@ -103,8 +103,8 @@ namespace ElbeNor
             {   //** convert index to month char[2], 04 = April, 11 = November
                 // Index is zero-padded to two digits, e.g. year "2011", month index 4, day index 9
                 // gives "20110409".
-                string result =  (elecMonth.IndexOfSelectedItem < 10 ? "0" : string.Empty) +
-                                      Convert.ToString(elecMonth.IndexOfSelectedItem);
+                string result =  (elecMonth.IndexOfSelectedItem < 9 ? "0" : string.Empty) +
+                                      Convert.ToString(elecMonth.IndexOfSelectedItem + 1);
                 // then convert selected index to day of month char[2], example:  04 = 4th day       
                 string result2 = ((elecDay.IndexOfSelectedItem < 10) ? "0" : string.Empty) +
                                       Convert.ToString(elecDay.IndexOfSelectedItem);
@@ -117,8 +117,8 @@ namespace ElbeNor
             if( revocYear.StringValue.Length == 4 &&
                 revocMonth.IndexOfSelectedItem != -1 && revocDay.IndexOfSelectedItem != -1 ) 
             {   //** convert index to month char[2], 04 = April, 11 = November
-                string result =  (revocMonth.IndexOfSelectedItem < 10 ? "0" : string.Empty) +
-                                      Convert.ToString(revocMonth.IndexOfSelectedItem);
+                string result =  (revocMonth.IndexOfSelectedItem < 9 ? "0" : string.Empty) +
+                                      Convert.ToString(revocMonth.IndexOfSelectedItem + 1);
                 // then convert selected index to day of month char[2], example:  04 = 4th day       
                 string result2 = ((revocDay.IndexOfSelectedItem < 10) ? "0" : string.Empty) +
                                       Convert.ToString(revocDay.IndexOfSelectedItem);
