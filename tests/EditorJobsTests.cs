@@ -7,7 +7,7 @@ using ZenleRex.TaxEngine;
 using static Tests.ProgramDriver;
 
 namespace Tests {
-    public class EditorJobsTests {
+    public partial class EditorJobsTests {
         static object F(object o, string name) {
             return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
@@ -60,6 +60,45 @@ namespace Tests {
             Assert.Equal("Bob", before);
             Assert.Equal("Ann", after);
             Assert.Equal("StudioTax 2013 - Ann Doe - ", title);
+        }
+
+        // J15: activating a form in the forms explorer shows its tab: a T1 page, a federal schedule, a provincial form,
+        // a T-slip.
+        [Fact]
+        public void FormsExplorerShowsTheChosenForm() {
+            var shown = new System.Collections.Generic.List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSOutlineView tree = Outlet<NSOutlineView>(main, "taxExplorerFormsTree");
+                NSTabView tabs = Outlet<NSTabView>(main, "_mainTabGroup");
+                foreach (string form in new[] { "T1 Page 3", "Schedule1", "ON428", "T5" }) {
+                    tree.ClickRow(Enumerable.Range(0, tree.RowCount).First(r => tree.TextAtRow(r) == form));
+                    NSTabView inner = tabs.Selected.View.AllSubviews().OfType<NSTabView>().First();
+                    shown.Add(tabs.Selected.Label + ": " + (form == "T5" ? Outlet<NSPopUpButton>(main, "_tslipIdList").Title : inner.Selected.Label));
+                }
+            });
+            Assert.Equal(new[] { "T1 General: Page 3", "Federal: Schedule1", "Provincial: ON428", "T slips: T5[1]" }, shown);
+        }
+
+        static ZenleRex.Graphics.TaxFormPage[] Pages(NSTabViewItem tab) {
+            return ((NSScrollView)tab.View).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
+        }
+
+        // J14: View > Zoom 150%, 200%, 100% resize the form pages and their fields by that factor.
+        [Fact]
+        public void ZoomScalesThePagesAndTheirFields() {
+            var sizes = new System.Collections.Generic.List<float[]>();
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSTabViewItem page1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[0];
+                foreach (string z in new[] { "Zoom 100%", "Zoom 150%", "Zoom 200%" }) {
+                    Menu(z);
+                    var page = Pages(page1)[0];
+                    sizes.Add(new[] { page.Frame.Width, page.AllSubviews().OfType<NSTextField>().First().Frame.Width });
+                }
+            });
+            Assert.Equal(new[] { 1.5, 1.5, 2, 2 }, new[] { sizes[1][0] / sizes[0][0], sizes[1][1] / sizes[0][1], sizes[2][0] / sizes[0][0],
+                sizes[2][1] / sizes[0][1] }.Select(r => Math.Round(r, 2)));
         }
     }
 }
