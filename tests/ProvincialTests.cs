@@ -75,6 +75,34 @@ namespace Tests {
             Near(35, bc.GetValue("UserTaxResult", "Line479"));         // 75 - 2% of 2,000
         }
 
+        // Linked spouses in Ontario: the retired spouse's unused age amount comes over on Schedule 2 beside the spouse
+        // amount; a rental statement copied to the spouse's return is shared half and half.
+        [Fact]
+        public void LinkedSpousesTransferTheAgeAmountAndShareACopiedRental() {
+            TaxEngineManager a = Employee("Ontario", 60000, 2356.20, 891.12, 0);
+            TaxEngineManager b = TaxApplication.EngineForId(a.NewSpouseReturn());
+            opened.Add(b.ID);
+            b.SetData("UserInfo", "ResDec31", "Ontario");
+            new OntarioTaxProcessor(b, b.ID);
+            b.StartTransaction();
+            b.SetData("UserInfo", "SIN", ++nextSin);
+            b.SetData("UserInfo", "DateOfBirth", "19450101");
+            b.SetData("UserInfo", "MaritalStatus", "1");
+            b.SetData("UserT4AOAS", "Line18", 0, 6600.0);
+            b.CommitTransaction();
+            a.SetData("UserInfo", "MaritalStatus", "1");
+            Near(4598, b.GetValue("P428", "L5808"));                   // under the 9,574 basic amount, all unused
+            Near(4598, a.GetValue("PS2", "Line9"));
+            Near(4598, a.GetValue("P428", "L5864"));
+            Near(2342, a.GetValue("P428", "L5812"));                   // 8,129 + 813 - 6,600
+
+            a.SetData("T776", "L8299", 0, 12000.0);
+            a.SetData("T776", "L9369", 0, 5000.0);
+            TaxFormT776Processor.CopyToSpouceReturn(a, 0);
+            Assert.Equal(5000.0, b.GetValue("T776", "L9369", 0));
+            Assert.Equal(new[] { 50.0, 50.0 }, new[] { a.GetValue("T776", "Perc", 0), b.GetValue("T776", "Perc", 0) });
+        }
+
         [Fact]
         public void QuebecReturnGetsTheAbatementAndTheTP1TaxAndItsPrintListFollowsTheData() {
             TaxEngineManager eng = Employee("Québec", 60000, 2427.30, 720.48, 0);

@@ -12,7 +12,9 @@ namespace ZenleRex.TaxEngine
 	/// workers (6% of Line101, at most 1,130), Line275 net income (less the federal deductions 233),
 	/// Line299 taxable income (less the federal deductions 257);</item>
 	/// <item>Line401 tax at 16% up to 41,095, 20% up to 82,190, 24% above; Line350 basic amount 11,195,
-	/// Line377 the amounts, Line399 their credit at 20%; Line395 donations (20% of 200, 24% above);
+	/// Line361 age (2,390 at 65 or older) and retirement income (at most 2,130) amounts less 15% of
+	/// the family income over 32,480, Line381 medical expenses (federal 330) over 3% of the family
+	/// income, Line377 the amounts, Line399 their credit at 20%; Line395 donations (20% of 200, 24% above);
 	/// Line415 dividend tax credit (11.9% eligible, 8% other); Line432 Québec income tax;</item>
 	/// <item>Line448 health contribution (on net income: 5% over 18,570 up to 100, over 40,000 up to
 	/// 200, over 130,000 up to 1,000); Line450 total; Line451 tax withheld (RL-1 box E, RL-2 box J);
@@ -69,7 +71,13 @@ namespace ZenleRex.TaxEngine
 			double tax = BracketTax(l299, QcTops, QcRates);
 			Put(D, "Line401", tax);
 			Put(D, "Line350", 11195);
-			double amounts = Total(D, "Line377", "Line350");
+			int age = Age;
+			double family = l275 + (engine.IsMaried ? SpouseNetIncome : 0);
+			double pension = V("UserT1Line115", "Line01") + V("UserT1Line115", "Line04") + V("UserIncome", "Line116")
+				+ (age >= 65 ? V("UserT1Line115", "Line02") + V("UserT1Line115", "Line03") : 0) - V("UserNetIncome", "Line210");
+			Put(D, "Line361", Pos((age >= 65 ? 2390 : 0) + Math.Min(2130, Pos(pension)) - 0.15 * Pos(family - 32480)));
+			Put(D, "Line381", Pos(V("UserFederalTax", "Line330") - 0.03 * Pos(family)));
+			double amounts = Total(D, "Line377", "Line350", "Line361", "Line381");
 			Put(D, "Line399", 0.20 * amounts);
 			double don = V("UserSchedule9", "Line9");
 			Put(D, "Line395", 0.20 * Math.Min(200, don) + 0.24 * Pos(don - 200));
