@@ -121,6 +121,95 @@ namespace Tests {
 
         static string Get(string table, string col) { return TaxApplication.CurrentEngineManager.GetString(table, col); }
 
+        // Fills the amounts of a detailed-amount list dialog (Add, then the amount sheet) and presses OK.
+        static void AddAmounts(NSWindow list, params string[] descAmounts) {
+            for (int i = 0; i < descAmounts.Length; i += 2) {
+                string desc = descAmounts[i], amount = descAmounts[i + 1];
+                Modal(sheet => {
+                    Type(sheet.WindowController, "_descField", desc);
+                    Type(sheet.WindowController, "_amountField", amount);
+                    Click(sheet, "OK");
+                });
+                Click(list, "Add");
+            }
+            Click(list, "OK");
+        }
+
+        // J22, J23: the T1 line 104 and 115 links' dialogs add up their sources (a typing mistake is cleared, not
+        // counted) and put the total on lines 104 and 115, which the total income (line 150) takes in.
+        [Fact]
+        public void Line104And115DialogsSetTheLinesAndTotalIncome() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    Type(w.WindowController, "fromT4Val", "1000");
+                    Type(w.WindowController, "fromOther", "500");
+                    Type(w.WindowController, "foreign", "25o");
+                    got.Add(Outlet<NSTextField>(w.WindowController, "foreign").StringValue + "|" + Outlet<NSTextField>(w.WindowController, "totalVal").StringValue);
+                    Type(w.WindowController, "foreign", "250");
+                    Click(w, "OK");
+                });
+                Link("T1Line104");
+                Modal(w => {
+                    Type(w.WindowController, "fromOther", "2000");
+                    Type(w.WindowController, "fromForeign", "300");
+                    Click(w, "OK");
+                });
+                Link("T1Line115");
+                foreach (string c in new[] { "UserT1Line104.Line01", "UserT1Line104.Line05", "UserT1Line104.Foreign", "UserIncome.Line104",
+                                             "UserT1Line115.Line06", "UserT1Line115.Line07", "UserIncome.Line115", "UserIncome.Line150" })
+                    got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
+            });
+            Assert.Equal(new[] { "|1500.0", "1000", "500", "250", "1750", "2000", "300", "2300", "4050" }, got);
+        }
+
+        // J24: the T1 line 130 link's dialog takes other income from its list of amounts; loss recoveries above the
+        // total are refused and the dialog stays open; then line 130 and its parts are stored.
+        [Fact]
+        public void Line130DialogTakesItsListAndRefusesTooLargeRecoveries() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    Modal(list => AddAmounts(list, "Prize", "200", "Jury duty", "100.50"));
+                    Click(w, "Other income...");
+                    Type(w.WindowController, "fromRecovery", "1000");
+                    Click(w, "OK");
+                    got.Add(w.IsVisible + " " + Messages.Count);
+                    Type(w.WindowController, "fromRecovery", "100");
+                    Click(w, "OK");
+                    got.Add(w.IsVisible.ToString());
+                });
+                Link("T1Line130");
+                foreach (string c in new[] { "UserT1Line130.Line04", "UserT1Line130.L6811", "UserIncome.Line130", "UserIncome.Line150" })
+                    got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
+            });
+            Assert.Equal(new[] { "True 1", "False", "300.5", "100", "300.5", "300.5" }, got);
+        }
+
+        // J25: with the pension split elected and the spouse the pensioner, the L6802 link's dialog stores the eligible
+        // pension by source on T1032, and half of it becomes the line 210 deduction.
+        [Fact]
+        public void Line6802DialogStoresTheSplitPension() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+                eng.SetData("T1032", "LSplit", 0, "Yes");
+                eng.SetData("T1032", "LSp", 0, "Yes");
+                Modal(w => {
+                    Type(w.WindowController, "textT4RIF", "6000");
+                    Type(w.WindowController, "line6802", "10000");
+                    Click(w, "OK");
+                });
+                Link("L6802");
+                foreach (string c in new[] { "T1032.L6802", "T1032.L6802_1", "UserNetIncome.Line210" })
+                    got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
+            });
+            Assert.Equal(new[] { "10000", "6000", "5000" }, got);
+        }
+
         // J26: the CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
         // a date without a four-digit year is not stored; the dialog shows the stored dates again.
         [Fact]

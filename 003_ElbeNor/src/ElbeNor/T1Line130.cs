@@ -162,6 +162,7 @@ namespace ElbeNor
 				// Written even when empty, as zero, unlike the slip amounts which are skipped when
 				// blank.
 				taxEngine.SetData("UserT1Line130","L105_2", 0, t);
+				taxEngine.SetData("UserT1Line130","Line04", 0, AdditionInfo.ConvertToDouble(fromOther.StringValue));
 
 				t = 0;
 				if (fromRecovery.StringValue.Length != 0)
