@@ -495,11 +495,24 @@ namespace ZenleRex.TaxEngine
 	}
 
 	/// <summary>
-	/// Manitoba return (MB428).
+	/// Manitoba return (MB428); MB479 personal tax credit (Personal).
 	/// </summary>
 	public class ManitobaTaxProcessor : ProvincialTaxProcessor
 	{
 		public ManitobaTaxProcessor(TaxEngineManager engMgr, int retId) : base(engMgr, retId, ProvincialRates.MB) { }
+
+		/// <summary>
+		/// 195, 195 for the spouse, 250 a child under 18, 195 at 65 or older and 195 with the
+		/// disability amount, less 1% of family net income.
+		/// </summary>
+		protected override double Refundable()
+		{
+			bool married = engine.IsMaried;
+			double family = V("UserNetIncome", "Line236") + (married ? SpouseNetIncome : 0);
+			double basic = 195 + (married ? 195 : 0) + 250 * Children(18) + (Age >= 65 ? 195 : 0) + (V(P, "L5844") > 0 ? 195 : 0);
+			Put("P479", "Personal", Pos(basic - 0.01 * family));
+			return V("P479", "Personal");
+		}
 	}
 
 	/// <summary>
