@@ -922,6 +922,13 @@ namespace ElbeNor
             }
         }
 
+        // The print operation asks for the pages 1..n of the resolved list, each through RectForPage.
+        public override bool KnowsPageRange(ref NSRange range)
+        {
+            range = new NSRange(1, tmpPrintList.Count);
+            return true;
+        }
+
         public override System.Drawing.RectangleF RectForPage (int pageNumber)
         {
             // Only one form page is attached as a subview at a time. The previous one is detached

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using MonoMac.AppKit;
+using MonoMac.Foundation;
+using NetfileService;
+using Xunit;
+using ZenleRex.TaxEngine;
+using static Tests.ProgramDriver;
+
+namespace Tests {
+    public class NetfileTests {
+        // A complete Ontario return with a T4: it passes the NETFILE checks.
+        static TaxEngineManager CompleteReturn(int sin) {
+            TaxEngineManager eng = TaxApplication.NewReturn(true);
+            new OntarioTaxProcessor(eng, eng.ID);
+            string[] info = { "FirstName", "Ann", "LastName", "Doe", "DateOfBirth", "19700315", "StreetNumb", "1", "StreetName", "Main St",
+                "City", "Ottawa", "ProvTerr", "Ontario", "ResDec31", "Ontario", "PostalCode", "K1A0B1" };
+            eng.SetData("UserInfo", "SIN", sin);
+            for (int i = 0; i < info.Length; i += 2)
+                eng.SetData("UserInfo", info[i], info[i + 1]);
+            eng.SetData("T4", "Line14", 0, 52000.0);
+            eng.SetData("T4", "Line22", 0, 9000.0);
+            return eng;
+        }
+
+        // The return saved to a new .13t file, then closed.
+        static string Saved(TaxEngineManager eng) {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".13t");
+            SQLiteDbDriver db = new SQLiteDbDriver(path);
+            db.CreateNewDb();
+            eng.SaveAsToDb(db);
+            eng.CloseDriverDb();
+            eng.Close();
+            return path;
+        }
+
+        // File > Open of a return file, through the open panel.
+        static void Open(ElbeNor.MainWindow main, string path) {
+            Modal(p => ((NSOpenPanel)p).Url = NSUrl.FromFilename(path));
+            Menu("Open...");
+        }
+
+        static T Outlet<T>(NSWindow w, string name) {
+            return ProgramDriver.Outlet<T>(w.WindowController, name);
+        }
+
+        // The NETFILE wizard's modal session: Next until the result page, whose page name and text are kept.
+        static Action<NSWindow> FileInWizard(List<string> seen) {
+            return w => {
+                NSButton next = Outlet<NSButton>(w, "_next");
+                while (next.Enabled)
+                    next.PerformClick(next);
+                seen.Add(((ElbeNor.NetfileWizard)w.WindowController).Page + ": " + Outlet<NSTextField>(w, "_message").StringValue);
+                Click(w, "Close");
+            };
+        }
+
+        // J13: Tools > Validate writes the errors that stop a filing into the messages view, or that there is no problem.
+        [Fact]
+        public void ValidateReportsAMissingDateOfBirthAndNoProblemForACompleteReturn() {
+            TaxEngineManager noDob = CompleteReturn(261973069);
+            noDob.SetData("UserInfo", "DateOfBirth", "");
+            string[] paths = { Saved(noDob), Saved(CompleteReturn(140260662)) };
+            var shown = new List<string>();
+            Run(main => {
+                foreach (string path in paths) {
+                    Open(main, path);
+                    Menu("Validate");
+                    shown.Add(ProgramDriver.Outlet<NSTextView>(main, "_messagesTextView").Value);
+                }
+            });
+            Assert.Equal(TaxEngineNLS.ErrorMessage(MSGID.galnevanMess459) + "▪  The date of birth is missing.\n", shown[0]);
+            Assert.Equal("\n" + TaxEngineNLS.ErrorMessage(MSGID.galnevanMess051), shown[1]);
+        }
+
+        // J11: File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer.
+        [Fact]
+        public void PrintingPutsTheFormsPagesWithTheirFiguresOnThePrinter() {
+            string path = Saved(CompleteReturn(175006691)), printer = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("MONOMAC_PRINTER", printer);
+            string page = null;
+            try {
+                Run(main => {
+                    Open(main, path);
+                    Modal(w => {
+                        NSButton next = Outlet<NSButton>(w, "_next");
+                        next.PerformClick(null);
+                        Assert.Equal("Transmission Options", ((ElbeNor.NetfileWizard)w.WindowController).Page);
+                        Outlet<NSButton>(w, "_forRecords").PerformClick(null);
+                        next.PerformClick(null);
+                        page = ((ElbeNor.NetfileWizard)w.WindowController).Page;
+                        Click(w, "Close");
+                    });
+                    Menu("Print...");
+                });
+            } finally {
+                Environment.SetEnvironmentVariable("MONOMAC_PRINTER", null);
+            }
+            string printed = File.ReadAllText(printer);
+            int pages = printed.Split('\n').Count(l => l.StartsWith("=== page "));
+            Assert.Equal("Netfile Ready", page);
+            Assert.InRange(pages, 5, 40);
+            Assert.Contains("52,000 00", printed);
+            Assert.Contains("Name: Ann Doe   SIN: 175 006 691", printed);
+            Assert.Contains("CRA approval number: RC-13-1113", printed);
+        }
+
+        // J12: File > NetFile sends a saved return to the service (the stand-in, at the address of the setting) and
+        // stores the confirmation; filing it again warns first; a copy saved before filing is refused by the service, which shows why and stores nothing.
+        [Fact]
+        public void FilingStoresTheConfirmationWarnsWhenFiledAgainAndShowsTheServiceRefusal() {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            NetfileServer server = NetfileServer.Start(port);
+            ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, "http://127.0.0.1:" + port + "/");
+            string[] paths = { Saved(CompleteReturn(337384804)), Saved(CompleteReturn(337384804)) };
+            var seen = new List<string>();
+            string again = null, conf = null, time = null;
+            string[] copy = null;
+            try {
+                Run(main => {
+                    Open(main, paths[0]);
+                    Modal(FileInWizard(seen));
+                    Menu("NETFILE...");
+                    conf = TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation");
+                    time = TaxApplication.CurrentEngineManager.GetString("UserInfo", "FileTmDt");
+                    // Filing again: the duplicate-filing prompt, answered No, and no wizard.
+                    Modal(w => {
+                        again = w.Title + ": " + Outlet<NSTextField>(w, "_message").StringValue;
+                        Click(w, "No");
+                    });
+                    Menu("NETFILE...");
+                    Menu("Close");
+                    Open(main, paths[1]);
+                    Modal(FileInWizard(seen));
+                    Menu("NETFILE...");
+                    copy = new[] { TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation"), TaxApplication.CurrentEngineManager.GetString("UserInfo", "FileTmDt") };
+                });
+            } finally {
+                server.Stop();
+                ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, null);
+            }
+            Assert.Matches("^[0-9A-F]{8}$", conf);
+            Assert.NotEqual("", time);
+            Assert.Equal(2, seen.Count);
+            Assert.StartsWith("Netfile Ready: The return was filed.\nConfirmation number: " + conf, seen[0]);
+            Assert.Contains("Duplicate filing", again);
+            Assert.Contains("CRA Confirmation number: " + conf, again);
+            Assert.Equal("Netfile fail: The NETFILE service refused the return:\n- A return for SIN 337384804 was already filed (confirmation " + conf + ")", seen[1]);
+            Assert.Equal(new[] { "", "" }, copy);
+        }
+    }
+}
