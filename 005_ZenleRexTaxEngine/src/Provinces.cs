@@ -52,7 +52,7 @@ namespace ZenleRex.TaxEngine
 	/// <item>Income (line 260), TaxOnIncome (at the brackets);</item>
 	/// <item>the credit amounts: Line9 (basic, 5804), L5808 age, L5812 spouse, L5816 eligible dependant,
 	/// L5824/L5828/L5832 CPP/QPP and EI (the federal 308, 310, 312), L5836 pension, L5844 disability,
-	/// L5848 disability transferred, L5856 tuition and education (PS11 Line13), L5864 from the spouse
+	/// L5848 disability transferred, L5852 student loan interest (federal 319), L5856 tuition and education (PS11 Line13), L5864 from the spouse
 	/// (PS2 Line9), L5868 medical expenses (federal 330), L5872 other dependants' (federal 331),
 	/// L5876 allowable medical; Amounts (their sum) and Credits (Amounts at the lowest rate);</item>
 	/// <item>L5896 donations (Schedule 9 Line9) and L5898 their credit (lowest rate on 200, DonHigh above);</item>
@@ -162,12 +162,13 @@ namespace ZenleRex.TaxEngine
 			Put(P, "L5836", Math.Min(r.Pension, V(F, "Line314")));
 			Put(P, "L5844", V(F, "Line316") > 0 ? r.Disability + (age >= 0  &&  age < 18 ? r.Supplement : 0) : 0.0);
 			Put(P, "L5848", transfer);
+			Put(P, "L5852", V(F, "Line319"));
 			Put(P, "L5868", V(F, "Line330"));
 			Put(P, "L5872", V(F, "Line331"));
 			Put(P, "L5876", Pos(V(F, "Line330") - Math.Min(r.MedFloor, 0.03 * Pos(net))) + V(F, "Line331"));
 			Put(P, "L5864", SpouseTransfer());
 			double others = 0;
-			foreach (string c in new string[] { "Line9", "L5808", "L5812", "L5816", "L5824", "L5828", "L5832", "L5836", "L5844", "L5848", "L5864", "L5876" })
+			foreach (string c in new string[] { "Line9", "L5808", "L5812", "L5816", "L5824", "L5828", "L5832", "L5836", "L5844", "L5848", "L5852", "L5864", "L5876" })
 			{
 				others += V(P, c);
 			}
@@ -237,7 +238,7 @@ namespace ZenleRex.TaxEngine
 			Put(S, "Line4", sp.GetValue("PS11", "Line20"));
 			double total = Total(S, "Line5", "Line1", "Line2", "Line3", "Line4");
 			double kept = 0;
-			foreach (string c in new string[] { "Line9", "L5812", "L5816", "L5824", "L5828", "L5832", "L5848", "L5856", "L5864", "L5876" })
+			foreach (string c in new string[] { "Line9", "L5812", "L5816", "L5824", "L5828", "L5832", "L5848", "L5852", "L5856", "L5864", "L5876" })
 			{
 				kept += sp.GetValue(P, c);
 			}
