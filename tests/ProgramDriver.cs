@@ -83,11 +83,12 @@ namespace Tests {
             Outlet<NSButton>(main, "_newBnt").PerformClick(null);
         }
 
-        // From the wizard's current page: each next page goes to atPage, then Next, up to the last page; then Finish.
+        // From the wizard's current page: each next page goes to atPage, then Next, up to the finish page (the province pages
+        // the wizard adds after it are not reached: Next is off there); then Finish.
         public static void WizardPages(NSWindow w, Action<NSViewController> atPage) {
             NSWindowController wiz = w.WindowController;
             var pages = Field<System.Collections.Generic.List<NSViewController>>(wiz, "_pages");
-            for (int i; (i = Field<int>(wiz, "_currentVcIndex")) < pages.Count - 1; ) {
+            for (int i; (i = Field<int>(wiz, "_currentVcIndex")) < pages.Count - 1 && !(pages[i] is ElbeNor.WizardFinishPage); ) {
                 Click(w, "Next >");
                 if (Field<int>(wiz, "_currentVcIndex") == i)
                     throw new InvalidOperationException("The wizard stays on " + pages[i].GetType().Name);

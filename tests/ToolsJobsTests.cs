@@ -210,6 +210,46 @@ namespace Tests {
             Assert.Equal(new[] { "10000", "6000", "5000" }, got);
         }
 
+        // J28: the StChg link's dialog. Widowed: the spouse's date of death (after June 30) is stored. Separated: the
+        // change and the breakdown are stored, then the spouse's net income is asked until one is given.
+        [Fact]
+        public void MaritalStatusChangeIsStored() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario", page => {
+                    if (page is ElbeNor.WizardMaritalStatus)
+                        Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Widowed");
+                });
+                Modal(w => {
+                    Outlet<NSButton>(w.WindowController, "checkBoxWidow").PerformClick(null);
+                    Outlet<NSDatePicker>(w.WindowController, "dateOfDeath").DateValue = (NSDate)new DateTime(2013, 8, 1);
+                    Click(w, "OK");
+                });
+                Link("StChg");
+                got.Add(string.Join(" ", Get("UserInfo", "SpouseDOD"), Get("NETFILE", "L5522_1"), Get("NETFILE", "L5522_2"), Get("NETFILE", "L5522_3")));
+            });
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario", page => {
+                    if (page is ElbeNor.WizardMaritalStatus)
+                        Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Separated");
+                });
+                Modal(w => {
+                    Outlet<NSButton>(w.WindowController, "checkBoxConfirm").PerformClick(null);
+                    Outlet<NSButton>(w.WindowController, "checkBoxBreakDown").PerformClick(null);
+                    Click(w, "OK");
+                });
+                Modal(w => Click(w, "OK"));
+                Modal(w => got.Add(w.Title));
+                Modal(w => {
+                    Field<NSTextField[]>(w.WindowController, "textFields")[1].StringValue = "15000";
+                    Click(w, "OK");
+                });
+                Link("StChg");
+                got.Add(string.Join(" ", Get("NETFILE", "L5522_1"), Get("NETFILE", "L5522_5"), Get("NETFILE", "L5522_b"), Get("UserInfo", "SpouceNetIncome")));
+            });
+            Assert.Equal(new[] { "20130801 Yes Yes Yes", "StudioTax 2013 Error", "Yes Yes Yes 15000" }, got);
+        }
+
         // J26: the CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
         // a date without a four-digit year is not stored; the dialog shows the stored dates again.
         [Fact]
