@@ -59,10 +59,11 @@ namespace Tests {
             };
         }
 
-        // J13: Tools > Validate writes the errors that stop a filing into the messages view, or that there is no problem.
+        // J13: Tools > Validate writes the errors that stop a filing (here a SIN failing its check digit and no date of birth)
+        // into the messages view, or that there is no problem.
         [Fact]
         public void ValidateReportsAMissingDateOfBirthAndNoProblemForACompleteReturn() {
-            TaxEngineManager noDob = CompleteReturn(261973069);
+            TaxEngineManager noDob = CompleteReturn(261973061);
             noDob.SetData("UserInfo", "DateOfBirth", "");
             string[] paths = { Saved(noDob), Saved(CompleteReturn(140260662)) };
             var shown = new List<string>();
@@ -73,7 +74,7 @@ namespace Tests {
                     shown.Add(ProgramDriver.Outlet<NSTextView>(main, "_messagesTextView").Value);
                 }
             });
-            Assert.Equal(TaxEngineNLS.ErrorMessage(MSGID.galnevanMess459) + "▪  The date of birth is missing.\n", shown[0]);
+            Assert.Equal(TaxEngineNLS.ErrorMessage(MSGID.galnevanMess459) + "▪  The social insurance number 261973061 is not valid.\n▪  The date of birth is missing.\n", shown[0]);
             Assert.Equal("\n" + TaxEngineNLS.ErrorMessage(MSGID.galnevanMess051), shown[1]);
         }
 

@@ -115,6 +115,7 @@ namespace ElbeNor
 					_next.Enabled = false;
 					ShowPage (PageId.ErrorsPage, (Fr ? "La déclaration ne peut pas être transmise:" : "The return cannot be filed:") + Lines (errors));
 				} else if (errors.Count != 0) {
+					_print2DBar.State = NSCellStateValue.Off;
 					ShowPage (PageId.ErrorsPage, (Fr ? "Le code à barres 2D ne peut pas être imprimé:" : "The 2D barcode cannot be printed:") + Lines (errors));
 				} else if (_withPrint) {
 					PrintOptions ();
