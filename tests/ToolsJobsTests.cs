@@ -250,6 +250,29 @@ namespace Tests {
             Assert.Equal(new[] { "20130801 Yes Yes Yes", "StudioTax 2013 Error", "Yes Yes Yes 15000" }, got);
         }
 
+        // J36: Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the warning's Cancel
+        // keeps the dialog open; with a limit the largest deduction is claimed on line 208.
+        [Fact]
+        public void RrspDialogClaimsTheContributions() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    Modal(list => AddAmounts(list, "Bank", "3000"));
+                    Click(w, "Contributions from March 2, 2013 to December 31, 2013...");
+                    Modal(box => { got.Add(box.Title); Click(box, "Cancel"); });
+                    Click(w, "OK");
+                    got.Add(w.IsVisible.ToString());
+                    Type(w.WindowController, "_rrspLimit", "5000");
+                    Click(w, "OK");
+                });
+                Menu("RRSP/HBP/LLP...");
+                foreach (string c in new[] { "UserSchedule7.Limit", "UserSchedule7.Line2", "UserSchedule7.Line10", "UserNetIncome.Line208" })
+                    got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
+            });
+            Assert.Equal(new[] { "StudioTax 2013", "True", "5000", "3000", "3000", "3000" }, got);
+        }
+
         // J26: the CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
         // a date without a four-digit year is not stored; the dialog shows the stored dates again.
         [Fact]

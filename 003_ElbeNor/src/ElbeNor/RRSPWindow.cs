@@ -70,9 +70,9 @@ namespace ElbeNor
 		void OkClick (NSObject sender)
 		{
 			this._dialogResult = true;
-			// The result of CommitChanges is ignored here, so the sheet closes and the values stay
-			// written even when the warning is answered with Cancel.
-			this.CommitChanges();
+			// A warning answered with Cancel keeps the sheet open (the values are written already).
+			if (!this.CommitChanges())
+				return;
 			MonoMac.AppKit.NSApplication.SharedApplication.StopModal();
 			MonoMac.AppKit.NSApplication.SharedApplication.EndSheet(this.Window);
 			this.Window.OrderOut(sender);
