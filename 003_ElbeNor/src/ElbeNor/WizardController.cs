@@ -508,17 +508,16 @@ namespace ElbeNor
 			}
 		}
 		/// <summary>
-		/// Adds a province page at most once. It is appended after the finish page, and the check
-		/// compares instances, so each call with a new page object adds another page.
+		/// Adds a province page at most once, before the finish page.
 		/// </summary>
 		private void AddProvPage(NSViewController vc)
 		{
 			foreach (NSViewController tmpVc in _pages) {
-				if (vc == tmpVc) {
+				if (vc.GetType () == tmpVc.GetType ()) {
 					return;
 				}
 			}
-			_pages.Add (vc);
+			_pages.Insert (_pages.IndexOf (_finishPg), vc);
 		}
 		
 		partial void NextClicked (NSObject sender) {
