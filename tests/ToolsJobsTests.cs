@@ -273,6 +273,53 @@ namespace Tests {
             Assert.Equal(new[] { "StudioTax 2013", "True", "5000", "3000", "3000", "3000" }, got);
         }
 
+        // J37: Tools > Medical Expenses: a mistyped amount is cleared; attendant care, the patient's name and the other
+        // expenses of the dialog's list make line 330.
+        [Fact]
+        public void MedicalExpensesMakeLine330() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    NSViewController med = Field<NSViewController>(w.WindowController, "_clientView");
+                    Type(med, "_medName1", "Ann");
+                    Type(med, "_attCare1", "2,0O0");
+                    got.Add("[" + Outlet<NSTextField>(med, "_attCare1").StringValue + "]");
+                    Type(med, "_attCare1", "2000");
+                    Modal(list => AddAmounts(list, "Glasses", "500"));
+                    Click(w, "Other medical expenses...");
+                    Click(w, "OK");
+                });
+                Menu("Medical Expenses...");
+                foreach (string c in new[] { "L330_N", "Line330_A", "Line330_O", "Line330" })
+                    got.Add(Get("UserFederalTax", c));
+            });
+            Assert.Equal(new[] { "[]", "Ann", "2000", "500", "2500" }, got);
+        }
+
+        // J38: Tools > Charitable Donations: other donations from the dialog's list and those carried from last year are
+        // claimed, less those carried to next year (no more than what is available).
+        [Fact]
+        public void CharitableDonationsAreClaimed() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    Modal(list => AddAmounts(list, "Red Cross", "400"));
+                    Click(w, "Other donations...");
+                    Type(w.WindowController, "textCarryForward", "100");
+                    Type(w.WindowController, "textToCarryForward", "9999");
+                    got.Add(Outlet<NSTextField>(w.WindowController, "textToCarryForward").StringValue);
+                    Type(w.WindowController, "textToCarryForward", "50");
+                    Click(w, "OK");
+                });
+                Menu("Charitable Donations...");
+                foreach (string c in new[] { "Line1_2", "FromLastY", "ToNextY", "Claim" })
+                    got.Add(Get("UserSchedule9", c));
+            });
+            Assert.Equal(new[] { "500", "400", "100", "50", "450" }, got);
+        }
+
         // J26: the CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
         // a date without a four-digit year is not stored; the dialog shows the stored dates again.
         [Fact]
