@@ -83,8 +83,7 @@ namespace Tests {
             Outlet<NSButton>(main, "_newBnt").PerformClick(null);
         }
 
-        // From the wizard's current page: each next page goes to atPage, then Next, up to the finish page (the province pages
-        // the wizard adds after it are not reached: Next is off there); then Finish.
+        // From the wizard's current page: each next page goes to atPage, then Next, up to the finish page; then Finish.
         public static void WizardPages(NSWindow w, Action<NSViewController> atPage) {
             NSWindowController wiz = w.WindowController;
             var pages = Field<System.Collections.Generic.List<NSViewController>>(wiz, "_pages");

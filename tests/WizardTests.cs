@@ -49,6 +49,24 @@ namespace Tests {
                 string.Join(" ", got.Select(p => p.Key + "=" + p.Value)));
         }
 
+        // A Québec resident's wizard asks the Québec page before Finish, and keeps its answers.
+        [Fact]
+        public void QuebecResidentAnswersTheQuebecPage() {
+            string got = null;
+            Run(main => {
+                NewReturn(main, "Luc", "Roy", "046454286", "QC", "Québec", page => {
+                    if (page is ElbeNor.WizardMaritalStatus)
+                        Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Single");
+                    if (page is ElbeNor.WizardQCProvInfo)
+                        foreach (string c in new[] { "_q1Yes", "_q2No" })
+                            Outlet<NSButton>(page, c).PerformClick(null);
+                });
+                TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+                got = eng.GetString("UserInfo", "QCLiveAlone") + eng.GetString("UserInfo", "QCSolidarity");
+            });
+            Assert.Equal("YesNo", got);
+        }
+
         static void Type(NSViewController page, params string[] fields) {
             for (int i = 0; i < fields.Length; i += 2) {
                 var f = Outlet<NSTextField>(page, fields[i]);

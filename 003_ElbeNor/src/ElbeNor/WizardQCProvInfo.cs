@@ -2,94 +2,39 @@ using System;
 
 using MonoMac.Foundation;
 using MonoMac.AppKit;
-using ZenleRex.TaxEngine;
 
 namespace ElbeNor
 {
 	/// <summary>
 	/// Wizard page added for a resident of Québec on December 31: whether the filer lived alone all year (amount for a person living alone) and applies for the solidarity tax credit.
-	/// Each answer is stored as "Yes"/"No" in the UserInfo column of the same row in columns.
 	/// </summary>
 	[Register ("WizardQCProvInfo")]
-	public partial class WizardQCProvInfo : NSViewController, WizardPageInterface
+	public partial class WizardQCProvInfo : WizardProvInfoPage
 	{
-		private bool _isNewReturn;
-		private bool _processingSpouseReturn = false;
-
 		public WizardQCProvInfo (IntPtr handle) : base (handle)
 		{
 		}
 
-		public WizardQCProvInfo () : base ("WizardQCProvInfo", null)
+		public WizardQCProvInfo () : base ("WizardQCProvInfo")
 		{
 		}
 
-		private TaxEngineManager taxEngine
-		{
-			get { return TaxApplication.CurrentEngineManager; }
-		}
-
-		#region WizardPageInterface implementation
-		public event ProcessEnableNext EnableNext;
-		public event ProcessEnableFinish EnableFinish;
-		public event ProcessRequireRefresh RequireRefresh;
-		public event ProcessReportError ReportError;
-		public event ProcessReportError1 ReportError1;
-
-		public bool IsNewReturn { set { _isNewReturn = value; } }
-		public bool ProcessingSpouseReturn { set { _processingSpouseReturn = value; } }
-
-		public string SubTitle
+		public override string SubTitle
 		{
 			get { return "Québec information"; }
 		}
 
-		public void Initialize ()
-		{
-		}
-
-		public void PageEnter ()
-		{
-			for (int i = 0; i < columns.Length; i++)
-				Utilities.ShowYesNo (YesButtons [i], NoButtons [i], taxEngine.GetString ("UserInfo", columns [i]));
-			Answer (null);
-		}
-
-		public void PageLeave ()
-		{
-			for (int i = 0; i < columns.Length; i++) {
-				string answer = Utilities.YesNo (YesButtons [i], NoButtons [i]);
-				if (answer.Length != 0)
-					taxEngine.SetData ("UserInfo", columns [i], 0, answer);
-			}
-		}
-		#endregion
-
 		/// <summary>
 		/// Lived alone all year; applies for the solidarity tax credit.
 		/// </summary>
-		static string[] columns = new string[] { "QCLiveAlone", "QCSolidarity" };
-
-		NSButton[] YesButtons { get { return new NSButton[] { _q1Yes, _q2Yes }; } }
-		NSButton[] NoButtons { get { return new NSButton[] { _q1No, _q2No }; } }
-
-		/// <summary>
-		/// Keeps each pair exclusive; Next once every question is answered.
-		/// </summary>
-		[Action ("Answer:")]
-		void Answer (NSObject sender)
+		protected override string[] Columns
 		{
-			bool all = true;
-			for (int i = 0; i < columns.Length; i++) {
-				Utilities.PairClicked (sender, YesButtons [i], NoButtons [i]);
-				all &= Utilities.YesNo (YesButtons [i], NoButtons [i]).Length != 0;
-			}
-			if (this.EnableNext != null)
-				this.EnableNext (this, all);
+			get { return new string[] { "QCLiveAlone", "QCSolidarity" }; }
 		}
 
-		[Outlet] NSButton _q1Yes { get; set; }
-		[Outlet] NSButton _q1No { get; set; }
+		protected override NSButton[] YesButtons { get { return new NSButton[] { _q1Yes, _q2Yes }; } }
+		protected override NSButton[] NoButtons { get { return new NSButton[] { _q1No, _q2No }; } }
+
 		[Outlet] NSButton _q2Yes { get; set; }
 		[Outlet] NSButton _q2No { get; set; }
 	}
