@@ -250,6 +250,41 @@ namespace Tests {
             Assert.Equal(new[] { "20130801 Yes Yes Yes", "StudioTax 2013 Error", "Yes Yes Yes 15000" }, got);
         }
 
+        // J35: the toolbar's Dependants: a dependant without a last name is not added; a son born in 2008 with no income
+        // is stored and gives a single parent the eligible dependant (line 305) and child (line 367) amounts.
+        [Fact]
+        public void DependantsDialogStoresADependant() {
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    NSViewController dep = Field<NSViewController>(w.WindowController, "_clientView");
+                    NSWindow name = Outlet<NSWindow>(dep, "_depNamePanel");
+                    foreach (string last in new[] { "", "Smith" }) {
+                        Modal(_ => {
+                            Type(dep, "_depFirstName", "Tim");
+                            Type(dep, "_depLastName", last);
+                            Click(name, "OK");
+                        });
+                        Click(w, "Add...");
+                        got.Add(Outlet<NSArrayController>(dep, "_depArrayControler").ArrangedObjects().Length.ToString());
+                    }
+                    Outlet<NSPopUpButton>(dep, "_relatioship").Choose("Son");
+                    Type(dep, "_dobYear", "2008");
+                    Outlet<NSPopUpButton>(dep, "_dobMonth").Choose("May");
+                    Outlet<NSPopUpButton>(dep, "_dobDay").Choose("10");
+                    Outlet<NSButton>(dep, "_incomeIsNil").PerformClick(null);
+                    Click(w, "OK");
+                });
+                Outlet<NSButton>(main, "_toolBarDepend").PerformClick(null);
+                foreach (string c in new[] { "fname", "lname", "relat", "dob", "IncNil" })
+                    got.Add(TaxApplication.CurrentEngineManager.GetString("Dependant", c, 0));
+                got.Add(Get("UserFederalTax", "Line305"));
+                got.Add(Get("UserFederalTax", "Line367"));
+            });
+            Assert.Equal(new[] { "0", "1", "Tim", "Smith", "Son", "20080510", "Yes", "11038", "2234" }, got);
+        }
+
         // J36: Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the warning's Cancel
         // keeps the dialog open; with a limit the largest deduction is claimed on line 208.
         [Fact]
