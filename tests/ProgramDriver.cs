@@ -52,6 +52,9 @@ namespace Tests {
         // correspondence in English, no GST/HST credit, no foreign property, not a Canadian citizen (no Elections Canada question).
         public static void NewReturn(ElbeNor.MainWindow main, string first, string last, string sin, string prov, string province,
                                      Action<NSViewController> atPage = null) {
+            ZenleRex.TaxEngine.TaxEngineManager open = ZenleRex.TaxEngine.TaxApplication.CurrentEngineManager;
+            if (open.ID != -1 && !open.DataSaved)
+                Modal(w => Click(w, "No")); // the open return is not saved
             Modal(w => {
                 NSWindowController wiz = w.WindowController;
                 Click(w, "Next >");
