@@ -97,6 +97,60 @@ namespace Tests {
             Assert.Equal("MB", after.ProvSymbol);
         }
 
+        // Answers whether the return file opens with this password.
+        static bool Opens(string file, string password) {
+            var db = new SQLiteDbDriver(file, password);
+            try {
+                db.Open();
+                return true;
+            } catch (Exception e) when (e.Message == "PASSWORD") {
+                return false;
+            } finally {
+                db.Close();
+            }
+        }
+
+        // J41: Tools > Set Password on a saved return: two different entries are refused (the panel stays open); a
+        // password encrypts the file, a new one replaces it, and the reset box removes it.
+        [Fact]
+        public void FilePasswordIsSetChangedAndRemoved() {
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "Ann.13t");
+            var got = new List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
+                Modal(p => ((NSSavePanel)p).Url = new NSUrl("file://" + file));
+                Menu("Save As...");
+                got.Add(File.Exists(file) + " " + Opens(file, ""));
+                NSWindow panel = Outlet<NSWindow>(main, "_passwordSetPanel");
+                NSTextField t1 = Outlet<NSTextField>(main, "_passText1"), t2 = Outlet<NSTextField>(main, "_passText2");
+                Action<Action> dialog = act => {
+                    Modal(w => act());
+                    Menu("Set Password...");
+                };
+                dialog(() => {
+                    t1.StringValue = "abc";
+                    t2.StringValue = "abd";
+                    Click(panel, "OK");
+                    got.Add(panel.IsVisible + " [" + t1.StringValue + "]");
+                    t1.StringValue = t2.StringValue = "secret";
+                    Click(panel, "OK");
+                });
+                got.Add(Opens(file, "") + " " + Opens(file, "secret"));
+                dialog(() => {
+                    t1.StringValue = t2.StringValue = "new2";
+                    Click(panel, "OK");
+                });
+                got.Add(Opens(file, "secret") + " " + Opens(file, "new2"));
+                dialog(() => {
+                    Outlet<NSButton>(main, "_passCheckReset").PerformClick(null);
+                    t1.StringValue = t2.StringValue = "";
+                    Click(panel, "OK");
+                });
+                got.Add(Opens(file, "") + " " + TaxApplication.CurrentEngineManager.Password.Length);
+            });
+            Assert.Equal(new[] { "True True", "True []", "False True", "False True", "True 0" }, got);
+        }
+
         // J42: Tools > Options sets the forms refresh mode in the settings; the next start of the program uses it.
         [Fact]
         public void OptionsSetTheFormsRefreshModeForTheNextStart() {
