@@ -9,7 +9,12 @@ using static Tests.ProgramDriver;
 namespace Tests {
     public partial class EditorJobsTests {
         static object F(object o, string name) {
-            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+            for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (f != null)
+                    return f.GetValue(o);
+            }
+            return null;
         }
         static void Type(object owner, string outlet, string text) {
             NSTextField t = Outlet<NSTextField>(owner, outlet); t.TypeText(text); t.EndEditing();
@@ -84,6 +89,51 @@ namespace Tests {
             return ((NSScrollView)tab.View).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
         }
 
+        // The control of the form component bound to table.column (a check box: the one writing value) on a tab's pages.
+        static NSControl Control(NSTabViewItem tab, string table, string column, string value = null) {
+            var c = Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormWinFormComponent>())
+                .First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
+            return (NSControl)(F(c, "txtField") ?? F(c, "matrix") ?? F(c, "checkBox") ?? F(c, "buttonForm"));
+        }
+
+        // The user clicks in a form field, types and leaves it.
+        static void Enter(NSControl field, string text) {
+            var t = (NSTextField)field;
+            t.BecomeFirstResponder();
+            t.TypeText(text);
+            t.EndEditing();
+        }
+
+        static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
+
+        // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals; a text, a date
+        // (a partial date is refused and cleared) and the language check boxes (one clears the other) on page 1.
+        [Fact]
+        public void FormFieldsWriteTheReturnAndShowTheRecalculatedLines() {
+            string[] shown = null, stored = null;
+            string partialDate = null;
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
+                Enter(Control(t1.Items[1], "UserIncome", "Line121_1"), "1 234 56");
+                Enter(Control(t1.Items[0], "UserInfo", "City"), "Ottawa");
+                Enter(Control(t1.Items[0], "UserInfo", "DateOfDeath"), "2013/5/1");
+                partialDate = Control(t1.Items[0], "UserInfo", "DateOfDeath").StringValue;
+                Enter(Control(t1.Items[0], "UserInfo", "DateOfDeath"), "2013/05/01");
+                Control(t1.Items[0], "UserInfo", "Language", "English").PerformClick(null);
+                Control(t1.Items[0], "UserInfo", "Language", "Francais").PerformClick(null);
+                TaxEngineManager e = TaxApplication.CurrentEngineManager;
+                stored = new[] { e.GetString("UserIncome", "Line121"), e.GetString("UserIncome", "Line150"), e.GetString("UserInfo", "City"),
+                    e.GetString("UserInfo", "DateOfDeath"), e.GetString("UserInfo", "Language") };
+                shown = new[] { Control(t1.Items[1], "UserIncome", "Line121"), Control(t1.Items[1], "UserIncome", "Line150"),
+                    Control(t1.Items[0], "UserInfo", "City"), Control(t1.Items[0], "UserInfo", "DateOfDeath"),
+                    Control(t1.Items[0], "UserInfo", "Language", "English"), Control(t1.Items[0], "UserInfo", "Language", "Francais") }.Select(Shown).ToArray();
+            });
+            Assert.Equal("", partialDate);
+            Assert.Equal(new[] { "1234.56", "1234.56", "Ottawa", "20130501", "Francais" }, stored);
+            Assert.Equal(new[] { "1,234 56", "1,234 56", "Ottawa", "2013/05/01", "", "√" }, shown);
+        }
+
         // J14: View > Zoom 150%, 200%, 100% resize the form pages and their fields by that factor.
         [Fact]
         public void ZoomScalesThePagesAndTheirFields() {
@@ -99,6 +149,47 @@ namespace Tests {
             });
             Assert.Equal(new[] { 1.5, 1.5, 2, 2 }, new[] { sizes[1][0] / sizes[0][0], sizes[1][1] / sizes[0][1], sizes[2][0] / sizes[0][0],
                 sizes[2][1] / sizes[0][1] }.Select(r => Math.Round(r, 2)));
+        }
+
+        // Picks the row showing form in the table and presses the arrow button beside it.
+        static void MoveForm(NSWindowController forms, string table, string form, string button) {
+            NSTableView t = Outlet<NSTableView>(forms, table);
+            t.ClickRow(t.Content.ArrangedObjects().ToList().FindIndex(o => ((MonoMac.Foundation.NSDictionary)o)["Form"].ToString() == form));
+            Outlet<NSButton>(forms, button).PerformClick(null);
+        }
+
+        static string TabsAndExplorer(ElbeNor.MainWindow main) {
+            NSOutlineView tree = Outlet<NSOutlineView>(main, "taxExplorerFormsTree");
+            return string.Join("|", new[] { "_federalFormsTabGroup", "_provincialTabGroup" }.SelectMany(t => Outlet<NSTabView>(main, t).Items.Select(i => i.Label)))
+                + " / " + string.Join("|", Enumerable.Range(0, tree.RowCount).Select(tree.TextAtRow).TakeWhile(r => r != "T Slips"));
+        }
+
+        // J16: the Forms dialog adds an optional federal and provincial schedule (tabs and explorer rows appear), then
+        // removes the federal one again.
+        [Fact]
+        public void FormsDialogAddsAndRemovesOptionalForms() {
+            string before = null, added = null, removed = null;
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSWindow editor = Outlet<NSWindow>(main, "_StudioTaxEditor");
+                before = TabsAndExplorer(main);
+                Modal(w => {
+                    MoveForm(w.WindowController, "_fedAvailForms", "Schedule2", "_fedAddBnt");
+                    MoveForm(w.WindowController, "_provAvailForms", "Schedule 2", "_provAddBnt");
+                    Click(w, "OK");
+                });
+                Click(editor, "Forms");
+                added = TabsAndExplorer(main);
+                Modal(w => { MoveForm(w.WindowController, "_fedAddedForms", "Schedule2", "_fedRmBnt"); Click(w, "OK"); });
+                Click(editor, "Forms");
+                removed = TabsAndExplorer(main);
+            });
+            string t1 = " / Federal forms|T1 Page 1|T1 Page 2|T1 Page 3|T1 Page 4|";
+            Assert.Equal("Schedule1|Summary|NetFile|ON428|ON-BEN|ON479" + t1 + "Schedule1|Summary|NetFile|Provincial forms|ON428|ON-BEN|ON479", before);
+            Assert.Equal("Schedule1|Summary|NetFile|Schedule2|ON428|ON-BEN|ON479|Schedule 2" + t1
+                + "Schedule1|Summary|NetFile|Schedule2|Provincial forms|ON428|ON-BEN|ON479|Schedule 2", added);
+            Assert.Equal("Schedule1|Summary|NetFile|ON428|ON-BEN|ON479|Schedule 2" + t1
+                + "Schedule1|Summary|NetFile|Provincial forms|ON428|ON-BEN|ON479|Schedule 2", removed);
         }
     }
 }

@@ -19,6 +19,9 @@ namespace ZenleRex.Graphics {
 
 		public CustomTextField (System.Drawing.RectangleF rect) : base (rect)
 		{
+			// Focus leaves the field when its editing ends (Cocoa resigns the field itself as soon as its
+			// field editor takes over, so ResignFirstResponder cannot tell).
+			EditingEnded += (sender, e) => { if (ProcessLostFocus != null) ProcessLostFocus(); };
 		}
 		
 		public event LostFocus ProcessLostFocus;
