@@ -494,6 +494,44 @@ namespace Tests {
             Assert.Equal(new[] { "False 1", "True True True True []", "False False" }, got);
         }
 
+        // J39: the toolbar's Optimizer refuses linked returns with nothing to optimize; with donations on both returns it
+        // finds the transfer between the spouses that makes their refunds larger, and Accept applies it.
+        [Fact]
+        public void OptimizerTransfersDonationsBetweenLinkedSpouses() {
+            var got = new List<string>();
+            Func<TaxEngineManager, double> balance = e => e.GetValue("UserTaxResult", "Line484") - e.GetValue("UserTaxResult", "Line485");
+            Run(main => {
+                TaxEngineManager[] spouses = new TaxEngineManager[2];
+                foreach (int i in new[] { 0, 1 }) {
+                    NewReturn(main, i == 0 ? "Ann" : "Bob", "Smith", i == 0 ? "046454286" : "193456787", "ON", "Ontario",
+                              MarriedTo(i == 0 ? "Bob" : "Ann", i == 0 ? "193456787" : "046454286"));
+                    spouses[i] = TaxApplication.CurrentEngineManager;
+                    Modal(w => {
+                        Type(w.WindowController, "fromOther", i == 0 ? "60000" : "40000");
+                        Click(w, "OK");
+                    });
+                    Link("T1Line104");
+                }
+                Menu("Link Returns");
+                NSButton optimizer = Outlet<NSButton>(main, "_toolBarOptimizer");
+                optimizer.PerformClick(null);
+                got.Add(Messages.Last().Contains("optimizer") + "");
+                foreach (TaxEngineManager e in spouses)
+                    e.SetData("UserSchedule9", "FromLastY", 0, 1000.0);
+                double before = spouses.Sum(balance);
+                Modal(w => {
+                    Outlet<NSButton>(w.WindowController, "_checkDonation").PerformClick(null);
+                    Click(w, "Start");
+                    got.Add(Outlet<NSTextField>(w.WindowController, "textNetGain").StringValue);
+                    Click(w, "Accept and close");
+                });
+                optimizer.PerformClick(null);
+                got.Add((spouses.Sum(balance) - before).ToString("0.00"));
+                got.Add(spouses[0].GetString("UserSchedule9", "ToSp") + " " + spouses[1].GetString("UserSchedule9", "ToSp"));
+            });
+            Assert.Equal(new[] { "True", "40.22", "40.22", "1000 0" }, got);
+        }
+
         // J43: the Help menu and the start window's buttons open the help, how-to and tutorial pages the program ships.
         [Fact]
         public void HelpMenuAndStartWindowOpenTheHelpPages() {
