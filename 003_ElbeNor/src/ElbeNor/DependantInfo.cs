@@ -535,7 +535,7 @@ namespace ElbeNor
 							// is reported once per commit through messageSingle.
 							if (expRow <= 29) {
 								LocalSetData ("DependExp", "fname", expRow, ChildInfos [i].firstName);
-								LocalSetData ("DependExp", "lname", expRow, ChildInfos [i].firstName);
+								LocalSetData ("DependExp", "lname", expRow, ChildInfos [i].lastName);
 								LocalSetData ("DependExp", "exp", expRow, ChildInfos [i].Expenses [j].Exp);
 								LocalSetData ("DependExp", "exp_qc", expRow, ChildInfos [i].Expenses [j].ExpQC);
 								LocalSetData ("DependExp", "prov", expRow, ChildInfos [i].Expenses [j].Org);
