@@ -104,6 +104,34 @@ namespace Tests {
             t.EndEditing();
         }
 
+        // J17: with Schedules 2 and 7 open and an amount on Schedule 7, Close Unused Forms closes Schedule 2 (tab and
+        // explorer row); once Schedule 7 is closed through the Forms dialog, Open Used Forms opens it again.
+        [Fact]
+        public void OpenUsedAndCloseUnusedForms() {
+            string closed = null, opened = null;
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSWindow editor = Outlet<NSWindow>(main, "_StudioTaxEditor");
+                Modal(w => {
+                    MoveForm(w.WindowController, "_fedAvailForms", "Schedule2", "_fedAddBnt");
+                    MoveForm(w.WindowController, "_fedAvailForms", "Schedule7", "_fedAddBnt");
+                    Click(w, "OK");
+                });
+                Click(editor, "Forms");
+                NSTabView fed = Outlet<NSTabView>(main, "_federalFormsTabGroup");
+                Enter(Control(fed.Items.First(t => t.Label == "Schedule7"), "UserSchedule7", "Line1"), "1000");
+                Menu("Close Unused Forms");
+                closed = TabsAndExplorer(main);
+                Modal(w => { MoveForm(w.WindowController, "_fedAddedForms", "Schedule7", "_fedRmBnt"); Click(w, "OK"); });
+                Click(editor, "Forms");
+                Menu("Open Used Forms");
+                opened = TabsAndExplorer(main);
+            });
+            string t1 = " / Federal forms|T1 Page 1|T1 Page 2|T1 Page 3|T1 Page 4|";
+            Assert.Equal("Schedule1|Summary|NetFile|Schedule7|ON428|ON-BEN|ON479" + t1 + "Schedule1|Summary|NetFile|Schedule7|Provincial forms|ON428|ON-BEN|ON479", closed);
+            Assert.Equal(closed, opened);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals; a text, a date

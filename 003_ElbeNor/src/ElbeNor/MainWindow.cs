@@ -2883,6 +2883,13 @@ namespace ElbeNor
         {
             CommonUIHandlers handlers = new CommonUIHandlers(taxProcessor);
             handlers.CloseUnusedForms(this.federalForms, provincialForms);
+
+            // The explorer drops the rows of the forms just closed.
+            foreach (ZenleRexForm frm in this.federalForms.AllForms)
+                if (frm != null && !frm.loaded) _formExplorer.RemoveFedForm(frm.name);
+            foreach (ZenleRexForm frm in this.provincialForms.AllForms)
+                if (frm != null && !frm.loaded) _formExplorer.RemoveProvForm(frm.name);
+            _formExplorer.Refresh();
         }
         #endregion Open/Close/Fill methods
 
