@@ -25,10 +25,10 @@ namespace Tests {
             Assert.False(about.IsVisible);
         }
 
-        // J4: the wizard on an existing return (Tools > Quick Start Wizard): a new SIN marks the return for a counted
-        // save, a married filer turned single loses the spouse's names and SIN, a new province replaces the tax
-        // processor, and the date of death and the pre-bankruptcy answers are kept; the toolbar and the T1GEN link show
-        // the kept answers again.
+        // J4: the wizard on an existing return (Tools > Quick Start Wizard): a SIN failing its check digit is refused; a
+        // new SIN marks the return for a counted save, a married filer turned single loses the spouse's names and SIN, a
+        // new province replaces the tax processor, and the date of death and the pre-bankruptcy answers are kept; the
+        // toolbar and the T1GEN link show the kept answers again.
         [Fact]
         public void WizardOnAnExistingReturnAppliesItsChanges() {
             var got = new List<string>();
@@ -54,6 +54,10 @@ namespace Tests {
                     NSViewController info = Field<NSViewController>(w.WindowController, "_infoPg");
                     for (int i = 1; i <= 3; i++)
                         Type(info, "_sin" + i, "");
+                    string[] bad = { "123", "456", "789" }; // fails the check digit: refused, the boxes cleared
+                    for (int i = 0; i < 3; i++)
+                        Type(info, "_sin" + (i + 1), bad[i]);
+                    got.Add(Messages.Count + "[" + Outlet<NSTextField>(info, "_sin1").StringValue + "]");
                     Type(info, "_sin1", "130");
                     Type(info, "_sin2", "692");
                     Type(info, "_sin3", "544");
@@ -90,7 +94,7 @@ namespace Tests {
                 Modal(look);
                 eng.GotoForm(null, "T1GEN");
             });
-            Assert.Equal(new[] { "ON", "Bob 193456787", "SIN=130692544", "ResDec31=Manitoba", "MaritalStatus=6", "SpouseFirstName=", "SpouseLastName=", "SpouseSIN=0",
+            Assert.Equal(new[] { "ON", "Bob 193456787", "1[]", "SIN=130692544", "ResDec31=Manitoba", "MaritalStatus=6", "SpouseFirstName=", "SpouseLastName=", "SpouseSIN=0",
                                  "DateOfDeath=20130915", "BankruptDt=20130331", "PostBankruptInc=1234.5", "On On 1234.5", "On On 1234.5" }, got);
             Assert.True(after.SinChanged);
             Assert.NotSame(before, after);
