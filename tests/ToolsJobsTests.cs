@@ -536,18 +536,18 @@ namespace Tests {
             Assert.Equal(new[] { "True", "40.22", "40.22", "1000 0" }, got);
         }
 
-        // J43: the Help menu and the start window's buttons open the help, how-to and tutorial pages the program ships.
+        // J43: the Help menu, the start window's buttons and the toolbar's Help open the help, how-to and tutorial pages the program ships.
         [Fact]
         public void HelpMenuAndStartWindowOpenTheHelpPages() {
             NSWorkspace.Opened.Clear();
             Run(main => {
                 foreach (NSMenuItem item in NSApplication.SharedApplication.FindMenuItem("Help").Submenu.Items)
                     item.PerformClick();
-                foreach (string b in new[] { "_helpBnt", "_howToBnt", "_tutorielsBnt" })
+                foreach (string b in new[] { "_helpBnt", "_howToBnt", "_tutorielsBnt", "_toolBarHelp" })
                     Outlet<NSButton>(main, b).PerformClick(null);
             });
             string[] pages = { "index.htm", "How_to_....htm", "Tutorials.htm" };
-            Assert.Equal(pages.Concat(pages), NSWorkspace.Opened.Select(Path.GetFileName));
+            Assert.Equal(pages.Concat(pages).Concat(pages.Take(1)), NSWorkspace.Opened.Select(Path.GetFileName));
             Assert.All(NSWorkspace.Opened, p => Assert.True(File.Exists(p), p));
         }
 
