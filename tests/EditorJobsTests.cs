@@ -132,6 +132,50 @@ namespace Tests {
             Assert.Equal(closed, opened);
         }
 
+        static string[] Labels(NSTabViewItem tab) {
+            return Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormBaseLabel>())
+                .Select(l => (string)F(l, "label")).ToArray();
+        }
+
+        // J46: a Québec return gets the TP-1 family as its provincial forms (tabs and explorer) and Québec's T1 page 1;
+        // a British Columbia return gets BC's forms.
+        [Fact]
+        public void ProvincialReturnsGetTheirProvincesForms() {
+            var got = new System.Collections.Generic.List<string>();
+            string qc = "Residents of Quebec also file the provincial return TP-1.";
+            Run(main => {
+                foreach (string[] p in new[] { new[] { "Québec", "QC", "046454286" }, new[] { "British Columbia", "BC", "193456787" } }) {
+                    NewReturn(main, "Ann", p[2], p[0], p[1]);
+                    got.Add(TabsAndExplorer(main).Replace("Federal forms|T1 Page 1|T1 Page 2|T1 Page 3|T1 Page 4|Schedule1|Summary|NetFile|", ""));
+                    got.Add(Labels(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[0]).Contains(qc).ToString());
+                }
+            });
+            Assert.Equal(new[] { "Schedule1|Summary|NetFile|TP-1.D-V|Schedule K|TP-1.D.GR-V / Provincial forms|TP-1.D-V|Schedule K|TP-1.D.GR-V",
+                "True", "Schedule1|Summary|NetFile|BC428|BC479|Provincial Worksheet / Provincial forms|BC428|BC479|Provincial Worksheet", "False" }, got);
+        }
+
+        // J19: form links: the T1 pages' buttons (Page 3, Page 1), double-clicking a read-only amount (line 150 on page 3
+        // opens page 2; line 121 on page 2 opens the T5 slips), a schedule's link to a T1 page.
+        [Fact]
+        public void FormLinksOpenTheirForms() {
+            var shown = new System.Collections.Generic.List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSTabView tabs = Outlet<NSTabView>(main, "_mainTabGroup"), t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
+                Action<NSControl, bool> follow = (c, twice) => {
+                    if (twice) c.PerformDoubleClick(); else c.PerformClick(null);
+                    shown.Add(tabs.Selected.Label + ": " + (tabs.Selected == Outlet<NSTabViewItem>(main, "_tslipTabView")
+                        ? Outlet<NSPopUpButton>(main, "_tslipIdList").Title : tabs.Selected.View.AllSubviews().OfType<NSTabView>().First().Selected.Label));
+                };
+                follow(Pages(t1.Items[1])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Page 3"), false);
+                follow(Pages(t1.Items[3])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Page 1"), false);
+                follow(Control(t1.Items[2], "UserIncome", "Line150"), true);
+                follow(Control(Outlet<NSTabView>(main, "_federalFormsTabGroup").Items[0], "UserTaxableIncome", "Line260"), true);
+                follow(Control(t1.Items[1], "UserIncome", "Line121"), true);
+            });
+            Assert.Equal(new[] { "T1 General: Page 3", "T1 General: Page 1", "T1 General: Page 2", "T1 General: Page 3", "T slips: T5[1]" }, shown);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals; a text, a date

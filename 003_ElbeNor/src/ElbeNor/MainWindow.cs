@@ -1301,7 +1301,7 @@ namespace ElbeNor
         {
             _mainTabGroup.Select(_t1TabView);
 
-            NSTabViewItem item = _t1GeneralTabGroup.Items[index - 1];
+            NSTabViewItem item = _t1GeneralTabGroup.Items[index];
             if (item != null) _t1GeneralTabGroup.Select(item);
         }
 
