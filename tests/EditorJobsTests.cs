@@ -85,12 +85,13 @@ namespace Tests {
             Assert.Equal(new[] { "T1 General: Page 3", "Federal: Schedule1", "Provincial: ON428", "T slips: T5[1]" }, shown);
         }
 
-        static ZenleRex.Graphics.TaxFormPage[] Pages(NSTabViewItem tab) {
-            return ((NSScrollView)tab.View).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
+        // The pages of a form tab (or of a form view).
+        static ZenleRex.Graphics.TaxFormPage[] Pages(object tab) {
+            return ((NSScrollView)(tab is NSTabViewItem t ? t.View : tab)).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
         }
 
         // The control of the form component bound to table.column (a check box: the one writing value) on a tab's pages.
-        static NSControl Control(NSTabViewItem tab, string table, string column, string value = null) {
+        static NSControl Control(object tab, string table, string column, string value = null) {
             var c = Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormWinFormComponent>())
                 .First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
             return (NSControl)(F(c, "txtField") ?? F(c, "matrix") ?? F(c, "checkBox") ?? F(c, "buttonForm"));
@@ -174,6 +175,27 @@ namespace Tests {
                 follow(Control(t1.Items[1], "UserIncome", "Line121"), true);
             });
             Assert.Equal(new[] { "T1 General: Page 3", "T1 General: Page 1", "T1 General: Page 2", "T1 General: Page 3", "T slips: T5[1]" }, shown);
+        }
+
+        // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, whose total is line 101 on T1 page 2;
+        // a Yes/No box of slip 2 is set through its panel.
+        [Fact]
+        public void TSlipsTakeBoxesAndTheirTotalsFlowIntoTheReturn() {
+            string[] got = null;
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                Outlet<NSButton>(main, "_t4SlipBnt").PerformClick(null);
+                Enter(Control(F(main, "_lastView"), "T4", "Line14"), "40000");
+                Outlet<NSPopUpButton>(main, "_tslipIdList").Choose("T4[2]");
+                Enter(Control(F(main, "_lastView"), "T4", "Line14"), "10000");
+                Modal(w => { Outlet<NSButtonCell>(main, "_tslipYesNo_Yes").PerformClick(null); Click(w, "OK"); });
+                NSButton yn = (NSButton)Control(F(main, "_lastView"), "T4", "Line28_1");
+                yn.PerformClick(null);
+                TaxEngineManager e = TaxApplication.CurrentEngineManager;
+                got = new[] { e.GetString("T4", "Line14", 0), e.GetString("T4", "Line14", 1), e.GetString("T4", "Line28_1", 1), yn.Title,
+                    Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")) };
+            });
+            Assert.Equal(new[] { "40000", "10000", "Y", "Yes", "50,000 00" }, got);
         }
 
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
