@@ -92,7 +92,7 @@ namespace Tests {
                 Modal(look);
                 Outlet<NSButton>(main, "_toolBarWizard").PerformClick(null);
                 Modal(look);
-                eng.GotoForm(null, "T1GEN");
+                FormButton(main, "T1GEN");
             });
             Assert.Equal(new[] { "ON", "Bob 193456787", "1[]", "SIN=130692544", "ResDec31=Manitoba", "MaritalStatus=6", "SpouseFirstName=", "SpouseLastName=", "SpouseSIN=0",
                                  "DateOfDeath=20130915", "BankruptDt=20130331", "PostBankruptInc=1234.5", "On On 1234.5", "On On 1234.5" }, got);
@@ -174,8 +174,21 @@ namespace Tests {
             Assert.Equal(new[] { 5, 2 }, modes.Skip(1));
         }
 
-        // A form's link (a Details button, a linked line) does this when clicked.
+        // A form's link (a Details button, a linked line) does this when clicked; for the links of forms a new return
+        // does not show.
         static void Link(string key) { TaxApplication.CurrentEngineManager.GotoForm(null, key); }
+
+        static IEnumerable<NSView> Views(NSView v) {
+            NSView[] more = v is NSTabView t ? t.Items.Select(i => i.View).ToArray() : v is NSScrollView s ? new[] { s.DocumentView } : new NSView[0];
+            return new[] { v }.Concat(v.Subviews.Concat(more).Where(x => x != null).Distinct().SelectMany(Views));
+        }
+
+        // Clicks the button a form of the editor shows for the link key (a T1 page's Details, Change status, ...).
+        static void FormButton(ElbeNor.MainWindow main, string key) {
+            NSButton button = Views(Outlet<NSWindow>(main, "_StudioTaxEditor").ContentView).OfType<NSButton>().FirstOrDefault(b =>
+                Field<EventHandler>(b, "Activated")?.GetInvocationList().Any(d => d.Target is TaxFormButton f && f.LinkedForm == key) == true);
+            (button ?? throw new InvalidOperationException("No form button for " + key)).PerformClick(null);
+        }
 
         static string Get(string table, string col) { return TaxApplication.CurrentEngineManager.GetString(table, col); }
 
@@ -208,13 +221,13 @@ namespace Tests {
                     Type(w.WindowController, "foreign", "250");
                     Click(w, "OK");
                 });
-                Link("T1Line104");
+                FormButton(main, "T1Line104");
                 Modal(w => {
                     Type(w.WindowController, "fromOther", "2000");
                     Type(w.WindowController, "fromForeign", "300");
                     Click(w, "OK");
                 });
-                Link("T1Line115");
+                FormButton(main, "T1Line115");
                 foreach (string c in new[] { "UserT1Line104.Line01", "UserT1Line104.Line05", "UserT1Line104.Foreign", "UserIncome.Line104",
                                              "UserT1Line115.Line06", "UserT1Line115.Line07", "UserIncome.Line115", "UserIncome.Line150" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
@@ -239,7 +252,7 @@ namespace Tests {
                     Click(w, "OK");
                     got.Add(w.IsVisible.ToString());
                 });
-                Link("T1Line130");
+                FormButton(main, "T1Line130");
                 foreach (string c in new[] { "UserT1Line130.Line04", "UserT1Line130.L6811", "UserIncome.Line130", "UserIncome.Line150" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
@@ -283,7 +296,7 @@ namespace Tests {
                     Outlet<NSDatePicker>(w.WindowController, "dateOfDeath").DateValue = (NSDate)new DateTime(2013, 8, 1);
                     Click(w, "OK");
                 });
-                Link("StChg");
+                FormButton(main, "StChg");
                 got.Add(string.Join(" ", Get("UserInfo", "SpouseDOD"), Get("NETFILE", "L5522_1"), Get("NETFILE", "L5522_2"), Get("NETFILE", "L5522_3")));
             });
             Run(main => {
@@ -302,7 +315,7 @@ namespace Tests {
                     Field<NSTextField[]>(w.WindowController, "textFields")[1].StringValue = "15000";
                     Click(w, "OK");
                 });
-                Link("StChg");
+                FormButton(main, "StChg");
                 got.Add(string.Join(" ", Get("NETFILE", "L5522_1"), Get("NETFILE", "L5522_5"), Get("NETFILE", "L5522_b"), Get("UserInfo", "SpouceNetIncome")));
             });
             Assert.Equal(new[] { "20130801 Yes Yes Yes", "StudioTax 2013 Error", "Yes Yes Yes 15000" }, got);
@@ -514,7 +527,7 @@ namespace Tests {
                         Type(w.WindowController, "fromOther", i == 0 ? "60000" : "40000");
                         Click(w, "OK");
                     });
-                    Link("T1Line104");
+                    FormButton(main, "T1Line104");
                 }
                 Menu("Link Returns");
                 NSButton optimizer = Outlet<NSButton>(main, "_toolBarOptimizer");
