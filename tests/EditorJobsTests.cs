@@ -16,9 +16,8 @@ namespace Tests {
             }
             return null;
         }
-        static void Type(object owner, string outlet, string text) {
-            NSTextField t = Outlet<NSTextField>(owner, outlet); t.TypeText(text); t.EndEditing();
-        }
+        static void Type(object owner, string outlet, string text) { Type(Outlet<NSTextField>(owner, outlet), text); }
+        static void Type(NSTextField t, string text) { t.TypeText(text); t.EndEditing(); }
 
         // J2 through the quick start wizard: names, SIN, date of birth, address, province, single; Finish.
         static void NewReturn(ElbeNor.MainWindow main, string first, string sin, string prov, string code) {
@@ -196,6 +195,44 @@ namespace Tests {
                     Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")) };
             });
             Assert.Equal(new[] { "40000", "10000", "Y", "Yes", "50,000 00" }, got);
+        }
+
+        // An itemised amount list (its dialog is the current modal window): adds a described amount, then OK.
+        static void AddItem(NSWindow list, string desc, string amount) {
+            Modal(w => {
+                Type(w.WindowController, "_descField", desc);
+                Type(w.WindowController, "_amountField", amount);
+                Click(w, "OK");
+            });
+            Click(list, "Add");
+            Click(list, "OK");
+        }
+
+        // J20 and J21: double-clicking line 232 opens its breakdown; two amounts make the live total, which OK writes to
+        // line 232. Line 476's Details button opens its itemised list; two items make line 476.
+        [Fact]
+        public void BreakdownsAndItemisedListsSetTheirLines() {
+            string total = null;
+            string[] got = null;
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
+                Modal(w => {
+                    var fields = (NSTextField[])F(w.WindowController, "textFields");
+                    Type(fields[3], "250");
+                    Type(fields[4], "100");
+                    total = fields.Last().StringValue;
+                    Click(w, "OK");
+                });
+                Control(t1.Items[2], "UserNetIncome", "Line232").PerformDoubleClick();
+                Modal(list => { AddItem(list, "March", "300"); AddItem(list, "June", "300.50"); });
+                Pages(t1.Items[3])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
+                TaxEngineManager e = TaxApplication.CurrentEngineManager;
+                got = new[] { e.GetString("UserNetIncome", "Line232"), Shown(Control(t1.Items[2], "UserNetIncome", "Line232")),
+                    e.GetString("UserTaxResult", "Line476"), Shown(Control(t1.Items[3], "UserTaxResult", "Line476")) };
+            });
+            Assert.Equal("350.0", total);
+            Assert.Equal(new[] { "350", "350 00", "600.5", "600 50" }, got);
         }
 
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
