@@ -235,6 +235,30 @@ namespace Tests {
             Assert.Equal(new[] { "350", "350 00", "600.5", "600 50" }, got);
         }
 
+        // J33: once a status change in the year is confirmed (the program asks the spouse's income: 1000), Schedule 1's
+        // line 303 link asks it again, and insists after a zero until an amount (2500) is given.
+        [Fact]
+        public void SpouseNetIncomePromptInsistsOnAnAmount() {
+            string error = null, stored = null, shown = null;
+            Run(main => {
+                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
+                Action<string> income = amount => Modal(w => { Type(((NSTextField[])F(w.WindowController, "textFields"))[1], amount); Click(w, "OK"); });
+                Modal(w => { Outlet<NSButton>(w.WindowController, "checkBoxConfirm").PerformClick(null); Click(w, "OK"); });
+                income("1000");
+                Pages(t1.Items[0])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Change status").PerformClick(null);
+                income("0");
+                Modal(w => error = string.Join(" ", w.AllViews().OfType<NSTextField>().Select(t => t.StringValue)));
+                income("2500");
+                Control(Outlet<NSTabView>(main, "_federalFormsTabGroup").Items[0], "UserFederalTax", "Line303").PerformDoubleClick();
+                stored = TaxApplication.CurrentEngineManager.GetString("UserInfo", "SpouceNetIncome");
+                shown = Shown(Control(t1.Items[0], "UserInfo", "SpouceNetIncome"));
+            });
+            Assert.Contains(TaxEngineNLS.ErrorMessage(MSGID.MsgZeroSpouceInc), error);
+            Assert.Equal("2500", stored);
+            Assert.Equal("2,500 00", shown);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals; a text, a date

@@ -864,7 +864,7 @@ namespace ZenleRex
 
                         // The same variable is reused here to hold the Netfile L5522_1 answer, not
                         // a marital status.
-                        maritalStatus = FormLinkHandler.taxEngine.GetData("Netfile", "L5522_1").ToString();
+                        maritalStatus = FormLinkHandler.taxEngine.GetData("NETFILE", "L5522_1").ToString();
 
                         if (maritalStatus.Equals("Yes") && show)
                         {
