@@ -886,7 +886,7 @@ namespace ZenleRex.TaxEngine
 
 		public bool IsBankrupt
 		{
-			get { return false; }
+			get { return GetString("UserInfo", "BankruptDt").Length == 8; }
 		}
 
 		public bool IsOpen
