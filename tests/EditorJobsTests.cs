@@ -177,7 +177,7 @@ namespace Tests {
         }
 
         // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, whose total is line 101 on T1 page 2;
-        // a Yes/No box of slip 2 is set through its panel.
+        // a Yes/No box of slip 2 is set through its panel. A Québec return's RL-1 slip 3 takes box A.
         [Fact]
         public void TSlipsTakeBoxesAndTheirTotalsFlowIntoTheReturn() {
             string[] got = null;
@@ -192,9 +192,15 @@ namespace Tests {
                 yn.PerformClick(null);
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 got = new[] { e.GetString("T4", "Line14", 0), e.GetString("T4", "Line14", 1), e.GetString("T4", "Line28_1", 1), yn.Title,
-                    Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")) };
+                    Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")), null, null };
+                NewReturn(main, "Bob", "193456787", "Québec", "QC");
+                Outlet<NSView>(main, "_qcReleveListSplitView").Subviews.OfType<NSButton>().First(b => b.Title == "RL-1").PerformClick(null);
+                Outlet<NSPopUpButton>(main, "_qcReleveList").Choose("RL1[3]");
+                Enter(Control(F(main, "_lastQCView"), "RL1", "LineA"), "30000");
+                got[5] = TaxApplication.CurrentEngineManager.GetString("RL1", "LineA", 2);
+                got[6] = Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
             });
-            Assert.Equal(new[] { "40000", "10000", "Y", "Yes", "50,000 00" }, got);
+            Assert.Equal(new[] { "40000", "10000", "Y", "Yes", "50,000 00", "30000", "RL1[3]" }, got);
         }
 
         // An itemised amount list (its dialog is the current modal window): adds a described amount, then OK.

@@ -1295,6 +1295,12 @@ namespace ElbeNor
 
         public void gotoRL(int indx)
         {
+            // Only the RL-1 relevé has a slip definition; it is shown on the relevés tab.
+            if (indx != 0)
+                return;
+            _mainTabGroup.Select(_tslipTabView);
+            _tslipsTabGroup.Select(_tslipsTabGroup.Items[1]);
+            this.ShowRLlip("RL1", 0);
         }
 
         public void T1Page(int index)
