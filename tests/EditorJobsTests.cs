@@ -155,7 +155,7 @@ namespace Tests {
         }
 
         // J19: form links: the T1 pages' buttons (Page 3, Page 1), double-clicking a read-only amount (line 150 on page 3
-        // opens page 2; line 121 on page 2 opens the T5 slips), a schedule's link to a T1 page.
+        // opens page 2; line 121 on page 2 opens the T5 slips), a schedule's link to a T1 page, Ontario's ON-BEN button.
         [Fact]
         public void FormLinksOpenTheirForms() {
             var shown = new System.Collections.Generic.List<string>();
@@ -172,8 +172,10 @@ namespace Tests {
                 follow(Control(t1.Items[2], "UserIncome", "Line150"), true);
                 follow(Control(Outlet<NSTabView>(main, "_federalFormsTabGroup").Items[0], "UserTaxableIncome", "Line260"), true);
                 follow(Control(t1.Items[1], "UserIncome", "Line121"), true);
+                follow(Pages(t1.Items[0])[0].AllSubviews().OfType<NSButton>().First(b => b.Title.Contains("ON-BEN")), false);
             });
-            Assert.Equal(new[] { "T1 General: Page 3", "T1 General: Page 1", "T1 General: Page 2", "T1 General: Page 3", "T slips: T5[1]" }, shown);
+            Assert.Equal(new[] { "T1 General: Page 3", "T1 General: Page 1", "T1 General: Page 2", "T1 General: Page 3", "T slips: T5[1]",
+                "Provincial: ON-BEN" }, shown);
         }
 
         // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, whose total is line 101 on T1 page 2;

@@ -1325,10 +1325,12 @@ namespace ElbeNor
 
         public void ShowFS12Att()
         {
+            AddTaxForm("S12Att");
         }
 
         public void ShowFS3Att()
         {
+            AddTaxForm("FS3Attach");
         }
 
         public void ShowDetailedAmount(string table, string msgE, string msgF)
@@ -1404,6 +1406,7 @@ namespace ElbeNor
 
         public void ShowFormHelp(string tab, string col)
         {
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/index.htm"));
         }
 
         public DateTime PickDate(DateTime maxDate, DateTime dateVal, out bool isClear)
@@ -1569,6 +1572,8 @@ namespace ElbeNor
 
         public void ShowOntarioONBENHelp()
         {
+            // The ON-BEN form itself tells what the application asks for.
+            AddTaxForm("OnBen");
         }
 
         public void ShowCPT30()
