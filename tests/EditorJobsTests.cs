@@ -16,34 +16,6 @@ namespace Tests {
             }
             return null;
         }
-        static void Type(object owner, string outlet, string text) { Type(Outlet<NSTextField>(owner, outlet), text); }
-        static void Type(NSTextField t, string text) { t.TypeText(text); t.EndEditing(); }
-
-        // J2 through the quick start wizard: names, SIN, date of birth, address, province, single; Finish.
-        static void NewReturn(ElbeNor.MainWindow main, string first, string sin, string prov, string code) {
-            if (!main.IsVisible)
-                Modal(w => Click(w, "No"));
-            else // a fresh start: the returns of earlier runs in this process are closed
-                while (TaxApplication.CurrentEngineManager.ID != -1)
-                    TaxApplication.RemoveReturnById(TaxApplication.CurrentEngineManager.ID);
-            Modal(w => {
-                object wiz = F(main, "wizard");
-                Outlet<NSButton>(wiz, "_buttonNext").PerformClick(null);
-                object info = F(wiz, "_infoPg");
-                Type(info, "_firstName", first); Type(info, "_lastName", "Doe");
-                Type(info, "_sin1", sin.Substring(0, 3)); Type(info, "_sin2", sin.Substring(3, 3)); Type(info, "_dobYear", "1970");
-                Outlet<NSPopUpButton>(info, "_dobMonth").Choose(2); Outlet<NSPopUpButton>(info, "_dobDay").Choose(3);
-                Type(info, "_sin3", sin.Substring(6));
-                Outlet<NSButton>(wiz, "_buttonNext").PerformClick(null);
-                object addr = F(wiz, "_addrPg");
-                Type(addr, "_addressCity", "Town"); Type(addr, "_addressPC1", "K1A"); Type(addr, "_addressPC2", "0B1");
-                Outlet<NSPopUpButton>(addr, "_addressProv").Choose(code); Outlet<NSPopUpButton>(addr, "_addressDec31Prov").Choose(prov);
-                Outlet<NSButton>(wiz, "_buttonNext").PerformClick(null);
-                Outlet<NSPopUpButton>(F(wiz, "_mrtstPg"), "_maritalStatusList").Choose("Single");
-                Outlet<NSButton>(wiz, "_buttonFinish").PerformClick(null);
-            });
-            Outlet<NSButton>(main, main.IsVisible ? "_newBnt" : "_toolBarNew").PerformClick(null);
-        }
 
         // J7: with two returns open, the returns explorer lists both; activating a row makes its return current and
         // titles the editor with it.
@@ -51,8 +23,8 @@ namespace Tests {
         public void ReturnsExplorerSwitchesTheCurrentReturn() {
             string rows = null, before = null, after = null, title = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
-                NewReturn(main, "Bob", "193456787", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
+                NewReturn(main, "Bob", "Doe", "193456787", "ON", "Ontario");
                 NSOutlineView tree = Outlet<NSOutlineView>(main, "taxExplorerRetTreeView");
                 rows = string.Join("|", Enumerable.Range(0, tree.RowCount).Select(tree.TextAtRow));
                 before = TaxApplication.CurrentEngineManager.GetString("UserInfo", "FirstName");
@@ -72,7 +44,7 @@ namespace Tests {
         public void FormsExplorerShowsTheChosenForm() {
             var shown = new System.Collections.Generic.List<string>();
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSOutlineView tree = Outlet<NSOutlineView>(main, "taxExplorerFormsTree");
                 NSTabView tabs = Outlet<NSTabView>(main, "_mainTabGroup");
                 foreach (string form in new[] { "T1 Page 3", "Schedule1", "ON428", "T5" }) {
@@ -110,7 +82,7 @@ namespace Tests {
         public void OpenUsedAndCloseUnusedForms() {
             string closed = null, opened = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSWindow editor = Outlet<NSWindow>(main, "_StudioTaxEditor");
                 Modal(w => {
                     MoveForm(w.WindowController, "_fedAvailForms", "Schedule2", "_fedAddBnt");
@@ -145,7 +117,7 @@ namespace Tests {
             string qc = "Residents of Quebec also file the provincial return TP-1.";
             Run(main => {
                 foreach (string[] p in new[] { new[] { "Québec", "QC", "046454286" }, new[] { "British Columbia", "BC", "193456787" } }) {
-                    NewReturn(main, "Ann", p[2], p[0], p[1]);
+                    NewReturn(main, "Ann", "Doe", p[2], p[1], p[0]);
                     got.Add(TabsAndExplorer(main).Replace("Federal forms|T1 Page 1|T1 Page 2|T1 Page 3|T1 Page 4|Schedule1|Summary|NetFile|", ""));
                     got.Add(Labels(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[0]).Contains(qc).ToString());
                 }
@@ -160,7 +132,7 @@ namespace Tests {
         public void FormLinksOpenTheirForms() {
             var shown = new System.Collections.Generic.List<string>();
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSTabView tabs = Outlet<NSTabView>(main, "_mainTabGroup"), t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
                 Action<NSControl, bool> follow = (c, twice) => {
                     if (twice) c.PerformDoubleClick(); else c.PerformClick(null);
@@ -184,7 +156,7 @@ namespace Tests {
         public void TSlipsTakeBoxesAndTheirTotalsFlowIntoTheReturn() {
             string[] got = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 Outlet<NSButton>(main, "_t4SlipBnt").PerformClick(null);
                 Enter(Control(F(main, "_lastView"), "T4", "Line14"), "40000");
                 Outlet<NSPopUpButton>(main, "_tslipIdList").Choose("T4[2]");
@@ -195,7 +167,7 @@ namespace Tests {
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 got = new[] { e.GetString("T4", "Line14", 0), e.GetString("T4", "Line14", 1), e.GetString("T4", "Line28_1", 1), yn.Title,
                     Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")), null, null };
-                NewReturn(main, "Bob", "193456787", "Québec", "QC");
+                NewReturn(main, "Bob", "Doe", "193456787", "QC", "Québec");
                 Outlet<NSView>(main, "_qcReleveListSplitView").Subviews.OfType<NSButton>().First(b => b.Title == "RL-1").PerformClick(null);
                 Outlet<NSPopUpButton>(main, "_qcReleveList").Choose("RL1[3]");
                 Enter(Control(F(main, "_lastQCView"), "RL1", "LineA"), "30000");
@@ -223,12 +195,12 @@ namespace Tests {
             string total = null;
             string[] got = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
                 Modal(w => {
                     var fields = (NSTextField[])F(w.WindowController, "textFields");
-                    Type(fields[3], "250");
-                    Type(fields[4], "100");
+                    Enter(fields[3], "250");
+                    Enter(fields[4], "100");
                     total = fields.Last().StringValue;
                     Click(w, "OK");
                 });
@@ -249,9 +221,9 @@ namespace Tests {
         public void SpouseNetIncomePromptInsistsOnAnAmount() {
             string error = null, stored = null, shown = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
-                Action<string> income = amount => Modal(w => { Type(((NSTextField[])F(w.WindowController, "textFields"))[1], amount); Click(w, "OK"); });
+                Action<string> income = amount => Modal(w => { Enter(((NSTextField[])F(w.WindowController, "textFields"))[1], amount); Click(w, "OK"); });
                 Modal(w => { Outlet<NSButton>(w.WindowController, "checkBoxConfirm").PerformClick(null); Click(w, "OK"); });
                 income("1000");
                 Pages(t1.Items[0])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Change status").PerformClick(null);
@@ -276,15 +248,15 @@ namespace Tests {
             string[] shown = null, stored = null;
             string partialDate = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
                 Enter(Control(t1.Items[1], "UserIncome", "Line121_1"), "1 234 56");
                 Enter(Control(t1.Items[0], "UserInfo", "City"), "Ottawa");
                 Enter(Control(t1.Items[0], "UserInfo", "DateOfDeath"), "2013/5/1");
                 partialDate = Control(t1.Items[0], "UserInfo", "DateOfDeath").StringValue;
                 Enter(Control(t1.Items[0], "UserInfo", "DateOfDeath"), "2013/05/01");
-                Control(t1.Items[0], "UserInfo", "Language", "English").PerformClick(null);
                 Control(t1.Items[0], "UserInfo", "Language", "Francais").PerformClick(null);
+                Control(t1.Items[0], "UserInfo", "Language", "English").PerformClick(null);
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 stored = new[] { e.GetString("UserIncome", "Line121"), e.GetString("UserIncome", "Line150"), e.GetString("UserInfo", "City"),
                     e.GetString("UserInfo", "DateOfDeath"), e.GetString("UserInfo", "Language") };
@@ -293,8 +265,8 @@ namespace Tests {
                     Control(t1.Items[0], "UserInfo", "Language", "English"), Control(t1.Items[0], "UserInfo", "Language", "Francais") }.Select(Shown).ToArray();
             });
             Assert.Equal("", partialDate);
-            Assert.Equal(new[] { "1234.56", "1234.56", "Ottawa", "20130501", "Francais" }, stored);
-            Assert.Equal(new[] { "1,234 56", "1,234 56", "Ottawa", "2013/05/01", "", "√" }, shown);
+            Assert.Equal(new[] { "1234.56", "1234.56", "Ottawa", "20130501", "English" }, stored);
+            Assert.Equal(new[] { "1,234 56", "1,234 56", "Ottawa", "2013/05/01", "√", "" }, shown);
         }
 
         // J14: View > Zoom 150%, 200%, 100% resize the form pages and their fields by that factor.
@@ -302,7 +274,7 @@ namespace Tests {
         public void ZoomScalesThePagesAndTheirFields() {
             var sizes = new System.Collections.Generic.List<float[]>();
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSTabViewItem page1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[0];
                 foreach (string z in new[] { "Zoom 100%", "Zoom 150%", "Zoom 200%" }) {
                     Menu(z);
@@ -333,7 +305,7 @@ namespace Tests {
         public void FormsDialogAddsAndRemovesOptionalForms() {
             string before = null, added = null, removed = null;
             Run(main => {
-                NewReturn(main, "Ann", "046454286", "Ontario", "ON");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSWindow editor = Outlet<NSWindow>(main, "_StudioTaxEditor");
                 before = TabsAndExplorer(main);
                 Modal(w => {
