@@ -300,7 +300,7 @@ namespace Tests {
         }
 
         // J16: the Forms dialog adds an optional federal and provincial schedule (tabs and explorer rows appear), then
-        // removes the federal one again.
+        // removes the federal one again; a form moved in a cancelled dialog is not added at the next OK.
         [Fact]
         public void FormsDialogAddsAndRemovesOptionalForms() {
             string before = null, added = null, removed = null;
@@ -316,6 +316,10 @@ namespace Tests {
                 Click(editor, "Forms");
                 added = TabsAndExplorer(main);
                 Modal(w => { MoveForm(w.WindowController, "_fedAddedForms", "Schedule2", "_fedRmBnt"); Click(w, "OK"); });
+                Click(editor, "Forms");
+                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "Schedule4", "_fedAddBnt"); Click(w, "Cancel"); });
+                Click(editor, "Forms");
+                Modal(w => Click(w, "OK"));
                 Click(editor, "Forms");
                 removed = TabsAndExplorer(main);
             });

@@ -1920,6 +1920,11 @@ namespace ElbeNor
             finally
             {
                 this._clientErrorWindow = null;
+                // A cancelled dialog leaves no pending change for the next OK.
+                foreach (ZenleRexForm frm in this.federalForms.AllForms)
+                    if (frm != null) frm.changed = false;
+                foreach (ZenleRexForm frm in this.provincialForms.AllForms)
+                    if (frm != null) frm.changed = false;
             }
 
             if (isNew)
