@@ -30,6 +30,8 @@ namespace ElbeNor
         /// dependant has a child value. OK and Cancel both leave it as set.
         /// </summary>
         public int T778Index = -1;
+        // The Dependant row of each listed entry.
+        List<int> _rows = new List<int>();
 
         #region Tax Engine Manager
         TaxEngineManager taxEngine 
@@ -81,6 +83,7 @@ namespace ElbeNor
 
             DataTable dataTable = taxEngine.FindTable("Dependant");
             bool hasNames = true;
+            _rows.Clear();
             foreach (DataRow row in dataTable.Rows)
             {
                 TaxDataRep.DependantRow dep = row as TaxDataRep.DependantRow;
@@ -88,6 +91,7 @@ namespace ElbeNor
                 if (dep != null && !dep.IschildNull() && dep.child.Length > 0)
                 {
                     AddNewDep(dep.fname, dep.lname);
+                    _rows.Add(dataTable.Rows.IndexOf(row));
                     // hasNames becomes false once a child row is found, so the flag is inverted:
                     // false means there is something to select.
                     hasNames = false;
@@ -98,7 +102,7 @@ namespace ElbeNor
             {
                 // Selects the first entry and stores its index, so OK without a click still
                 // returns 0.
-                T778Index = _dependArrayControler.SelectionIndex = 0;
+                T778Index = _rows[_dependArrayControler.SelectionIndex = 0];
             }
         }
         #endregion
@@ -106,6 +110,7 @@ namespace ElbeNor
         [Action("cancelClicked:")]
         void cancelClicked(MonoMac.Foundation.NSObject sender) 
         {
+            T778Index = -1;
             MonoMac.AppKit.NSApplication.SharedApplication.StopModal();
             MonoMac.AppKit.NSApplication.SharedApplication.EndSheet (this.Window);
             Window.OrderOut (sender);
@@ -124,7 +129,7 @@ namespace ElbeNor
             void NamSltion (MonoMac.Foundation.NSObject sender)
             {
                 // Keeps T778Index in step with the list each time the selection changes.
-                T778Index = _dependArrayControler.SelectionIndex;
+                T778Index = _dependArrayControler.SelectionIndex < 0 ? -1 : _rows[_dependArrayControler.SelectionIndex];
             }
 
     }

@@ -119,7 +119,7 @@ namespace ElbeNor
                 switch (_type) 
                 {
                     case ListSelectionType.TPS:
-                    string code = _listArrayControler.SelectedObjects[0].ToString();
+                    string code = ((NSDictionary)_listArrayControler.SelectedObjects[0])["Name"].ToString();
                     // "----" in the relation list stands for no choice and is stored as an empty
                     // string.
                     if(code.Equals("----"))
@@ -133,7 +133,7 @@ namespace ElbeNor
 
                         break;
                     case ListSelectionType.NAICS:
-                    string desc = _listArrayControler.SelectedObjects[0].ToString();
+                    string desc = ((NSDictionary)_listArrayControler.SelectedObjects[0])["Name"].ToString();
                     // NAICS entries look like "'CODE':  description"; the text between the first
                     // pair of quotes is the code that gets stored.
                     if(desc.Contains(":")) //  'List Code':  List Description
