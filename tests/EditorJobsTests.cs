@@ -64,7 +64,7 @@ namespace Tests {
         // The control of the form component bound to table.column (a check box: the one writing value) on a tab's pages.
         static NSControl Control(object tab, string table, string column, string value = null) {
             var c = Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormWinFormComponent>())
-                .First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
+                .OrderBy(x => x is ZenleRex.Graphics.TaxFormButton).First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
             return (NSControl)(F(c, "txtField") ?? F(c, "matrix") ?? F(c, "checkBox") ?? F(c, "buttonForm"));
         }
 
@@ -237,6 +237,23 @@ namespace Tests {
             Assert.Contains(TaxEngineNLS.ErrorMessage(MSGID.MsgZeroSpouceInc), error);
             Assert.Equal("2500", stored);
             Assert.Equal("2,500 00", shown);
+        }
+
+        // J32: on the T1013 (opened through the Forms dialog), the Part 1 button fills the taxpayer's names and SIN (kept
+        // as a number) from the return.
+        [Fact]
+        public void T1013TakesTheTaxpayerFromTheReturn() {
+            string[] shown = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
+                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T1013", "_fedAddBnt"); Click(w, "OK"); });
+                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                NSTabViewItem t1013 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T1013");
+                Pages(t1013)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "From my return").PerformClick(null);
+                shown = new[] { "P1Fname", "P1Lname" }.Select(c => Shown(Control(t1013, "T1013", c)))
+                    .Concat(new[] { TaxApplication.CurrentEngineManager.GetString("T1013", "P1Sin") }).ToArray();
+            });
+            Assert.Equal(new[] { "Ann", "Doe", "46454286" }, shown);
         }
 
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
