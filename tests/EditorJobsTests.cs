@@ -256,6 +256,38 @@ namespace Tests {
             Assert.Equal(new[] { "Ann", "Doe", "46454286" }, shown);
         }
 
+        // J30: the T778's relationship button and the T2125's industry code button list their codes; the entry picked
+        // (Son; the code of "Soybean farming") is stored and shown.
+        [Fact]
+        public void CodeListsStoreTheChosenCode() {
+            string[] got = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    MoveForm(w.WindowController, "_fedAvailForms", "T778", "_fedAddBnt");
+                    MoveForm(w.WindowController, "_fedAvailForms", "T2125(1)", "_fedAddBnt");
+                    Click(w, "OK");
+                });
+                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                NSTabViewItem[] tabs = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items;
+                NSTabViewItem t778 = tabs.First(t => t.Label == "T778"), t2125 = tabs.First(t => t.Label == "T2125(1)");
+                Action<NSTabViewItem, string, string> pick = (tab, button, entry) => {
+                    Modal(w => {
+                        var list = (NSTableView)Outlet<NSScrollView>(w.WindowController, "_itemList").DocumentView;
+                        list.ClickRow(list.Content.ArrangedObjects().ToList().FindIndex(o => ((MonoMac.Foundation.NSDictionary)o)["Name"].ToString().Contains(entry)));
+                        Click(w, "OK");
+                    });
+                    Pages(tab)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == button).PerformClick(null);
+                };
+                pick(t778, "Relationships", "Son");
+                pick(t2125, "Industry codes", "Soybean farming");
+                TaxEngineManager e = TaxApplication.CurrentEngineManager;
+                got = new[] { e.GetString("T778List", "Relation"), Shown(Control(t778, "T778List", "Relation")), e.GetString("T2124P1", "Naics"),
+                    Shown(Control(t2125, "T2124P1", "Naics")) };
+            });
+            Assert.Equal(new[] { "Son", "Son", "111110", "111110" }, got);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals ('-' counts only
