@@ -288,6 +288,42 @@ namespace Tests {
             Assert.Equal(new[] { "Son", "Son", "111110", "111110" }, got);
         }
 
+        // J29: with a son entered in the Dependants dialog, Schedule 5's pick button puts his names on line 305; the
+        // clear button removes them; a cancelled pick changes nothing.
+        [Fact]
+        public void DependantIsPickedAndClearedOnAForm() {
+            var got = new System.Collections.Generic.List<string>();
+            Run(main => {
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
+                Modal(w => {
+                    NSViewController dep = Field<NSViewController>(w.WindowController, "_clientView");
+                    Modal(_ => { Type(dep, "_depFirstName", "Tim"); Type(dep, "_depLastName", "Doe"); Click(Outlet<NSWindow>(dep, "_depNamePanel"), "OK"); });
+                    Click(w, "Add...");
+                    Outlet<NSPopUpButton>(dep, "_relatioship").Choose("Son");
+                    Type(dep, "_dobYear", "2008");
+                    Outlet<NSPopUpButton>(dep, "_dobMonth").Choose("May");
+                    Outlet<NSPopUpButton>(dep, "_dobDay").Choose("10");
+                    Outlet<NSButton>(dep, "_incomeIsNil").PerformClick(null);
+                    Click(w, "OK");
+                });
+                Outlet<NSButton>(main, "_toolBarDepend").PerformClick(null);
+                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "Schedule5", "_fedAddBnt"); Click(w, "OK"); });
+                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                NSTabViewItem s5 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "Schedule5");
+                Action<string> button = title => Pages(s5)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == title).PerformClick(null);
+                Action names = () => got.Add(Shown(Control(s5, "FS5", "L305FN")) + " " + Shown(Control(s5, "FS5", "L305LN")));
+                Modal(w => Click(w, "Cancel"));
+                button("Pick a dependant");
+                names();
+                Modal(w => Click(w, "OK"));
+                button("Pick a dependant");
+                names();
+                button("Clear");
+                names();
+            });
+            Assert.Equal(new[] { " ", "Tim Doe", " " }, got);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals ('-' counts only
