@@ -324,6 +324,44 @@ namespace Tests {
             Assert.Equal(new[] { " ", "Tim Doe", " " }, got);
         }
 
+        // Marries the filer on the wizard's marital status page to the spouse named.
+        static Action<NSViewController> MarriedTo(string first, string sin) {
+            return page => {
+                if (page is ElbeNor.WizardMaritalStatus) {
+                    Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Married");
+                    Type(page, "_firstNameTxt", first);
+                    Type(page, "_lastNameTxt", "Doe");
+                    for (int i = 0; i < 3; i++)
+                        Type(page, "_sin" + (i + 1) + "Txt", sin.Substring(3 * i, 3));
+                }
+                if (page is ElbeNor.WizardSpouseIncome)
+                    Outlet<NSButton>(page, "_noIncome").PerformClick(null);
+            };
+        }
+
+        // J31: on linked returns, the T776's copy button (confirmed) copies the rental to the spouse's return and splits
+        // the ownership in half.
+        [Fact]
+        public void RentalIsCopiedToTheLinkedSpouse() {
+            string[] got = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario", MarriedTo("Bob", "193456787"));
+                NewReturn(main, "Bob", "Doe", "193456787", "ON", "Ontario", MarriedTo("Ann", "046454286"));
+                Menu("Link Returns");
+                TaxEngineManager me = TaxApplication.CurrentEngineManager;
+                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T776(1)", "_fedAddBnt"); Click(w, "OK"); });
+                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                NSTabViewItem t776 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T776(1)");
+                Enter(Control(t776, "T776", "Perc"), "100");
+                Enter(Control(t776, "T776", "Gross"), "12000");
+                Modal(w => Click(w, "Yes"));
+                Pages(t776)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Copy to spouse").PerformClick(null);
+                got = new[] { me.GetString("T776", "Perc"), me.SpouseEngineMgr.GetString("T776", "Gross"), me.SpouseEngineMgr.GetString("T776", "Perc"),
+                    Shown(Control(t776, "T776", "Perc")) };
+            });
+            Assert.Equal(new[] { "50", "12000", "50", "50 00" }, got);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals ('-' counts only
