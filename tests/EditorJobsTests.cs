@@ -362,6 +362,31 @@ namespace Tests {
             Assert.Equal(new[] { "50", "12000", "50", "50 00" }, got);
         }
 
+        // J31: on linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses and totals to the
+        // spouse's return.
+        [Fact]
+        public void Schedule12IsCopiedToTheLinkedSpouse() {
+            string[] got = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario", MarriedTo("Bob", "193456787"));
+                NewReturn(main, "Bob", "Doe", "193456787", "ON", "Ontario", MarriedTo("Ann", "046454286"));
+                Menu("Link Returns");
+                TaxEngineManager me = TaxApplication.CurrentEngineManager;
+                Modal(w => { MoveForm(w.WindowController, "_provAvailForms", "Schedule12", "_provAddBnt"); Click(w, "OK"); });
+                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                NSTabViewItem s12 = Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "Schedule12");
+                Enter(Control(s12, "FS12Att", "Supp"), "Grab bars Inc.");
+                Enter(Control(s12, "FS12Att", "Amount"), "800");
+                Enter(Control(s12, "FS12", "Line2"), "800");
+                Enter(Control(s12, "FS12", "Line5"), "800");
+                Modal(w => Click(w, "Yes"));
+                Pages(s12)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Copy to spouse").PerformClick(null);
+                TaxEngineManager sp = me.SpouseEngineMgr;
+                got = new[] { sp.GetString("FS12Att", "Supp"), sp.GetString("FS12Att", "Amount"), sp.GetString("FS12", "Line2"), sp.GetString("FS12", "Line4") };
+            });
+            Assert.Equal(new[] { "Grab bars Inc.", "800", "800", "800" }, got);
+        }
+
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
         // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals ('-' counts only
