@@ -188,8 +188,8 @@ namespace Tests {
             Click(list, "OK");
         }
 
-        // J20 and J21: double-clicking line 232 opens its breakdown; two amounts make the live total, which OK writes to
-        // line 232. Line 476's Details button opens its itemised list; two items make line 476.
+        // J20 and J21: double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
+        // list make the live total, which OK writes to line 232. Line 476's Details button opens its itemised list.
         [Fact]
         public void BreakdownsAndItemisedListsSetTheirLines() {
             string total = null;
@@ -201,6 +201,8 @@ namespace Tests {
                     var fields = (NSTextField[])F(w.WindowController, "textFields");
                     Enter(fields[3], "250");
                     Enter(fields[4], "100");
+                    Modal(list => AddItem(list, "Union dues refund", "50"));
+                    Click(w, "Other deductions...");
                     total = fields.Last().StringValue;
                     Click(w, "OK");
                 });
@@ -211,8 +213,8 @@ namespace Tests {
                 got = new[] { e.GetString("UserNetIncome", "Line232"), Shown(Control(t1.Items[2], "UserNetIncome", "Line232")),
                     e.GetString("UserTaxResult", "Line476"), Shown(Control(t1.Items[3], "UserTaxResult", "Line476")) };
             });
-            Assert.Equal("350.0", total);
-            Assert.Equal(new[] { "350", "350 00", "600.5", "600 50" }, got);
+            Assert.Equal("400.0", total);
+            Assert.Equal(new[] { "400", "400 00", "600.5", "600 50" }, got);
         }
 
         // J33: once a status change in the year is confirmed (the program asks the spouse's income: 1000), Schedule 1's

@@ -544,7 +544,8 @@ namespace ZenleRex.TaxEngine
 			Put(N, "Line222", cpp / 2);
 			Put(N, "Line232_3", V("T1206", "L6836"));
 			Put(N, "Line232_6", Slips("UserT4AOAS", "Line20") + Slips("UserT4E", "Line30"));
-			Total(N, "Line232", "Line232_1", "Line232_2", "Line232_3", "Line232_4", "Line232_5", "Line232_6", "Line232_7", "Line232_8", "Line232_9", "Line232_10");
+			Put(N, "Line232", Total(N, "Line232", "Line232_1", "Line232_2", "Line232_3", "Line232_4", "Line232_5", "Line232_6", "Line232_7", "Line232_8",
+				"Line232_9", "Line232_10") + engine.GetDetailedAmount("L232Details"));
 			double l233 = Total(N, "Line233", "Line207", "Line208", "Line210", "Line212", "Line213", "Line214", "Line215", "Line217", "Line219",
 				"Line220", "Line221", "Line222", "Line224", "Line229", "Line231", "Line232");
 			double l234 = V("UserIncome", "Line150") - l233;
