@@ -242,10 +242,11 @@ namespace Tests {
         }
 
         // J32: on the T1013 (opened through the Forms dialog), the Part 1 button fills the taxpayer's names and SIN (kept
-        // as a number) from the return.
+        // as a number) from the return. J19: its text link opens T1 page 1.
         [Fact]
         public void T1013TakesTheTaxpayerFromTheReturn() {
             string[] shown = null;
+            string page = null;
             Run(main => {
                 NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T1013", "_fedAddBnt"); Click(w, "OK"); });
@@ -254,8 +255,11 @@ namespace Tests {
                 Pages(t1013)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "From my return").PerformClick(null);
                 shown = new[] { "P1Fname", "P1Lname" }.Select(c => Shown(Control(t1013, "T1013", c)))
                     .Concat(new[] { TaxApplication.CurrentEngineManager.GetString("T1013", "P1Sin") }).ToArray();
+                Pages(t1013)[0].AllSubviews().OfType<NSButton>().First(b => b.Title.StartsWith("Your identification")).PerformClick(null);
+                page = Outlet<NSTabView>(main, "_mainTabGroup").Selected.Label + ": " + Outlet<NSTabView>(main, "_t1GeneralTabGroup").Selected.Label;
             });
             Assert.Equal(new[] { "Ann", "Doe", "46454286" }, shown);
+            Assert.Equal("T1 General: Page 1", page);
         }
 
         // J30: the T778's relationship button and the T2125's industry code button list their codes; the entry picked

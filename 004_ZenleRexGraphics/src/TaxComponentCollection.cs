@@ -819,11 +819,9 @@ namespace ZenleRex.Graphics
 						
 				case 20:
 				{
-					// The link's fields are read and the link is dropped. The record is consumed,
-					// but nothing is added.
+					// A text link is read below and added like the other components.
 					TaxFormBaseLink iLink = NewTaxFormLink();
-					iLink.Read(wr);
-					prmtv = null;
+					prmtv = iLink;
 					break;
 				}
 				case 21:

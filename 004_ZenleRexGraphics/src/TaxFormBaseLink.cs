@@ -149,6 +149,7 @@ namespace ZenleRex.Graphics
 			isItalic = (((int)inFile.ReadInt("IsItalic")) == 1) ? true : false;
 			
 			base.Read(inFile);
+			InitComp();
 		}
 
 		public override void Bbox(ref STPoint pt1, ref STPoint pt2) {

@@ -127,8 +127,15 @@ namespace ZenleRex.Graphics
 
         protected override void InitComp()
         {
-
-
+            // A borderless button showing the text; a click follows the link: its web address, else the form it names.
+            var button = new NSButton(new RectangleF(origin.X, origin.Y, size * label.Length * 0.5f, size)) { Title = label, Bordered = false };
+            button.Activated += delegate {
+                if (_url.Length > 0)
+                    NSWorkspace.SharedWorkspace.OpenUrl(new MonoMac.Foundation.NSUrl(_url));
+                else if (LinkedForm.Length > 0)
+                    CurrentTaxEngineMgr.GotoForm(this, LinkedForm);
+            };
+            linkForm = button;
         }
 
         private void linkForm_MouseLeave(object sender, EventArgs e)
@@ -245,8 +252,10 @@ namespace ZenleRex.Graphics
 		
 		public override void Draw(TaxFormDrawContext ctx)
 		{
-            
-			
+            // Placed as the buttons are: form y grows downward, the view's upward.
+            NSButton button = (NSButton)linkForm;
+            button.SetFrameOrigin(new PointF(origin.X * ctx.xScale, (((TaxFormMacDrawContext)ctx).WorldHeight - origin.Y - size) * ctx.yScale));
+            button.SetFrameSize(new SizeF(size * label.Length * 0.5f * ctx.xScale, size * ctx.yScale));
 		}
 
         public override void Print(TaxFormDrawContext ctx, int x_off, int y_off)

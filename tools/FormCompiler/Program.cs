@@ -40,7 +40,7 @@ namespace FormCompiler
 			{ "Button", () => new TaxFormButton() }, { "Line", () => new TaxFormLine() },
 			{ "Rect", () => new TaxFormRectangle() }, { "Date", () => new TaxFormDate() },
 			{ "Cells", () => new TaxFormCells() }, { "SIN", () => new TaxFormSIN() },
-			{ "Image", () => new TaxFormImage() }, { "Clear", () => new TaxFormClearArea() } };
+			{ "Image", () => new TaxFormImage() }, { "Clear", () => new TaxFormClearArea() }, { "Link", () => new TaxFormLink() } };
 
 		static readonly string[] FieldTypes = { "", "in", "out", "none", "any", "comp", "link", "insl", "linkonly" };
 
