@@ -22,6 +22,7 @@ namespace FormCompiler
 	///   Check X,Y Table.Column name=VALUE        writes VALUE when checked, "###" when cleared
 	///   Button X,Y "English" ["French"] link=KEY [Table.Column] [fn=..]
 	///   Line X,Y X2,Y2   Rect X,Y X2,Y2
+	///   Link X,Y "text" link=KEY fn=Link [URL=address]   a text link to a form (or a web address)
 	///   Group ROLE|Table.Column ... End          a TaxFormCRAPrintElm holding the lines between
 	///   Amt Y "label" Table.Column ..., Field Y "label" Table.Column ..., YesNo Y "label" Table.Column
 	///                                            a row: label at the left, then an amount line
