@@ -1455,6 +1455,7 @@ namespace ElbeNor
         }
         public void ShowTP128()
         {
+            AddTaxForm("TP128(1)");
         }
         public void ShowFT2042()
         {
@@ -1564,6 +1565,8 @@ namespace ElbeNor
 
         public void ShowTP1Line128()
         {
+            // Line 128 of the TP-1 is the rental income of the TP-128 forms.
+            ShowTP128();
         }
 
         public void FileT1013()
