@@ -7,7 +7,8 @@ using ZenleRex.TaxEngine;
 using static Tests.ProgramDriver;
 
 namespace Tests {
-    public partial class EditorJobsTests {
+    public class EditorJobsTests {
+        // A private field of the program, or null when the object has none.
         static object F(object o, string name) {
             for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
