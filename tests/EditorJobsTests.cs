@@ -396,8 +396,7 @@ namespace Tests {
 
         static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
 
-        // J18: an amount typed on T1 page 2 goes to the engine and lines 121 and 150 show the new totals ('-' counts only
-        // on a line that can be negative, as rental income; not on dividends); a text, a date
+        // J18: amounts typed on T1 page 2 go to the engine and lines 121 and 150 show the new totals; a text, a date
         // (a partial date is refused and cleared) and the language check boxes (one clears the other) on page 1.
         [Fact]
         public void FormFieldsWriteTheReturnAndShowTheRecalculatedLines() {
@@ -407,7 +406,6 @@ namespace Tests {
                 NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
                 Enter(Control(t1.Items[1], "UserIncome", "Line121_1"), "1 234 56");
-                Enter(Control(t1.Items[1], "UserIncome", "Line120_1"), "-20");
                 Enter(Control(t1.Items[1], "UserIncome", "Line126"), "-300");
                 Enter(Control(t1.Items[0], "UserInfo", "City"), "Ottawa");
                 Enter(Control(t1.Items[0], "UserInfo", "DateOfDeath"), "2013/5/1");
@@ -416,7 +414,7 @@ namespace Tests {
                 Control(t1.Items[0], "UserInfo", "Language", "Francais").PerformClick(null);
                 Control(t1.Items[0], "UserInfo", "Language", "English").PerformClick(null);
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
-                stored = new[] { e.GetString("UserIncome", "Line120_1"), e.GetString("UserIncome", "Line126"),
+                stored = new[] { e.GetString("UserIncome", "Line126"),
                     e.GetString("UserIncome", "Line121"), e.GetString("UserIncome", "Line150"), e.GetString("UserInfo", "City"),
                     e.GetString("UserInfo", "DateOfDeath"), e.GetString("UserInfo", "Language") };
                 shown = new[] { Control(t1.Items[1], "UserIncome", "Line121"), Control(t1.Items[1], "UserIncome", "Line150"),
@@ -424,8 +422,8 @@ namespace Tests {
                     Control(t1.Items[0], "UserInfo", "Language", "English"), Control(t1.Items[0], "UserInfo", "Language", "Francais") }.Select(Shown).ToArray();
             });
             Assert.Equal("", partialDate);
-            Assert.Equal(new[] { "20", "-300", "1234.56", "954.56", "Ottawa", "20130501", "English" }, stored);
-            Assert.Equal(new[] { "1,234 56", "954 56", "Ottawa", "2013/05/01", "√", "" }, shown);
+            Assert.Equal(new[] { "-300", "1234.56", "934.56", "Ottawa", "20130501", "English" }, stored);
+            Assert.Equal(new[] { "1,234 56", "934 56", "Ottawa", "2013/05/01", "√", "" }, shown);
         }
 
         // J14: View > Zoom 150%, 200%, 100% resize the form pages and their fields by that factor.

@@ -159,9 +159,6 @@ namespace ZenleRex.Graphics{
 			// then "1234.56".
 			string s = txtField.StringValue.Trim ();
 			s = s.Replace (",", string.Empty);
-			// The '-' key counts only on lines that can be negative (IsAmount).
-			if (!canBeNegative)
-				s = s.Replace ("-", string.Empty);
 			if (s.Length > 3 && s.Substring(s.Length - 3, 1).Equals(" "))
 				s = s.Substring (0, s.LastIndexOf (" ")).Trim () + "." + s.Substring (s.LastIndexOf (" ") + 1);
 

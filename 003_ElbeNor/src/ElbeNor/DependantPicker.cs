@@ -26,8 +26,8 @@ namespace ElbeNor
 
         #endregion
         /// <summary>
-        /// Index of the selected dependant in the list; -1 means none, which stays when no
-        /// dependant has a child value. OK and Cancel both leave it as set.
+        /// Dependant row of the selected entry; -1 means none, which stays when no dependant has a
+        /// child value, and Cancel sets it.
         /// </summary>
         public int T778Index = -1;
         // The Dependant row of each listed entry.
