@@ -331,19 +331,12 @@ namespace Tests {
             Assert.Equal(new[] { " ", "Tim Doe", " " }, got);
         }
 
-        // Marries the filer on the wizard's marital status page to the spouse named.
-        static Action<NSViewController> MarriedTo(string first, string sin) {
-            return page => {
-                if (page is ElbeNor.WizardMaritalStatus) {
-                    Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Married");
-                    Type(page, "_firstNameTxt", first);
-                    Type(page, "_lastNameTxt", "Doe");
-                    for (int i = 0; i < 3; i++)
-                        Type(page, "_sin" + (i + 1) + "Txt", sin.Substring(3 * i, 3));
-                }
-                if (page is ElbeNor.WizardSpouseIncome)
-                    Outlet<NSButton>(page, "_noIncome").PerformClick(null);
-            };
+        // Ann's and Bob's new returns, married to each other and linked; answers the current return.
+        static TaxEngineManager LinkedCouple(ElbeNor.MainWindow main) {
+            NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario", MarriedTo("Bob", "Doe", "193456787"));
+            NewReturn(main, "Bob", "Doe", "193456787", "ON", "Ontario", MarriedTo("Ann", "Doe", "046454286"));
+            Menu("Link Returns");
+            return TaxApplication.CurrentEngineManager;
         }
 
         // J31: on linked returns, the T776's copy button (confirmed) copies the rental to the spouse's return and splits
@@ -352,10 +345,7 @@ namespace Tests {
         public void RentalIsCopiedToTheLinkedSpouse() {
             string[] got = null;
             Run(main => {
-                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario", MarriedTo("Bob", "193456787"));
-                NewReturn(main, "Bob", "Doe", "193456787", "ON", "Ontario", MarriedTo("Ann", "046454286"));
-                Menu("Link Returns");
-                TaxEngineManager me = TaxApplication.CurrentEngineManager;
+                TaxEngineManager me = LinkedCouple(main);
                 Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T776(1)", "_fedAddBnt"); Click(w, "OK"); });
                 Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
                 NSTabViewItem t776 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T776(1)");
@@ -375,10 +365,7 @@ namespace Tests {
         public void Schedule12IsCopiedToTheLinkedSpouse() {
             string[] got = null;
             Run(main => {
-                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario", MarriedTo("Bob", "193456787"));
-                NewReturn(main, "Bob", "Doe", "193456787", "ON", "Ontario", MarriedTo("Ann", "046454286"));
-                Menu("Link Returns");
-                TaxEngineManager me = TaxApplication.CurrentEngineManager;
+                TaxEngineManager me = LinkedCouple(main);
                 Modal(w => { MoveForm(w.WindowController, "_provAvailForms", "Schedule12", "_provAddBnt"); Click(w, "OK"); });
                 Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
                 NSTabViewItem s12 = Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "Schedule12");

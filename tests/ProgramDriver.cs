@@ -86,6 +86,22 @@ namespace Tests {
             Outlet<NSButton>(main, "_newBnt").PerformClick(null);
         }
 
+        // For NewReturn's atPage: marries the filer on the wizard's marital status page to the spouse named, who has no
+        // income; the returns are not linked.
+        public static Action<NSViewController> MarriedTo(string first, string last, string sin) {
+            return page => {
+                if (page is ElbeNor.WizardMaritalStatus) {
+                    Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Married");
+                    Type(page, "_firstNameTxt", first);
+                    Type(page, "_lastNameTxt", last);
+                    for (int i = 0; i < 3; i++)
+                        Type(page, "_sin" + (i + 1) + "Txt", sin.Substring(3 * i, 3));
+                }
+                if (page is ElbeNor.WizardSpouseIncome)
+                    Outlet<NSButton>(page, "_noIncome").PerformClick(null);
+            };
+        }
+
         // From the wizard's current page: each next page goes to atPage, then Next, up to the finish page; then Finish.
         public static void WizardPages(NSWindow w, Action<NSViewController> atPage) {
             NSWindowController wiz = w.WindowController;

@@ -475,32 +475,17 @@ namespace Tests {
             Assert.Equal("0.25  Y", got);
         }
 
-        // Marries the filer on the wizard's marital status page to the spouse named, without linking the returns.
-        static Action<NSViewController> MarriedTo(string first, string sin) {
-            return page => {
-                if (page is ElbeNor.WizardMaritalStatus) {
-                    Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Married");
-                    Type(page, "_firstNameTxt", first);
-                    Type(page, "_lastNameTxt", "Smith");
-                    for (int i = 0; i < 3; i++)
-                        Type(page, "_sin" + (i + 1) + "Txt", sin.Substring(3 * i, 3));
-                }
-                if (page is ElbeNor.WizardSpouseIncome)
-                    Outlet<NSButton>(page, "_noIncome").PerformClick(null);
-            };
-        }
-
         // J40: Tools > Link Returns refuses while the spouse's return is not open; with both returns open, married to
         // each other, it links them (the next save goes to a new file); Unlink Returns parts them again.
         [Fact]
         public void LinkAndUnlinkSpousesReturns() {
             var got = new List<string>();
             Run(main => {
-                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario", MarriedTo("Bob", "193456787"));
+                NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario", MarriedTo("Bob", "Smith", "193456787"));
                 TaxEngineManager ann = TaxApplication.CurrentEngineManager;
                 Menu("Link Returns");
                 got.Add(ann.IsLinkedReturns + " " + Messages.Count);
-                NewReturn(main, "Bob", "Smith", "193456787", "ON", "Ontario", MarriedTo("Ann", "046454286"));
+                NewReturn(main, "Bob", "Smith", "193456787", "ON", "Ontario", MarriedTo("Ann", "Smith", "046454286"));
                 TaxEngineManager bob = TaxApplication.CurrentEngineManager;
                 Menu("Link Returns");
                 got.Add(string.Join(" ", ann.IsLinkedReturns, bob.IsLinkedReturns, bob.SpouseReturnId == ann.ID, ann.SpouseReturnId == bob.ID,
@@ -521,7 +506,7 @@ namespace Tests {
                 TaxEngineManager[] spouses = new TaxEngineManager[2];
                 foreach (int i in new[] { 0, 1 }) {
                     NewReturn(main, i == 0 ? "Ann" : "Bob", "Smith", i == 0 ? "046454286" : "193456787", "ON", "Ontario",
-                              MarriedTo(i == 0 ? "Bob" : "Ann", i == 0 ? "193456787" : "046454286"));
+                              MarriedTo(i == 0 ? "Bob" : "Ann", "Smith", i == 0 ? "193456787" : "046454286"));
                     spouses[i] = TaxApplication.CurrentEngineManager;
                     Modal(w => {
                         Type(w.WindowController, "fromOther", i == 0 ? "60000" : "40000");
