@@ -117,9 +117,6 @@ namespace ZenleRex.TaxEngine
 		#endregion
 
 		#region Reading and writing
-		// Tables by name: the DataSet's own lookup by name is slow and a return has some 200 tables.
-		readonly Dictionary<string, DataTable> tables = new Dictionary<string, DataTable>(StringComparer.Ordinal);
-		DataSet tablesOf;
 		string prov;
 
 		/// <summary>
@@ -127,21 +124,7 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		protected DataTable Tab(string t)
 		{
-			if (tablesOf != engine.DataCache)
-			{
-				tables.Clear();
-				tablesOf = engine.DataCache;
-			}
-			DataTable tab;
-			if (!tables.TryGetValue(t, out tab)  ||  tab.DataSet != tablesOf)
-			{
-				tab = tablesOf.Tables[t];
-				if (tab != null)
-				{
-					tables[t] = tab;
-				}
-			}
-			return tab;
+			return engine.DataCache.Table(t);
 		}
 
 		/// <summary>

@@ -257,7 +257,7 @@ namespace ZenleRex.TaxEngine
 				SortedDictionary<int, double> lines = new SortedDictionary<int, double>();
 				foreach (string t in t1Tables)
 				{
-					DataTable tab = engine.DataCache.Tables[t];
+					DataTable tab = engine.DataCache.Table(t);
 					if (tab == null)
 					{
 						continue;
@@ -319,7 +319,7 @@ namespace ZenleRex.TaxEngine
 			}
 			foreach (string t in new string[] { "Netfile", "NETFILE" })
 			{
-				DataTable tab = engine.DataCache.Tables[t];
+				DataTable tab = engine.DataCache.Table(t);
 				for (int i = 0; tab != null  &&  i < tab.Columns.Count; i++)
 				{
 					string v = Clean(engine.GetString(t, tab.Columns[i].ColumnName));

@@ -15,6 +15,8 @@ namespace ZenleRex.TaxEngine
 	{
 		const string MultiKey = "MultiRow";
 		static List<KeyValuePair<string, string[]>> schema;
+		// Tables by name: the DataSet's own lookup by name is slow under Mono, and a return has some 200 tables.
+		readonly Dictionary<string, DataTable> byName = new Dictionary<string, DataTable>(StringComparer.Ordinal);
 
 		public TaxDataRep()
 		{
@@ -115,11 +117,28 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
+		/// The table of that name, or null: Tables[name], remembered while it stays in this DataSet.
+		/// </summary>
+		public DataTable Table(string name)
+		{
+			DataTable tab;
+			if (!byName.TryGetValue(name, out tab)  ||  tab.DataSet != this)
+			{
+				tab = Tables[name];
+				if (tab != null)
+				{
+					byName[name] = tab;
+				}
+			}
+			return tab;
+		}
+
+		/// <summary>
 		/// The table, created when the schema lacks it (multi-row when <paramref name="multi"/>).
 		/// </summary>
 		internal DataTable EnsureTable(string name, bool multi)
 		{
-			DataTable tab = Tables[name];
+			DataTable tab = Table(name);
 			if (tab == null)
 			{
 				tab = NewTable(name);

@@ -124,7 +124,7 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		public object GetData(string t, string c, int row)
 		{
-			DataTable tab = data.Tables[t];
+			DataTable tab = data.Table(t);
 			DataColumn col = tab == null ? null : tab.Columns[c];
 			if (col == null)
 			{
@@ -344,7 +344,7 @@ namespace ZenleRex.TaxEngine
 
 		public int RowCount(string t)
 		{
-			DataTable tab = data.Tables[t];
+			DataTable tab = data.Table(t);
 			return tab == null ? 0 : tab.Rows.Count;
 		}
 
@@ -353,12 +353,12 @@ namespace ZenleRex.TaxEngine
 		/// </summary>
 		public DataTable FindTable(string t)
 		{
-			return data.Tables[t];
+			return data.Table(t);
 		}
 
 		public bool IsMultiRowTable(string t)
 		{
-			return TaxDataRep.IsMulti(data.Tables[t]);
+			return TaxDataRep.IsMulti(data.Table(t));
 		}
 
 		/// <summary>
@@ -373,7 +373,7 @@ namespace ZenleRex.TaxEngine
 
 		public bool IsNumeric(string t, string c)
 		{
-			DataTable tab = data.Tables[t];
+			DataTable tab = data.Table(t);
 			DataColumn col = tab == null ? null : tab.Columns[c];
 			return col != null  &&  col.DataType != typeof(string);
 		}
