@@ -497,7 +497,8 @@ namespace Tests {
         }
 
         // J39: the toolbar's Optimizer refuses linked returns with nothing to optimize; with donations on both returns it
-        // finds the transfer between the spouses that makes their refunds larger, and Accept applies it.
+        // finds the transfer between the spouses that makes their refunds larger, and Accept applies it. Started from the
+        // spouse without medical expenses, it transfers no more than the other's 4,650.
         [Fact]
         public void OptimizerTransfersDonationsBetweenLinkedSpouses() {
             var got = new List<string>();
@@ -530,8 +531,16 @@ namespace Tests {
                 optimizer.PerformClick(null);
                 got.Add((spouses.Sum(balance) - before).ToString("0.00"));
                 got.Add(spouses[0].GetString("UserSchedule9", "ToSp") + " " + spouses[1].GetString("UserSchedule9", "ToSp"));
+                spouses[0].SetData("UserFederalTax", "Line330_O", 0, 4650.0);
+                Modal(w => {
+                    Outlet<NSButton>(w.WindowController, "_checkMedical").PerformClick(null);
+                    Click(w, "Start");
+                    Click(w, "Accept and close");
+                });
+                optimizer.PerformClick(null);
+                got.Add(spouses[0].GetString("UserFederalTax", "Line330_TF") + " " + spouses[1].GetString("UserFederalTax", "Line330"));
             });
-            Assert.Equal(new[] { "True", "40.22", "40.22", "1000 0" }, got);
+            Assert.Equal(new[] { "True", "40.22", "40.22", "1000 0", "4650 4650" }, got);
         }
 
         // J43: the Help menu, the start window's buttons and the toolbar's Help open the help, how-to and tutorial pages the program ships.

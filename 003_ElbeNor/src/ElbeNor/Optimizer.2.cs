@@ -125,7 +125,7 @@ namespace ElbeNor
 				if (_medavailable2 > 0)
 				{
 					double decrement = _medavailable2 / _iterator;
-					for (int i = 0; i < MedTickCount; i++)
+					for (int i = 0; i < _iterator; i++)
 					{
 						engMgr1.SuspendProcessing();
 						engMgr2.SuspendProcessing();
