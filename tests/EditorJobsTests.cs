@@ -127,6 +127,26 @@ namespace Tests {
                 "True", "Schedule1|Summary|NetFile|BC428|BC479|Provincial Worksheet / Provincial forms|BC428|BC479|Provincial Worksheet", "False" }, got);
         }
 
+        // J46: on a Québec return's TP-1 page 1, an amount typed on the input line of line 101 recomputes lines 101 and 199
+        // there, line 201 on page 2 and the work chart of line 401; double-clicking line 101 opens the RL-1 slips.
+        [Fact]
+        public void TP1InputRecomputesTheTP1LinesOnItsPages() {
+            string[] shown = null;
+            string followed = null;
+            Run(main => {
+                NewReturn(main, "Luc", "Roy", "046454286", "QC", "Québec");
+                NSTabView prov = Outlet<NSTabView>(main, "_provincialTabGroup");
+                NSTabViewItem tp1 = prov.Items.First(t => t.Label == "TP-1.D-V"), gr = prov.Items.First(t => t.Label == "TP-1.D.GR-V");
+                Enter(Control(tp1, "TP_D", "Line101_2"), "31130");
+                shown = new[] { Control(tp1, "TP_D", "Line101"), Control(tp1, "TP_D", "Line199"), Control(tp1, "TP_D", "Line201"),
+                    Control(gr, "TP_D", "Line401") }.Select(Shown).ToArray();
+                Control(tp1, "TP_D", "Line101").PerformDoubleClick();
+                followed = Outlet<NSTabView>(main, "_mainTabGroup").Selected.Label + ": " + Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
+            });
+            Assert.Equal(new[] { "31,130 00", "31,130 00", "1,130 00", "4,800 00" }, shown);
+            Assert.Equal("T slips: RL1[1]", followed);
+        }
+
         // J19: form links: the T1 pages' buttons (Page 3, Page 1), double-clicking a read-only amount (line 150 on page 3
         // opens page 2; line 121 on page 2 opens the T5 slips), a schedule's link to a T1 page, Ontario's ON-BEN button.
         [Fact]
