@@ -13,17 +13,22 @@ using static Tests.ProgramDriver;
 
 namespace Tests {
     public class NetfileTests {
-        // A complete Ontario return with a T4: it passes the NETFILE checks.
-        static TaxEngineManager CompleteReturn(int sin) {
+        // A complete Ontario (or Québec, with an RL-1) return with a T4: it passes the NETFILE checks.
+        static TaxEngineManager CompleteReturn(int sin, bool qc = false) {
             TaxEngineManager eng = TaxApplication.NewReturn(true);
-            new OntarioTaxProcessor(eng, eng.ID);
+            if (qc) new QuebecTaxProcessor(eng, eng.ID, true); else new OntarioTaxProcessor(eng, eng.ID);
+            string prov = qc ? "Québec" : "Ontario";
             string[] info = { "FirstName", "Ann", "LastName", "Doe", "DateOfBirth", "19700315", "StreetNumb", "1", "StreetName", "Main St",
-                "City", "Ottawa", "ProvTerr", "Ontario", "ResDec31", "Ontario", "PostalCode", "K1A0B1" };
+                "City", "Ottawa", "ProvTerr", prov, "ResDec31", prov, "PostalCode", "K1A0B1" };
             eng.SetData("UserInfo", "SIN", sin);
             for (int i = 0; i < info.Length; i += 2)
                 eng.SetData("UserInfo", info[i], info[i + 1]);
             eng.SetData("T4", "Line14", 0, 52000.0);
             eng.SetData("T4", "Line22", 0, 9000.0);
+            if (qc) {
+                eng.SetData("RL1", "LineA", 0, 52000.0);
+                eng.SetData("RL1", "LineE", 0, 6000.0);
+            }
             return eng;
         }
 
@@ -155,6 +160,44 @@ namespace Tests {
             Assert.Contains("CRA Confirmation number: " + conf, again);
             Assert.Equal("Netfile fail: The NETFILE service refused the return:\n- A return for SIN 337384804 was already filed (confirmation " + conf + ")", seen[1]);
             Assert.Equal(new[] { "", "" }, copy);
+        }
+
+        // J12 for a Québec resident: NETFILE also files the TP-1 with Revenu Québec's service (the stand-in's own path, at the
+        // address of its setting) and shows both confirmations; filing again, the duplicate-filing prompt cites Québec's.
+        [Fact]
+        public void FilingAQuebecReturnFilesTheTP1TooAndFilingAgainCitesItsConfirmation() {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            NetfileServer server = NetfileServer.Start(port);
+            ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, "http://127.0.0.1:" + port + "/");
+            ApplicationStorage.SetProperty(TaxProcessor.NetfileQCUrlKey, "http://127.0.0.1:" + port + "/tp1/");
+            string path = Saved(CompleteReturn(193456787, true)), again = null, conf = null, qc = null;
+            var seen = new List<string>();
+            try {
+                Run(main => {
+                    Open(main, path);
+                    Modal(FileInWizard(seen));
+                    Menu("NETFILE...");
+                    conf = TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation");
+                    qc = TaxApplication.CurrentEngineManager.GetString("EfileInfo", "ConfirmQC");
+                    Modal(w => {
+                        again = Outlet<NSTextField>(w, "_message").StringValue;
+                        Click(w, "No");
+                    });
+                    Menu("NETFILE...");
+                });
+            } finally {
+                server.Stop();
+                ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, null);
+                ApplicationStorage.SetProperty(TaxProcessor.NetfileQCUrlKey, null);
+            }
+            Assert.Matches("^[0-9A-F]{8}$", qc);
+            Assert.NotEqual(conf, qc);
+            Assert.StartsWith("Netfile Ready: The return was filed.\nConfirmation number: " + conf, seen[0]);
+            Assert.Contains("\n\nThe TP-1 was filed with Revenu Québec.\nConfirmation number: " + qc + "\nDate: 20", seen[0]);
+            Assert.Contains("Confirmation number(Revenue Quebec): " + qc, again);
         }
     }
 }

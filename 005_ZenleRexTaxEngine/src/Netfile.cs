@@ -14,7 +14,9 @@ namespace ZenleRex.TaxEngine
 	/// as the barcode and the NETFILE service carry them, and the transmission to the service.
 	/// The data are plain text, one "key,value" line each: the identification (SIN, LNAME, FNAME,
 	/// INIT, DOB, LANG, MS, ADDR, CITY, PROV, PC, RES, SPSIN) then the T1 lines by number
-	/// (non-zero ones, and always 150, 236, 260, 435 and 484 or 485).
+	/// (non-zero ones, and always 150, 236, 260, 435 and 484 or 485). A Québec resident's TP-1 goes
+	/// to Revenu Québec's service the same way: "TP1,year", the identification, then the TP_D lines
+	/// (non-zero ones, and always 199, 275, 299, 450 and 474 or 475).
 	/// </summary>
 	public partial class TaxProcessor
 	{
@@ -24,12 +26,19 @@ namespace ZenleRex.TaxEngine
 		public const string NetfileUrlKey = "NetfileUrl";
 
 		/// <summary>
+		/// The setting holding the address of Revenu Québec's service, which takes the TP-1.
+		/// </summary>
+		public const string NetfileQCUrlKey = "NetfileQCUrl";
+
+		/// <summary>
 		/// The table of the NETFILE-only lines, present between ProcessNetfileOnlyLines and PostProcessNetfile.
 		/// </summary>
 		public const string NetfileOnlyTable = "NetfileOnly";
 
 		static readonly string[] t1Tables = { "UserIncome", "UserNetIncome", "UserTaxableIncome", "UserFederalTax", "UserNetFederalTax", "UserTaxResult" };
 		static readonly int[] shownLines = { 150, 236, 260, 435 };
+		static readonly string[] tp1Tables = { "TP_D" };
+		static readonly int[] tp1ShownLines = { 199, 275, 299, 450 };
 		int netfileDepth;
 
 		/// <summary>
@@ -38,6 +47,14 @@ namespace ZenleRex.TaxEngine
 		public static string NetfileUrl
 		{
 			get { return ApplicationStorage.GetProperty(NetfileUrlKey) ?? "http://127.0.0.1:8413/"; }
+		}
+
+		/// <summary>
+		/// The address of Revenu Québec's service (the stand-in's TP-1 path on this machine unless the setting says otherwise).
+		/// </summary>
+		public static string NetfileQCUrl
+		{
+			get { return ApplicationStorage.GetProperty(NetfileQCUrlKey) ?? "http://127.0.0.1:8413/tp1/"; }
 		}
 
 		static bool Fr
@@ -219,9 +236,10 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// The return's data as the NETFILE service takes them and the 2D barcode carries them.
+		/// The return's data as the NETFILE service takes them and the 2D barcode carries them
+		/// (with <paramref name="tp1"/> the TP-1's, as Revenu Québec's service takes them).
 		/// </summary>
-		public virtual string GenNetfileData()
+		public virtual string GenNetfileData(bool tp1 = false)
 		{
 			if (engine == null)
 			{
@@ -231,7 +249,7 @@ namespace ZenleRex.TaxEngine
 			try
 			{
 				StringBuilder b = new StringBuilder();
-				b.Append("T1,").Append(engine.GetString(NetfileOnlyTable, "Year")).Append('\n');
+				b.Append(tp1 ? "TP1," : "T1,").Append(engine.GetString(NetfileOnlyTable, "Year")).Append('\n');
 				string addr = (Str("AptNumb").Length > 0 ? Str("AptNumb") + "-" : "") + Str("StreetNumb") + " " + Str("StreetName");
 				if (Str("PoBox").Length > 0)
 				{
@@ -253,9 +271,11 @@ namespace ZenleRex.TaxEngine
 						b.Append(id[i]).Append(',').Append(Clean(id[i + 1])).Append('\n');
 					}
 				}
-				bool refund = engine.GetValue("UserTaxResult", "Line485") == 0.0;
+				int[] shown = tp1 ? tp1ShownLines : shownLines;
+				int refundLine = tp1 ? 474 : 484;
+				bool refund = engine.GetValue(tp1 ? "TP_D" : "UserTaxResult", "Line" + (refundLine + 1)) == 0.0;
 				SortedDictionary<int, double> lines = new SortedDictionary<int, double>();
-				foreach (string t in t1Tables)
+				foreach (string t in tp1 ? tp1Tables : t1Tables)
 				{
 					DataTable tab = engine.DataCache.Table(t);
 					if (tab == null)
@@ -271,7 +291,7 @@ namespace ZenleRex.TaxEngine
 						}
 						int line = int.Parse(m.Groups[1].Value);
 						double v = engine.GetValue(t, c.ColumnName);
-						if (!lines.ContainsKey(line)  &&  (v != 0.0  ||  Array.IndexOf(shownLines, line) >= 0  ||  line == (refund ? 484 : 485)))
+						if (!lines.ContainsKey(line)  &&  (v != 0.0  ||  Array.IndexOf(shown, line) >= 0  ||  line == (refund ? refundLine : refundLine + 1)))
 						{
 							lines[line] = v;
 						}
@@ -364,11 +384,12 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
-		/// Sends the return to the NETFILE service at <paramref name="url"/>. On acceptance the
-		/// confirmation number and time go to UserInfo.Confirmation / FileTmDt and no error is
+		/// Sends the return to the NETFILE service at <paramref name="url"/> (with <paramref name="tp1"/> the
+		/// TP-1 to Revenu Québec's service). On acceptance the confirmation number and time go to
+		/// UserInfo.Confirmation / FileTmDt (the TP-1's to EfileInfo.ConfirmQC / FileTimeQC) and no error is
 		/// answered; otherwise the service's errors (or why it could not be reached) and nothing is stored.
 		/// </summary>
-		public virtual StringCollection TransmitNetfile(string url)
+		public virtual StringCollection TransmitNetfile(string url, bool tp1 = false)
 		{
 			StringCollection err = new StringCollection();
 			string answer;
@@ -378,7 +399,7 @@ namespace ZenleRex.TaxEngine
 				{
 					wc.Encoding = Encoding.UTF8;
 					wc.Headers[HttpRequestHeader.ContentType] = "text/plain; charset=utf-8";
-					answer = wc.UploadString(url, GenNetfileData());
+					answer = wc.UploadString(url, GenNetfileData(tp1));
 				}
 			}
 			catch (WebException ex)
@@ -389,8 +410,8 @@ namespace ZenleRex.TaxEngine
 			string[] lines = answer.Replace("\r", "").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 			if (lines.Length > 0  &&  lines[0].StartsWith("OK "))
 			{
-				engine.SetData("UserInfo", "Confirmation", lines[0].Substring(3).Trim());
-				engine.SetData("UserInfo", "FileTmDt", DateTime.Now.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture));
+				engine.SetData(tp1 ? "EfileInfo" : "UserInfo", tp1 ? "ConfirmQC" : "Confirmation", lines[0].Substring(3).Trim());
+				engine.SetData(tp1 ? "EfileInfo" : "UserInfo", tp1 ? "FileTimeQC" : "FileTmDt", DateTime.Now.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture));
 				return err;
 			}
 			for (int i = 1; i < lines.Length; i++)

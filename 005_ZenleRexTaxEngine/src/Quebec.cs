@@ -59,7 +59,7 @@ namespace ZenleRex.TaxEngine
 		{
 			double fed101 = V("UserIncome", "Line101");
 			double emp = engine.RowCount("RL1") > 0 ? Slips("RL1", "LineA") : fed101;
-			double l101 = Total(D, "Line101", "Line101_1", "Line101_2") + emp;
+			double l101 = V(D, "Line101_1") + V(D, "Line101_2") + emp;
 			Put(D, "Line101", l101);
 			double l199 = V("UserIncome", "Line150") - fed101 + l101;
 			Put(D, "Line199", l199);

@@ -4,6 +4,9 @@
 // It checks the SIN (Luhn), the names, the date of birth, the address and the lines 150, 260, 435 and 484 or 485,
 // and answers "OK <confirmation>" (made from a hash of the SIN and the data) or "ERRORS" then one error a line.
 // A SIN it has accepted once is refused afterwards (the return was already filed), as long as it runs.
+// It stands in for Revenu Québec's service too: on the path /tp1/ it takes a Québec resident's TP-1 (the text of
+// GenNetfileData(true): identification, then the TP-1 lines by number), checks it the same way with the lines
+// 199, 275, 450 and 474 or 475, and answers likewise; a TP-1 is refused once one was accepted for its SIN.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,12 +58,13 @@ namespace NetfileService
 				{
 					data = rd.ReadToEnd();
 				}
-				string text = Answer(data), sin = SinOf(data), conf;
+				bool tp1 = ctx.Request.Url.AbsolutePath.StartsWith("/tp1");
+				string text = Answer(data, tp1), sin = (tp1 ? "TP1 " : "") + SinOf(data), conf;
 				lock (filed)
 				{
 					if (text.StartsWith("OK ")  &&  filed.TryGetValue(sin, out conf))
 					{
-						text = "ERRORS\nA return for SIN " + sin + " was already filed (confirmation " + conf + ")\n";
+						text = "ERRORS\nA " + (tp1 ? "TP-1" : "return") + " for SIN " + SinOf(data) + " was already filed (confirmation " + conf + ")\n";
 					}
 					else if (text.StartsWith("OK "))
 					{
@@ -75,10 +79,11 @@ namespace NetfileService
 		}
 
 		/// <summary>
-		/// The answer to a return: "OK " and its confirmation number, or "ERRORS" and the errors found.
+		/// The answer to a return (with <paramref name="tp1"/> a TP-1): "OK " and its confirmation number, or "ERRORS" and the errors found.
 		/// </summary>
-		public static string Answer(string data)
+		public static string Answer(string data, bool tp1 = false)
 		{
+			string[] ln = tp1 ? new[] { "199", "275", "450", "474", "475" } : new[] { "150", "260", "435", "484", "485" };
 			Dictionary<string, string> v = Values(data);
 			List<string> errors = new List<string>();
 			string sin = Get(v, "SIN");
@@ -87,7 +92,7 @@ namespace NetfileService
 				errors.Add("Social insurance number missing or not valid: " + sin);
 			}
 			foreach (string[] k in new string[][] { new[] { "LNAME", "Last name" }, new[] { "FNAME", "First name" }, new[] { "ADDR", "Address" },
-				new[] { "CITY", "City" }, new[] { "PROV", "Province" }, new[] { "PC", "Postal code" }, new[] { "150", "Line 150" }, new[] { "260", "Line 260" }, new[] { "435", "Line 435" } })
+				new[] { "CITY", "City" }, new[] { "PROV", "Province" }, new[] { "PC", "Postal code" }, new[] { ln[0], "Line " + ln[0] }, new[] { ln[1], "Line " + ln[1] }, new[] { ln[2], "Line " + ln[2] } })
 			{
 				if (Get(v, k[0]).Length == 0)
 				{
@@ -99,9 +104,9 @@ namespace NetfileService
 			{
 				errors.Add("Date of birth missing or not valid");
 			}
-			if (Get(v, "484").Length == 0  &&  Get(v, "485").Length == 0)
+			if (Get(v, ln[3]).Length == 0  &&  Get(v, ln[4]).Length == 0)
 			{
-				errors.Add("Line 484 or 485 missing");
+				errors.Add("Line " + ln[3] + " or " + ln[4] + " missing");
 			}
 			if (errors.Count > 0)
 			{

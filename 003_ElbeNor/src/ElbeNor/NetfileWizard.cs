@@ -155,7 +155,8 @@ namespace ElbeNor
 
 		/// <summary>
 		/// Sends the return to the NETFILE service; on acceptance the confirmation number and time
-		/// are stored in the return, which is saved.
+		/// are stored in the return, which is saved. A Québec resident's TP-1 then goes to Revenu
+		/// Québec's service in the same way; the page shows both confirmations (or its refusal).
 		/// </summary>
 		void Transmit ()
 		{
@@ -167,9 +168,18 @@ namespace ElbeNor
 				return;
 			}
 			taxEngine.Save ();
-			ShowPage (PageId.CraNetfileReadPage, string.Format (Fr ? "La déclaration a été transmise.\nNuméro de confirmation: {0}\nDate: {1}"
+			string done = string.Format (Fr ? "La déclaration a été transmise.\nNuméro de confirmation: {0}\nDate: {1}"
 				: "The return was filed.\nConfirmation number: {0}\nDate: {1}",
-				taxEngine.GetString ("UserInfo", "Confirmation"), taxEngine.GetString ("UserInfo", "FileTmDt")));
+				taxEngine.GetString ("UserInfo", "Confirmation"), taxEngine.GetString ("UserInfo", "FileTmDt"));
+			if (taxEngine.ProvSymbol.Equals ("QC")) {
+				errors = taxEngine.taxProcessor.TransmitNetfile (TaxProcessor.NetfileQCUrl, true);
+				taxEngine.Save ();
+				done += errors.Count != 0 ? (Fr ? "\n\nLe service de Revenu Québec a refusé la TP-1:" : "\n\nRevenu Québec's service refused the TP-1:") + Lines (errors)
+					: string.Format (Fr ? "\n\nLa TP-1 a été transmise à Revenu Québec.\nNuméro de confirmation: {0}\nDate: {1}"
+					: "\n\nThe TP-1 was filed with Revenu Québec.\nConfirmation number: {0}\nDate: {1}",
+					taxEngine.GetString ("EfileInfo", "ConfirmQC"), taxEngine.GetString ("EfileInfo", "FileTimeQC"));
+			}
+			ShowPage (errors.Count != 0 ? PageId.LastErrorPage : PageId.CraNetfileReadPage, done);
 		}
 
 		[Action ("CloseClicked:")]
