@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
+using MonoMac.AppKit;
+using MonoMac.Foundation;
 using Xunit;
 using ZenleRex.TaxEngine;
+using static Tests.ProgramDriver;
 
 namespace Tests {
     // Return files (.13t) through the engine, in the sequences MainWindow (Save As, Save) and TaxReturnsMgr (open) use.
@@ -154,6 +158,22 @@ namespace Tests {
             Assert.Equal(1500.0, eng.GetValue("UserSchedule7", "Line1"));
             Assert.Equal(0.0, eng.GetValue("UserIncome", "Line104"));
             eng.Close();
+
+            // J3 in the program after a first return made through the wizard: the toolbar's Import shows the imported
+            // names and SIN on the wizard's page 1.
+            string[] page1 = null;
+            Run(main => {
+                ProgramDriver.NewReturn(main, "Bob", "Smith", "193456787", "ON", "Ontario");
+                Modal(w => Click(w, "No")); // Bob's return is not saved
+                Modal(p => ((NSOpenPanel)p).Url = NSUrl.FromFilename(path));
+                Modal(w => {
+                    NSViewController info = Field<NSViewController>(w.WindowController, "_infoPg");
+                    page1 = new[] { "_firstName", "_lastName", "_sin1", "_sin2", "_sin3" }.Select(f => Outlet<NSTextField>(info, f).StringValue).ToArray();
+                    Click(w, "Cancel");
+                });
+                Outlet<NSButton>(main, "_toolbarImport").PerformClick(null);
+            });
+            Assert.Equal(new[] { "Ann", "Kovacs", "255", "555", "555" }, page1);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Tests {
             Assert.False(about.IsVisible);
         }
 
-        // J4: the wizard on an existing return (Tools > Quick Start Wizard): a SIN failing its check digit is refused; a
+        // J4: the wizard on an existing return (Tools > Quick Start Wizard): a SIN failing its check digit is refused as not valid; a
         // new SIN marks the return for a counted save, a married filer turned single loses the spouse's names and SIN, a
         // new province replaces the tax processor, and the date of death and the pre-bankruptcy answers are kept; the
         // toolbar and the T1GEN link show the kept answers again.
@@ -57,7 +57,7 @@ namespace Tests {
                     string[] bad = { "123", "456", "789" }; // fails the check digit: refused, the boxes cleared
                     for (int i = 0; i < 3; i++)
                         Type(info, "_sin" + (i + 1), bad[i]);
-                    got.Add(Messages.Count + "[" + Outlet<NSTextField>(info, "_sin1").StringValue + "]");
+                    got.Add(Messages.Count + " " + Messages.Last() + "[" + Outlet<NSTextField>(info, "_sin1").StringValue + "]");
                     Type(info, "_sin1", "130");
                     Type(info, "_sin2", "692");
                     Type(info, "_sin3", "544");
@@ -94,7 +94,7 @@ namespace Tests {
                 Modal(look);
                 FormButton(main, "T1GEN");
             });
-            Assert.Equal(new[] { "ON", "Bob 193456787", "1[]", "SIN=130692544", "ResDec31=Manitoba", "MaritalStatus=6", "SpouseFirstName=", "SpouseLastName=", "SpouseSIN=0",
+            Assert.Equal(new[] { "ON", "Bob 193456787", "1 StudioTax 2013 Error: Error | The social insurance number is not valid.[]", "SIN=130692544", "ResDec31=Manitoba", "MaritalStatus=6", "SpouseFirstName=", "SpouseLastName=", "SpouseSIN=0",
                                  "DateOfDeath=20130915", "BankruptDt=20130331", "PostBankruptInc=1234.5", "On On 1234.5", "On On 1234.5" }, got);
             Assert.True(after.SinChanged);
             Assert.NotSame(before, after);
@@ -115,7 +115,8 @@ namespace Tests {
         }
 
         // J41: Tools > Set Password on a saved return: two different entries are refused (the panel stays open); a
-        // password encrypts the file, a new one replaces it, and the reset box removes it.
+        // password encrypts the file, a new one replaces it, and the reset box removes it. With a second saved return
+        // current, File > Open of the first one's file is refused (already open) and a password goes to the second's file only.
         [Fact]
         public void FilePasswordIsSetChangedAndRemoved() {
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "Ann.13t");
@@ -151,8 +152,19 @@ namespace Tests {
                     Click(panel, "OK");
                 });
                 got.Add(Opens(file, "") + " " + TaxApplication.CurrentEngineManager.Password.Length);
+                NewReturn(main, "Bob", "Smith", "193456787", "ON", "Ontario");
+                string bob = Path.Combine(Path.GetDirectoryName(file), "Bob.13t");
+                Modal(p => ((NSSavePanel)p).Url = new NSUrl("file://" + bob));
+                Menu("Save As...");
+                Modal(p => ((NSOpenPanel)p).Url = new NSUrl("file://" + file));
+                Menu("Open...");
+                dialog(() => {
+                    t1.StringValue = t2.StringValue = "bob";
+                    Click(panel, "OK");
+                });
+                got.Add(Opens(file, "") + " " + Opens(bob, "bob") + " " + TaxApplication.CurrentEngineManager.ReturnName);
             });
-            Assert.Equal(new[] { "True True", "True []", "False True", "False True", "True 0" }, got);
+            Assert.Equal(new[] { "True True", "True []", "False True", "False True", "True 0", "True True Bob Smith" }, got);
         }
 
         // J42: Tools > Options sets the forms refresh mode in the settings; the next start of the program uses it.
@@ -236,7 +248,7 @@ namespace Tests {
         }
 
         // J24: the T1 line 130 link's dialog takes other income from its list of amounts; loss recoveries above the
-        // total are refused and the dialog stays open; then line 130 and its parts are stored.
+        // total are refused, not stored, and the dialog stays open; then line 130 and its parts are stored.
         [Fact]
         public void Line130DialogTakesItsListAndRefusesTooLargeRecoveries() {
             var got = new List<string>();
@@ -247,7 +259,7 @@ namespace Tests {
                     Click(w, "Other income...");
                     Type(w.WindowController, "fromRecovery", "1000");
                     Click(w, "OK");
-                    got.Add(w.IsVisible + " " + Messages.Count);
+                    got.Add(w.IsVisible + " " + Messages.Count + " [" + Get("UserT1Line130", "L6811") + "]");
                     Type(w.WindowController, "fromRecovery", "100");
                     Click(w, "OK");
                     got.Add(w.IsVisible.ToString());
@@ -256,7 +268,7 @@ namespace Tests {
                 foreach (string c in new[] { "UserT1Line130.Line04", "UserT1Line130.L6811", "UserIncome.Line130", "UserIncome.Line150" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "True 1", "False", "300.5", "100", "300.5", "300.5" }, got);
+            Assert.Equal(new[] { "True 1 [0]", "False", "300.5", "100", "300.5", "300.5" }, got);
         }
 
         // J25: with the pension split elected and the spouse the pensioner, the L6802 link's dialog stores the eligible
@@ -356,7 +368,7 @@ namespace Tests {
             Assert.Equal(new[] { "0", "1", "Tim", "Smith", "Son", "20080510", "Yes", "11038", "2234" }, got);
         }
 
-        // J36: Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the warning's Cancel
+        // J36: Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the question's Cancel
         // keeps the dialog open; with a limit the largest deduction is claimed on line 208.
         [Fact]
         public void RrspDialogClaimsTheContributions() {
@@ -366,7 +378,7 @@ namespace Tests {
                 Modal(w => {
                     Modal(list => AddAmounts(list, "Bank", "3000"));
                     Click(w, "Contributions from March 2, 2013 to December 31, 2013...");
-                    Modal(box => { got.Add(box.Title); Click(box, "Cancel"); });
+                    Modal(box => { got.Add(box.Title + ": " + Outlet<NSTextField>(box.WindowController, "_message").StringValue); Click(box, "Cancel"); });
                     Click(w, "OK");
                     got.Add(w.IsVisible.ToString());
                     Type(w.WindowController, "_rrspLimit", "5000");
@@ -376,7 +388,7 @@ namespace Tests {
                 foreach (string c in new[] { "UserSchedule7.Limit", "UserSchedule7.Line2", "UserSchedule7.Line10", "UserNetIncome.Line208" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "StudioTax 2013", "True", "5000", "3000", "3000", "3000" }, got);
+            Assert.Equal(new[] { "StudioTax 2013: Contributions are entered but there is no RRSP deduction limit. Do you want to continue?", "True", "5000", "3000", "3000", "3000" }, got);
         }
 
         // J37: Tools > Medical Expenses: a mistyped amount is cleared; attendant care, the patient's name and the other

@@ -588,19 +588,20 @@ namespace ElbeNor
 
             openFileDialog.HidesOnDeactivate = true;
 
+            string path = String.Empty;
             if (openFileDialog.RunModal() == 1)
             {
-                _fileName = openFileDialog.Url.Path;
+                path = openFileDialog.Url.Path;
                 openFileDialog.CanHide = true;
             }
 
-            if (_fileName.Length != 0)
+            if (path.Length != 0)
             {
                 try
                 {
                     this.SetCursor(true);
 
-                    if (this.OpenReturn(_fileName))
+                    if (this.OpenReturn(path))
                     {
                         this.IsVisible = false;
                         _StudioTaxEditor.IsVisible = true;

@@ -130,6 +130,15 @@ namespace ElbeNor
 			{
 				// Recomputes so the saved total matches the current fields.
 				ComputeClaim(null);
+				// A nonzero sum of the two loss amounts larger than the total shows an error and
+				// returns, leaving the dialog open, before any value is saved.
+				t = AdditionInfo.ConvertToDouble(totalVal.StringValue);
+				double PLTotal = AdditionInfo.ConvertToDouble(fromRecovery.StringValue) + AdditionInfo.ConvertToDouble(fromOtherProp.StringValue);
+				if (PLTotal != 0 && PLTotal > t)
+				{
+					ElbeNor.Utilities.ShowMessage(this.Window, ZenleRex.TaxEngine.TaxEngineNLS.ErrorMessage1(ZenleRex.TaxEngine.MSGID.PreviousUsedLossesMax, Convert.ToString(t)), "StudioTax " + ZenleRex.TaxEngine.TaxEngineManager.TAX_YEARST , MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return;
+				}
 				// here save all items
 
 				t = 0;
@@ -182,24 +191,6 @@ namespace ElbeNor
 				{		
 					t = AdditionInfo.ConvertToDouble(totalVal.StringValue);
 					taxEngine.SetData("UserIncome","Line130", 0, t);
-				}
-				double L6811 = 0;
-				if (fromRecovery.StringValue.Length != 0)
-				{
-					L6811 = AdditionInfo.ConvertToDouble(fromRecovery.StringValue);
-				}
-				double L6810 = 0;
-				if (fromOtherProp.StringValue.Length != 0)
-				{
-					L6810 = AdditionInfo.ConvertToDouble(fromOtherProp.StringValue);
-				}
-				double PLTotal = L6811 + L6810;
-				// A nonzero sum of the two loss amounts larger than the total shows an error and
-				// returns, leaving the dialog open; the values above are already saved by then.
-				if (PLTotal != 0 && PLTotal > t)
-				{
-					ElbeNor.Utilities.ShowMessage(this.Window, ZenleRex.TaxEngine.TaxEngineNLS.ErrorMessage1(ZenleRex.TaxEngine.MSGID.PreviousUsedLossesMax, Convert.ToString(t)), "StudioTax " + ZenleRex.TaxEngine.TaxEngineManager.TAX_YEARST , MessageBoxButtons.OK, MessageBoxIcon.Error);
-					return;
 				}
 
 

@@ -121,9 +121,10 @@ namespace ElbeNor
 				 
 				return false;
 			}
-			// With _isImported set, ShowModal keeps this index instead of going back to the first
-			// page.
-			_currentVcIndex = 1;
+			// A wizard not shown yet starts at this index; a wizard shown before is moved to page 1
+			// by ShowModal.
+			if (_pages == null)
+				_currentVcIndex = 1;
 			_isImported = true;
 			return true;
 		}
@@ -244,14 +245,14 @@ namespace ElbeNor
 			return true;
 		}
 	    /// <summary>
-	    /// When the wizard is reopened after an earlier run that was not an import, the view resets
-	    /// to the first page. After an import it stays on the page that ImportReturn chose.
+	    /// When the wizard is reopened after an earlier run, the view resets to the first page, or
+	    /// to page 1 (entered with the imported return) after an import.
 	    /// </summary>
 	    public void ShowModal(NSWindow NewParent)
 		{
-			if ((_currentVcIndex > 0) && (!_isImported)) {
+			if ((_currentVcIndex > 0 || _isImported) && _pages != null) {
 				_pages [_currentVcIndex].View.RemoveFromSuperview ();
-				_currentVcIndex = 0;
+				_currentVcIndex = _isImported ? 1 : 0;
 				(_pages [_currentVcIndex] as WizardPageInterface).PageEnter ();
 				_contentView.AddSubview (_pages [_currentVcIndex].View);
 			}
