@@ -18,7 +18,8 @@ namespace ZenleRex.TaxEngine
 	/// Line415 dividend tax credit (11.9% eligible, 8% other); Line432 Québec income tax;</item>
 	/// <item>Line448 health contribution (on net income: 5% over 18,570 up to 100, over 40,000 up to
 	/// 200, over 130,000 up to 1,000); Line450 total; Line451 tax withheld (RL-1 box E, RL-2 box J);
-	/// Line474 refund, Line475 balance.</item>
+	/// Line474 refund, Line475 balance;</item>
+	/// <item>RL-1 box O (RL1 LineO) the total of its sub-slip (the RL1O row of the slip), TP_D154 Line3 (line 154) their sum.</item>
 	/// </list>
 	/// The Require* answers tell which schedules and forms the data call for: a schedule is needed
 	/// when its table (or the slips or federal lines feeding it) holds data.
@@ -57,6 +58,22 @@ namespace ZenleRex.TaxEngine
 
 		void TP1()
 		{
+			// RL-1 box O is the total of its sub-slip's boxes (the RL1O row of the same slip); line 154 takes it.
+			DataTable o = Tab("RL1O"), rl1 = Tab("RL1");
+			for (int i = 0; i < o.Rows.Count; i++)
+			{
+				double sum = 0;
+				foreach (DataColumn c in o.Columns)
+				{
+					sum += V("RL1O", c.ColumnName, i);
+				}
+				while (rl1.Rows.Count <= i)
+				{
+					rl1.Rows.Add(rl1.NewRow());
+				}
+				rl1.Rows[i]["LineO"] = Math.Round(sum, 2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+			}
+			Put("TP_D154", "Line3", Slips("RL1", "LineO"));
 			double fed101 = V("UserIncome", "Line101");
 			double emp = engine.RowCount("RL1") > 0 ? Slips("RL1", "LineA") : fed101;
 			double l101 = V(D, "Line101_1") + V(D, "Line101_2") + emp;

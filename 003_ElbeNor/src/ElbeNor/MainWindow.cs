@@ -3139,6 +3139,9 @@ namespace ElbeNor
                         case "BNT:NM":
                             button.Title = GetCountryForLang(val);
                             break;
+                        case "BNT:RL1O":
+                            button.Title = val;
+                            break;
                     }
                 }
             }
@@ -3174,6 +3177,11 @@ namespace ElbeNor
                     break;
                 case "BNT:NM":
                     this.ShowCountryList(btn);
+                    break;
+                case "BNT:RL1O":
+                    // RL-1 box O: the slip's box O sub-slip, whose total the engine puts in box O.
+                    this.ShowRLlip("RL1O", btn.Row);
+                    _qcReleveList.SelectItem(btn.Row);
                     break;
             }
         }

@@ -934,8 +934,8 @@ namespace ZenleRex
         }
 
 	    /// <summary>
-	    /// Maps a slip code to its layout for display. Of the relevé slips, only "RL1" is mapped.
-	    /// Any other name, including "RL2" or an unknown code, adds nothing.
+	    /// Maps a slip code to its layout for display. Of the relevé slips, only "RL1" and its box O
+	    /// sub-slip "RL1O" are mapped. Any other name, including "RL2" or an unknown code, adds nothing.
 	    /// </summary>
 	    public static void AddTslipDisplayInfo(ZenleRexDynamicFormMgr frmMgr, TaxEngineManager engMgr, string name, int id) {
 		    switch (name) {
@@ -959,6 +959,7 @@ namespace ZenleRex
                 case "T2202": AddTslipDisplayInfo(frmMgr, engMgr, T2202Def, id); break;
                 //TP Header
 			    case "RL1": AddTslipDisplayInfo(frmMgr, engMgr, RL1Def, id);  break;
+			    case "RL1O": AddTslipDisplayInfo(frmMgr, engMgr, RL1ODEF, id);  break;
 		    }
 	    }
         #endregion
