@@ -171,6 +171,38 @@ namespace Tests {
                 "Provincial: ON-BEN" }, shown);
         }
 
+        // J19: federal links of FormLinkHandler that the layouts carry: Schedule 8's CPT30 button opens the election
+        // dialog, line 212 on T1 page 3 its dues breakdown, page 2's T4RSP button the T4RSP slips; each federal key is
+        // the link of a component of some built layout.
+        [Fact]
+        public void FederalLinksReachTheirDialogsAndSlips() {
+            var shown = new System.Collections.Generic.List<string>();
+            string[] missing = null;
+            Run(main => {
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
+                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "Schedule8", "_fedAddBnt"); Click(w, "OK"); });
+                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                NSTabViewItem s8 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "Schedule8");
+                Action<NSWindow> seen = w => { shown.Add(w.Title + ": " + w.AllViews().OfType<NSTextField>().First().StringValue); Click(w, "Cancel"); };
+                Modal(seen);
+                Pages(s8)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "CPT30 election").PerformClick(null);
+                NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
+                Modal(seen);
+                Control(t1.Items[2], "UserNetIncome", "Line212").PerformDoubleClick();
+                Pages(t1.Items[1])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "T4RSP slips").PerformClick(null);
+                shown.Add(Outlet<NSTabView>(main, "_mainTabGroup").Selected.Label + ": " + Outlet<NSPopUpButton>(main, "_tslipIdList").Title);
+                var links = System.IO.Directory.GetFiles(ApplicationStorage.InstallDir + "Support/Forms", "*.tfd", System.IO.SearchOption.AllDirectories)
+                    .SelectMany(f => { var col = new ZenleRex.Graphics.TaxComponentWinCollection(); col.Initialize(f, TaxApplication.CurrentEngineManager, -1);
+                        return col.Cast<object>().OfType<ZenleRex.Graphics.TaxFormWinFormComponent>().Select(c => c.LinkedForm); }).ToList();
+                missing = ("BusInc CPT30 F6835 FS10Line1 FS10Line3 FS10Line9 FS10_379 FS3Attach FT2032 FT2042 FT2121 FT2124 FT2124C FT776 FT777 ForBInc "
+                    + "ForInc HELP L212 L249 L8230 PrYeCG T10 T1163L9896 T2209 T3 T4F T4PS T4RIF T4RSP T5006 T5008 T5013 T777L25 T778EI T936Line11 T936Line12")
+                    .Split(' ').Where(k => !links.Contains(k)).ToArray();
+            });
+            Assert.Equal(new[] { "CPT30 Election: Date of election (year, month, day)", "Additional Information: Annual union, professional or like dues",
+                "T slips: T4RSP[1]" }, shown);
+            Assert.Empty(missing);
+        }
+
         // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, whose total is line 101 on T1 page 2;
         // a Yes/No box of slip 2 is set through its panel. A Québec return's RL-1 slip 3 takes box A; its box O button
         // shows its box O sub-slip, whose amounts make box O, which the TP-1 takes (line 154's box O row).

@@ -1273,6 +1273,9 @@ namespace ElbeNor
                 case 11:
                     this.ShowTslipForm("T5");
                     break;
+                case 12:
+                    this.ShowTslipForm("T5006");
+                    break;
                 case 13:
                     this.ShowTslipForm("T5007");
                     break;

@@ -942,6 +942,7 @@ namespace ZenleRex
 			    case "T4": AddTslipDisplayInfo(frmMgr, engMgr, T4Def, id);  break;
 			    case "T4A": AddTslipDisplayInfo(frmMgr, engMgr, T4ADef, id);  break;
 			    case "T4E": AddTslipDisplayInfo(frmMgr, engMgr, T4EDef, id);  break;
+			    case "T4F": AddTslipDisplayInfo(frmMgr, engMgr, T4FDef, id);  break;
 			    case "T4RSP": AddTslipDisplayInfo(frmMgr, engMgr, T4RSPDef, id);break;
 			    case "T4RIF": AddTslipDisplayInfo(frmMgr, engMgr, T4RIFDef, id); break;
 			    case "T4PS": AddTslipDisplayInfo(frmMgr, engMgr, T4PSDef, id); break;
