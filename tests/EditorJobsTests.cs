@@ -324,6 +324,43 @@ namespace Tests {
             Assert.Equal("T1 General: Page 1", page);
         }
 
+        // Issue 21: on a Manitoba return, a double click on MB479 line 6130 opens its dialog, which stores the share; on the
+        // T1013's page 2, the Part 2 button loads the representative saved as the default (not Part 1) and the link prints
+        // the T1013's pages.
+        [Fact]
+        public void ProvincialAndT1013LinksReachTheirDialogs() {
+            string share = null;
+            string[] rep = null;
+            string printer = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(ApplicationStorage.TaxFileSaveDir + "T1013DefaultConfig.xml", "<DocumentElement><T1013><P1Fname>Kim</P1Fname>"
+                + "<P2Fname>Rita</P2Fname><P2Lname>Roy</P2Lname><P2RepId>A1B2C3D</P2RepId></T1013></DocumentElement>");
+            Environment.SetEnvironmentVariable("MONOMAC_PRINTER", printer);
+            try {
+                Run(main => {
+                    NewReturn(main, "Ann", "Doe", "046454286", "MB", "Manitoba");
+                    NSTabViewItem mb479 = Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "MB479");
+                    Modal(w => { Type(w.WindowController, "percText", "0.25"); Click(w, "OK"); });
+                    Control(mb479, "P479", "Line40MB0").PerformDoubleClick();
+                    share = TaxApplication.CurrentEngineManager.GetString("P479", "Line40MB0");
+                    Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T1013", "_fedAddBnt"); Click(w, "OK"); });
+                    Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                    NSTabViewItem t1013 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T1013");
+                    Pages(t1013)[1].AllSubviews().OfType<NSButton>().First(b => b.Title == "Default representative").PerformClick(null);
+                    rep = new[] { Shown(Control(t1013, "T1013", "P2Fname")), Shown(Control(t1013, "T1013", "P2Lname")),
+                        TaxApplication.CurrentEngineManager.GetString("T1013", "P2RepId"), TaxApplication.CurrentEngineManager.GetString("T1013", "P1Fname") };
+                    Pages(t1013)[1].AllSubviews().OfType<NSButton>().First(b => b.Title.StartsWith("Print this form")).PerformClick(null);
+                });
+            } finally {
+                Environment.SetEnvironmentVariable("MONOMAC_PRINTER", null);
+            }
+            string printed = System.IO.File.ReadAllText(printer);
+            Assert.Equal("0.25", share);
+            Assert.Equal(new[] { "Rita", "Roy", "A1B2C3D", "" }, rep);
+            Assert.Equal(new[] { "T1013 - Authorizing or Cancelling a Representative (page 1)", "T1013 - Authorizing or Cancelling a Representative (page 2)" },
+                printed.Split('\n').Where(l => l.StartsWith("T1013 - ")));
+            Assert.Equal(2, printed.Split('\n').Count(l => l.StartsWith("=== page ")));
+        }
+
         // J30: the T778's relationship button and the T2125's industry code button list their codes; the entry picked
         // (Son; the code of "Soybean farming") is stored and shown.
         [Fact]

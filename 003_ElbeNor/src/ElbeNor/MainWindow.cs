@@ -1551,6 +1551,7 @@ namespace ElbeNor
 
         public void ShowNLInsert()
         {
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl("file:///" + ZenleRex.TaxEngine.ApplicationStorage.InstallDir + @"Support/WebHelp/scr/NLInsert.htm"));
         }
 
         public void ShowLogging()
@@ -1575,6 +1576,24 @@ namespace ElbeNor
 
         public void FileT1013()
         {
+            // A T1013 is signed and mailed: its pages alone go through the return's print path.
+            this._printHelperView.taxProcessor = this.taxProcessor;
+            this._printHelperView.federalForms = this.federalForms;
+            this._printHelperView.provincialForms = this.provincialForms;
+            this._printHelperView.PrintProvOnly = false;
+            this._printHelperView.ForRecords = false;
+            this._printHelperView.Print2DBar = false;
+            this._printHelperView.NetfileExclYes = false;
+            this._printHelperView.PartialReturn = true;
+            this._printHelperView.OnlyForm = "T1013";
+            try
+            {
+                this._printHelperView.Print();
+            }
+            finally
+            {
+                this._printHelperView.OnlyForm = null;
+            }
         }
 
         public void ShowOntarioONBENHelp()

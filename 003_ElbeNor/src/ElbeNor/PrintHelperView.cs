@@ -80,6 +80,10 @@ namespace ElbeNor
         public TaxProcessor taxProcessor {get;set;}
         public ZenleRexForms federalForms {get;set;}
         public StudioTaxProvForms provincialForms {get;set;}
+        /// <summary>
+        /// The federal form printed alone (its pages only), or null for the return.
+        /// </summary>
+        public string OnlyForm {get;set;}
         #endregion
 
         private ArrayList _condensedForms;
@@ -706,6 +710,18 @@ namespace ElbeNor
             if (this.PrintProvOnly)
             {
                 ResolveQCFormList();
+                return;
+            }
+
+            if (this.OnlyForm != null)
+            {
+                foreach (ZenleRexForm form in federalForms.AllForms)
+                {
+                    if (form != null && form.name.Equals(this.OnlyForm))
+                    {
+                        form.AddPrintForms(tmpPrintList).CopyTo(tmpRows, 0);
+                    }
+                }
                 return;
             }
 
