@@ -621,8 +621,8 @@ namespace ElbeNor
         }
 
         /// <summary>
-        /// Builds the provincial-only list. It lists the provincial PrintForms, then a "$QC$"
-        /// marker, then forms chosen for records or for printing. Records also get the condensed
+        /// Builds the provincial-only list. It lists the provincial PrintForms, then the forms
+        /// chosen for records or for printing. Records also get the condensed
         /// pages. tmpRows[i] always pairs with tmpPrintList[i].
         /// </summary>
         public void ResolveQCFormList()
@@ -658,10 +658,6 @@ namespace ElbeNor
             {
                 c = provincialForms.GetPrintForms(taxProcessor);
             }
-
-            tmpPrintList.Add("$QC$");
-            // The marker is not a real form, so its row is -1.
-            tmpRows[count++] = -1;
 
             foreach (string s in c)
             {
@@ -935,6 +931,20 @@ namespace ElbeNor
             finally
             {
                 TaxFormPage.IsPrinting = false;
+            }
+            // A Québec resident's TP-1 is a return of its own, printed after the federal one by
+            // the provincial-only pass (ResolveQCFormList).
+            if (!PrintProvOnly && taxEngine.ProvSymbol.Equals("QC"))
+            {
+                PrintProvOnly = true;
+                try
+                {
+                    Print();
+                }
+                finally
+                {
+                    PrintProvOnly = false;
+                }
             }
         }
 
