@@ -86,33 +86,42 @@ namespace Tests {
         // J11: File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer.
         [Fact]
         public void PrintingPutsTheFormsPagesWithTheirFiguresOnThePrinter() {
-            string path = Saved(CompleteReturn(175006691)), printer = Path.GetTempFileName();
+            string[] paths = { Saved(CompleteReturn(175006691)), Saved(CompleteReturn(46454286, true)) };
+            string printer = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("MONOMAC_PRINTER", printer);
             string page = null;
+            var printed = new List<string>();
             try {
                 Run(main => {
-                    Open(main, path);
-                    Modal(w => {
-                        NSButton next = Outlet<NSButton>(w, "_next");
-                        next.PerformClick(null);
-                        Assert.Equal("Transmission Options", ((ElbeNor.NetfileWizard)w.WindowController).Page);
-                        Outlet<NSButton>(w, "_forRecords").PerformClick(null);
-                        next.PerformClick(null);
-                        page = ((ElbeNor.NetfileWizard)w.WindowController).Page;
-                        Click(w, "Close");
-                    });
-                    Menu("Print...");
+                    foreach (string path in paths) {
+                        Open(main, path);
+                        Modal(w => {
+                            NSButton next = Outlet<NSButton>(w, "_next");
+                            next.PerformClick(null);
+                            Assert.Equal("Transmission Options", ((ElbeNor.NetfileWizard)w.WindowController).Page);
+                            Outlet<NSButton>(w, "_forRecords").PerformClick(null);
+                            next.PerformClick(null);
+                            page = ((ElbeNor.NetfileWizard)w.WindowController).Page;
+                            Click(w, "Close");
+                        });
+                        Menu("Print...");
+                        printed.Add(File.ReadAllText(printer));
+                        File.WriteAllText(printer, "");
+                    }
                 });
             } finally {
                 Environment.SetEnvironmentVariable("MONOMAC_PRINTER", null);
             }
-            string printed = File.ReadAllText(printer);
-            int pages = printed.Split('\n').Count(l => l.StartsWith("=== page "));
+            int pages = printed[0].Split('\n').Count(l => l.StartsWith("=== page "));
             Assert.Equal("Netfile Ready", page);
             Assert.InRange(pages, 5, 40);
-            Assert.Contains("52,000 00", printed);
-            Assert.Contains("Name: Ann Doe   SIN: 175 006 691", printed);
-            Assert.Contains("CRA approval number: RC-13-1113", printed);
+            Assert.Contains("52,000 00", printed[0]);
+            Assert.Contains("Name: Ann Doe   SIN: 175 006 691", printed[0]);
+            Assert.Contains("CRA approval number: RC-13-1113", printed[0]);
+            // A Québec resident's print goes on with the TP-1 pages and their amounts (line 299: 52,000 less 1,130).
+            Assert.DoesNotContain("TP-1.D-V", printed[0]);
+            Assert.Contains("TP-1.D-V: Income Tax Return (page 2)", printed[1]);
+            Assert.Contains("50,870 00", printed[1]);
         }
 
         // J12: File > NetFile sends a saved return to the service (the stand-in, at the address of the setting) and
