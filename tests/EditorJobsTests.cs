@@ -251,7 +251,8 @@ namespace Tests {
         }
 
         // J20 and J21: double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
-        // list make the live total, which OK writes to line 232. Line 476's Details button opens its itemised list.
+        // list make the live total, which OK writes to line 232. Line 476's and line 221's Details buttons open their
+        // itemised lists, whose totals make the lines.
         [Fact]
         public void BreakdownsAndItemisedListsSetTheirLines() {
             string total = null;
@@ -271,12 +272,15 @@ namespace Tests {
                 Control(t1.Items[2], "UserNetIncome", "Line232").PerformDoubleClick();
                 Modal(list => { AddItem(list, "March", "300"); AddItem(list, "June", "300.50"); });
                 Pages(t1.Items[3])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
+                Modal(list => AddItem(list, "Loan interest", "2170.40"));
+                Pages(t1.Items[2])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 got = new[] { e.GetString("UserNetIncome", "Line232"), Shown(Control(t1.Items[2], "UserNetIncome", "Line232")),
-                    e.GetString("UserTaxResult", "Line476"), Shown(Control(t1.Items[3], "UserTaxResult", "Line476")) };
+                    e.GetString("UserTaxResult", "Line476"), Shown(Control(t1.Items[3], "UserTaxResult", "Line476")),
+                    e.GetString("UserNetIncome", "Line221"), e.GetString("UserNetIncome", "Line233") };
             });
             Assert.Equal("400.0", total);
-            Assert.Equal(new[] { "400", "400 00", "600.5", "600 50" }, got);
+            Assert.Equal(new[] { "400", "400 00", "600.5", "600 50", "2170.4", "2570.4" }, got);
         }
 
         // J33: once a status change in the year is confirmed (the program asks the spouse's income: 1000), Schedule 1's
@@ -438,7 +442,7 @@ namespace Tests {
         }
 
         // J31: on linked returns, the T776's copy button (confirmed) copies the rental to the spouse's return and splits
-        // the ownership in half.
+        // the ownership in half; each return's line 126 takes its share of the rents.
         [Fact]
         public void RentalIsCopiedToTheLinkedSpouse() {
             string[] got = null;
@@ -452,13 +456,13 @@ namespace Tests {
                 Modal(w => Click(w, "Yes"));
                 Pages(t776)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Copy to spouse").PerformClick(null);
                 got = new[] { me.GetString("T776", "Perc"), me.SpouseEngineMgr.GetString("T776", "Gross"), me.SpouseEngineMgr.GetString("T776", "Perc"),
-                    Shown(Control(t776, "T776", "Perc")) };
+                    Shown(Control(t776, "T776", "Perc")), me.GetString("UserIncome", "Line126"), me.SpouseEngineMgr.GetString("UserIncome", "Line126") };
             });
-            Assert.Equal(new[] { "50", "12000", "50", "50 00" }, got);
+            Assert.Equal(new[] { "50", "12000", "50", "50 00", "6000", "6000" }, got);
         }
 
-        // J31: on linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses and totals to the
-        // spouse's return.
+        // J31: on linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses and totals (line 2 the
+        // expenses' total) to the spouse's return.
         [Fact]
         public void Schedule12IsCopiedToTheLinkedSpouse() {
             string[] got = null;
@@ -469,7 +473,6 @@ namespace Tests {
                 NSTabViewItem s12 = Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "Schedule12");
                 Enter(Control(s12, "FS12Att", "Supp"), "Grab bars Inc.");
                 Enter(Control(s12, "FS12Att", "Amount"), "800");
-                Enter(Control(s12, "FS12", "Line2"), "800");
                 Enter(Control(s12, "FS12", "Line5"), "800");
                 Modal(w => Click(w, "Yes"));
                 Pages(s12)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Copy to spouse").PerformClick(null);

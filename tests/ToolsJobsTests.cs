@@ -219,7 +219,8 @@ namespace Tests {
         }
 
         // J22, J23: the T1 line 104 and 115 links' dialogs add up their sources (a typing mistake is cleared, not
-        // counted) and put the total on lines 104 and 115, which the total income (line 150) takes in.
+        // counted; an amount typed in line 115's "From T4A" box counts) and put the total on lines 104 and 115, which
+        // the total income (line 150) takes in.
         [Fact]
         public void Line104And115DialogsSetTheLinesAndTotalIncome() {
             var got = new List<string>();
@@ -235,6 +236,7 @@ namespace Tests {
                 });
                 FormButton(main, "T1Line104");
                 Modal(w => {
+                    Type(w.WindowController, "fromT4Val", "4000");
                     Type(w.WindowController, "fromOther", "2000");
                     Type(w.WindowController, "fromForeign", "300");
                     Click(w, "OK");
@@ -244,11 +246,12 @@ namespace Tests {
                                              "UserT1Line115.Line06", "UserT1Line115.Line07", "UserIncome.Line115", "UserIncome.Line150" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "|1500.0", "1000", "500", "250", "1750", "2000", "300", "2300", "4050" }, got);
+            Assert.Equal(new[] { "|1500.0", "1000", "500", "250", "1750", "2000", "300", "6300", "8050" }, got);
         }
 
-        // J24: the T1 line 130 link's dialog takes other income from its list of amounts; loss recoveries above the
-        // total are refused, not stored, and the dialog stays open; then line 130 and its parts are stored.
+        // J24: the T1 line 130 link's dialog takes other income from its list of amounts and its "From T4A" box; loss
+        // recoveries above the total are refused, not stored, and the dialog stays open; then line 130 and its parts are
+        // stored.
         [Fact]
         public void Line130DialogTakesItsListAndRefusesTooLargeRecoveries() {
             var got = new List<string>();
@@ -257,6 +260,7 @@ namespace Tests {
                 Modal(w => {
                     Modal(list => AddAmounts(list, "Prize", "200", "Jury duty", "100.50"));
                     Click(w, "Other income...");
+                    Type(w.WindowController, "fromT4AVal", "500");
                     Type(w.WindowController, "fromRecovery", "1000");
                     Click(w, "OK");
                     got.Add(w.IsVisible + " " + Messages.Count + " [" + Get("UserT1Line130", "L6811") + "]");
@@ -268,11 +272,12 @@ namespace Tests {
                 foreach (string c in new[] { "UserT1Line130.Line04", "UserT1Line130.L6811", "UserIncome.Line130", "UserIncome.Line150" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "True 1 [0]", "False", "300.5", "100", "300.5", "300.5" }, got);
+            Assert.Equal(new[] { "True 1 [0]", "False", "300.5", "100", "800.5", "800.5" }, got);
         }
 
-        // J25: with the pension split elected and the spouse the pensioner, the L6802 link's dialog stores the eligible
-        // pension by source on T1032, and half of it becomes the line 210 deduction.
+        // J25: with the pension split elected and, on the T1032 form, Yes to "Are you the pensioner" (this return gives the
+        // split), the L6802 link's dialog stores the eligible pension by source on T1032, and half of it becomes the line
+        // 210 deduction.
         [Fact]
         public void Line6802DialogStoresTheSplitPension() {
             var got = new List<string>();
@@ -280,7 +285,11 @@ namespace Tests {
                 NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
                 TaxEngineManager eng = TaxApplication.CurrentEngineManager;
                 eng.SetData("T1032", "LSplit", 0, "Yes");
-                eng.SetData("T1032", "LSp", 0, "Yes");
+                Link("FT1032");
+                var parts = Views(Outlet<NSWindow>(main, "_StudioTaxEditor").ContentView).OfType<TaxFormPage>()
+                    .SelectMany(p => Field<System.Collections.IEnumerable>(p, "displayList").Cast<object>()).ToList();
+                got.Add(parts.OfType<TaxFormBaseLabel>().Select(l => Field<string>(l, "label")).First(l => l.EndsWith("pensioner (the one who gives the split)?")));
+                Field<NSButton>(parts.OfType<TaxFormCheckBox>().First(c => c.ColumnName == "LSp" && Field<string>(c, "name") == "Yes"), "checkBox").PerformClick(null);
                 Modal(w => {
                     Type(w.WindowController, "textT4RIF", "6000");
                     Type(w.WindowController, "line6802", "10000");
@@ -290,7 +299,7 @@ namespace Tests {
                 foreach (string c in new[] { "T1032.L6802", "T1032.L6802_1", "UserNetIncome.Line210" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "10000", "6000", "5000" }, got);
+            Assert.Equal(new[] { "Are you the pensioner (the one who gives the split)?", "10000", "6000", "5000" }, got);
         }
 
         // J28: the StChg link's dialog. Widowed: the spouse's date of death (after June 30) is stored. Separated: the
@@ -334,7 +343,8 @@ namespace Tests {
         }
 
         // J35: the toolbar's Dependants: a dependant without a last name is not added; a son born in 2008 with no income
-        // is stored and gives a single parent the eligible dependant (line 305) and child (line 367) amounts.
+        // is stored and gives a single parent the eligible dependant (line 305) and child (line 367) amounts; a daughter
+        // of 19 marked infirm gives the amount for infirm dependants (line 306).
         [Fact]
         public void DependantsDialogStoresADependant() {
             var got = new List<string>();
@@ -357,6 +367,18 @@ namespace Tests {
                     Outlet<NSPopUpButton>(dep, "_dobMonth").Choose("May");
                     Outlet<NSPopUpButton>(dep, "_dobDay").Choose("10");
                     Outlet<NSButton>(dep, "_incomeIsNil").PerformClick(null);
+                    Modal(_ => {
+                        Type(dep, "_depFirstName", "Sue");
+                        Type(dep, "_depLastName", "Smith");
+                        Click(name, "OK");
+                    });
+                    Click(w, "Add...");
+                    Outlet<NSPopUpButton>(dep, "_relatioship").Choose("Daughter");
+                    Type(dep, "_dobYear", "1994");
+                    Outlet<NSPopUpButton>(dep, "_dobMonth").Choose("May");
+                    Outlet<NSPopUpButton>(dep, "_dobDay").Choose("10");
+                    Outlet<NSButton>(dep, "_incomeIsNil").PerformClick(null);
+                    Outlet<NSButtonCell>(dep, "_radioInfirm").PerformClick(null);
                     Click(w, "OK");
                 });
                 Outlet<NSButton>(main, "_toolBarDepend").PerformClick(null);
@@ -364,8 +386,9 @@ namespace Tests {
                     got.Add(TaxApplication.CurrentEngineManager.GetString("Dependant", c, 0));
                 got.Add(Get("UserFederalTax", "Line305"));
                 got.Add(Get("UserFederalTax", "Line367"));
+                got.Add(Get("UserFederalTax", "Line306"));
             });
-            Assert.Equal(new[] { "0", "1", "Tim", "Smith", "Son", "20080510", "Yes", "11038", "2234" }, got);
+            Assert.Equal(new[] { "0", "1", "Tim", "Smith", "Son", "20080510", "Yes", "11038", "2234", "6530" }, got);
         }
 
         // J36: Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the question's Cancel

@@ -408,7 +408,10 @@ namespace ZenleRex.TaxEngine
 			bool rif115 = senior  ||  AnyChecked("UserT4RIF", "Line22_1");
 			bool rsp115 = senior  ||  AnyChecked("UserT4RSP", "Line16_1");
 			bool ann115 = senior  ||  AnyChecked("T5", "Line19_1");
-			Put("UserT1Line115", "Line01", Slips("UserT4A", "Line16", "Line24", "Line24_1", "Line133", "Line133_1"));
+			if (RowCount("UserT4A") > 0)
+			{
+				Put("UserT1Line115", "Line01", Slips("UserT4A", "Line16", "Line24", "Line24_1", "Line133", "Line133_1"));
+			}
 			Put("UserT1Line115", "Line02", (rif115 ? rif : 0) + (rsp115 ? Slips("UserT4RSP", "Line16") : 0));
 			Put("UserT1Line115", "Line03", ann115 ? Slips("T5", "Line19") : 0);
 			Put("UserT1Line115", "Line04", Slips("UserT3", "Line31"));
@@ -437,6 +440,11 @@ namespace ZenleRex.TaxEngine
 			{
 				Put(I, "Line125", Slips("UserT4A", "Line131"));
 			}
+			// line 126: the filer's share (Perc) of the rental statements' net income (T776 page 1 has no expenses)
+			if (RowCount("T776") > 0)
+			{
+				Put(I, "Line126", Slips("T776", "Gross"));
+			}
 			Put(I, "Line127", 0.5 * (Slips("T5", "Line18") + Slips("UserT3", "Line21") + Slips("UserT4PS", "Line34", "Line38") + V(I, "Line127_1")));
 			// line 129: RRSP income
 			Put(I, "Line129_1", Slips("UserT4RSP", "Line18", "Line20", "Line22", "Line26", "Line28", "Line34") + (rsp115 ? 0 : Slips("UserT4RSP", "Line16")));
@@ -448,7 +456,10 @@ namespace ZenleRex.TaxEngine
 			Put(O, "L105", Slips("UserT4A", "Line105"));
 			Put(O, "L105_1", Pos(V(O, "L105") - V(O, "L105_2")));
 			Put(O, "L105_T", V(O, "L105") - V(O, "L105_1"));
-			Put(O, "Line01", Slips("UserT4A", "Line18", "Line26", "Line27", "Line28", "Line40", "Line42", "Line106", "Line109", "Line123", "Line127", "Line130", "Line134", "Line154") + V(O, "L105_T"));
+			if (RowCount("UserT4A") > 0)
+			{
+				Put(O, "Line01", Slips("UserT4A", "Line18", "Line26", "Line27", "Line28", "Line40", "Line42", "Line106", "Line109", "Line123", "Line127", "Line130", "Line134", "Line154") + V(O, "L105_T"));
+			}
 			Put(O, "Line02", Slips("UserT3", "Line22", "Line26"));
 			Put(O, "Line03", (rif115 ? 0 : rif) + Slips("UserT4RIF", "Line18", "Line20"));
 			double l130 = V(O, "Line01") + V(O, "Line02") + V(O, "Line03") + V(O, "Line04");
@@ -525,6 +536,10 @@ namespace ZenleRex.TaxEngine
 			double cpp = SelfEmployedCpp();
 			Put("UserTaxResult", "Line421", cpp);
 			Put(N, "Line222", cpp / 2);
+			if (RowCount("L221_2Details") > 0)
+			{
+				Put(N, "Line221", Amounts("L221_2Details"));
+			}
 			Put(N, "Line232_3", V("T1206", "L6836"));
 			Put(N, "Line232_6", Slips("UserT4AOAS", "Line20") + Slips("UserT4E", "Line30"));
 			Put(N, "Line232", Total(N, "Line232", "Line232_1", "Line232_2", "Line232_3", "Line232_4", "Line232_5", "Line232_6", "Line232_7", "Line232_8",
@@ -691,7 +706,7 @@ namespace ZenleRex.TaxEngine
 					continue;
 				}
 				int age = AgeOf(Str("Dependant", "dob", i));
-				bool infirm = Str("Dependant", "infirm", i) == "2";
+				bool infirm = Str("Dependant", "infirm", i) == "1"  ||  Str("Dependant", "infirm", i) == "2";
 				double inc = Str("Dependant", "IncNil", i) == "Yes" ? 0 : Pos(V("Dependant", "inc", i));
 				bool child = age >= 0  &&  age < 18;
 				if (!married  &&  l305 == 0  &&  (child  ||  infirm))

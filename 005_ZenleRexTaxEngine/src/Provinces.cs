@@ -378,7 +378,8 @@ namespace ZenleRex.TaxEngine
 
 		/// <summary>
 		/// Children's activity: 10% of up to 534 of fitness and arts expenses per child under 16;
-		/// healthy homes renovation (65 or older): 15% of up to 10,000 (Schedule 12 Line5).
+		/// healthy homes renovation (65 or older): 15% of up to 10,000 (Schedule 12 Line5; Line2 is the
+		/// total of its attachment, FS12Att).
 		/// </summary>
 		protected override double Refundable()
 		{
@@ -395,6 +396,10 @@ namespace ZenleRex.TaxEngine
 				}
 			}
 			Put("P479", "L6310", act);
+			if (RowCount("FS12Att") > 0)
+			{
+				Put("FS12", "Line2", Amounts("FS12Att"));
+			}
 			Put("P479", "L6311", Age >= 65 ? 0.15 * Math.Min(10000, Pos(V("FS12", "Line5"))) : 0.0);
 			return act + V("P479", "L6311");
 		}

@@ -488,7 +488,7 @@ namespace ZenleRex
                         break;
                     }
 
-                // With the spouse box on T1032 checked, the line's own input opens; otherwise
+                // With the pensioner box (LSp) on T1032 checked, the line's own input opens; otherwise
                 // linked returns get help for the line and an unlinked return gets the FWK form
                 // added.
                 case "L6802":
