@@ -203,9 +203,9 @@ namespace Tests {
             Assert.Empty(missing);
         }
 
-        // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, whose total is line 101 on T1 page 2;
-        // a Yes/No box of slip 2 is set through its panel. A Québec return's RL-1 slip 3 takes box A; its box O button
-        // shows its box O sub-slip, whose amounts make box O, which the TP-1 takes (line 154's box O row).
+        // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, with their cents, whose total is line 101
+        // on T1 page 2; a Yes/No box of slip 2 is set through its panel. A Québec return's RL-1 slip 3 takes box A; its
+        // box O button shows its box O sub-slip, whose amounts make box O, which the TP-1 takes (line 154's box O row).
         [Fact]
         public void TSlipsTakeBoxesAndTheirTotalsFlowIntoTheReturn() {
             string[] got = null;
@@ -214,29 +214,30 @@ namespace Tests {
                 Outlet<NSButton>(main, "_t4SlipBnt").PerformClick(null);
                 Enter(Control(F(main, "_lastView"), "T4", "Line14"), "40000");
                 Outlet<NSPopUpButton>(main, "_tslipIdList").Choose("T4[2]");
-                Enter(Control(F(main, "_lastView"), "T4", "Line14"), "10000");
+                Enter(Control(F(main, "_lastView"), "T4", "Line14"), "10000.25");
                 Modal(w => { Outlet<NSButtonCell>(main, "_tslipYesNo_Yes").PerformClick(null); Click(w, "OK"); });
                 NSButton yn = (NSButton)Control(F(main, "_lastView"), "T4", "Line28_1");
                 yn.PerformClick(null);
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 got = new[] { e.GetString("T4", "Line14", 0), e.GetString("T4", "Line14", 1), e.GetString("T4", "Line28_1", 1), yn.Title,
-                    Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")), null, null, null, null, null };
+                    Shown(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[1], "UserIncome", "Line101")),
+                    Shown(Control(F(main, "_lastView"), "T4", "Line14")), null, null, null, null, null };
                 NewReturn(main, "Bob", "Doe", "193456787", "QC", "Québec");
                 Outlet<NSView>(main, "_qcReleveListSplitView").Subviews.OfType<NSButton>().First(b => b.Title == "RL-1").PerformClick(null);
                 Outlet<NSPopUpButton>(main, "_qcReleveList").Choose("RL1[3]");
-                Enter(Control(F(main, "_lastQCView"), "RL1", "LineA"), "30000");
-                got[5] = TaxApplication.CurrentEngineManager.GetString("RL1", "LineA", 2);
-                got[6] = Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
-                ((NSButton)Control(F(main, "_lastQCView"), "RL1", "LineO")).PerformClick(null);
+                Enter(Control(F(main, "_lastQCView"), "RL1", "LineA"), "30000.50");
+                got[6] = TaxApplication.CurrentEngineManager.GetString("RL1", "LineA", 2);
                 got[7] = Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
+                ((NSButton)Control(F(main, "_lastQCView"), "RL1", "LineO")).PerformClick(null);
+                got[8] = Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
                 Enter(Control(F(main, "_lastQCView"), "RL1O", "LineRA"), "1000");
                 Enter(Control(F(main, "_lastQCView"), "RL1O", "LineRZ"), "250");
                 Outlet<NSView>(main, "_qcReleveListSplitView").Subviews.OfType<NSButton>().First(b => b.Title == "RL-1").PerformClick(null);
                 Outlet<NSPopUpButton>(main, "_qcReleveList").Choose("RL1[3]");
-                got[8] = ((NSButton)Control(F(main, "_lastQCView"), "RL1", "LineO")).Title;
-                got[9] = TaxApplication.CurrentEngineManager.GetString("TP_D154", "Line3");
+                got[9] = ((NSButton)Control(F(main, "_lastQCView"), "RL1", "LineO")).Title;
+                got[10] = TaxApplication.CurrentEngineManager.GetString("TP_D154", "Line3");
             });
-            Assert.Equal(new[] { "40000", "10000", "Y", "Yes", "50,000 00", "30000", "RL1[3]", "RL1O[3]", "1250", "1250" }, got);
+            Assert.Equal(new[] { "40000", "10000.25", "Y", "Yes", "50,000 25", "10,000 25", "30000.5", "RL1[3]", "RL1O[3]", "1250", "1250" }, got);
         }
 
         // An itemised amount list (its dialog is the current modal window): adds a described amount, then OK.

@@ -83,7 +83,8 @@ namespace Tests {
             Assert.Equal("\n" + TaxEngineNLS.ErrorMessage(MSGID.galnevanMess051), shown[1]);
         }
 
-        // J11: File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer.
+        // J11: File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer,
+        // the Form 428 amounts with their cents; a copy with the 2D barcode only has the condensed pages, line 428 with its cents.
         [Fact]
         public void PrintingPutsTheFormsPagesWithTheirFiguresOnThePrinter() {
             string[] paths = { Saved(CompleteReturn(175006691)), Saved(CompleteReturn(46454286, true)) };
@@ -93,13 +94,16 @@ namespace Tests {
             var printed = new List<string>();
             try {
                 Run(main => {
-                    foreach (string path in paths) {
-                        Open(main, path);
+                    // The Ontario return is printed again (null) with the 2D barcode only: its condensed pages.
+                    foreach (string path in new[] { paths[0], null, paths[1] }) {
+                        if (path != null)
+                            Open(main, path);
                         Modal(w => {
                             NSButton next = Outlet<NSButton>(w, "_next");
                             next.PerformClick(null);
                             Assert.Equal("Transmission Options", ((ElbeNor.NetfileWizard)w.WindowController).Page);
-                            Outlet<NSButton>(w, "_forRecords").PerformClick(null);
+                            if (path != null)
+                                Outlet<NSButton>(w, "_forRecords").PerformClick(null);
                             next.PerformClick(null);
                             page = ((ElbeNor.NetfileWizard)w.WindowController).Page;
                             Click(w, "Close");
@@ -118,10 +122,13 @@ namespace Tests {
             Assert.Contains("52,000 00", printed[0]);
             Assert.Contains("Name: Ann Doe   SIN: 175 006 691", printed[0]);
             Assert.Contains("CRA approval number: RC-13-1113", printed[0]);
+            Assert.Contains("3,129 36", printed[0]); // ON428 tax on income
+            Assert.Contains("T1 General 2013 - Condensed return", printed[1]);
+            Assert.Contains("3,245.87", printed[1]); // line 428 (6150) on the condensed Form 428
             // A Québec resident's print goes on with the TP-1 pages and their amounts (line 299: 52,000 less 1,130).
             Assert.DoesNotContain("TP-1.D-V", printed[0]);
-            Assert.Contains("TP-1.D-V: Income Tax Return (page 2)", printed[1]);
-            Assert.Contains("50,870 00", printed[1]);
+            Assert.Contains("TP-1.D-V: Income Tax Return (page 2)", printed[2]);
+            Assert.Contains("50,870 00", printed[2]);
         }
 
         // J12: File > NetFile sends a saved return to the service (the stand-in, at the address of the setting) and

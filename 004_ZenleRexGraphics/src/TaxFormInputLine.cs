@@ -69,11 +69,9 @@ namespace ZenleRex.Graphics{
 				txtField.AddTrackingArea (trackingArea);
 
 
-                // Losing focus and ending editing both call UpdateValue. It parses the text and
-                // rewrites it, so running it twice gives the same result.
-                txtField.ProcessLostFocus += () => {
-                    UpdateValue ();
-				};
+                // Ending editing calls UpdateValue (below), once: CustomTextField raises its
+                // focus-lost event on the same EditingEnded, and a second run would re-parse the
+                // display form.
 
                 // While editing, the field shows the plain number without the dollar/cents split.
                 // 1234 shows as "1234" and 1234.5 as "1234.50".
