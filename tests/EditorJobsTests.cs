@@ -128,7 +128,8 @@ namespace Tests {
         }
 
         // J46: on a Québec return's TP-1 page 1, an amount typed on the input line of line 101 recomputes lines 101 and 199
-        // there, line 201 on page 2 and the work chart of line 401; double-clicking line 101 opens the RL-1 slips.
+        // there, line 201 on page 2 and the work chart of line 401; double-clicking line 101 opens the RL-1 slips; line 128's
+        // button opens the TP-128, whose line 246 takes the total of its breakdown.
         [Fact]
         public void TP1InputRecomputesTheTP1LinesOnItsPages() {
             string[] shown = null;
@@ -142,9 +143,14 @@ namespace Tests {
                     Control(gr, "TP_D", "Line401") }.Select(Shown).ToArray();
                 Control(tp1, "TP_D", "Line101").PerformDoubleClick();
                 followed = Outlet<NSTabView>(main, "_mainTabGroup").Selected.Label + ": " + Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
+                Pages(tp1)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "TP-128").PerformClick(null);
+                NSTabViewItem tp128 = prov.Selected;
+                Modal(w => { Enter(((NSTextField[])F(w.WindowController, "textFields"))[2], "500"); Click(w, "OK"); });
+                Control(tp128, "TP128", "L246_T").PerformDoubleClick();
+                followed += " | " + tp128.Label + ": " + Shown(Control(tp128, "TP128", "L246_T"));
             });
             Assert.Equal(new[] { "31,130 00", "31,130 00", "1,130 00", "4,800 00" }, shown);
-            Assert.Equal("T slips: RL1[1]", followed);
+            Assert.Equal("T slips: RL1[1] | TP-128-V(1): 500 00", followed);
         }
 
         // J19: form links: the T1 pages' buttons (Page 3, Page 1), double-clicking a read-only amount (line 150 on page 3
