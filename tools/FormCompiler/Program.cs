@@ -29,6 +29,7 @@ namespace FormCompiler
 	///                                            (x 1050), a text field (x 420) or boxes Yes and No;
 	///   PLine Y "label" Table.Column             the same as Amt, printed, in a Group bound to the column
 	///   Include Folder/name                      the lines of another layout (forms/Folder/name.txt)
+	/// row=N gives a field of a multi-row table its row (plus the page's row when printed).
 	/// Any other key=value is handed to Read under that name (e.g. MaxLength=9, OPTS=9).
 	/// list.txt in a folder names blank titled pages, one a line: "file.tfd | English | French".
 	/// </summary>
@@ -222,7 +223,8 @@ namespace FormCompiler
 			if (points.Count > 0) foreach (string k in new[] { "Origin", "Location", "Pt1", "Point1" }) d[k] = points[0];
 			if (points.Count > 1) foreach (string k in new[] { "Pt2", "Point2" }) d[k] = points[1];
 			foreach (var kv in v) d[kv.Key] = kv.Value;
-			d["Header"] = ((d.ContainsKey("TableName") && d["TableName"].Length > 0) || d["FunctionName"].Length > 0 ? 1 : 0).ToString();
+			d["Header"] = (((d.ContainsKey("TableName") && d["TableName"].Length > 0) || d["FunctionName"].Length > 0 ? 1 : 0)
+				| (v.ContainsKey("row") ? 2 | int.Parse(v["row"]) << 4 : 0)).ToString(); // row=N: the component's row id
 			return d;
 		}
 
