@@ -201,7 +201,7 @@ namespace Tests {
                     .SelectMany(f => { var col = new ZenleRex.Graphics.TaxComponentWinCollection(); col.Initialize(f, TaxApplication.CurrentEngineManager, -1);
                         return col.Cast<object>().OfType<ZenleRex.Graphics.TaxFormWinFormComponent>().Select(c => c.LinkedForm); }).ToList();
                 missing = ("BusInc CPT30 F6835 FS10Line1 FS10Line3 FS10Line9 FS10_379 FS3Attach FT2032 FT2042 FT2121 FT2124 FT2124C FT776 FT777 ForBInc "
-                    + "ForInc HELP L212 L249 L8230 PrYeCG T10 T1163L9896 T2209 T3 T4F T4PS T4RIF T4RSP T5006 T5008 T5013 T777L25 T778EI T936Line11 T936Line12")
+                    + "ForInc HELP L212 L249 L8230 Netfile5347 PrYeCG T10 T1163L9896 T2209 T3 T4F T4PS T4RIF T4RSP T5006 T5008 T5013 T777L25 T778EI T936Line11 T936Line12")
                     .Split(' ').Where(k => !links.Contains(k)).ToArray();
             });
             Assert.Equal(new[] { "CPT30 Election: Date of election (year, month, day)", "Additional Information: Annual union, professional or like dues",
