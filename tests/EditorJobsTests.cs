@@ -259,7 +259,7 @@ namespace Tests {
 
         // J20 and J21: double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
         // list make the live total, which OK writes to line 232. Line 476's and line 221's Details buttons open their
-        // itemised lists, whose totals make the lines.
+        // itemised lists, whose totals make the lines. Schedule 10 line 9's breakdown (its link) totals line 9.
         [Fact]
         public void BreakdownsAndItemisedListsSetTheirLines() {
             string total = null;
@@ -281,13 +281,15 @@ namespace Tests {
                 Pages(t1.Items[3])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
                 Modal(list => AddItem(list, "Loan interest", "2170.40"));
                 Pages(t1.Items[2])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
+                Modal(w => { Enter(((NSTextField[])F(w.WindowController, "textFields"))[2], "650"); Click(w, "OK"); });
+                TaxApplication.CurrentEngineManager.GotoForm(null, "FS10Line9");
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 got = new[] { e.GetString("UserNetIncome", "Line232"), Shown(Control(t1.Items[2], "UserNetIncome", "Line232")),
                     e.GetString("UserTaxResult", "Line476"), Shown(Control(t1.Items[3], "UserTaxResult", "Line476")),
-                    e.GetString("UserNetIncome", "Line221"), e.GetString("UserNetIncome", "Line233") };
+                    e.GetString("UserNetIncome", "Line221"), e.GetString("UserNetIncome", "Line233"), e.GetString("FS10", "L9") };
             });
             Assert.Equal("400.0", total);
-            Assert.Equal(new[] { "400", "400 00", "600.5", "600 50", "2170.4", "2570.4" }, got);
+            Assert.Equal(new[] { "400", "400 00", "600.5", "600 50", "2170.4", "2570.4", "650" }, got);
         }
 
         // J33: once a status change in the year is confirmed (the program asks the spouse's income: 1000), Schedule 1's

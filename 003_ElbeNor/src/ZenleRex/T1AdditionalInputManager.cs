@@ -646,10 +646,10 @@ namespace ZenleRex
                                       {"Total", "Total", "FS10","L3","N","-1"}
                                     };
 
-        static string[,] FS10Line9 ={ {"Total of PPIP insurable earnings (Quebec is the province of employment)","Total des gains assurables du RPAP (la province d'emploi est le Québec)","","","$",""},  
+        static string[,] FS10Line9 ={ {"Total of EI premiums","Total des cotisations d'assurance-emploi (AE)","","","$",""},  
                                       {"Box 18 of all your T4 slips","Case 18 de tous vos feuillets T4","FS10","L9_1","N","-1"},
                                       {"EI premiums for which you did not get a T4 slip (shown on your pay stubs)","Cotisations d'AE pour lesquelles vous n'avez pas reçu un feuillet T4 (indiquées sur vos talons de paie)","FS10","L9_2","Y","-1"},
-                                      {"Total", "Total", "FS10","L3","N","-1"}
+                                      {"Total", "Total", "FS10","L9","N","-1"}
                                     };
 
         static string[,] Line249 ={ {"Security options deductions","Déductions pour options d'achat de titres","","","$",""},  
