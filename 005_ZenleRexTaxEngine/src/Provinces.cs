@@ -143,7 +143,7 @@ namespace ZenleRex.TaxEngine
 			double dep = 0, transfer = 0;
 			for (int i = 0; i < engine.RowCount("Dependant"); i++)
 			{
-				bool infirm = engine.GetString("Dependant", "infirm", i) == "2";
+				bool infirm = engine.GetString("Dependant", "infirm", i) == "1"  ||  engine.GetString("Dependant", "infirm", i) == "2";
 				int a = AgeOf(engine.GetString("Dependant", "dob", i));
 				double inc = engine.GetString("Dependant", "IncNil", i) == "Yes" ? 0 : Pos(engine.GetValue("Dependant", "inc", i));
 				if (V(F, "Line305") > 0  &&  dep == 0  &&  ((a >= 0  &&  a < 18)  ||  infirm))
