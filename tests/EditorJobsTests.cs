@@ -128,12 +128,12 @@ namespace Tests {
         }
 
         // J46: on a Québec return's TP-1 page 1, an amount typed on the input line of line 101 recomputes lines 101 and 199
-        // there, line 201 on page 2 and the work chart of line 401; double-clicking line 101 opens the RL-1 slips; line 128's
-        // button opens the TP-128, whose line 246 takes the total of its breakdown.
+        // there (line 199 with its cents), line 201 on page 2 and the work chart of line 401; double-clicking line 101 opens
+        // the RL-1 slips; line 128's button opens the TP-128, whose line 246 takes the total of its breakdown.
         [Fact]
         public void TP1InputRecomputesTheTP1LinesOnItsPages() {
             string[] shown = null;
-            string followed = null;
+            string followed = null, cents = null;
             Run(main => {
                 NewReturn(main, "Luc", "Roy", "046454286", "QC", "Québec");
                 NSTabView prov = Outlet<NSTabView>(main, "_provincialTabGroup");
@@ -141,6 +141,8 @@ namespace Tests {
                 Enter(Control(tp1, "TP_D", "Line101_2"), "31130");
                 shown = new[] { Control(tp1, "TP_D", "Line101"), Control(tp1, "TP_D", "Line199"), Control(tp1, "TP_D", "Line201"),
                     Control(gr, "TP_D", "Line401") }.Select(Shown).ToArray();
+                Enter(Control(tp1, "TP_D", "Line101_2"), "31130.55");
+                cents = Shown(Control(tp1, "TP_D", "Line199"));
                 Control(tp1, "TP_D", "Line101").PerformDoubleClick();
                 followed = Outlet<NSTabView>(main, "_mainTabGroup").Selected.Label + ": " + Outlet<NSPopUpButton>(main, "_qcReleveList").Title;
                 Pages(tp1)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "TP-128").PerformClick(null);
@@ -150,6 +152,7 @@ namespace Tests {
                 followed += " | " + tp128.Label + ": " + Shown(Control(tp128, "TP128", "L246_T"));
             });
             Assert.Equal(new[] { "31,130 00", "31,130 00", "1,130 00", "4,800 00" }, shown);
+            Assert.Equal("31,130 55", cents);
             Assert.Equal("T slips: RL1[1] | TP-128-V(1): 500 00", followed);
         }
 
