@@ -32,6 +32,16 @@ namespace Tests {
             return eng;
         }
 
+        // The NETFILE stand-in on a free port of this machine, which the setting points at.
+        static NetfileServer StartService(out int port) {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, "http://127.0.0.1:" + port + "/");
+            return NetfileServer.Start(port);
+        }
+
         // The return saved to a new .13t file, then closed.
         static string Saved(TaxEngineManager eng) {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".13t");
@@ -135,12 +145,8 @@ namespace Tests {
         // stores the confirmation; filing it again warns first; a copy saved before filing is refused by the service, which shows why and stores nothing.
         [Fact]
         public void FilingStoresTheConfirmationWarnsWhenFiledAgainAndShowsTheServiceRefusal() {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            NetfileServer server = NetfileServer.Start(port);
-            ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, "http://127.0.0.1:" + port + "/");
+            int port;
+            NetfileServer server = StartService(out port);
             string[] paths = { Saved(CompleteReturn(337384804)), Saved(CompleteReturn(337384804)) };
             var seen = new List<string>();
             string again = null, conf = null, time = null;
@@ -182,12 +188,8 @@ namespace Tests {
         // address of its setting) and shows both confirmations; filing again, the duplicate-filing prompt cites Québec's.
         [Fact]
         public void FilingAQuebecReturnFilesTheTP1TooAndFilingAgainCitesItsConfirmation() {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            NetfileServer server = NetfileServer.Start(port);
-            ApplicationStorage.SetProperty(TaxProcessor.NetfileUrlKey, "http://127.0.0.1:" + port + "/");
+            int port;
+            NetfileServer server = StartService(out port);
             ApplicationStorage.SetProperty(TaxProcessor.NetfileQCUrlKey, "http://127.0.0.1:" + port + "/tp1/");
             string path = Saved(CompleteReturn(193456787, true)), again = null, conf = null, qc = null;
             var seen = new List<string>();
