@@ -6,6 +6,17 @@ using MonoMac.AppKit;
 namespace Tests {
     // Runs the program from MainClass.Main; the body acts on the start window once the program has launched.
     static class ProgramDriver {
+        // Mono aborts the test domain's threads when the runner unloads it. The NETFILE tests' HTTP timers leave the timer
+        // thread a re-sort pending; an abort landing in that sort is wrapped (InvalidOperationException), goes unhandled,
+        // and the runner's Environment.Exit then deadlocks with the unload. A timer due at once has that sort done first.
+        static ProgramDriver() {
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => {
+                var fired = new System.Threading.ManualResetEventSlim();
+                new System.Threading.Timer(_ => fired.Set(), null, 0, System.Threading.Timeout.Infinite);
+                fired.Wait(1000);
+            };
+        }
+
         public static void Run(Action<ElbeNor.MainWindow> body) {
             FreshProcess();
             Messages.Clear();
