@@ -249,17 +249,6 @@ namespace Tests {
             Assert.Equal(new[] { "40000", "10000.25", "Y", "Yes", "50,000 25", "10,000 25", "30000.5", "RL1[3]", "RL1O[3]", "1250", "1250" }, got);
         }
 
-        // An itemised amount list (its dialog is the current modal window): adds a described amount, then OK.
-        static void AddItem(NSWindow list, string desc, string amount) {
-            Modal(w => {
-                Type(w.WindowController, "_descField", desc);
-                Type(w.WindowController, "_amountField", amount);
-                Click(w, "OK");
-            });
-            Click(list, "Add");
-            Click(list, "OK");
-        }
-
         // J20 and J21: double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
         // list make the live total, which OK writes to line 232. Line 476's and line 221's Details buttons open their
         // itemised lists, whose totals make the lines. Schedule 10 line 9's breakdown (its link) totals line 9.
@@ -274,15 +263,15 @@ namespace Tests {
                     var fields = (NSTextField[])F(w.WindowController, "textFields");
                     Enter(fields[3], "250");
                     Enter(fields[4], "100");
-                    Modal(list => AddItem(list, "Union dues refund", "50"));
+                    Modal(list => AddAmounts(list, "Union dues refund", "50"));
                     Click(w, "Other deductions...");
                     total = fields.Last().StringValue;
                     Click(w, "OK");
                 });
                 Control(t1.Items[2], "UserNetIncome", "Line232").PerformDoubleClick();
-                Modal(list => { AddItem(list, "March", "300"); AddItem(list, "June", "300.50"); });
+                Modal(list => AddAmounts(list, "March", "300", "June", "300.50"));
                 Pages(t1.Items[3])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
-                Modal(list => AddItem(list, "Loan interest", "2170.40"));
+                Modal(list => AddAmounts(list, "Loan interest", "2170.40"));
                 Pages(t1.Items[2])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
                 Modal(w => { Enter(((NSTextField[])F(w.WindowController, "textFields"))[2], "650"); Click(w, "OK"); });
                 TaxApplication.CurrentEngineManager.GotoForm(null, "FS10Line9");

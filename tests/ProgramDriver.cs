@@ -126,6 +126,20 @@ namespace Tests {
             Click(w, "Finish");
         }
 
+        // Fills the amounts of a detailed-amount list dialog (Add, then the amount sheet) and presses OK.
+        public static void AddAmounts(NSWindow list, params string[] descAmounts) {
+            for (int i = 0; i < descAmounts.Length; i += 2) {
+                string desc = descAmounts[i], amount = descAmounts[i + 1];
+                Modal(sheet => {
+                    Type(sheet.WindowController, "_descField", desc);
+                    Type(sheet.WindowController, "_amountField", amount);
+                    Click(sheet, "OK");
+                });
+                Click(list, "Add");
+            }
+            Click(list, "OK");
+        }
+
         public static void Type(object owner, string field, string text) {
             NSTextField f = Outlet<NSTextField>(owner, field);
             f.TypeText(text);

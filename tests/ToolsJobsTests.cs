@@ -204,20 +204,6 @@ namespace Tests {
 
         static string Get(string table, string col) { return TaxApplication.CurrentEngineManager.GetString(table, col); }
 
-        // Fills the amounts of a detailed-amount list dialog (Add, then the amount sheet) and presses OK.
-        static void AddAmounts(NSWindow list, params string[] descAmounts) {
-            for (int i = 0; i < descAmounts.Length; i += 2) {
-                string desc = descAmounts[i], amount = descAmounts[i + 1];
-                Modal(sheet => {
-                    Type(sheet.WindowController, "_descField", desc);
-                    Type(sheet.WindowController, "_amountField", amount);
-                    Click(sheet, "OK");
-                });
-                Click(list, "Add");
-            }
-            Click(list, "OK");
-        }
-
         // J22, J23: the T1 line 104 and 115 links' dialogs add up their sources (a typing mistake is cleared, not
         // counted; an amount typed in line 115's "From T4A" box counts) and put the total on lines 104 and 115, which
         // the total income (line 150) takes in.
