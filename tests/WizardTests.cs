@@ -49,10 +49,13 @@ namespace Tests {
                 string.Join(" ", got.Select(p => p.Key + "=" + p.Value)));
         }
 
-        // A Québec resident's wizard asks the Québec page before Finish, and keeps its answers.
+        // A Québec resident's wizard asks the Québec page before Finish, and keeps its answers. In the same session, after
+        // a Newfoundland return, a married Ontario filer's wizard asks the spouse's income (5,000: line 303 6,038) and no
+        // province page.
         [Fact]
         public void QuebecResidentAnswersTheQuebecPage() {
             string got = null;
+            var pages = new List<string>();
             Run(main => {
                 NewReturn(main, "Luc", "Roy", "046454286", "QC", "Québec", page => {
                     if (page is ElbeNor.WizardMaritalStatus)
@@ -63,8 +66,20 @@ namespace Tests {
                 });
                 TaxEngineManager eng = TaxApplication.CurrentEngineManager;
                 got = eng.GetString("UserInfo", "QCLiveAlone") + eng.GetString("UserInfo", "QCSolidarity");
+                NewReturn(main, "Ann", "Roy", "130692544", "NL", "Newfoundland and Labrador");
+                var married = MarriedTo("Eve", "Roy", "123456782");
+                NewReturn(main, "Bob", "Roy", "193456787", "ON", "Ontario", page => {
+                    pages.Add(page.GetType().Name);
+                    if (page is ElbeNor.WizardSpouseIncome)
+                        Type(page, "_netIncome", "5000");
+                    else
+                        married(page);
+                });
+                pages.Add(TaxApplication.CurrentEngineManager.GetString("UserFederalTax", "Line303"));
             });
             Assert.Equal("YesNo", got);
+            Assert.Equal("WizardMaritalStatus WizardSpouseIncome WizardMoreInfo WizardLanguagePage WizardElectionCanada WizardFinishPage 6038",
+                string.Join(" ", pages));
         }
 
         static void Type(NSViewController page, params string[] fields) {

@@ -500,11 +500,12 @@ namespace ElbeNor
 			}
 			
 			// Leaving the marital status page drops the spouse income page when the filer is not
-			// married or the returns are linked. The page is only ever removed here, never added
-			// back.
+			// married or the returns are linked, and puts it back after the page otherwise.
 			if (page is WizardMaritalStatus) {
 				if (!IsMarried || taxEngine.IsLinkedReturns) {
 					_pages.Remove (_spInc);
+				} else if (!_pages.Contains (_spInc)) {
+					_pages.Insert (_pages.IndexOf (_mrtstPg) + 1, _spInc);
 				}
 			}
 		}
@@ -531,10 +532,12 @@ namespace ElbeNor
 			PageLeave (_pages [_currentVcIndex]);
 
 			// Indexes 1 and 2 are the info and address pages. The name and the province of
-			// residence on December 31 are read as those pages are left.
+			// residence on December 31 are read as those pages are left; the province page of an
+			// earlier run is dropped.
 			if (_currentVcIndex == 1) {
 				SetTitle ();
 			} else if (_currentVcIndex == 2) {
+				_pages.RemoveAll (vc => vc is WizardProvInfoPage);
 				string location = taxEngine.GetString ("UserInfo", "ResDec31");
 				// The StartsWith/EndsWith test also matches the province name when its accented é
 				// is stored or encoded in another form.
