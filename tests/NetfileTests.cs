@@ -185,12 +185,13 @@ namespace Tests {
         }
 
         // J12 for a Québec resident: NETFILE also files the TP-1 with Revenu Québec's service (the stand-in's own path, at the
-        // address of its setting) and shows both confirmations; filing again, the duplicate-filing prompt cites Québec's.
+        // address of its setting). That service not reachable (a closed port), the T1 is filed and the TP-1 refused; NETFILE again
+        // sends the TP-1 alone and shows both confirmations; filing again, the duplicate-filing prompt cites Québec's.
         [Fact]
-        public void FilingAQuebecReturnFilesTheTP1TooAndFilingAgainCitesItsConfirmation() {
+        public void FilingAQuebecReturnFilesTheTP1TooOrAloneAfterItsRefusalAndFilingAgainCitesItsConfirmation() {
             int port;
             NetfileServer server = StartService(out port);
-            ApplicationStorage.SetProperty(TaxProcessor.NetfileQCUrlKey, "http://127.0.0.1:" + port + "/tp1/");
+            ApplicationStorage.SetProperty(TaxProcessor.NetfileQCUrlKey, "http://127.0.0.1:1/tp1/");
             string path = Saved(CompleteReturn(193456787, true)), again = null, conf = null, qc = null;
             var seen = new List<string>();
             try {
@@ -199,6 +200,9 @@ namespace Tests {
                     Modal(FileInWizard(seen));
                     Menu("NETFILE...");
                     conf = TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation");
+                    ApplicationStorage.SetProperty(TaxProcessor.NetfileQCUrlKey, "http://127.0.0.1:" + port + "/tp1/");
+                    Modal(FileInWizard(seen));
+                    Menu("NETFILE...");
                     qc = TaxApplication.CurrentEngineManager.GetString("EfileInfo", "ConfirmQC");
                     Modal(w => {
                         again = Outlet<NSTextField>(w, "_message").StringValue;
@@ -213,8 +217,10 @@ namespace Tests {
             }
             Assert.Matches("^[0-9A-F]{8}$", qc);
             Assert.NotEqual(conf, qc);
-            Assert.StartsWith("Netfile Ready: The return was filed.\nConfirmation number: " + conf, seen[0]);
-            Assert.Contains("\n\nThe TP-1 was filed with Revenu Québec.\nConfirmation number: " + qc + "\nDate: 20", seen[0]);
+            Assert.StartsWith("Netfile fail: The return was filed.\nConfirmation number: " + conf, seen[0]);
+            Assert.Contains("\n\nRevenu Québec's service refused the TP-1:\n- The NETFILE service (http://127.0.0.1:1/tp1/) cannot be reached: ", seen[0]);
+            Assert.StartsWith("Netfile Ready: The return was filed.\nConfirmation number: " + conf, seen[1]);
+            Assert.Contains("\n\nThe TP-1 was filed with Revenu Québec.\nConfirmation number: " + qc + "\nDate: 20", seen[1]);
             Assert.Contains("Confirmation number(Revenue Quebec): " + qc, again);
         }
     }

@@ -156,13 +156,15 @@ namespace ElbeNor
 		/// <summary>
 		/// Sends the return to the NETFILE service; on acceptance the confirmation number and time
 		/// are stored in the return, which is saved. A Québec resident's TP-1 then goes to Revenu
-		/// Québec's service in the same way; the page shows both confirmations (or its refusal).
+		/// Québec's service in the same way (alone when the return already holds CRA's confirmation, the
+		/// TP-1 having been refused); the page shows both confirmations (or its refusal).
 		/// </summary>
 		void Transmit ()
 		{
 			ShowPage (PageId.CraWebServPage, string.Empty);
 			_next.Enabled = false;
-			StringCollection errors = taxEngine.taxProcessor.TransmitNetfile (TaxProcessor.NetfileUrl);
+			bool t1Filed = taxEngine.ProvSymbol.Equals ("QC") && taxEngine.GetString ("UserInfo", "Confirmation").Length > 4;
+			StringCollection errors = t1Filed ? new StringCollection () : taxEngine.taxProcessor.TransmitNetfile (TaxProcessor.NetfileUrl);
 			if (errors.Count != 0) {
 				ShowPage (PageId.LastErrorPage, (Fr ? "Le service TED a refusé la déclaration:" : "The NETFILE service refused the return:") + Lines (errors));
 				return;
