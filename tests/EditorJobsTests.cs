@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using MonoMac.AppKit;
 using Xunit;
 using ZenleRex.TaxEngine;
@@ -8,16 +7,6 @@ using static Tests.ProgramDriver;
 
 namespace Tests {
     public class EditorJobsTests {
-        // A private field of the program, or null when the object has none.
-        static object F(object o, string name) {
-            for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null)
-                    return f.GetValue(o);
-            }
-            return null;
-        }
-
         // J7: with two returns open, the returns explorer lists both; activating a row makes its return current and
         // titles the editor with it.
         [Fact]
@@ -55,26 +44,6 @@ namespace Tests {
                 }
             });
             Assert.Equal(new[] { "T1 General: Page 3", "Federal: Schedule1", "Provincial: ON428", "T slips: T5[1]" }, shown);
-        }
-
-        // The pages of a form tab (or of a form view).
-        static ZenleRex.Graphics.TaxFormPage[] Pages(object tab) {
-            return ((NSScrollView)(tab is NSTabViewItem t ? t.View : tab)).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
-        }
-
-        // The control of the form component bound to table.column (a check box: the one writing value) on a tab's pages.
-        static NSControl Control(object tab, string table, string column, string value = null) {
-            var c = Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormWinFormComponent>())
-                .OrderBy(x => x is ZenleRex.Graphics.TaxFormButton).First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
-            return (NSControl)(F(c, "txtField") ?? F(c, "matrix") ?? F(c, "checkBox") ?? F(c, "buttonForm"));
-        }
-
-        // The user clicks in a form field, types and leaves it.
-        static void Enter(NSControl field, string text) {
-            var t = (NSTextField)field;
-            t.BecomeFirstResponder();
-            t.TypeText(text);
-            t.EndEditing();
         }
 
         // J17: with Schedules 2 and 7 open and an amount on Schedule 7, Close Unused Forms closes Schedule 2 (tab and
@@ -533,13 +502,6 @@ namespace Tests {
             });
             Assert.Equal(new[] { 1.5, 1.5, 2, 2 }, new[] { sizes[1][0] / sizes[0][0], sizes[1][1] / sizes[0][1], sizes[2][0] / sizes[0][0],
                 sizes[2][1] / sizes[0][1] }.Select(r => Math.Round(r, 2)));
-        }
-
-        // Picks the row showing form in the table and presses the arrow button beside it.
-        static void MoveForm(NSWindowController forms, string table, string form, string button) {
-            NSTableView t = Outlet<NSTableView>(forms, table);
-            t.ClickRow(t.Content.ArrangedObjects().ToList().FindIndex(o => ((MonoMac.Foundation.NSDictionary)o)["Form"].ToString() == form));
-            Outlet<NSButton>(forms, button).PerformClick(null);
         }
 
         static string TabsAndExplorer(ElbeNor.MainWindow main) {

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using MonoMac.AppKit;
 using Xunit;
 using ZenleRex.TaxEngine;
+using static Tests.ProgramDriver;
 
 namespace Tests {
     // The 2013 federal return, against figures worked by hand from the 2013 rates and amounts.
@@ -126,6 +129,57 @@ namespace Tests {
             }
             Near(30000, a.GetValue("UserNetIncome", "Line210"));
             Near(30000, b.GetValue("UserIncome", "Line116"));
+        }
+
+        // Issue 26, from the program's start on an Ontario return: Schedule 3's line 132 typed, then its T5008 slips (a
+        // capital gain to line 132, an investment to line 121) move line 127; the T2209's foreign income dialogs (non-business
+        // income and tax by country, business income) give the foreign tax credit, each part within its limit.
+        [Fact]
+        public void EntriesOfFormsDialogsAndSlipsMoveTheirLines() {
+            var got = new List<string>();
+            Run(main => {
+                ProgramDriver.NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
+                TaxEngineManager e = TaxApplication.CurrentEngineManager;
+                Action<string> get = c => got.Add(e.GetString(c.Split('.')[0], c.Split('.')[1]));
+                Func<string, NSTabViewItem> form = name => {
+                    Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", name, "_fedAddBnt"); Click(w, "OK"); });
+                    Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+                    return Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == name);
+                };
+                NSTabViewItem s3 = form("Schedule3");
+                Enter(Control(s3, "UserSchedule3", "Line132"), "5000");
+                get("UserIncome.Line127");
+                Pages(s3)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "T5008 slips").PerformClick(null);
+                Action<string, string, string, string> slip = (capitalGain, cost, proceeds, outlays) => {
+                    Modal(w => { Outlet<NSButtonCell>(main, "_tslipYesNo_" + capitalGain).PerformClick(null); Click(w, "OK"); });
+                    ((NSButton)Control(F(main, "_lastView"), "T5008", "CapG")).PerformClick(null);
+                    Enter(Control(F(main, "_lastView"), "T5008", "Line20"), cost);
+                    Enter(Control(F(main, "_lastView"), "T5008", "Line21"), proceeds);
+                    Enter(Control(F(main, "_lastView"), "T5008", "Line21_1"), outlays);
+                };
+                slip("Yes", "9000", "12000", "100");
+                Outlet<NSPopUpButton>(main, "_tslipIdList").Choose("T5008[2]");
+                slip("No", "1000", "1050", "0");
+                foreach (string c in new[] { "UserSchedule3.Line132", "UserIncome.Line127", "UserIncome.Line121" })
+                    get(c);
+                NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
+                Enter(Control(t1.Items[1], "UserIncome", "Line121_1"), "30000");
+                NSTabViewItem t2209 = form("T2209");
+                Action<string, string[]> dialog = (column, amounts) => {
+                    Modal(w => {
+                        var fields = Field<NSTextField[]>(w.WindowController, "textFields");
+                        for (int i = 0; i < amounts.Length; i++)
+                            Enter(fields[6 + i], amounts[i]);
+                        Click(w, "OK");
+                    });
+                    Control(t2209, "T2209", column).PerformDoubleClick();
+                    get("UserNetFederalTax.Line431");
+                };
+                dialog("ForIncT", new[] { "20000", "1200", "10000", "800" });
+                dialog("ForBIncT", new[] { "1000", "300" });
+                get("UserNetFederalTax.Line429");
+            });
+            Assert.Equal(new[] { "2500", "2900", "1450", "50", "2000", "2097.44", "3069.3" }, got);
         }
     }
 }

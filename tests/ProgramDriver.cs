@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using MonoMac.AppKit;
 
 namespace Tests {
@@ -138,6 +139,43 @@ namespace Tests {
                 Click(list, "Add");
             }
             Click(list, "OK");
+        }
+
+        // Picks the row showing form in the table and presses the arrow button beside it.
+        public static void MoveForm(NSWindowController forms, string table, string form, string button) {
+            NSTableView t = Outlet<NSTableView>(forms, table);
+            t.ClickRow(t.Content.ArrangedObjects().ToList().FindIndex(o => ((MonoMac.Foundation.NSDictionary)o)["Form"].ToString() == form));
+            Outlet<NSButton>(forms, button).PerformClick(null);
+        }
+
+        // A private field of the program, or null when the object has none.
+        public static object F(object o, string name) {
+            for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (f != null)
+                    return f.GetValue(o);
+            }
+            return null;
+        }
+
+        // The pages of a form tab (or of a form view).
+        public static ZenleRex.Graphics.TaxFormPage[] Pages(object tab) {
+            return ((NSScrollView)(tab is NSTabViewItem t ? t.View : tab)).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
+        }
+
+        // The control of the form component bound to table.column (a check box: the one writing value) on a tab's pages.
+        public static NSControl Control(object tab, string table, string column, string value = null) {
+            var c = Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormWinFormComponent>())
+                .OrderBy(x => x is ZenleRex.Graphics.TaxFormButton).First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
+            return (NSControl)(F(c, "txtField") ?? F(c, "matrix") ?? F(c, "checkBox") ?? F(c, "buttonForm"));
+        }
+
+        // The user clicks in a form field, types and leaves it.
+        public static void Enter(NSControl field, string text) {
+            var t = (NSTextField)field;
+            t.BecomeFirstResponder();
+            t.TypeText(text);
+            t.EndEditing();
         }
 
         public static void Type(object owner, string field, string text) {

@@ -435,7 +435,8 @@ namespace ZenleRex.TaxEngine
 			double other = Dividends("T5", "Line11", "Line10", OtherGrossUp) + Dividends("UserT3", "Line32", "Line23", OtherGrossUp) + Slips("UserT4PS", "Line25") * OtherGrossUp;
 			Put(I, "Line180", elig);
 			Put(I, "Line120", elig + other + V(I, "Line120_1"));
-			Put(I, "Line121", Slips("T5", "Line13", "Line14", "Line15", "Line17") + (ann115 ? 0 : Slips("T5", "Line19")) + Slips("UserT3", "Line25", "Line25_1") + Slips("UserT4PS", "Line37") + V(I, "Line121_1"));
+			Put(I, "Line121", Slips("T5", "Line13", "Line14", "Line15", "Line17") + (ann115 ? 0 : Slips("T5", "Line19")) + Slips("UserT3", "Line25", "Line25_1") + Slips("UserT4PS", "Line37") + V(I, "Line121_1")
+				+ (T5008Gain(true) ?? 0));
 			if (RowCount("UserT4A") > 0)
 			{
 				Put(I, "Line125", Slips("UserT4A", "Line131"));
@@ -445,7 +446,15 @@ namespace ZenleRex.TaxEngine
 			{
 				Put(I, "Line126", Slips("T776", "Gross"));
 			}
-			Put(I, "Line127", 0.5 * (Slips("T5", "Line18") + Slips("UserT3", "Line21") + Slips("UserT4PS", "Line34", "Line38") + V(I, "Line127_1")));
+			// line 127: half of the capital gains of the slips, of those not on a slip and of Schedule 3
+			// (line 132: the T5008 slips' when there are any); nil for a net loss
+			double? s3 = T5008Gain(false);
+			if (s3 != null)
+			{
+				Put("UserSchedule3", "Line132", s3.Value);
+			}
+			Put(I, "Line127", Pos(0.5 * (Slips("T5", "Line18") + Slips("UserT3", "Line21") + Slips("UserT4PS", "Line34", "Line38") + V(I, "Line127_1")
+				+ V("UserSchedule3", "Line132"))));
 			// line 129: RRSP income
 			Put(I, "Line129_1", Slips("UserT4RSP", "Line18", "Line20", "Line22", "Line26", "Line28", "Line34") + (rsp115 ? 0 : Slips("UserT4RSP", "Line16")));
 			Put(I, "Line129_2", Pos(V("UserSchedule7", "HBPmin") - V("UserSchedule7", "Line6")));
@@ -481,6 +490,25 @@ namespace ZenleRex.TaxEngine
 		{
 			double sum = Slips(t, taxable);
 			return sum != 0 ? sum : Slips(t, actual) * grossUp;
+		}
+
+		/// <summary>
+		/// The net gain (box 21 proceeds less box 20 cost and the outlays) of the T5008 slips of one
+		/// kind: investment income for those marked "Investment" (or answered No), else capital
+		/// gains; null when there is no slip of that kind.
+		/// </summary>
+		double? T5008Gain(bool investment)
+		{
+			double? sum = null;
+			for (int i = 0; i < RowCount("T5008"); i++)
+			{
+				string g = Str("T5008", "CapG", i).Trim().ToLowerInvariant();
+				if ((g.StartsWith("inv")  ||  g.StartsWith("rev")  ||  (g.Length > 0  &&  !Yes("T5008", "CapG", i))) == investment)
+				{
+					sum = (sum ?? 0) + V("T5008", "Line21", i) - V("T5008", "Line20", i) - V("T5008", "Line21_1", i);
+				}
+			}
+			return sum;
 		}
 
 		bool AnyChecked(string t, string c)
@@ -864,11 +892,15 @@ namespace ZenleRex.TaxEngine
 			Put(N, "Line425", EligibleDtc * elig + OtherDtc * (V("UserIncome", "Line120") - elig));
 			double basic = Pos(V(N, "Line404") + V(N, "Line424") - V(N, "Line350") - V(N, "Line425") - V(N, "Line426") - V(N, "Line427"));
 			Put(N, "Line429", basic);
-			// foreign tax credit on non-business income, at most the federal tax on that income
-			double foreignTax = Slips("T5", "Line16") + Slips("UserT3", "Line34") + Slips("UserT4PS", "Line39");
-			double foreignInc = Slips("T5", "Line15") + Slips("UserT3", "Line25", "Line25_1") + Slips("UserT4PS", "Line37");
+			// foreign tax credit (T2209) on non-business income, of the slips and the countries entered,
+			// then on business income by country, each at most the federal tax left on that income
+			double foreignTax = Slips("T5", "Line16") + Slips("UserT3", "Line34") + Slips("UserT4PS", "Line39") + Slips("T2209", "ForTcn1", "ForTcn2", "ForTcn3");
+			double foreignInc = Slips("T5", "Line15") + Slips("UserT3", "Line25", "Line25_1") + Slips("UserT4PS", "Line37") + Slips("T2209", "ForIcn1", "ForIcn2", "ForIcn3");
 			double net = V("UserNetIncome", "Line236");
-			Put(N, "Line431", net > 0 ? Math.Min(foreignTax, basic * Math.Min(1.0, foreignInc / net)) : 0.0);
+			double nonBusiness = net > 0 ? Math.Min(foreignTax, basic * Math.Min(1.0, foreignInc / net)) : 0.0;
+			double business = net > 0 ? Math.Min(Slips("T2209", "ForBTcn1", "ForBTcn2", "ForBTcn3"),
+				Math.Min(basic * Math.Min(1.0, Slips("T2209", "ForBIcn1", "ForBIcn2", "ForBIcn3") / net), basic - nonBusiness)) : 0.0;
+			Put(N, "Line431", nonBusiness + business);
 			double l406 = Pos(basic - V(N, "Line431"));
 			Put(N, "Line406", l406);
 			// political contributions: 75% of the first 400, 50% of the next 350, 1/3 of the rest, at most 650
