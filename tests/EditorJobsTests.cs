@@ -455,8 +455,6 @@ namespace Tests {
             Assert.Equal(new[] { "Grab bars Inc.", "800", "3200", "4000", "800" }, got);
         }
 
-        static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
-
         // J18: amounts typed on T1 page 2 go to the engine and lines 121 and 150 show the new totals; a text, a date
         // (a partial date is refused and cleared) and the language check boxes (one clears the other) on page 1.
         [Fact]

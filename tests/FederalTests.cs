@@ -133,7 +133,10 @@ namespace Tests {
 
         // Issue 26, from the program's start on an Ontario return: Schedule 3's line 132 typed, then its T5008 slips (a
         // capital gain to line 132, an investment to line 121) move line 127; the T2209's foreign income dialogs (non-business
-        // income and tax by country, business income) give the foreign tax credit, each part within its limit.
+        // income and tax by country, business income) give the foreign tax credit, each part within its limit. T2125(1)'s and
+        // T2125(3)'s sales dialogs and T2125(2)'s other income dialog (recapture and other income) each fill their own
+        // statement, which make line 135 and its gross, line 162; the T777's line 25 dialog makes line 229. On a British
+        // Columbia return, BC428's logging dialog makes line 427, the lesser of 2/3 of the logging tax and 6 2/3% of the income.
         [Fact]
         public void EntriesOfFormsDialogsAndSlipsMoveTheirLines() {
             var got = new List<string>();
@@ -178,8 +181,32 @@ namespace Tests {
                 dialog("ForIncT", new[] { "20000", "1200", "10000", "800" });
                 dialog("ForBIncT", new[] { "1000", "300" });
                 get("UserNetFederalTax.Line429");
+                Action<NSControl, string[]> breakdown = (line, amounts) => {
+                    Modal(w => {
+                        var fields = Field<NSTextField[]>(w.WindowController, "textFields");
+                        for (int i = 0; i < amounts.Length; i++)
+                            if (amounts[i] != null)
+                                Enter(fields[1 + i], amounts[i]);
+                        Click(w, "OK");
+                    });
+                    line.PerformDoubleClick();
+                };
+                NSTabViewItem[] t2125 = new[] { "T2125(1)", "T2125(2)", "T2125(3)" }.Select(form).ToArray();
+                breakdown(Control(t2125[0], "T2124P1", "La"), new[] { "20000" });
+                breakdown(Control(t2125[1], "T2124P1", "L8230"), new[] { "500", "1000" });
+                breakdown(Control(t2125[2], "T2124P1", "La"), new[] { "3000" });
+                breakdown(Control(form("T777(1)"), "T777", "Line25_3"), new[] { null, "1200" });
+                got.AddRange(new[] { Shown(Control(t2125[0], "T2124P1", "La")), Shown(Control(t2125[2], "T2124P1", "La")),
+                    Shown(Control(t2125[1], "T2124P1", "L8230")), e.GetString("T2124P1", "La", 1), Shown(Control(t1.Items[1], "UserIncome", "Line135")) });
+                foreach (string c in new[] { "UserIncome.Line135", "UserIncome.Line162", "UserNetIncome.Line229" })
+                    get(c);
+                ProgramDriver.NewReturn(main, "Bob", "Doe", "193456787", "BC", "British Columbia");
+                breakdown(Control(Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "BC428"), "UserNetFederalTax", "Line406_3"),
+                    new[] { "2400", "30000" });
+                got.Add(TaxApplication.CurrentEngineManager.GetString("UserNetFederalTax", "Line427"));
             });
-            Assert.Equal(new[] { "2500", "2900", "1450", "50", "2000", "2097.44", "3069.3" }, got);
+            Assert.Equal(new[] { "2500", "2900", "1450", "50", "2000", "2097.44", "3069.3",
+                "20,000 00", "3,000 00", "1,000 00", "0", "24,500 00", "24500", "24500", "1200", "1600" }, got);
         }
     }
 }

@@ -178,6 +178,9 @@ namespace Tests {
             t.EndEditing();
         }
 
+        // What a form control shows.
+        public static string Shown(NSControl c) { return (c is NSMatrix m ? m.Cells[0].StringValue : c is NSButton b ? b.Title : c.StringValue).Trim(); }
+
         public static void Type(object owner, string field, string text) {
             NSTextField f = Outlet<NSTextField>(owner, field);
             f.TypeText(text);

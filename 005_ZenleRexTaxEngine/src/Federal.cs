@@ -45,6 +45,7 @@ namespace ZenleRex.TaxEngine
 		protected const double EligibleDtc = 0.150198, OtherDtc = 2.0 / 15.0;
 		protected const double QuebecAbatement = 0.165;
 		protected const double MedSupplementMax = 1152, MedSupplementThreshold = 25506, MedSupplementEarnings = 3363;
+		protected const double LoggingTaxShare = 2.0 / 3.0, LoggingIncomeRate = 0.2 / 3.0;
 		#endregion
 
 		bool computing;
@@ -473,6 +474,21 @@ namespace ZenleRex.TaxEngine
 			Put(O, "Line03", (rif115 ? 0 : rif) + Slips("UserT4RIF", "Line18", "Line20"));
 			double l130 = V(O, "Line01") + V(O, "Line02") + V(O, "Line03") + V(O, "Line04");
 			Put(I, "Line130", l130);
+			// lines 135, 139 and 137: the T2125 statements (T2124P1 rows 0 to 5 business, with the gross on
+			// line 162; 6 to 11 commission; 12 to 17 professional) once one of them is filled
+			if (RowCount("T2124P1") > 0)
+			{
+				Put(I, "Line135", Statements(0));
+				Put(I, "Line162", V(I, "Line135"));
+			}
+			if (RowCount("T2124P1") > 6)
+			{
+				Put(I, "Line139", Statements(6));
+			}
+			if (RowCount("T2124P1") > 12)
+			{
+				Put(I, "Line137", Statements(12));
+			}
 			// lines 144 to 147: income deducted again at line 250
 			Put(I, "Line144", Slips("UserT5007", "Line10"));
 			Put(I, "Line145", Slips("UserT5007", "Line11"));
@@ -507,6 +523,21 @@ namespace ZenleRex.TaxEngine
 				{
 					sum = (sum ?? 0) + V("T5008", "Line21", i) - V("T5008", "Line20", i) - V("T5008", "Line21_1", i);
 				}
+			}
+			return sum;
+		}
+
+		/// <summary>
+		/// The income of the six T2125 statements from T2124P1 row <paramref name="first"/>: sales,
+		/// commissions or fees (La) and other income (line 8230: L8230 and the recapture L8230_1). Their
+		/// page 1 has no expense lines, so the net income is the gross.
+		/// </summary>
+		double Statements(int first)
+		{
+			double sum = 0.0;
+			for (int i = first; i < first + 6; i++)
+			{
+				sum += V("T2124P1", "La", i) + V("T2124P1", "L8230", i) + V("T2124P1", "L8230_1", i);
 			}
 			return sum;
 		}
@@ -567,6 +598,11 @@ namespace ZenleRex.TaxEngine
 			if (RowCount("L221_2Details") > 0)
 			{
 				Put(N, "Line221", Amounts("L221_2Details"));
+			}
+			// line 229: the T777's total (line 25) once it is filled
+			if (Raw("T777", "Line25_3", 0) != null)
+			{
+				Put(N, "Line229", V("T777", "Line25_3"));
 			}
 			Put(N, "Line232_3", V("T1206", "L6836"));
 			Put(N, "Line232_6", Slips("UserT4AOAS", "Line20") + Slips("UserT4E", "Line30"));
@@ -890,6 +926,11 @@ namespace ZenleRex.TaxEngine
 			Put(N, "Line350", V("UserFederalTax", "Line350"));
 			double elig = V("UserIncome", "Line180");
 			Put(N, "Line425", EligibleDtc * elig + OtherDtc * (V("UserIncome", "Line120") - elig));
+			// line 427: federal logging tax credit, once the logging income or tax is entered (Line406_2, Line406_3)
+			if (Raw(N, "Line406_2", 0) != null  ||  Raw(N, "Line406_3", 0) != null)
+			{
+				Put(N, "Line427", Math.Min(LoggingTaxShare * V(N, "Line406_3"), LoggingIncomeRate * V(N, "Line406_2")));
+			}
 			double basic = Pos(V(N, "Line404") + V(N, "Line424") - V(N, "Line350") - V(N, "Line425") - V(N, "Line426") - V(N, "Line427"));
 			Put(N, "Line429", basic);
 			// foreign tax credit (T2209) on non-business income, of the slips and the countries entered,

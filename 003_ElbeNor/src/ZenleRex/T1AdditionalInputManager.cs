@@ -162,15 +162,15 @@ namespace ZenleRex
 		/// <summary>
 		/// row picks the table. Only the value 1 gives CommInc, which has a slip row plus a row to
 		/// enter and a total, and "1" in column 5. Any other value, including 0 or a negative one,
-		/// gives BusInc, which has one row to enter and "0" in column 5. Unlike Show_L8230, the row
-		/// number is not passed to the handler.
+		/// gives BusInc, which has one row to enter and "0" in column 5; as with Show_L8230, the row
+		/// number is passed to the handler, so each T2125 writes its own row.
 		/// </summary>
 		public static void Show_BusInc(int row)
 		{
 			if (row == 1)
 				ProcessShowInfo(CommInc);
 			else
-				ProcessShowInfo(BusInc);
+				ProcessShowInfo2(BusInc, row);
 		}
 
 		/// <summary>
