@@ -220,7 +220,7 @@ namespace Tests {
 
         // J20 and J21: double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
         // list make the live total, which OK writes to line 232. Line 476's and line 221's Details buttons open their
-        // itemised lists, whose totals make the lines. Schedule 10 line 9's breakdown (its link) totals line 9.
+        // itemised lists, whose totals make the lines (an amount that does not parse adds nothing). Schedule 10 line 9's breakdown (its link) totals line 9.
         [Fact]
         public void BreakdownsAndItemisedListsSetTheirLines() {
             string total = null;
@@ -240,7 +240,7 @@ namespace Tests {
                 Control(t1.Items[2], "UserNetIncome", "Line232").PerformDoubleClick();
                 Modal(list => AddAmounts(list, "March", "300", "June", "300.50"));
                 Pages(t1.Items[3])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
-                Modal(list => AddAmounts(list, "Loan interest", "2170.40"));
+                Modal(list => AddAmounts(list, "Loan interest", "2170.40", "Typo line", "12,5x"));
                 Pages(t1.Items[2])[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Details").PerformClick(null);
                 Modal(w => { Enter(((NSTextField[])F(w.WindowController, "textFields"))[2], "650"); Click(w, "OK"); });
                 TaxApplication.CurrentEngineManager.GotoForm(null, "FS10Line9");

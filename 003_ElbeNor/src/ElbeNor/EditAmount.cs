@@ -25,8 +25,8 @@ namespace ElbeNor
 
 		/// <summary>
 		/// Shows the window as a sheet on NewParent and blocks in a modal loop until OK or Cancel
-		/// stops it. Returns the dictionary built on OK, the copy of startingValues, or null when
-		/// nothing was given and OK had no valid amount.
+		/// stops it. Returns the dictionary built on OK or the copy of startingValues; DialogResult
+		/// is true only when OK had an amount that parses.
 		/// </summary>
 		public NSMutableDictionary ShowModal(NSDictionary startingValues, NSWindow NewParent)
 		{
@@ -63,12 +63,13 @@ namespace ElbeNor
 		}
 
 		partial void OkClick (NSObject sender) {
-			DialogResult = true;
+			DialogResult = false;
 			double testResult = 0;
 			// Commas and spaces are stripped before parsing, so "1,234.50" and "1 234.50" both
 			// parse as 1234.5.
 			if (!string.IsNullOrEmpty (_amountField.StringValue)
 				&& Double.TryParse (_amountField.StringValue.Trim ().Replace (",", string.Empty).Replace (" ", string.Empty), out testResult)) {
+				DialogResult = true;
 				List<NSString> listOfObjs = new List<NSString> ();
 				listOfObjs.Add (new NSString (_descField.StringValue));
 				// "#.##" rounds to two decimals and drops trailing zeros, e.g. 1234.5 gives
