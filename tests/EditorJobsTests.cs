@@ -431,8 +431,9 @@ namespace Tests {
             Assert.Equal(new[] { "50", "12000", "50", "50 00", "6000", "6000" }, got);
         }
 
-        // J31: on linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses (one on the continuation
-        // page its link opens) and totals (line 2 the expenses' total) to the spouse's return.
+        // J31: on linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses (two on its page, the
+        // second on its row 1; one on the continuation page its link opens) and totals (line 2 the expenses' total) to the
+        // spouse's return.
         [Fact]
         public void Schedule12IsCopiedToTheLinkedSpouse() {
             string[] got = null;
@@ -443,16 +444,19 @@ namespace Tests {
                 NSTabViewItem s12 = Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "Schedule12");
                 Enter(Control(s12, "FS12Att", "Supp"), "Grab bars Inc.");
                 Enter(Control(s12, "FS12Att", "Amount"), "800");
+                Enter(Control(s12, "FS12Att", "Supp", row: 1), "Ramps Ltd.");
+                Enter(Control(s12, "FS12Att", "Amount", row: 1), "400");
+                string rows = me.RowCount("FS12Att").ToString();
                 Enter(Control(s12, "FS12", "Line5"), "800");
                 Pages(s12)[0].AllSubviews().OfType<NSButton>().First(b => b.Title.StartsWith("More expenses")).PerformClick(null);
                 Enter(Control(Outlet<NSTabView>(main, "_provincialTabGroup").Selected, "FS12Att", "Amount"), "3200");
                 Modal(w => Click(w, "Yes"));
                 Pages(s12)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "Copy to spouse").PerformClick(null);
                 TaxEngineManager sp = me.SpouseEngineMgr;
-                got = new[] { sp.GetString("FS12Att", "Supp"), sp.GetString("FS12Att", "Amount"), sp.GetString("FS12Att", "Amount", 15), sp.GetString("FS12", "Line2"),
-                    sp.GetString("FS12", "Line4") };
+                got = new[] { rows, sp.GetString("FS12Att", "Supp"), sp.GetString("FS12Att", "Amount"), sp.GetString("FS12Att", "Supp", 1),
+                    sp.GetString("FS12Att", "Amount", 1), sp.GetString("FS12Att", "Amount", 15), sp.GetString("FS12", "Line2"), sp.GetString("FS12", "Line4") };
             });
-            Assert.Equal(new[] { "Grab bars Inc.", "800", "3200", "4000", "800" }, got);
+            Assert.Equal(new[] { "2", "Grab bars Inc.", "800", "Ramps Ltd.", "400", "3200", "4400", "800" }, got);
         }
 
         // J18: amounts typed on T1 page 2 go to the engine and lines 121 and 150 show the new totals; a text, a date

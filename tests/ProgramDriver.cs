@@ -163,10 +163,12 @@ namespace Tests {
             return ((NSScrollView)(tab is NSTabViewItem t ? t.View : tab)).DocumentView.Subviews.OfType<ZenleRex.Graphics.TaxFormPage>().ToArray();
         }
 
-        // The control of the form component bound to table.column (a check box: the one writing value) on a tab's pages.
-        public static NSControl Control(object tab, string table, string column, string value = null) {
+        // The control of the form component bound to table.column (a check box: the one writing value; given a row, the
+        // one of that row) on a tab's pages.
+        public static NSControl Control(object tab, string table, string column, string value = null, int row = -1) {
             var c = Pages(tab).SelectMany(p => ((System.Collections.IEnumerable)F(p, "displayList")).OfType<ZenleRex.Graphics.TaxFormWinFormComponent>())
-                .OrderBy(x => x is ZenleRex.Graphics.TaxFormButton).First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value));
+                .OrderBy(x => x is ZenleRex.Graphics.TaxFormButton).First(x => x.TableName == table && x.ColumnName == column && (value == null || (string)F(x, "name") == value)
+                    && (row < 0 || x.Row == row));
             return (NSControl)(F(c, "txtField") ?? F(c, "matrix") ?? F(c, "checkBox") ?? F(c, "buttonForm"));
         }
 
