@@ -158,9 +158,7 @@ namespace Tests {
             string[] missing = null;
             Run(main => {
                 NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
-                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "Schedule8", "_fedAddBnt"); Click(w, "OK"); });
-                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                NSTabViewItem s8 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "Schedule8");
+                NSTabViewItem s8 = AddForm(main, "Schedule8");
                 Action<NSWindow> seen = w => { shown.Add(w.Title + ": " + w.AllViews().OfType<NSTextField>().First().StringValue); Click(w, "Cancel"); };
                 Modal(seen);
                 Pages(s8)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "CPT30 election").PerformClick(null);
@@ -285,9 +283,7 @@ namespace Tests {
             string page = null;
             Run(main => {
                 NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
-                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T1013", "_fedAddBnt"); Click(w, "OK"); });
-                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                NSTabViewItem t1013 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T1013");
+                NSTabViewItem t1013 = AddForm(main, "T1013");
                 Pages(t1013)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "From my return").PerformClick(null);
                 shown = new[] { "P1Fname", "P1Lname" }.Select(c => Shown(Control(t1013, "T1013", c)))
                     .Concat(new[] { TaxApplication.CurrentEngineManager.GetString("T1013", "P1Sin") }).ToArray();
@@ -316,9 +312,7 @@ namespace Tests {
                     Modal(w => { Type(w.WindowController, "percText", "0.25"); Click(w, "OK"); });
                     Control(mb479, "P479", "Line40MB0").PerformDoubleClick();
                     share = TaxApplication.CurrentEngineManager.GetString("P479", "Line40MB0");
-                    Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T1013", "_fedAddBnt"); Click(w, "OK"); });
-                    Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                    NSTabViewItem t1013 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T1013");
+                    NSTabViewItem t1013 = AddForm(main, "T1013");
                     Pages(t1013)[1].AllSubviews().OfType<NSButton>().First(b => b.Title == "Default representative").PerformClick(null);
                     rep = new[] { Shown(Control(t1013, "T1013", "P2Fname")), Shown(Control(t1013, "T1013", "P2Lname")),
                         TaxApplication.CurrentEngineManager.GetString("T1013", "P2RepId"), TaxApplication.CurrentEngineManager.GetString("T1013", "P1Fname") };
@@ -386,9 +380,7 @@ namespace Tests {
                     Click(w, "OK");
                 });
                 Outlet<NSButton>(main, "_toolBarDepend").PerformClick(null);
-                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "Schedule5", "_fedAddBnt"); Click(w, "OK"); });
-                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                NSTabViewItem s5 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "Schedule5");
+                NSTabViewItem s5 = AddForm(main, "Schedule5");
                 Action<string> button = title => Pages(s5)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == title).PerformClick(null);
                 Action names = () => got.Add(Shown(Control(s5, "FS5", "L305FN")) + " " + Shown(Control(s5, "FS5", "L305LN")));
                 Modal(w => Click(w, "Cancel"));
@@ -418,9 +410,7 @@ namespace Tests {
             string[] got = null;
             Run(main => {
                 TaxEngineManager me = LinkedCouple(main);
-                Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", "T776(1)", "_fedAddBnt"); Click(w, "OK"); });
-                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                NSTabViewItem t776 = Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == "T776(1)");
+                NSTabViewItem t776 = AddForm(main, "T776(1)");
                 Enter(Control(t776, "T776", "Perc"), "100");
                 Enter(Control(t776, "T776", "Gross"), "12000");
                 Modal(w => Click(w, "Yes"));
@@ -439,9 +429,7 @@ namespace Tests {
             string[] got = null;
             Run(main => {
                 TaxEngineManager me = LinkedCouple(main);
-                Modal(w => { MoveForm(w.WindowController, "_provAvailForms", "Schedule12", "_provAddBnt"); Click(w, "OK"); });
-                Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                NSTabViewItem s12 = Outlet<NSTabView>(main, "_provincialTabGroup").Items.First(t => t.Label == "Schedule12");
+                NSTabViewItem s12 = AddForm(main, "Schedule12", true);
                 Enter(Control(s12, "FS12Att", "Supp"), "Grab bars Inc.");
                 Enter(Control(s12, "FS12Att", "Amount"), "800");
                 Enter(Control(s12, "FS12Att", "Supp", row: 1), "Ramps Ltd.");

@@ -144,12 +144,7 @@ namespace Tests {
                 ProgramDriver.NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario");
                 TaxEngineManager e = TaxApplication.CurrentEngineManager;
                 Action<string> get = c => got.Add(e.GetString(c.Split('.')[0], c.Split('.')[1]));
-                Func<string, NSTabViewItem> form = name => {
-                    Modal(w => { MoveForm(w.WindowController, "_fedAvailForms", name, "_fedAddBnt"); Click(w, "OK"); });
-                    Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
-                    return Outlet<NSTabView>(main, "_federalFormsTabGroup").Items.First(t => t.Label == name);
-                };
-                NSTabViewItem s3 = form("Schedule3");
+                NSTabViewItem s3 = AddForm(main, "Schedule3");
                 Enter(Control(s3, "UserSchedule3", "Line132"), "5000");
                 get("UserIncome.Line127");
                 Pages(s3)[0].AllSubviews().OfType<NSButton>().First(b => b.Title == "T5008 slips").PerformClick(null);
@@ -167,35 +162,31 @@ namespace Tests {
                     get(c);
                 NSTabView t1 = Outlet<NSTabView>(main, "_t1GeneralTabGroup");
                 Enter(Control(t1.Items[1], "UserIncome", "Line121_1"), "30000");
-                NSTabViewItem t2209 = form("T2209");
-                Action<string, string[]> dialog = (column, amounts) => {
-                    Modal(w => {
-                        var fields = Field<NSTextField[]>(w.WindowController, "textFields");
-                        for (int i = 0; i < amounts.Length; i++)
-                            Enter(fields[6 + i], amounts[i]);
-                        Click(w, "OK");
-                    });
-                    Control(t2209, "T2209", column).PerformDoubleClick();
-                    get("UserNetFederalTax.Line431");
-                };
-                dialog("ForIncT", new[] { "20000", "1200", "10000", "800" });
-                dialog("ForBIncT", new[] { "1000", "300" });
-                get("UserNetFederalTax.Line429");
-                Action<NSControl, string[]> breakdown = (line, amounts) => {
+                NSTabViewItem t2209 = AddForm(main, "T2209");
+                // double-clicks a line and enters amounts (null: none) in its dialog's fields from the first given
+                Action<NSControl, int, string[]> fill = (line, first, amounts) => {
                     Modal(w => {
                         var fields = Field<NSTextField[]>(w.WindowController, "textFields");
                         for (int i = 0; i < amounts.Length; i++)
                             if (amounts[i] != null)
-                                Enter(fields[1 + i], amounts[i]);
+                                Enter(fields[first + i], amounts[i]);
                         Click(w, "OK");
                     });
                     line.PerformDoubleClick();
                 };
-                NSTabViewItem[] t2125 = new[] { "T2125(1)", "T2125(2)", "T2125(3)" }.Select(form).ToArray();
+                Action<string, string[]> dialog = (column, amounts) => {
+                    fill(Control(t2209, "T2209", column), 6, amounts);
+                    get("UserNetFederalTax.Line431");
+                };
+                Action<NSControl, string[]> breakdown = (line, amounts) => fill(line, 1, amounts);
+                dialog("ForIncT", new[] { "20000", "1200", "10000", "800" });
+                dialog("ForBIncT", new[] { "1000", "300" });
+                get("UserNetFederalTax.Line429");
+                NSTabViewItem[] t2125 = new[] { "T2125(1)", "T2125(2)", "T2125(3)" }.Select(name => AddForm(main, name)).ToArray();
                 breakdown(Control(t2125[0], "T2124P1", "La"), new[] { "20000" });
                 breakdown(Control(t2125[1], "T2124P1", "L8230"), new[] { "500", "1000" });
                 breakdown(Control(t2125[2], "T2124P1", "La"), new[] { "3000" });
-                breakdown(Control(form("T777(1)"), "T777", "Line25_3"), new[] { null, "1200" });
+                breakdown(Control(AddForm(main, "T777(1)"), "T777", "Line25_3"), new[] { null, "1200" });
                 got.AddRange(new[] { Shown(Control(t2125[0], "T2124P1", "La")), Shown(Control(t2125[2], "T2124P1", "La")),
                     Shown(Control(t2125[1], "T2124P1", "L8230")), e.GetString("T2124P1", "La", 1), Shown(Control(t1.Items[1], "UserIncome", "Line135")) });
                 foreach (string c in new[] { "UserIncome.Line135", "UserIncome.Line162", "UserNetIncome.Line229" })

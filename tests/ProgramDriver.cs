@@ -148,6 +148,14 @@ namespace Tests {
             Outlet<NSButton>(forms, button).PerformClick(null);
         }
 
+        // Adds a federal (or provincial) form through the editor's Forms dialog; answers its tab.
+        public static NSTabViewItem AddForm(ElbeNor.MainWindow main, string form, bool provincial = false) {
+            string side = provincial ? "prov" : "fed";
+            Modal(w => { MoveForm(w.WindowController, "_" + side + "AvailForms", form, "_" + side + "AddBnt"); Click(w, "OK"); });
+            Click(Outlet<NSWindow>(main, "_StudioTaxEditor"), "Forms");
+            return Outlet<NSTabView>(main, provincial ? "_provincialTabGroup" : "_federalFormsTabGroup").Items.First(t => t.Label == form);
+        }
+
         // A private field of the program, or null when the object has none.
         public static object F(object o, string name) {
             for (System.Type t = o.GetType(); t != null; t = t.BaseType) {
