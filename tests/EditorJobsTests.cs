@@ -447,6 +447,46 @@ namespace Tests {
             Assert.Equal(new[] { "2", "Grab bars Inc.", "800", "Ramps Ltd.", "400", "3200", "4400", "800" }, got);
         }
 
+        // J18: a British Columbia filer born before 1949 fills BC Schedule 12 (two expenses on its page, one on the
+        // continuation its link opens, line 5): line 2 totals the three, BC479 line 6048 is 10% of line 5 and line 479
+        // moves by it; File > Print puts Schedule 12 and its continuation with those amounts on the printer.
+        [Fact]
+        public void BritishColumbiaSchedule12MakesTheSeniorsRenovationCreditAndPrintsItsContinuation() {
+            string[] got = null;
+            string printed = null, printer = System.IO.Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("MONOMAC_PRINTER", printer);
+            try {
+                Run(main => {
+                    NewReturn(main, "Ann", "Doe", "193456787", "BC", "British Columbia");
+                    Enter(Control(Outlet<NSTabView>(main, "_t1GeneralTabGroup").Items[0], "UserInfo", "DateOfBirth"), "1945/03/15");
+                    TaxEngineManager e = TaxApplication.CurrentEngineManager;
+                    double before = e.GetValue("UserTaxResult", "Line479");
+                    NSTabViewItem s12 = AddForm(main, "Schedule12", true);
+                    Enter(Control(s12, "FS12Att", "Amount"), "1800");
+                    Enter(Control(s12, "FS12Att", "Amount", row: 1), "700");
+                    Enter(Control(s12, "FS12", "Line5"), "2500");
+                    Pages(s12)[0].AllSubviews().OfType<NSButton>().First(b => b.Title.StartsWith("More expenses")).PerformClick(null);
+                    Enter(Control(Outlet<NSTabView>(main, "_provincialTabGroup").Selected, "FS12Att", "Amount", row: 15), "950");
+                    got = new[] { e.GetString("FS12", "Line2"), e.GetString("P479", "L6048"), (e.GetValue("UserTaxResult", "Line479") - before).ToString() };
+                    Modal(p => ((NSSavePanel)p).Url = new MonoMac.Foundation.NSUrl("file://" + printer + ".13t"));
+                    Menu("Save As...");
+                    Modal(w => {
+                        for (NSButton next = Outlet<NSButton>(w.WindowController, "_next"); next.Enabled; )
+                            next.PerformClick(null);
+                        Click(w, "Close");
+                    });
+                    Menu("Print...");
+                    printed = System.IO.File.ReadAllText(printer);
+                });
+            } finally {
+                Environment.SetEnvironmentVariable("MONOMAC_PRINTER", null);
+            }
+            Assert.Equal(new[] { "3450", "250", "250" }, got);
+            Assert.Contains("Schedule12: British Columbia", printed);
+            Assert.Contains("Schedule12(Continue): British Columbia", printed);
+            Assert.Contains("950 00", printed);
+        }
+
         // J18: amounts typed on T1 page 2 go to the engine and lines 121 and 150 show the new totals; a text, a date
         // (a partial date is refused and cleared) and the language check boxes (one clears the other) on page 1.
         [Fact]

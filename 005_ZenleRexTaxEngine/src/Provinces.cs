@@ -79,6 +79,25 @@ namespace ZenleRex.TaxEngine
 		}
 
 		/// <summary>
+		/// Schedule 12's credit for a filer 65 or older: rate times its line 5 (expenses claimed), up to 10,000. Line 2
+		/// totals its expense rows (FS12Att) and LineT those of its continuation (rows 15 on), once a row exists.
+		/// </summary>
+		protected double Schedule12Credit(double rate)
+		{
+			double continued = 0;
+			for (int i = 15; i < RowCount("FS12Att"); i++)
+			{
+				continued += V("FS12Att", "Amount", i);
+			}
+			if (RowCount("FS12Att") > 0)
+			{
+				Put("FS12", "Line2", Amounts("FS12Att"));
+				Put("FS12", "LineT", continued);
+			}
+			return Age >= 65 ? rate * Math.Min(10000, Pos(V("FS12", "Line5"))) : 0.0;
+		}
+
+		/// <summary>
 		/// Clears the amounts of forms 428 and 479 a former province left (the contributions in polit stay).
 		/// </summary>
 		internal static void ClearProvincial(TaxEngineManager eng)
@@ -396,11 +415,7 @@ namespace ZenleRex.TaxEngine
 				}
 			}
 			Put("P479", "L6310", act);
-			if (RowCount("FS12Att") > 0)
-			{
-				Put("FS12", "Line2", Amounts("FS12Att"));
-			}
-			Put("P479", "L6311", Age >= 65 ? 0.15 * Math.Min(10000, Pos(V("FS12", "Line5"))) : 0.0);
+			Put("P479", "L6311", Schedule12Credit(0.15));
 			return act + V("P479", "L6311");
 		}
 	}
@@ -439,7 +454,7 @@ namespace ZenleRex.TaxEngine
 			double family = V("UserNetIncome", "Line236") + (married ? SpouseNetIncome : 0);
 			double sales = Pos((married ? 150 : 75) - 0.02 * Pos(family - (married ? 18000 : 15000)));
 			Put("P479", "SalesTax", sales);
-			Put("P479", "L6048", Age >= 65 ? 0.10 * Math.Min(10000, Pos(V("FS12", "Line5"))) : 0.0);
+			Put("P479", "L6048", Schedule12Credit(0.10));
 			return sales + V("P479", "L6048");
 		}
 	}
