@@ -31,8 +31,8 @@ namespace ZenleRex.Forms
 		{
 			// The variable names are crossed with the columns read: pgI holds LineG and pgG holds
 			// LineI; the test uses both, so the swap does not change the result.
-			double pgI  = TaxApplication.CurrentEngineManager.GetValue("T2124P4", "LineG", this.row);
-			double pgG  = TaxApplication.CurrentEngineManager.GetValue("T2124P4", "LineI", this.row);
+			double pgI  = TaxApplication.CurrentEngineManager.GetValue("T2121P4", "LineG", this.row);
+			double pgG  = TaxApplication.CurrentEngineManager.GetValue("T2121P4", "LineI", this.row);
 			int ret = 4;
 			if ((pgI > 0) || (pgG > 0))
 			{
