@@ -575,6 +575,13 @@ namespace ZenleRex.Forms
 
 		public void Dispose()
 		{
+			TaxApplication.ProcessEndProcessing -= 
+				new TaxApplication.ProcessEndProcessingEventHandler(this.taxEngine_ProcessEndProcessing);
+			TaxApplication.ProcessStartLoading -=
+				new TaxApplication.ProcessStartLoadingEventHandler(this.taxEngine_ProcessStartLoading);
+			TaxApplication.ProcessEndLoading -=
+				new TaxApplication.ProcessEndLoadingEventHandler(this.taxEngine_ProcessEndLoading);
+
 			ZenleRexForm[] forms = this.AllForms;
 			foreach(ZenleRexForm frm in forms)
 			{
@@ -1117,8 +1124,9 @@ namespace ZenleRex.Forms
 				dt = frm.EmptyTable(formStr + "479");
 				AddRows(dt, rows, frm);
 				frm.AddFormFromDT(dt, title, formStr + "479");
+				title = string.Empty;
 			}
-            // Receives the title still pending, which is empty if form 428 was printed.
+            // Receives the title still pending, which is empty if form 428 or 479 was printed.
             AddSpecificForms (frm, netFileList, title);
         }
 
