@@ -16,7 +16,7 @@ public class ZenleRexNBForms : StudioTaxProvForms
         new ZenleRexForm(20, "PF428",-1, nb428, "NB428: New Brunswick Tax and Credits","NB428: Impôt et crédits du Nouveau-Brunswick", false)
         , new ZenleRexForm(21, "PS2","NewBrunswick\\5004-s2.tfd", s2Enlabel,s2Frlabel, true)
         , new ZenleRexForm(22, "PS11","NewBrunswick\\5004-s11.tfd", s11Enlabel,s11Frlabel, true)
-        , new ZenleRexForm(23, "NB1258","NewBrunswick\\T1258.tfd", "T1258: New Brunswick Small Business Investor Tax Credit","T1258: Crédit d'impôt du Nouveau-Brunswick pour les investisseurs dans les petites entreprises", true)
+        , new ZenleRexForm(23, "NBT1258","NewBrunswick\\T1258.tfd", "T1258: New Brunswick Small Business Investor Tax Credit","T1258: Crédit d'impôt du Nouveau-Brunswick pour les investisseurs dans les petites entreprises", true)
         , new ZenleRexForm(24, "PWS", -1, pws, wrkEnLabel,wrkFrLabel, true)
     };
 
