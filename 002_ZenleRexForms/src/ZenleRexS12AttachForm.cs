@@ -41,10 +41,10 @@ namespace ZenleRex.Forms
 			if (iCopy > 15)
 			{
 				// Each continuation page takes 46 rows. For example, iCopy = 100 gives (100-15)/46
-				// = 1, and 100 % 46 = 8 adds one more, so count = 2 and the offsets are {0, 46}.
+				// = 1, and (100-15) % 46 = 39 adds one more, so count = 2 and the offsets are {0, 46}.
 				count = (iCopy-15) / 46;
 
-				if ( iCopy % 46 != 0 )
+				if ( (iCopy-15) % 46 != 0 )
 				{
 					count++;
 				}
