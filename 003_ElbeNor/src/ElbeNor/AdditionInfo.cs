@@ -65,6 +65,7 @@ namespace ElbeNor
 		}
 		
 		private EditAmountList _editList;
+		private System.Collections.Generic.Dictionary<string, EditAmountList> _editLists = new System.Collections.Generic.Dictionary<string, EditAmountList>();
 		public override void AwakeFromNib ()
 		{
 			base.AwakeFromNib ();
@@ -158,7 +159,7 @@ namespace ElbeNor
 						}
 					};
                     
-                    string tmp = taxEngine.GetData(infoList[cc, 2], infoList[cc, 3]).ToString();
+                    string tmp = taxEngine.GetData(infoList[cc, 2], infoList[cc, 3], System.Convert.ToInt32(infoList[cc, 5])).ToString();
                     
                     if (tmp.Equals("Yes"))
                     {
@@ -243,11 +244,12 @@ namespace ElbeNor
                     	if (bnt == null)
                     		return;
                     	int t = Convert.ToInt32(bnt.Tag);
-                    	// One itemised-list dialog is shared by all "D" buttons, built for the
-                    	// table of the first one pressed.
-                    	if (this._editList == null)
+                    	// One itemised-list dialog is kept per table and reused when a "D"
+                    	// button of that table is pressed again.
+                    	if (!_editLists.TryGetValue(infoList[t, 2], out this._editList))
                     	{
 							this._editList = new EditAmountList(infoList[t, 2], false);
+							_editLists[infoList[t, 2]] = this._editList;
 						}
 						// Only a confirmed list replaces the shown amount; the total is recomputed
 						// either way.
@@ -323,7 +325,7 @@ namespace ElbeNor
 					textFields[end].StringValue = valNum.ToString();
 					if (textFields[end].StringValue.IndexOf(".") == -1)
 						textFields[end].StringValue += ".0";
-					else
+					else if (textFields[end].StringValue.IndexOf(".") + 3 < textFields[end].StringValue.Length)
 						textFields[end].StringValue = 
 							textFields[end].StringValue.Substring(0, textFields[end].StringValue.IndexOf(".") + 3);
 				}
@@ -407,18 +409,21 @@ namespace ElbeNor
 						
 					}
 				}
-				// The itemised list is committed only on OK and then dropped, so the next press of
+				// The itemised lists are committed only on OK and then dropped, so the next press of
 				// a "D" button starts from the engine again.
-				if (this._editList != null)
+				foreach (EditAmountList list in _editLists.Values)
 				{
-					_editList.Commit();
-					_editList.Dispose();
+					list.Commit();
+					list.Dispose();
 				}
+				_editLists.Clear();
 				_editList = null;
 				taxEngine.RefreshTable(infoList[1, 2]);
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				Utilities.ShowMessage(this.Window, ex.Message, this.Window.Title, MessageBoxButtons.Close, MessageBoxIcon.Error);
+				return;
 			}
 			finally {
 				taxEngine.ResumeProcessing();
