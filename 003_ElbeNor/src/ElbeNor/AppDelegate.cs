@@ -96,10 +96,9 @@ namespace ElbeNor
         {
             if (filenames.Length > 0)
             {
-                // Only the first file is kept and it is never opened right away, even once the
-                // window exists; it is opened only by FinishedLaunching, and an empty array leaves
-                // any pending file as it was.
-                _fileToOpen = filenames[0];
+                // Only the first file is used; it is opened now if the window exists, otherwise
+                // stored for FinishedLaunching, and an empty array leaves any pending file as it was.
+                OpenFile(sender, filenames[0]);
             }
         }
 
