@@ -96,10 +96,11 @@ namespace ElbeNor
         partial void okClicked (NSObject sender)
         {
             string str = string.Empty;
-            // A date is saved only when the year is exactly four characters and both popups have a
-            // selection; otherwise an empty string is written, clearing the stored date.
+            // A date is saved only when the year is exactly four characters, a month is selected and
+            // the day is not the blank first entry; otherwise an empty string is written, clearing
+            // the stored date.
             if( elecYear.StringValue.Length == 4 &&
-                elecMonth.IndexOfSelectedItem != -1 && elecDay.IndexOfSelectedItem != -1 ) 
+                elecMonth.IndexOfSelectedItem != -1 && elecDay.IndexOfSelectedItem > 0 ) 
             {   //** convert index to month char[2], 04 = April, 11 = November
                 // Index is zero-padded to two digits, e.g. year "2011", month index 4, day index 9
                 // gives "20110409".
@@ -115,7 +116,7 @@ namespace ElbeNor
 
             str = string.Empty;
             if( revocYear.StringValue.Length == 4 &&
-                revocMonth.IndexOfSelectedItem != -1 && revocDay.IndexOfSelectedItem != -1 ) 
+                revocMonth.IndexOfSelectedItem != -1 && revocDay.IndexOfSelectedItem > 0 ) 
             {   //** convert index to month char[2], 04 = April, 11 = November
                 string result =  (revocMonth.IndexOfSelectedItem < 9 ? "0" : string.Empty) +
                                       Convert.ToString(revocMonth.IndexOfSelectedItem + 1);
