@@ -87,8 +87,9 @@ namespace ElbeNor
             foreach (DataRow row in dataTable.Rows)
             {
                 TaxDataRep.DependantRow dep = row as TaxDataRep.DependantRow;
-                // Only rows with a non-empty child value are offered.
-                if (dep != null && !dep.IschildNull() && dep.child.Length > 0)
+                // Only rows with a non-empty child value and both names are offered.
+                if (dep != null && !dep.IschildNull() && dep.child.Length > 0
+                    && dep.fname.Length > 0 && dep.lname.Length > 0)
                 {
                     AddNewDep(dep.fname, dep.lname);
                     _rows.Add(dataTable.Rows.IndexOf(row));
