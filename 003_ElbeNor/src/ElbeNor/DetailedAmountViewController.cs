@@ -131,7 +131,7 @@ namespace ElbeNor
 					continue;
 				// Amounts are shown with up to two decimals and no trailing zeros, e.g. 12.5 as
 				// "12.5".
-				List<NSString> values = new List<NSString>() { new NSString(taxEngine.GetString(tableName, "Desc", k)), new NSString(String.Format("{0:#.##}", val)) };
+				List<NSString> values = new List<NSString>() { new NSString(taxEngine.GetString(tableName, "Desc", k)), new NSString(String.Format("{0:0.##}", val)) };
                 NSMutableDictionary results = NSMutableDictionary.FromObjectsAndKeys(values.ToArray(), Keys.ToArray());
                 this._arrayControler.AddObject(results);
 				isEmpty = false;
@@ -189,7 +189,7 @@ namespace ElbeNor
 	                this.myEditController = new EditAmount();
 	            }
 	            int idx = this._arrayControler.SelectionIndex;
-	            item = new NSDictionary(items.ValueAt(0));                
+	            item = new NSDictionary(items.ValueAt(i));                
 	            NSMutableDictionary results = this.myEditController.ShowModal(item, _parentWindow);
 	            if (this.myEditController.DialogResult)
 	            {
