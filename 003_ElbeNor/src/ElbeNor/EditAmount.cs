@@ -40,8 +40,9 @@ namespace ElbeNor
 				_amountField.StringValue = startingValues [DetailedAmountViewController.AMOUNT]
 					.ToString ();
 			} else {
-				_descLine.StringValue = string.Empty;
-				_amountLine.StringValue = string.Empty;
+				savedFields = null;
+				_descField.StringValue = string.Empty;
+				_amountField.StringValue = string.Empty;
 			}
 			// Blocks here until OkClick or CancelClick calls StopModal; only after that is
 			// savedFields read.
