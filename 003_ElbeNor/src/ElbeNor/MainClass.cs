@@ -61,11 +61,11 @@ namespace ElbeNor
                 content += exc.StackTrace;
 
                 DateTime today = System.DateTime.Now;
-                // The name joins day, hour, minute and second with no padding, so 1 12:03:04 gives
-                // "11234"; two crashes can share a name and the later one overwrites the earlier.
+                // The name joins day, hour, minute and second, each padded to two digits, so
+                // 1 12:03:04 gives "01120304".
                 String crashReport = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                                     Path.DirectorySeparatorChar + "StudioTaxCrashReport" + today.Day.ToString() + today.Hour.ToString() +
-                                     today.Minute.ToString() + today.Second.ToString() + ".txt";
+                                     Path.DirectorySeparatorChar + "StudioTaxCrashReport" + today.Day.ToString("00") + today.Hour.ToString("00") +
+                                     today.Minute.ToString("00") + today.Second.ToString("00") + ".txt";
 
                 StreamWriter sw = File.CreateText(crashReport);
                 sw.Write(content);
