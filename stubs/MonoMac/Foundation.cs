@@ -149,7 +149,8 @@ namespace MonoMac.Foundation
 	public class NSDate : NSObject
 	{
 		readonly DateTime value;
-		NSDate(DateTime d) { value = d; }
+		// As Cocoa, a date is an instant: a local or unspecified DateTime is taken as local time, and reads give UTC.
+		NSDate(DateTime d) { value = d.ToUniversalTime(); }
 		public static explicit operator NSDate(DateTime d) { return new NSDate(d); }
 		public static explicit operator DateTime(NSDate d) { return d.value; }
 		public override string ToString() { return value.ToString("yyyy-MM-dd HH:mm:ss"); }

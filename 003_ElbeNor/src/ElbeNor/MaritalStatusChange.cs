@@ -184,12 +184,12 @@ namespace ElbeNor
                 engine.SetData("NETFILE", "L5522_2", checkBoxWidow.State == NSCellStateValue.On ? "Yes" : "No");
                 if (checkBoxWidow.State == NSCellStateValue.On)
                 {
-                    // The kind is set to Unspecified so the year, month and day written are taken
-                    // as they are, with no time zone shift.
-                    DateTime date = DateTime.SpecifyKind((DateTime)dateOfDeath.DateValue, DateTimeKind.Unspecified);
+                    // The picker value is taken in local time and the kind set to Unspecified, so
+                    // the year, month and day written are those the user picked.
+                    DateTime date = DateTime.SpecifyKind(((DateTime)dateOfDeath.DateValue).ToLocalTime(), DateTimeKind.Unspecified);
                     // "Yes" only for a date after June 30 of the tax year; June 30 itself gives
                     // "No".
-                    engine.SetData("NETFILE", "L5522_3", ((DateTime)dateOfDeath.DateValue > new DateTime(TaxEngineManager.TAX_YEAR, 6, 30)) ? "Yes" : "No");                    
+                    engine.SetData("NETFILE", "L5522_3", (date > new DateTime(TaxEngineManager.TAX_YEAR, 6, 30)) ? "Yes" : "No");                    
                     // Builds yyyyMMdd with zero padding, e.g. 5 March 2013 gives "20130305", the
                     // format Init parses.
                     string strDate = Convert.ToString(date.Year) + (date.Month < 10 ? "0" : string.Empty) + Convert.ToString(
