@@ -471,6 +471,7 @@ namespace ElbeNor
 			catch(Exception Ex)
 			{
 				taxEngine.ResumeProcessing();
+				Utilities.ShowMessage(this._parent, Ex.Message, this._parent.Title, MessageBoxButtons.Close, MessageBoxIcon.Error);
 			}
 		}
 		
