@@ -131,6 +131,8 @@ namespace ElbeNor
 			}
 			// If the best transfer lowers the combined total, the originals are restored before
 			// the carry-forward is tried.
+			engMgr2.RefreshTable("UserFederalTax");
+			engMgr1.RefreshTable("UserFederalTax");
 			if (_oldDonTotal > Total) DonReset();
 			// Now Claim Carry forward to next year
 			double claim = donrow1.Claim;
@@ -173,6 +175,8 @@ namespace ElbeNor
 			
 
 			// This is a final check against the opening total after the carry-forward changes.
+			engMgr2.RefreshTable("UserFederalTax");
+			engMgr1.RefreshTable("UserFederalTax");
 			if (_oldDonTotal > Total) DonReset();
 			_newDonTrfr1 = donrow1.ToSp;
 			_newCarry1 = donrow1.ToNextY;
