@@ -534,7 +534,10 @@ namespace ElbeNor
                             }
                             text3 += ((!isEn) ? "   Numéro d’autorisation: " : "  Authorization number: ") + taxEngine.GetData("TP_D", "AuthNum").ToString().TrimEnd(new char[0]);
                         }
-                        Font font = new Font(new FontFamily("Arial"), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 204);
+                        FontFamily fontFamily = new FontFamily("Arial");
+                        Font font = new Font(fontFamily, 9f, FontStyle.Regular, GraphicsUnit.Pixel, 204);
+                        font.Dispose();
+                        fontFamily.Dispose();
                         SizeF size = new SizeF(1200f, 9f);
                         // Text width is estimated at 4.5 points per character to right-align the
                         // line at x = 820. A 100-character line starts at 820 − 450 = 370.
@@ -738,7 +741,7 @@ namespace ElbeNor
                 if (NetfileExclYes)
                 {
                     tmpPrintList.Add(provincialForms.T1P2);
-                    tmpRows[5] = -1;
+                    tmpRows[1] = -1;
                     idx = 6;
                 }
                 tmpPrintList.Add(provincialForms.T1P3);
@@ -901,6 +904,7 @@ namespace ElbeNor
                 // The list is rebuilt on every Print, and any form left attached from a previous
                 // run is removed before resolving.
                 tmpPrintList = new StringCollection();
+                _condensedForms = null;
                 if (_currentForm != null)
                 {
                     _currentForm.RemoveFromSuperview();
