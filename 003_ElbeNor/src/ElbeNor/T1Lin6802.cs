@@ -45,8 +45,7 @@ namespace ElbeNor
             // default editability.
             if(!TaxApplication.CurrentEngineManager.IsChecked("T1032", "LSplit"))
                 return;
-            // With linked returns or "LSp" unchecked the amounts are shown read-only, but
-            // textOther is still left editable.
+            // With linked returns or "LSp" unchecked the amounts are shown read-only.
             if(taxEngine.IsLinkedReturns || !TaxApplication.CurrentEngineManager.IsChecked("T1032", "LSp"))
             {
                 line6802.Editable = false;
@@ -55,6 +54,7 @@ namespace ElbeNor
                 textT4A28.Editable = false;
                 textT4RSP.Editable = false;
                 textT5.Editable = false;
+                textOther.Editable = false;
             }
             line6802.StringValue = taxEngine.GetData("T1032", "L6802").ToString();
             textT4RIF.StringValue = taxEngine.GetData("T1032", "L6802_1").ToString();
@@ -94,16 +94,17 @@ namespace ElbeNor
                 taxEngine.SetData("T1032", "L6802_6", 0, AdditionInfo.ConvertToDouble(textOther.StringValue));
 
                 // ResumeProcessing is also called in the catch, so a failed conversion or SetData
-                // never leaves the engine suspended; the error is swallowed and the sheet still
-                // closes.
+                // never leaves the engine suspended; the error is shown and the sheet stays open.
                 taxEngine.ResumeProcessing();
-                // Refreshes T1032 only on success, after processing has resumed.
+                // Refreshes T1032 after processing has resumed.
                 taxEngine.RefreshTable("T1032");
             }
-            catch(Exception)
+            catch(Exception ex)
             {
                 taxEngine.ResumeProcessing();
-                
+                taxEngine.RefreshTable("T1032");
+                Utilities.ShowMessage(this.Window, ex.Message, this.Window.Title, MessageBoxButtons.Close, MessageBoxIcon.Error);
+                return;
             }
             
             // StopModal ends RunModalForWindow before the sheet is ended and hidden; both buttons
