@@ -205,7 +205,7 @@ namespace Tests {
         static string Get(string table, string col) { return TaxApplication.CurrentEngineManager.GetString(table, col); }
 
         // J22, J23: the T1 line 104 and 115 links' dialogs add up their sources (a typing mistake is cleared, not
-        // counted; an amount typed in line 115's "From T4A" box counts) and put the total on lines 104 and 115, which
+        // counted; an amount cleared on reopening is taken out; an amount typed in line 115's "From T4A" box counts) and put the total on lines 104 and 115, which
         // the total income (line 150) takes in.
         [Fact]
         public void Line104And115DialogsSetTheLinesAndTotalIncome() {
@@ -228,11 +228,13 @@ namespace Tests {
                     Click(w, "OK");
                 });
                 FormButton(main, "T1Line115");
+                Modal(w => { Type(w.WindowController, "fromOther", ""); Click(w, "OK"); });
+                FormButton(main, "T1Line104");
                 foreach (string c in new[] { "UserT1Line104.Line01", "UserT1Line104.Line05", "UserT1Line104.Foreign", "UserIncome.Line104",
                                              "UserT1Line115.Line06", "UserT1Line115.Line07", "UserIncome.Line115", "UserIncome.Line150" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "|1500.0", "1000", "500", "250", "1750", "2000", "300", "6300", "8050" }, got);
+            Assert.Equal(new[] { "|1500.0", "1000", "0", "250", "1250", "2000", "300", "6300", "7550" }, got);
         }
 
         // J24: the T1 line 130 link's dialog takes other income from its list of amounts and its "From T4A" box; loss

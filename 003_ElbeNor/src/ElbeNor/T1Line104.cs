@@ -64,6 +64,10 @@ namespace ElbeNor
 
 			grantExp.Changed += (object sender, EventArgs e) => ComputeClaim(grantExp);
 			wlppExp.Changed += (object sender, EventArgs e) => ComputeClaim(wlppExp);
+			fromT4Val.Changed += (object sender, EventArgs e) => ComputeClaim(fromT4Val);
+			fromT4AVal.Changed += (object sender, EventArgs e) => ComputeClaim(fromT4AVal);
+			fromT4ps.Changed += (object sender, EventArgs e) => ComputeClaim(fromT4ps);
+			fromT5.Changed += (object sender, EventArgs e) => ComputeClaim(fromT5);
 		
 			ClericAllow.Changed += (object sender, EventArgs e) => ComputeClaim(ClericAllow);
 			foreign.Changed += (object sender, EventArgs e) => ComputeClaim(foreign);
@@ -173,47 +177,56 @@ namespace ElbeNor
 					a = AdditionInfo.ConvertToDouble(fromT4Val.StringValue);
 					taxEngine.SetData("UserT1Line104","Line01", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Line01", 0, 0.0);
 				if (fromT4AVal.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(fromT4AVal.StringValue);
 					taxEngine.SetData("UserT1Line104","Line02", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Line02", 0, 0.0);
 				if (fromT4ps.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(fromT4ps.StringValue);
 					taxEngine.SetData("UserT1Line104","Line03", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Line03", 0, 0.0);
 				if (fromT5.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(fromT5.StringValue);
 					taxEngine.SetData("UserT1Line104","Line04", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Line04", 0, 0.0);
 				if (fromOther.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(fromOther.StringValue);
 					taxEngine.SetData("UserT1Line104","Line05", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Line05", 0, 0.0);
 				if (ClericAllow.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(ClericAllow.StringValue);
 					taxEngine.SetData("UserT1Line104","Line06", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Line06", 0, 0.0);
 				if (grantExp.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(grantExp.StringValue);
 					taxEngine.SetData("UserT1Line104","GrantExp", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","GrantExp", 0, 0.0);
 				if (wlppExp.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(wlppExp.StringValue);
 					taxEngine.SetData("UserT1Line104","WLPPExp", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","WLPPExp", 0, 0.0);
 
  				if (foreign.StringValue.Length != 0)
 				{
 					a = AdditionInfo.ConvertToDouble(foreign.StringValue);
 					taxEngine.SetData("UserT1Line104","Foreign", 0, a);
 				}
+				else taxEngine.SetData("UserT1Line104","Foreign", 0, 0.0);
 			    // Resumed before the total is saved, so the income line is written with processing
 			    // active.
 			    taxEngine.ResumeProcessing();

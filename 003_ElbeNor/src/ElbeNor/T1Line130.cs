@@ -148,17 +148,20 @@ namespace ElbeNor
 					t = AdditionInfo.ConvertToDouble(fromT4AVal.StringValue);
 					taxEngine.SetData("UserT1Line130","Line01", 0, t);
 				}
+				else taxEngine.SetData("UserT1Line130","Line01", 0, 0.0);
 				if (fromT3Val.StringValue.Length != 0)
 				{
 					t = AdditionInfo.ConvertToDouble(fromT3Val.StringValue);
 					taxEngine.SetData("UserT1Line130","Line02", 0, t);
 
 				}
+				else taxEngine.SetData("UserT1Line130","Line02", 0, 0.0);
 				if (fromT4RIF.StringValue.Length != 0)
 				{
 					t = AdditionInfo.ConvertToDouble(fromT4RIF.StringValue);
 					taxEngine.SetData("UserT1Line130","Line03", 0, t);
 				}
+				else taxEngine.SetData("UserT1Line130","Line03", 0, 0.0);
 				// Only the three slip amounts are written while processing is suspended; the
 				// remaining values are written after it resumes.
 				taxEngine.ResumeProcessing();
@@ -168,8 +171,7 @@ namespace ElbeNor
 				{
 					t = AdditionInfo.ConvertToDouble(textBoxL105_2.StringValue);
 				}
-				// Written even when empty, as zero, unlike the slip amounts which are skipped when
-				// blank.
+				// Written even when empty, as zero, as the slip amounts are.
 				taxEngine.SetData("UserT1Line130","L105_2", 0, t);
 				taxEngine.SetData("UserT1Line130","Line04", 0, AdditionInfo.ConvertToDouble(fromOther.StringValue));
 
