@@ -50,8 +50,8 @@ namespace ElbeNor
 		private void Init()
 		{
 
-				// Fields are loaded from the engine in form order; the total is not computed here,
-				// so totalVal keeps its NIB text until a field change or OK.
+				// Fields are loaded from the engine in form order; the total is computed once they
+				// are all loaded.
 				fromT4Val.StringValue = taxEngine.GetData("UserT1Line115", "Line01").ToString();
 				fromT4RIF.StringValue = taxEngine.GetData("UserT1Line115", "Line02").ToString();
 				fromT5Val.StringValue = taxEngine.GetData("UserT1Line115", "Line03").ToString();
@@ -61,12 +61,14 @@ namespace ElbeNor
 				fromForeign.StringValue = taxEngine.GetData("UserT1Line115", "Line07").ToString();
 				fromOther.StringValue = taxEngine.GetData("UserT1Line115", "Line06").ToString();
 
-				// Only the 50% US security field recomputes the total as the user types; edits to
-				// the other fields are summed only when OK is pressed.
+				// Every field recomputes the total as the user types.
 				fromUsSecurity50.Changed += (sender, e) => 
 				{
 					ComputeClaim(fromUsSecurity50);
 				};
+				foreach (NSTextField f in new NSTextField[] { fromT4Val, fromT4RIF, fromT5Val, fromT3, fromUsSecurity, fromForeign, fromOther })
+					f.Changed += (sender, e) => ComputeClaim(null);
+				ComputeClaim(null);
 		}
 		#endregion
 
@@ -194,11 +196,13 @@ namespace ElbeNor
 					taxEngine.SetData("UserIncome", "Line115", 0, xval);
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				// If any conversion or write throws, processing is resumed so the engine is not
-				// left suspended; the dialog still closes below.
+				// left suspended; the user is told and the dialog stays open.
 				taxEngine.ResumeProcessing();
+				Utilities.ShowMessage(this.Window, ex.Message, this.Window.Title, MessageBoxButtons.Close, MessageBoxIcon.Error);
+				return;
 			}
 
 			MonoMac.AppKit.NSApplication.SharedApplication.StopModal();
