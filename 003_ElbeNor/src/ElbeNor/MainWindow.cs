@@ -263,6 +263,7 @@ namespace ElbeNor
         private NSImage ImageFromStream(Stream s, SizeF size)
         {
             NSImage toolBarImage = NSImage.FromStream(s);
+            s.Dispose();
             toolBarImage.Size = size;
             return toolBarImage;
         }

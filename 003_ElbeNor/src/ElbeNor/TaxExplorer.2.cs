@@ -274,37 +274,49 @@ namespace ElbeNor
 
             var stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.canadaflag.gif");
             caflag = NSImage.FromStream(stream);
+            stream.Dispose();
             // The flag is wider than the 16-point form icons to keep its aspect.
             caflag.Size = new SizeF(28, 16);
 
             stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.forms.png");
             folder = NSImage.FromStream(stream);
+            stream.Dispose();
             folder.Size = new SizeF(24, 24);
 
             stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.form.png");
             form = NSImage.FromStream(stream);
+            stream.Dispose();
             form.Size = new SizeF(16, 16);
 
             stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.tslip.png");
             tslip = NSImage.FromStream(stream);
+            stream.Dispose();
             tslip.Size = new SizeF(16, 16);
 
-            ab = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.ab.png"));
-            bc = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.bc.png"));
-            mb = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.mb.png"));
-            nb = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.nb.png"));
-            nl = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.nl.png"));
-            ns = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.ns.png"));
-            nt = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.nt.png"));
-            nu = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.nu.png"));
-            on = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.on.png"));
-            pe = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.pe.png"));
-            sk = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.sk.png"));
-            yt = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.yt.png"));
+            ab = LoadImage(me, appName + ".images.TaxExplorer.ab.png");
+            bc = LoadImage(me, appName + ".images.TaxExplorer.bc.png");
+            mb = LoadImage(me, appName + ".images.TaxExplorer.mb.png");
+            nb = LoadImage(me, appName + ".images.TaxExplorer.nb.png");
+            nl = LoadImage(me, appName + ".images.TaxExplorer.nl.png");
+            ns = LoadImage(me, appName + ".images.TaxExplorer.ns.png");
+            nt = LoadImage(me, appName + ".images.TaxExplorer.nt.png");
+            nu = LoadImage(me, appName + ".images.TaxExplorer.nu.png");
+            on = LoadImage(me, appName + ".images.TaxExplorer.on.png");
+            pe = LoadImage(me, appName + ".images.TaxExplorer.pe.png");
+            sk = LoadImage(me, appName + ".images.TaxExplorer.sk.png");
+            yt = LoadImage(me, appName + ".images.TaxExplorer.yt.png");
             // Quebec's flag uses a different resource name pattern from the other provinces.
-            qc = NSImage.FromStream(me.GetManifestResourceStream(appName + ".images.TaxExplorer.pq_flag.png"));
+            qc = LoadImage(me, appName + ".images.TaxExplorer.pq_flag.png");
 
             _isInit = true;
+        }
+
+        private static NSImage LoadImage(Assembly me, string resourceName)
+        {
+            using (var s = me.GetManifestResourceStream(resourceName))
+            {
+                return NSImage.FromStream(s);
+            }
         }
 
         static Dictionary<String, int> al;
