@@ -360,6 +360,28 @@ namespace ElbeNor
 		}
 
 		/// <summary>
+		/// [private] Takes a return out of the tree, whether it sits at the top level or inside
+		/// a pair; the partner left alone in a pair becomes a single return again.
+		/// </summary>
+		/// <param name="tp">The return to detach.</param>
+		private void DetachReturn(TaxPayer tp)
+		{
+			var root = TaxPayers [0].Children;
+			if (root.Remove (tp))
+				return;
+			for (var i = 0; i < root.Count; i++)
+			{
+				var c = root [i];
+				if (c.Children.Count != 0 && c.Children.Remove (tp))
+				{
+					root [i] = c.Children [0];
+					c.Children.RemoveAt (0);
+					return;
+				}
+			}
+		}
+
+		/// <summary>
 		/// [public] Links the currently selected return with the SIN passed
 		/// </summary>
 		/// <param name="name">Name.</param>
@@ -376,8 +398,8 @@ namespace ElbeNor
 				return;
 			// Both returns are detached before the pair is added, so each stays in the tree
 			// exactly once and the new pair lands at the end.
-			TaxPayers [0].Children.Remove (tpRHS);
-			TaxPayers [0].Children.Remove (tpLHS);
+			DetachReturn (tpRHS);
+			DetachReturn (tpLHS);
 			var details = new TaxPayer(name,string.Empty, 0, null);
 			details.Children.Add (tpRHS);
 			details.Children.Add (tpLHS);
@@ -434,7 +456,7 @@ namespace ElbeNor
 		public int ReturnsCount { get { return TaxPayers [0].Children.Count; } }
 		public void Select(int idx)
 		{
-			// idx is compared with a running count that moves by 2 after a pair and by 1 after a
+			// idx is compared with a running count that moves by 3 after a pair and by 1 after a
 			// single return. The row chosen is count + 2 for a pair, which is its first child, and
 			// count + 1 for a single return.
 			var lcount = 0;
@@ -447,7 +469,7 @@ namespace ElbeNor
 						_treeView.SelectRow (lcount + 2, false);
 						break;
 					}
-					lcount += 2;
+					lcount += 3;
 				}else
 				{
 					if (lcount == idx)
