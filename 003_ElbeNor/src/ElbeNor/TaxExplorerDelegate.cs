@@ -105,9 +105,6 @@ namespace ElbeNor
 				else
 					itemCell.Image = user_off;
 			}
-			// Calling Refresh reloads the view from inside cell drawing, so every draw triggers
-			// another reload.
-			_main.Refresh ();
 		}
 	}
 }
