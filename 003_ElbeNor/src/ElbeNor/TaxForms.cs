@@ -45,11 +45,13 @@ namespace ElbeNor
 			// null stream.
 			Stream myStream = myAssembly.GetManifestResourceStream(MainWindow.assemblyName + ".images.ArrowDown.png");		
 			NSImage addImage = NSImage.FromStream(myStream);
+			myStream.Dispose();
 			addImage.Size = new SizeF(32, 32);
 			_fedAddBnt.Image = _provAddBnt.Image = addImage;
 
 			myStream = myAssembly.GetManifestResourceStream(MainWindow.assemblyName + ".images.ArrowUp.png");		
 			NSImage rmImage = NSImage.FromStream(myStream);
+			myStream.Dispose();
 			rmImage.Size = new SizeF(32, 32);
 			_fedRmBnt.Image = _provRmBnt.Image = rmImage;
 
