@@ -257,7 +257,8 @@ namespace ElbeNor
 				taxEngine.SetData ("UserInfo", "PoBox", 0, _poBoxText.StringValue);
 				taxEngine.SetData ("UserInfo", "RR", 0, _textRR.StringValue);
 				taxEngine.SetData ("UserInfo", "CareOf", 0, _textCareOfAddress.StringValue);
-				taxEngine.SetData ("UserInfo", "ProvTerr", 0, _addressProv.SelectedItem.Title);
+				if (_addressProv.SelectedItem != null)
+					taxEngine.SetData ("UserInfo", "ProvTerr", 0, _addressProv.SelectedItem.Title);
 				// A postal code is stored as 6 characters with no space, and only when both halves
 				// hold 3 characters. Otherwise it is cleared.
 				if (_addressPC1.StringValue.Length == 3 && _addressPC2.StringValue.Length == 3) {
@@ -351,10 +352,10 @@ namespace ElbeNor
 				else if (_isHomeMailingNo.State == NSCellStateValue.On)
 					taxEngine.SetData ("UserInfo", "AdrCh", "No");
 				if (_checkProvChanged.State == NSCellStateValue.On) {
-					// The picker value is cast and its kind set to Unspecified so the year, month
-					// and day below are read as they stand, without a local/UTC shift. For
+					// The picker value is cast and converted to local time so the year, month
+					// and day below are the date the user picked. For
 					// example, 5 March 2023 becomes "20230305" (zero-padded month and day).
-					DateTime dt = DateTime.SpecifyKind ((DateTime)_dateTimeMove.DateValue, DateTimeKind.Unspecified);
+					DateTime dt = ((DateTime)_dateTimeMove.DateValue).ToLocalTime ();
 					String movDateStr = (Convert.ToString (dt.Year)) +
 					                    (dt.Month < 10 ? "0" : String.Empty) + (Convert.ToString (dt.Month)) +
 					                    (dt.Day < 10 ? "0" : String.Empty) + (Convert.ToString (dt.Day));

@@ -167,11 +167,9 @@ namespace ElbeNor
 		{
 			if (_departureDateCheck.State == NSCellStateValue.On) {
 
-				// The picker value is converted to a DateTime and marked Unspecified, so only its
-				// month and day are kept for storage.
-				DateTime d =
-				   DateTime.SpecifyKind ((DateTime)this._departureDate.DateValue,
-				                                               DateTimeKind.Unspecified);
+				// The picker value is converted to a local DateTime, so the month and day kept for
+				// storage are those picked.
+				DateTime d = ((DateTime)this._departureDate.DateValue).ToLocalTime ();
 				// Stored as a four-digit MMDD string, zero-padded, e.g. March 7 gives "0307";
 				// PageEnter reads back only values of exactly length 4 and takes the year from
 				// TAX_YEAR.
@@ -190,9 +188,7 @@ namespace ElbeNor
 			}
 			if (_entryDateCheck.State == NSCellStateValue.On) {
 
-				DateTime d =
-				   DateTime.SpecifyKind ((DateTime)this._entryDate.DateValue,
-				                                               DateTimeKind.Unspecified);
+				DateTime d = ((DateTime)this._entryDate.DateValue).ToLocalTime ();
 				string dd =
 				    ((d.Month < 10) ? "0" : string.Empty) +
 				                Convert.ToString(d.Month) +
@@ -270,12 +266,12 @@ namespace ElbeNor
 				                   0.00);
 			}
 			taxEngine.SetData ("UserInfo", "DateOfDeath", 0, _deceasedCheck.State == NSCellStateValue.On ?
-			                   ((DateTime)_deceasedDate.DateValue).ToString ("yyyyMMdd") : string.Empty);
+			                   ((DateTime)_deceasedDate.DateValue).ToLocalTime ().ToString ("yyyyMMdd") : string.Empty);
 			bool bankrupt = _prebankruptCheck.State == NSCellStateValue.On;
 			double inc = 0.00;
 			if (bankrupt)
 				double.TryParse (_postBankrupcyIncTxt.StringValue, out inc);
-			taxEngine.SetData ("UserInfo", "BankruptDt", 0, bankrupt ? ((DateTime)_bankrupcyDate.DateValue).ToString ("yyyyMMdd") : string.Empty);
+			taxEngine.SetData ("UserInfo", "BankruptDt", 0, bankrupt ? ((DateTime)_bankrupcyDate.DateValue).ToLocalTime ().ToString ("yyyyMMdd") : string.Empty);
 			taxEngine.SetData ("UserInfo", "PostBankruptInc", 0, inc);
 	    }
 		/// <summary>
