@@ -289,6 +289,7 @@ namespace MonoMac.AppKit
 		public void MakeKeyAndOrderFront(NSObject sender) { Show(); }
 		public void OrderFront(NSObject sender) { Show(); }
 		public void OrderOut(NSObject sender) { Hide(); }
+		public bool MakeFirstResponder(NSResponder aResponder) { return aResponder == null || aResponder.BecomeFirstResponder(); }
 
 		/// <summary>Shows the window: writes "[window] title" to standard output if it was hidden.</summary>
 		internal void Show()

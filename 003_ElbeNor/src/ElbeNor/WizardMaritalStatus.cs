@@ -495,7 +495,8 @@ namespace ElbeNor
 					}
 					if (tmpString.Length != 9) {
 						SendError (TaxEngineSeverity.Error, MSGID.INVALID_SIN);
-						this._sin1Txt.LockFocus ();
+						if (this._sin1Txt.Window != null)
+							this._sin1Txt.Window.MakeFirstResponder (this._sin1Txt);
 					}
 					else if (this._createLinkedReturn.State == NSCellStateValue.On) {
 						int tmpID = taxEngine.SpouseReturnId;
