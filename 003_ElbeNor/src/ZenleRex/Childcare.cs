@@ -227,6 +227,11 @@ namespace ZenleRex
             tuitionTrsf_P = cp.tuitionTrsf_P;
 			tuitionTrsf_P_claim = cp.tuitionTrsf_P_claim;
 			tuitionTrsf_P2 = cp.tuitionTrsf_P2;
+			fitness = cp.fitness;
+			arts = cp.arts;
+			adoptionP = cp.adoptionP;
+			incomeNil = cp.incomeNil;
+			med_claim = cp.med_claim;
 			transfer = cp.transfer.MakeCopy();
 			sin = cp.sin;
 			infirm = cp.infirm;
