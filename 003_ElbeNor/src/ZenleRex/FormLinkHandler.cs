@@ -63,14 +63,14 @@ namespace ZenleRex
         {
             try 
             {
-                // Throws when no spouse engine is linked; the catch below swallows it, so a copy
-                // without a linked return does nothing and reports nothing.
+                // Throws when no spouse engine is linked; the catch below passes it on to the
+                // caller, so a copy without a linked return is reported.
                 TaxEngineManager spMgr = engineMgr.SpouseEngineMgr;
 
                 // FS12 60 Family Members
                 TaxDataRep.FS12Row fs12Amt = engineMgr.DataCache.FS12.Rows[0] as TaxDataRep.FS12Row;
                 // Both returns are read at row 0, so each must already hold an FS12 row; an empty
-                // table throws and the catch below ends the copy silently.
+                // table throws and the catch below passes it on to the caller.
                 TaxDataRep.FS12Row fs12SpAmt = spMgr.DataCache.FS12.Rows[0] as TaxDataRep.FS12Row;
 
                 foreach (TaxDataRep.FS12AttRow fs12AttRow in engineMgr.DataCache.FS12Att.Rows)
@@ -115,6 +115,7 @@ namespace ZenleRex
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 
@@ -205,6 +206,10 @@ namespace ZenleRex
                             {
                                 FormLinkHandler.CopyFS12ToSpouceReturn(FormLinkHandler.taxEngine);
                             }
+                        }
+                        catch (System.Exception)
+                        {
+                            _driver.ShowError("Unable to copy Schedule 12 to the spouse's return.", "Impossible de copier l'annexe 12 dans la déclaration du conjoint.", TaxEngineSeverity.Ok);
                         }
                         finally
                         {
