@@ -94,7 +94,7 @@ namespace Tests {
         }
 
         // J11: File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer,
-        // the Form 428 amounts with their cents, Ontario Schedule 12 with the expenses of its rows 0 to 14 and its continuation with row 15; a copy with the 2D
+        // the Form 428 amounts with their cents, Ontario Schedule 12 with the expenses of its rows 0 to 14 and its continuation with row 15, the T4 slip but not an empty second one; a copy with the 2D
         // barcode only has the condensed pages, line 428 with its cents.
         [Fact]
         public void PrintingPutsTheFormsPagesWithTheirFiguresOnThePrinter() {
@@ -102,6 +102,7 @@ namespace Tests {
             foreach (int row in new[] { 0, 14, 15 })
                 on.SetData("FS12Att", "Amount", row, 500.0 + row);
             on.SetData("FS12", "Line5", 1014.0);
+            on.SetData("T4", "Line14", 1, 0.0); // a second T4, left empty
             string[] paths = { Saved(on), Saved(CompleteReturn(46454286, true)) };
             string printer = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("MONOMAC_PRINTER", printer);
@@ -140,6 +141,8 @@ namespace Tests {
             Assert.Contains("3,129 36", printed[0]); // ON428 tax on income
             Assert.Contains("514 00", printed[0]); // Schedule 12's expense of row 14
             Assert.Contains("515 00", printed[0]); // and of row 15, on its continuation
+            Assert.Contains("T4[1]", printed[0]); // the slips, but not the empty one
+            Assert.DoesNotContain("T4[2]", printed[0]);
             Assert.Contains("T1 General 2013 - Condensed return", printed[1]);
             Assert.Contains("3,245.87", printed[1]); // line 428 (6150) on the condensed Form 428
             // A Québec resident's print goes on with the TP-1 pages and their amounts (line 299: 52,000 less 1,130).

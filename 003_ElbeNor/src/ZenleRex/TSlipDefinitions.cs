@@ -854,6 +854,7 @@ namespace ZenleRex
             DataTable sdt = engMgr.FindTable(tableName);
             for (int i = 0; i < sdt.Rows.Count; i++) {
                 TslipInfoCollection pcol = new TslipInfoCollection();
+                hasValue = false;
 			    // j starts at 1 because row 0 of the layout is the slip header, not a box.
 			    for (int j = 1; j < TslipDef.GetLength(0); j++)	{
 				    // Only these four type codes are checked. Rows typed "DD", "%", "d", "PV",
