@@ -175,5 +175,35 @@ namespace Tests {
             });
             Assert.Equal(new[] { "Ann", "Kovacs", "255", "555", "555" }, page1);
         }
+
+        // J7: a file whose linked spouse is the open return is refused as already open; the open return stays open and current.
+        [Fact]
+        public void AFileLinkedToTheOpenReturnIsRefusedAndTheOpenReturnStays() {
+            string ann = NewPath(".13t"), bob = NewPath(".13t");
+            TaxEngineManager eng = NewReturn(46454286, "Ada");
+            eng.SetData("UserInfo", "ResDec31", "Ontario");
+            SaveAs(eng, ann);
+            CloseAll(eng);
+            eng = NewReturn(193456787, "Bob");
+            eng.SetData("UserInfo", "ResDec31", "Ontario");
+            TaxEngineManager sp = TaxApplication.EngineForId(eng.NewSpouseReturn());
+            sp.SetData("UserInfo", "SIN", 46454286);
+            sp.SetData("UserInfo", "FirstName", "Ada");
+            eng.SetData("UserInfo", "LinkedReturn", "Yes");
+            eng.SetData("UserInfo", "SpouseSIN", 46454286);
+            SaveAs(eng, bob);
+            CloseAll(eng);
+            string got = null;
+            Run(main => {
+                foreach (string path in new[] { ann, bob }) {
+                    Modal(p => ((NSOpenPanel)p).Url = NSUrl.FromFilename(path));
+                    Menu("Open...");
+                }
+                TaxEngineManager current = TaxApplication.CurrentEngineManager;
+                got = current.ReturnName + " " + (TaxApplication.Engine(46454286) == current) + " " + (TaxApplication.Engine(193456787) == null);
+            });
+            Assert.Equal("Ada Kovacs True True", got);
+            Assert.Contains(Messages, m => m.Contains("This return is already open."));
+        }
     }
 }

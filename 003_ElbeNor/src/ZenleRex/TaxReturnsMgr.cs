@@ -208,6 +208,7 @@ namespace ZenleRex
 					{
 						int previousSin = taxEngine.SIN;
 						int previousRetId = CurrentReturnId;
+						int loadedSpouseRetId = -1;
 						if (doLoad)
 						{
 							bool loadFailedPwd = true;
@@ -240,6 +241,10 @@ namespace ZenleRex
 								}
 							}
 							catch (Exception ex) {
+								if (!loadFailedPwd)
+								{
+									dbDriver.Close();
+								}
 								// check against old file type
 								bool isOldFileType = false;
 								// Older-year files fail the schema check and are turned away with
@@ -392,6 +397,7 @@ namespace ZenleRex
 								if (spouse != null)
 								{
 									int rid = TaxApplication.Load(dbDriver, spouse);
+									loadedSpouseRetId = rid;
 									TaxEngineManager engMgr = TaxApplication.EngineForId(rid);
 									engMgr.Password = pwd;
 									engMgr.LinkReturns (taxEngine.SIN);
@@ -423,8 +429,7 @@ namespace ZenleRex
 								ReturnMgrInt.SetCursor(false);
 								taxEngine.ReportError(TaxEngineSeverity.Error, MSGID.E79);
 								
-								// Re-select the previous selected return (if any)...
-								ReturnMgrInt.ReturnSelected(loadSin, taxProcessor);
+								// The loaded return is closed first; the previous return is selected again afterwards.
 								
 								// The database is closed only when enterprise database services
 								// are not both enabled.
@@ -436,9 +441,14 @@ namespace ZenleRex
 								taxEngine.Close();
 								if (spouseSin != -1)
 								{
-									TaxEngineManager engMgr = TaxApplication.Engine(spouseSin);
-									engMgr.Close();
+									TaxEngineManager engMgr = TaxApplication.EngineForId(loadedSpouseRetId);
+									if (engMgr != null)
+										engMgr.Close();
 								}
+								// Re-select the previous selected return (if any)...
+								TaxApplication.Activate(previousSin);
+								CurrentReturnId = previousRetId;
+								ReturnMgrInt.ReturnSelected(previousSin, taxProcessor);
 								return false;
 							}
 						}
@@ -612,7 +622,7 @@ namespace ZenleRex
 				if (taxEngine.IsLinkedReturns)
 				{
 					double mynetIncome = taxEngine.GetValue("UserNetIncome", "Line236");
-					taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouceNetIncome", spouseNetIncome);
+					taxEngine.SetData(taxEngine.SpouseReturnId, "UserInfo", "SpouceNetIncome", mynetIncome);
 					// When this filer has the higher net income, credits are claimed again after
 					// both incomes are set.
 					if (mynetIncome > spouseNetIncome)
