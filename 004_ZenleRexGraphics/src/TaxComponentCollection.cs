@@ -519,10 +519,16 @@ namespace ZenleRex.Graphics
 			BinaryWriter bw = new BinaryWriter( new FileStream( fileName , FileMode.Create  ));  
 			TaxFormBinaryWriterReader  tbw = new TaxFormBinaryWriterReader( bw );
 
-			SaveIt( tbw );
+			try
+			{
+				SaveIt( tbw );
 
-			tbw.Flush();
-			tbw.Close();
+				tbw.Flush();
+			}
+			finally
+			{
+				tbw.Close();
+			}
 			if (File.Exists(backUpFileName))
 				File.Delete(backUpFileName);
 		}
@@ -591,6 +597,8 @@ namespace ZenleRex.Graphics
 
 			BinaryReader br = new BinaryReader( new FileStream( fileName , FileMode.Open, FileAccess.Read, FileShare.Read));
 			TaxFormBinaryWriterReader  tbr = new TaxFormBinaryWriterReader( br );
+			try
+			{
 
 			string version = tbr.ReadString("Version");
 
@@ -634,7 +642,7 @@ namespace ZenleRex.Graphics
 
 			IsLandscape= isLand;
 
-			if (isFed.Equals("B")) isTransparent = true;
+			isTransparent = isFed.Equals("B");
 			StartBorderX = sbX;
 			StartBorderY = sbY; 
 			BorderWidth = bW; 
@@ -653,7 +661,11 @@ namespace ZenleRex.Graphics
 				}
 				catch (Exception ex) {}
 			}
-			br.Close();
+			}
+			finally
+			{
+				br.Close();
+			}
 
 			
 
@@ -725,7 +737,7 @@ namespace ZenleRex.Graphics
 				case 6:
 				{
 					TaxFormBaseCheckBox chkB = NewTaxFormCheckBox();
-					AddPmtvToParent(chkB,nextIndex++);
+					AddPmtvToParent(chkB,nextIndex);
 					prmtv = (TaxFormComponent) chkB;
 				}
 					break;
