@@ -53,13 +53,12 @@ namespace ZenleRex.Graphics
         /// <param name="outFile"></param>
         public override void Write(TaxFormWriterReader outFile)
         {
-            // An empty group writes nothing at all, not even its names or the base data.
-            if (_elements == null || _elements.Count == 0) return;
-
+            // An empty group still writes its names, a size of zero and the base data.
             outFile.Write("TableName", _tableName);		// the form name
             outFile.Write("ColName", _colName);		// the page name
             // The count goes before the children so Read knows how many entries to read back.
-            outFile.Write("Size", _elements.Count);
+            outFile.Write("Size", _elements == null ? 0 : _elements.Count);
+            if (_elements != null)
             foreach (TaxFormComponent p in _elements)
             {
                 // Each child is written inside its own NewForm and EndForm block under its id.
@@ -91,13 +90,13 @@ namespace ZenleRex.Graphics
             for (int i = 0; i < size; i++)
             {
                 TaxFormComponent el = (TaxFormComponent)dispList.ReadPrimitive(taxEngine, row, inFile ,isfed,ref nextIndex, ref i);
-                // A null result is still added, so the list can hold nulls. Only non-null children
-                // are marked as having a parent.
+                // A null result is skipped, so the list holds no nulls. Only non-null children
+                // are marked as having a parent and added.
                 if (el != null)
                 {
                     el.HasParent = true;
+                    _elements.Add(el);
                 }
-                _elements.Add(el);
 
             }
             // call the base read
