@@ -220,8 +220,8 @@ namespace ZenleRex.Graphics
             componentName = inFile.ReadString("Name");
             width = inFile.ReadInt("Width");
             height = inFile.ReadInt("Height");
-            // size is set only here. DistanceTo and Within measure with size, while Bbox and the
-            // resize methods use width and height.
+            // size is set only here. DistanceTo, Within, Bbox and the resize methods use width
+            // and height.
             size = new STSize(width, height);
             x_off = inFile.ReadInt("x_off");
             int opts = inFile.ReadInt("OPTS");
@@ -434,7 +434,7 @@ namespace ZenleRex.Graphics
         {
             // Measures only to the four corners, so a point in the middle of a wide set still gets
             // a large distance.
-            STPoint end = new STPoint(origin.X + size.Width, origin.Y + size.Height);
+            STPoint end = new STPoint(origin.X + width, origin.Y + height);
             int dist1 = (int)Math.Sqrt((pt.X - origin.X) * (pt.X - origin.X)
                 + (pt.Y - origin.Y) * (pt.Y - origin.Y));
 
@@ -464,7 +464,7 @@ namespace ZenleRex.Graphics
         public override bool Within(STPoint pt1, STPoint pt2)
         {
             STPoint start = origin;
-            STPoint end = new STPoint(origin.X + size.Width, origin.Y + size.Height);
+            STPoint end = new STPoint(origin.X + width, origin.Y + height);
             // Inclusive on every edge. pt1 must be the top-left and pt2 the bottom-right corner,
             // otherwise the test never passes.
             if (start.X >= pt1.X && start.X <= pt2.X
@@ -645,9 +645,10 @@ namespace ZenleRex.Graphics
             {
                 case "SIN":
                     // A SIN must be exactly nine characters and pass the mod-10 check. Nine digits
-                    // fit in an int (999,999,999 < 2,147,483,647), but any non-digit makes
-                    // Convert.ToInt32 throw FormatException before the check runs.
+                    // fit in an int (999,999,999 < 2,147,483,647); any non-digit fails the entry
+                    // before Convert.ToInt32 runs.
                     if (textValue.Length != 9 ||
+                        !Array.TrueForAll(textValue.ToCharArray(), c => c >= '0' && c <= '9') ||
                         !TaxFormText.CheckMod10(Convert.ToInt32(textValue)))
                     {
                         // Reported only as a warning; the caller still gets false.
