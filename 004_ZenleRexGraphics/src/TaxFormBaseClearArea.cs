@@ -54,7 +54,7 @@ namespace ZenleRex.Graphics
             if (roundCorners == true)
             {
                 outFile.Write("RoundCorner", "Y");
-                outFile.Write("RoundCorner", deltaOff);
+                outFile.Write("RoundCornerOff", deltaOff);
             }
             else
             {
