@@ -69,8 +69,8 @@ namespace ZenleRex.Graphics
             // write the location (origin) of the cells.
             outFile.Write("Location", origin);
             outFile.Write("Name", name);
-            outFile.Write("Width", width);
-            outFile.Write("Height", height);
+            outFile.Write("Width", (int)size.Width);
+            outFile.Write("Height", (int)size.Height);
             outFile.Write("x_off", x_off);
 
             // write the base component string
@@ -85,8 +85,7 @@ namespace ZenleRex.Graphics
             height = inFile.ReadInt("Height");
             x_off = inFile.ReadInt("x_off");
             // size is copied from width and height only at load. After that, the resize methods
-            // change only size, so Bbox and Within keep the loaded extent while DistanceTo follows
-            // the resizing.
+            // change only size, and Bbox, Within and DistanceTo follow the resizing.
             size = new STSize(width, height);
             // read the base component
             base.Read(inFile);
@@ -106,7 +105,7 @@ namespace ZenleRex.Graphics
 
 
             pt1 = origin;
-            pt2 = new STPoint(pt1.X + width, pt1.Y + height);
+            pt2 = new STPoint(pt1.X + size.Width, pt1.Y + size.Height);
         }
 
         public override object WinForm
@@ -234,8 +233,8 @@ namespace ZenleRex.Graphics
         public override bool Within(STPoint pt1, STPoint pt2)
         {
             STPoint start = origin;
-            // Uses width and height as loaded; resizing does not affect this test.
-            STPoint end = new STPoint(origin.X + width, origin.Y + height);
+            // Uses size, so it reflects any resizing since the load.
+            STPoint end = new STPoint(origin.X + size.Width, origin.Y + size.Height);
             if (start.X >= pt1.X && start.X <= pt2.X
                 && start.Y >= pt1.Y && start.Y <= pt2.Y
                 && end.X >= pt1.X && end.X <= pt2.X

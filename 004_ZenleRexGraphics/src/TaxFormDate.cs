@@ -30,6 +30,7 @@ namespace ZenleRex.Graphics
             // Takes the size most recently set by resizing any date field.
             width = TaxFormBaseDate.DateWidth;
             height = TaxFormBaseDate.DateHeight;
+            size = new STSize(width, height);
             x_off = TaxFormBaseDate.Xoffset;
 
             InitFields();
