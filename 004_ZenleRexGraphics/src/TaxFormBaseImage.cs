@@ -96,19 +96,19 @@ namespace ZenleRex.Graphics
 			fileName = inFile.ReadString("FileName");		// the image file name
 			STPoint pt = inFile.ReadPoint("Origin");   // the lower left corer
 			origin = new PointF((float)pt.X, (float)pt.Y);
-			int width = inFile.ReadInt("Width");
-			int height = inFile.ReadInt("Height");
+			width = inFile.ReadInt("Width");
+			height = inFile.ReadInt("Height");
 			size = new SizeF((float)width, (float)height);
 
             // locate the image resource
             try
             {
-                // Drops everything up to and including "image\": IndexOf("image") + 6 skips the
+                // Drops everything up to and including the last "image\": LastIndexOf(@"image\") + 6 skips the
                 // five letters and the backslash. For example, @"forms\image\logo.jpg" becomes
                 // "logo.jpg".
                 if (fileName.IndexOf(@"image\") != -1)
                 {
-					fileName = fileName.Substring(fileName.IndexOf("image") + 6);
+					fileName = fileName.Substring(fileName.LastIndexOf(@"image\") + 6);
                 }
                 if (imageList.Contains(fileName))
                 {
@@ -121,6 +121,7 @@ namespace ZenleRex.Graphics
                     // The embedded resource name is the assembly name, then ".Raster.", then the
                     // stripped file name.
                     System.IO.Stream myStream = myAssembly.GetManifestResourceStream(assemblyName + ".Raster." + fileName);
+                    if (myStream != null) myStream.Dispose();
                 }
             }
             catch (Exception)
@@ -221,12 +222,12 @@ namespace ZenleRex.Graphics
 		{
 			int dist1 = (int) (Math.Sqrt((pt.X - origin.X)*(pt.X-origin.X) 
 				+ (pt.Y-origin.Y)*(pt.Y-origin.Y)));
-			int dist2 = (int) (Math.Sqrt((pt.X - origin.X+size.Width)*(pt.X-origin.X+size.Width) 
-				+ (pt.Y-origin.Y+size.Height)*(pt.Y-origin.Y+size.Height)));	
-			int dist3 = (int) (Math.Sqrt((pt.X - origin.X+size.Width)*(pt.X-origin.X+size.Width) 
+			int dist2 = (int) (Math.Sqrt((pt.X - origin.X-size.Width)*(pt.X-origin.X-size.Width) 
+				+ (pt.Y-origin.Y-size.Height)*(pt.Y-origin.Y-size.Height)));	
+			int dist3 = (int) (Math.Sqrt((pt.X - origin.X-size.Width)*(pt.X-origin.X-size.Width) 
 				+ (pt.Y-origin.Y)*(pt.Y-origin.Y)));
 			int dist4 = (int) (Math.Sqrt((pt.X - origin.X)*(pt.X-origin.X) 
-				+ (pt.Y-origin.Y+size.Height)*(pt.Y-origin.Y+size.Height)));
+				+ (pt.Y-origin.Y-size.Height)*(pt.Y-origin.Y-size.Height)));
 
 			int min = dist1 < dist2? dist1: dist2;
 			min = min < dist3? min: dist3;
