@@ -96,10 +96,9 @@ namespace ZenleRex.Graphics
 		/// </summary>
 		public override int DistanceTo(STPoint pt)
 		{
-			// 65000 is the result when the loop has no point to visit, i.e. a pointCount of 0 or
-			// 1.
+			// 65000 is the result when the loop has no point to visit, i.e. a pointCount of 0.
 			int dist = 65000;
-			for(int i=1; i<pointCount; i++)
+			for(int i=0; i<pointCount; i++)
 			{
 				int d = (int)Math.Sqrt((pt.X - points[i].X) * (pt.X - points[i].X) + (pt.Y - points[i].Y) * (pt.Y - points[i].Y));
 				if(dist>d)
