@@ -233,17 +233,17 @@ namespace ZenleRex.Graphics
         /// index 7 and anything past 9 accept any character.
         /// </summary>
         internal static bool IsValidDate(string txtIn,int pos,char cc){
-            // Text length is not checked before indexing. At pos 0 non-empty text needs two
-            // characters, pos 1 needs one, pos 2 needs two, and so on.
+            // Past pos 0, text length is not checked before indexing. Pos 1 needs one character,
+            // pos 2 needs two, and so on.
             char[] aTxtIn=txtIn.ToCharArray();
             int caretPos=-1;
             // caretPos is set only when a character already sits at pos; that character is then
             // checked as the digit following cc.
             if(aTxtIn.Length>pos) caretPos=pos;
             switch(pos){
-                case 0:if(aTxtIn.Length==0 && cc!='1' && cc!='2') return false;
-                    else if(aTxtIn.Length!=0 && aTxtIn[1]=='9' && cc!='1') return false;
-                    else if(aTxtIn.Length!=0 && aTxtIn[1]=='0' && cc!='2') return false;
+                case 0:if(aTxtIn.Length<2 && cc!='1' && cc!='2') return false;
+                    else if(aTxtIn.Length>1 && aTxtIn[1]=='9' && cc!='1') return false;
+                    else if(aTxtIn.Length>1 && aTxtIn[1]=='0' && cc!='2') return false;
                     break;
                 case 1:if(aTxtIn[0]=='1' && cc!='9') return false;
                     else if(aTxtIn[0]=='2' && cc!='0') return false;

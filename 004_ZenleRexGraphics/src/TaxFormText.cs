@@ -745,7 +745,7 @@ namespace ZenleRex.Graphics
                     if (tmpPrev.Length == 0 && cc != '1' && cc != '2')
                         return false;
                         
-                    if (tmpPrev.Length > 0)
+                    if (tmpPrev.Length > 1)
                     {
                         if ((tmpPrev[1] == '9' && cc != '1') || (tmpPrev[1] == '0' && cc != '2'))
                             return false;
