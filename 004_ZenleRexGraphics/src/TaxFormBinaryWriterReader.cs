@@ -108,7 +108,7 @@ namespace ZenleRex.Graphics
         }
         public override int GetNewFormId(string name)
         {
-            return (int)ReadInt(name);
+            return (int)ReadByte(name);
         }
         public override string ReadString(string name)
         {
