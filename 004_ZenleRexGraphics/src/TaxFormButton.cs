@@ -95,10 +95,12 @@ namespace ZenleRex.Graphics
             get
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                Stream imageStream = assembly.GetManifestResourceStream(assemblyName + ".Raster.CheckCl.bmp");
-                NSImage image = NSImage.FromStream(imageStream);
-                image.Size = new SizeF(100f, 100f);
-                return image;
+                using (Stream imageStream = assembly.GetManifestResourceStream(assemblyName + ".Raster.CheckCl.bmp"))
+                {
+                    NSImage image = NSImage.FromStream(imageStream);
+                    image.Size = new SizeF(100f, 100f);
+                    return image;
+                }
             }
         }
 
@@ -112,6 +114,7 @@ namespace ZenleRex.Graphics
             cloned.englishText = englishText;
             cloned.francaisText = francaisText;
             cloned.LinkedForm = LinkedForm;
+            cloned.componentName = componentName;
             cloned.InitComp();
 
             return cloned;
