@@ -42,11 +42,11 @@ namespace ZenleRex.Graphics
         protected override void InitFields()
         {
             bool isEnglish = !TaxEngineNLS.IsFrensh;
-			// Each cell starts out holding its own index, so three cells show "012" until a value
-			// is set. From index 10 on, an entry has two characters.
+			// Each cell starts out holding a single space, so the cells show blank until a value
+			// is set. Every entry has one character.
 			fields = new String[cellNumber];
 			for (int i = 0; i < cellNumber; i++) {
-				fields[i] = System.Convert.ToString(i);
+				fields[i] = " ";
 			}
 
             // Scale stays 1 until Draw copies it from the draw context.
@@ -222,7 +222,7 @@ namespace ZenleRex.Graphics
                 xScale = macCtx.xScale;
                 yScale = macCtx.yScale;
                 PointF coord = new PointF(origin.X * ctx.xScale, (macCtx.WorldHeight - origin.Y - size.Height) * ctx.yScale);
-                RectangleF cellRectangle = new RectangleF(coord.X, coord.Y, size.Width * ctx.xScale, size.Height * ctx.xScale);
+                RectangleF cellRectangle = new RectangleF(coord.X, coord.Y, size.Width * ctx.xScale, size.Height * ctx.yScale);
 
                 // No fill when printing, leaving only lines and text.
                 if (IsInput && !macCtx.IsPrinting)
@@ -237,7 +237,7 @@ namespace ZenleRex.Graphics
                 {
                     macCtx.context.FillRect(cellRectangle);
                 }
-                DrawLines(macCtx, coord, false);
+                DrawLines(macCtx, coord, macCtx.IsPrinting);
 
                 string text = String.Empty;
                 for (int i = 0; i < cellNumber; i++)
@@ -259,7 +259,7 @@ namespace ZenleRex.Graphics
                 {
                     // The edit field follows the cell rectangle on every redraw.
                     txtField.SetFrameOrigin(coord);
-                    txtField.SetFrameSize(new SizeF(cellRectangle.Width, (size.Height - 3) * ctx.xScale));
+                    txtField.SetFrameSize(new SizeF(cellRectangle.Width, (size.Height - 3) * ctx.yScale));
                 }
                 attrText.Dispose();
             }
