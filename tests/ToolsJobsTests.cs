@@ -273,11 +273,16 @@ namespace Tests {
                 NewReturn(main, "Ann", "Smith", "046454286", "ON", "Ontario");
                 TaxEngineManager eng = TaxApplication.CurrentEngineManager;
                 eng.SetData("T1032", "LSplit", 0, "Yes");
+                eng.SetData("T1032", "LSp", 0, "Yes");
                 Link("FT1032");
                 var parts = Views(Outlet<NSWindow>(main, "_StudioTaxEditor").ContentView).OfType<TaxFormPage>()
                     .SelectMany(p => Field<System.Collections.IEnumerable>(p, "displayList").Cast<object>()).ToList();
                 got.Add(parts.OfType<TaxFormBaseLabel>().Select(l => Field<string>(l, "label")).First(l => l.EndsWith("pensioner (the one who gives the split)?")));
-                Field<NSButton>(parts.OfType<TaxFormCheckBox>().First(c => c.ColumnName == "LSp" && Field<string>(c, "name") == "Yes"), "checkBox").PerformClick(null);
+                // The box shows the stored Yes: a click clears it, the next one checks it again.
+                NSButton yes = Field<NSButton>(parts.OfType<TaxFormCheckBox>().First(c => c.ColumnName == "LSp" && Field<string>(c, "name") == "Yes"), "checkBox");
+                yes.PerformClick(null);
+                got.Add(Get("T1032", "LSp"));
+                yes.PerformClick(null);
                 Modal(w => {
                     Type(w.WindowController, "textT4RIF", "6000");
                     Type(w.WindowController, "line6802", "10000");
@@ -287,7 +292,7 @@ namespace Tests {
                 foreach (string c in new[] { "T1032.L6802", "T1032.L6802_1", "UserNetIncome.Line210" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
             });
-            Assert.Equal(new[] { "Are you the pensioner (the one who gives the split)?", "10000", "6000", "5000" }, got);
+            Assert.Equal(new[] { "Are you the pensioner (the one who gives the split)?", "###", "10000", "6000", "5000" }, got);
         }
 
         // J28: the StChg link's dialog. Widowed: the spouse's date of death (after June 30) is stored. Separated: the

@@ -108,6 +108,7 @@ namespace ZenleRex.Graphics
 			icb.width = width;
 			icb.height = height;
 			icb.TableName = TableName;
+			icb.name = name;
 			icb.ColumnName = ColumnName;
 			icb.ComponentFieldType = ComponentFieldType;
 			// Initialize creates a new NSButton, so the clone never shares the native control with
@@ -151,8 +152,8 @@ namespace ZenleRex.Graphics
             checkBox.SetButtonType(NSButtonType.PushOnPushOff);
 			checkBox.BezelStyle = NSBezelStyle.SmallSquare;
 			checkBox.Title = String.Empty;
-			// Tag 0 means unchecked and 1 means checked. The Activated handler is the only code
-			// here that flips it.
+			// Tag 0 means unchecked and 1 means checked. The Activated handler flips it and
+			// SetValue sets it.
 			checkBox.Tag = 0;
 			checkBox.Bordered = false;
 			checkBox.ImagePosition = NSCellImagePosition.ImageOverlaps;
@@ -207,6 +208,7 @@ namespace ZenleRex.Graphics
 		{
 			// Shows the mark only when the value's text equals this box's name. A null val throws.
 			checkBox.Title = (name.Equals( val.ToString() )) ? "√" : String.Empty;
+			checkBox.Tag = (checkBox.Title.Length > 0) ? 1 : 0;
 		}
 
         #endregion
