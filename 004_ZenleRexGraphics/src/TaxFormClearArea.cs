@@ -39,6 +39,7 @@ namespace ZenleRex.Graphics
 			r.point1 = new STPoint(point1.X, point1.Y);
 			r.point2 = new STPoint(point2.X, point2.Y);
 			r.FormColor = this.FormColor;
+			r.FormLanguage = this.FormLanguage;
 			return r;
 		}
 		#endregion
