@@ -141,14 +141,16 @@ namespace ZenleRex.Graphics
 
         public override void Draw(TaxFormDrawContext ctx)
 		{
-			// For a pass in the other language the view is disabled, not hidden, and is not
+			// For a pass in the other language the view is disabled and hidden, and is not
 			// repositioned.
 			if ((FormLanguage != TaxFormLanguage.Bilingual) && (FormLanguage != ctx.drawLg)) {
 				imageForm.Enabled = false;
+				imageForm.Hidden = true;
 				return;
 			}
 			
 			imageForm.Enabled = true;			
+			imageForm.Hidden = false;
 			TaxFormMacDrawContext hwctx = (TaxFormMacDrawContext)ctx;
 
             // Flips y. Example: WorldHeight 1000, origin.Y 100, height 50 and yScale 1 give y =
