@@ -152,10 +152,14 @@ namespace ZenleRex.Graphics{
 
 		private void UpdateValue ()
 		{
-			// Parses the display format back. Commas are dropped; then a space three characters
+			// Parses the display format back. On French T1KFS forms a comma three characters from
+			// the end is taken as the decimal point. Other commas are dropped; then a space three characters
 			// from the end is taken as the decimal point. Example: "1 234 56" becomes "1 234.56",
 			// then "1234.56".
 			string s = txtField.StringValue.Trim ();
+			if (TaxFormComponent.IsT1KFS && _currentLG != TaxFormLanguage.English &&
+				s.Length > 3 && s.Substring (s.Length - 3, 1).Equals (","))
+				s = s.Substring (0, s.Length - 3) + "." + s.Substring (s.Length - 2);
 			s = s.Replace (",", string.Empty);
 			if (s.Length > 3 && s.Substring(s.Length - 3, 1).Equals(" "))
 				s = s.Substring (0, s.LastIndexOf (" ")).Trim () + "." + s.Substring (s.LastIndexOf (" ") + 1);
@@ -347,7 +351,7 @@ namespace ZenleRex.Graphics{
 
 			// Converts form y to view y by measuring from WorldHeight.
 			PointF sp = new PointF (origin.X * ctx.xScale, (float) ((drwCtx.WorldHeight - origin.Y - size.Height) * ctx.yScale));
-			RectangleF rect0 = new RectangleF (sp.X, sp.Y, size.Width * ctx.xScale, size.Height * ctx.xScale);
+			RectangleF rect0 = new RectangleF (sp.X, sp.Y, size.Width * ctx.xScale, size.Height * ctx.yScale);
 
 				xScale = ctx.xScale;
 				yScale = ctx.yScale;
