@@ -97,10 +97,11 @@ namespace ZenleRex.Graphics
 
 		public override void Read (TaxFormWriterReader inFile)
 		{
-			// After loading, single Webdings characters are swapped for Unicode shapes in Symbol;
-			// the circle and up-triangle are also doubled in size.
+			// After loading, single Webdings characters and the Wingdings up-triangle (235) are
+			// swapped for Unicode shapes in Symbol; the circle and up-triangle are also doubled in size.
 			base.Read (inFile);
-			if (label.Length == 1 && fontFamily.Equals ("Webdings")) {
+			if (label.Length == 1 && (fontFamily.Equals ("Webdings") ||
+				(fontFamily.Equals ("Wingdings") && label.Equals (Convert.ToString (Convert.ToChar (235)))))) {
 
 				if (label.Equals (Convert.ToString (Convert.ToChar (61)))) {
 					label = "⦁";
