@@ -54,10 +54,14 @@ namespace ZenleRex.Graphics
 
 		public override void Write(TaxFormWriterReader outFile)
 		{
-			// A null or empty line writes nothing, not even Size.
+			// A null or empty line writes a Size of zero and the base data.
 			if (_labels == null
 				|| _labels.GetLength(0) == 0)
+			{
+				outFile.Write("Size", 0);
+				base.Write(outFile);
 				return;
+			}
 
 			outFile.Write("Size", _labels.GetLength(0));
 			foreach (TaxFormLabel tfl in _labels)
