@@ -162,9 +162,12 @@ namespace ZenleRex.Graphics
 		public override TaxFormComponent Clone(STPointF pt1)
 		{
 			// The family goes back through the name parsing of the six-argument constructor.
-			// Arial, Arial Narrow and Webdings survive; any other family becomes Arial. Italic is
-			// applied again afterwards because family names carry no "Italic".
+			// Arial, Arial Narrow and Webdings survive, and Wingdings is restored afterwards; any
+			// other family becomes Arial. Italic is applied again afterwards because family names
+			// carry no "Italic".
 			TaxFormLink dup = new TaxFormLink(pt1, label, size, isBold, fontFamily, FormLanguage);
+			if (fontFamily.Equals("Wingdings") && dup.label == label)
+				dup.fontFamily = fontFamily;
 			dup.IsItalic=IsItalic;
 			dup.URL=this._url;
 			return dup;
