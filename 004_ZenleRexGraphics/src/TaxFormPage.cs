@@ -24,6 +24,8 @@ namespace ZenleRex.Graphics
         private NSView _canves;
         private static int NextPageID;
         private int _pageID;
+        private ProcessEndRefresh _endRefreshHandler;
+        private ProcessRequireRefresh _requireRefreshHandler;
         /// <summary>
         /// Pages reset their scale before the canvases are resized, so SetCanvesSize reads the new
         /// zoomed bounds.
@@ -71,8 +73,21 @@ namespace ZenleRex.Graphics
             TaxApplication.ProcessEndProcessing += taxEngine_ProcessEndProcessing;
             // These handlers subscribe to static events, so every canvas created responds to each
             // NeedsRefresh call.
-            EndRefresh += delegate { SetCanvesSize(); scrollup(); foreach (TaxFormPage tfp in _tfps) { tfp.DrawRect(new RectangleF()); } };
-            RequireRefresh += delegate { foreach (TaxFormPage tfp in _tfps) { tfp.ResetScale(); } };
+            _endRefreshHandler = delegate { SetCanvesSize(); scrollup(); foreach (TaxFormPage tfp in _tfps) { tfp.NeedsDisplay = true; } };
+            _requireRefreshHandler = delegate { foreach (TaxFormPage tfp in _tfps) { tfp.ResetScale(); } };
+            EndRefresh += _endRefreshHandler;
+            RequireRefresh += _requireRefreshHandler;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                TaxApplication.ProcessEndProcessing -= taxEngine_ProcessEndProcessing;
+                EndRefresh -= _endRefreshHandler;
+                RequireRefresh -= _requireRefreshHandler;
+            }
+            base.Dispose(disposing);
         }
 
         private void scrollup()
@@ -497,6 +512,9 @@ namespace ZenleRex.Graphics
         /// </summary>
         public void SetAutoRefresh()
         {
+            TaxApplication.ProcessEndProcessing -= taxEngine_ProcessEndProcessing;
+            TaxApplication.RefreshLinkedReturnsToStart -= taxEngine_RefreshLinkedReturnsToStart;
+            TaxApplication.RefreshLinkedReturnsEnd -= taxEngine_RefreshLinkedReturnsEnd;
             TaxApplication.ProcessEndProcessing += taxEngine_ProcessEndProcessing;
             TaxApplication.RefreshLinkedReturnsToStart += taxEngine_RefreshLinkedReturnsToStart;
             TaxApplication.RefreshLinkedReturnsEnd += taxEngine_RefreshLinkedReturnsEnd;
@@ -508,8 +526,8 @@ namespace ZenleRex.Graphics
             if (displayList != null && !TaxApplication.SuspendUI)
             {
                 displayList.ReInitialize();
-                // Option 5 also repaints immediately after reinitializing.
-                if (FormsRefreshOption == 5) this.DrawRect(new RectangleF());
+                // Option 5 also marks the page for repainting after reinitializing.
+                if (FormsRefreshOption == 5) this.NeedsDisplay = true;
             }
         }
 
@@ -534,6 +552,9 @@ namespace ZenleRex.Graphics
             {
                 // displayList is set to null so the null checks in DrawRect and the event handlers
                 // skip work after disposal.
+                TaxApplication.ProcessEndProcessing -= taxEngine_ProcessEndProcessing;
+                TaxApplication.RefreshLinkedReturnsToStart -= taxEngine_RefreshLinkedReturnsToStart;
+                TaxApplication.RefreshLinkedReturnsEnd -= taxEngine_RefreshLinkedReturnsEnd;
                 if (displayList != null) displayList.Dispose();
                 displayList = null;
                 if (components != null)

@@ -62,7 +62,21 @@ namespace MonoMac.AppKit
 		}
 
 		public bool Hidden { get; set; }
-		public bool NeedsDisplay { get; set; }
+		bool needsDisplay, displaying;
+		/// <summary>Cocoa draws a view so marked at the end of the event; with no run loop, the stand-in draws it at once.</summary>
+		public bool NeedsDisplay
+		{
+			get { return needsDisplay; }
+			set
+			{
+				needsDisplay = value;
+				if (!value || displaying)
+					return;
+				displaying = true;
+				DrawRect(Bounds);
+				displaying = needsDisplay = false;
+			}
+		}
 		public string ToolTip { get; set; }
 		public NSViewResizingMask AutoresizingMask { get; set; }
 		CALayer layer;
