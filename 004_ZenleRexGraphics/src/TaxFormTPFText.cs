@@ -155,7 +155,8 @@ namespace ZenleRex.Graphics
 						string tmp = text;
 						if (tmp.Length > maxLength)
 						{
-							text = tmp.Trim().Substring(0, maxLength);
+							string trimmed = tmp.Trim();
+							text = trimmed.Length > maxLength ? trimmed.Substring(0, maxLength) : trimmed;
 						}
 						// Measured on the untrimmed text: anything over 10 characters and within 3
 						// of maxLength drops the size to 16.
@@ -217,6 +218,7 @@ namespace ZenleRex.Graphics
 					}
 					break;
 			}//switch
+			((MonoMac.AppKit.NSTextField)WinForm).StringValue = text;
 		}//SetValue ()
 
 
