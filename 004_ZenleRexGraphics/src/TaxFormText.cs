@@ -778,7 +778,7 @@ namespace ZenleRex.Graphics
                 case 5:
                     if (cc != '1' && cc != '0')
                         return false;
-                    if (posOut > 0 && cc == '1' && tmpPrev[posOut] > '2')
+                    if (posOut > 0 && cc == '1' && tmpPrev.Length > 6 && tmpPrev[6] > '2')
                         return false;
 
                     break;
@@ -794,7 +794,7 @@ namespace ZenleRex.Graphics
                     if (cc > '3')
                         return false;
 
-                    if (cc == '3' && posOut > 0 && tmpPrev[posOut] > '1')
+                    if (cc == '3' && posOut > 0 && tmpPrev.Length > 9 && tmpPrev[9] > '1')
                         return false;
 
                     break;
