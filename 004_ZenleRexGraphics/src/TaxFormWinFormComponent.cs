@@ -288,7 +288,7 @@ namespace ZenleRex.Graphics
             TaxApplication.CurrentEngineManager.SetData (tableName, columnName,
 							_rowId, val);
         } else {
-          TaxApplication.CurrentEngineManager.SetData (tableName, columnName, row, val);
+          TaxApplication.CurrentEngineManager.SetData (tableName, columnName, Row, val);
         }
       }
 			localChange = false;
