@@ -7,7 +7,7 @@ using static Tests.ProgramDriver;
 
 namespace Tests {
     public class EditorJobsTests {
-        // J7: with two returns open, the returns explorer lists both; activating a row makes its return current and
+        // With two returns open, the returns explorer lists both; activating a row makes its return current and
         // titles the editor with it.
         [Fact]
         public void ReturnsExplorerSwitchesTheCurrentReturn() {
@@ -28,7 +28,7 @@ namespace Tests {
             Assert.Equal("StudioTax 2013 - Ann Doe - ", title);
         }
 
-        // J15: activating a form in the forms explorer shows its tab: a T1 page, a federal schedule, a provincial form,
+        // Activating a form in the forms explorer shows its tab: a T1 page, a federal schedule, a provincial form,
         // a T-slip.
         [Fact]
         public void FormsExplorerShowsTheChosenForm() {
@@ -46,7 +46,7 @@ namespace Tests {
             Assert.Equal(new[] { "T1 General: Page 3", "Federal: Schedule1", "Provincial: ON428", "T slips: T5[1]" }, shown);
         }
 
-        // J17: with Schedules 2 and 7 open and an amount on Schedule 7, Close Unused Forms closes Schedule 2 (tab and
+        // With Schedules 2 and 7 open and an amount on Schedule 7, Close Unused Forms closes Schedule 2 (tab and
         // explorer row); once Schedule 7 is closed through the Forms dialog, Open Used Forms opens it again.
         [Fact]
         public void OpenUsedAndCloseUnusedForms() {
@@ -79,7 +79,7 @@ namespace Tests {
                 .Select(l => (string)F(l, "label")).ToArray();
         }
 
-        // J46: a Québec return gets the TP-1 family as its provincial forms (tabs and explorer) and Québec's T1 page 1;
+        // A Québec return gets the TP-1 family as its provincial forms (tabs and explorer) and Québec's T1 page 1;
         // a British Columbia return gets BC's forms.
         [Fact]
         public void ProvincialReturnsGetTheirProvincesForms() {
@@ -96,7 +96,7 @@ namespace Tests {
                 "True", "Schedule1|Summary|NetFile|BC428|BC479|Provincial Worksheet / Provincial forms|BC428|BC479|Provincial Worksheet", "False" }, got);
         }
 
-        // J46: on a Québec return's TP-1 page 1, an amount typed on the input line of line 101 recomputes lines 101 and 199
+        // On a Québec return's TP-1 page 1, an amount typed on the input line of line 101 recomputes lines 101 and 199
         // there (line 199 with its cents), line 201 on page 2 and the work chart of line 401; double-clicking line 101 opens
         // the RL-1 slips; line 128's button opens the TP-128, whose line 246 takes the total of its breakdown.
         [Fact]
@@ -125,7 +125,7 @@ namespace Tests {
             Assert.Equal("T slips: RL1[1] | TP-128-V(1): 500 00", followed);
         }
 
-        // J19: form links: the T1 pages' buttons (Page 3, Page 1), double-clicking a read-only amount (line 150 on page 3
+        // Form links: the T1 pages' buttons (Page 3, Page 1), double-clicking a read-only amount (line 150 on page 3
         // opens page 2; line 121 on page 2 opens the T5 slips), a schedule's link to a T1 page, Ontario's ON-BEN button.
         [Fact]
         public void FormLinksOpenTheirForms() {
@@ -149,7 +149,7 @@ namespace Tests {
                 "Provincial: ON-BEN" }, shown);
         }
 
-        // J19: federal links of FormLinkHandler that the layouts carry: Schedule 8's CPT30 button opens the election
+        // Federal links of FormLinkHandler that the layouts carry: Schedule 8's CPT30 button opens the election
         // dialog, line 212 on T1 page 3 its dues breakdown, page 2's T4RSP button the T4RSP slips; each federal key is
         // the link of a component of some built layout.
         [Fact]
@@ -179,7 +179,7 @@ namespace Tests {
             Assert.Empty(missing);
         }
 
-        // J34: T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, with their cents, whose total is line 101
+        // T4 slips 1 and 2 (button, then the slip list) take box 14 amounts, with their cents, whose total is line 101
         // on T1 page 2; a Yes/No box of slip 2 is set through its panel. A Québec return's RL-1 slip 3 takes box A; its
         // box O button shows its box O sub-slip, whose amounts make box O, which the TP-1 takes (line 154's box O row).
         [Fact]
@@ -216,7 +216,7 @@ namespace Tests {
             Assert.Equal(new[] { "40000", "10000.25", "Y", "Yes", "50,000 25", "10,000 25", "30000.5", "RL1[3]", "RL1O[3]", "1250", "1250" }, got);
         }
 
-        // J20 and J21: double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
+        // Double-clicking line 232 opens its breakdown; two amounts and an item of its "Other deductions"
         // list make the live total, which OK writes to line 232. Line 476's and line 221's Details buttons open their
         // itemised lists, whose totals make the lines (an amount that does not parse adds nothing). Schedule 10 line 9's breakdown (its link) totals line 9.
         [Fact]
@@ -251,7 +251,7 @@ namespace Tests {
             Assert.Equal(new[] { "400", "400 00", "600.5", "600 50", "2170.4", "2570.4", "650" }, got);
         }
 
-        // J33: once a status change in the year is confirmed (the program asks the spouse's income: 1000), Schedule 1's
+        // Once a status change in the year is confirmed (the program asks the spouse's income: 1000), Schedule 1's
         // line 303 link asks it again, and insists after a zero until an amount (2500) is given.
         [Fact]
         public void SpouseNetIncomePromptInsistsOnAnAmount() {
@@ -275,8 +275,8 @@ namespace Tests {
             Assert.Equal("2,500 00", shown);
         }
 
-        // J32: on the T1013 (opened through the Forms dialog), the Part 1 button fills the taxpayer's names and SIN (kept
-        // as a number) from the return. J19: its text link opens T1 page 1.
+        // On the T1013 (opened through the Forms dialog), the Part 1 button fills the taxpayer's names and SIN (kept
+        // as a number) from the return. Its text link opens T1 page 1.
         [Fact]
         public void T1013TakesTheTaxpayerFromTheReturn() {
             string[] shown = null;
@@ -329,7 +329,7 @@ namespace Tests {
             Assert.Equal(2, printed.Split('\n').Count(l => l.StartsWith("=== page ")));
         }
 
-        // J30: the T778's relationship button and the T2125's industry code button list their codes; the entry picked
+        // The T778's relationship button and the T2125's industry code button list their codes; the entry picked
         // (Son; the code of "Soybean farming") is stored and shown.
         [Fact]
         public void CodeListsStoreTheChosenCode() {
@@ -361,7 +361,7 @@ namespace Tests {
             Assert.Equal(new[] { "Son", "Son", "111110", "111110" }, got);
         }
 
-        // J29: with a son entered in the Dependants dialog, Schedule 5's pick button puts his names on line 305; the
+        // With a son entered in the Dependants dialog, Schedule 5's pick button puts his names on line 305; the
         // clear button removes them; a cancelled pick changes nothing.
         [Fact]
         public void DependantIsPickedAndClearedOnAForm() {
@@ -403,7 +403,7 @@ namespace Tests {
             return TaxApplication.CurrentEngineManager;
         }
 
-        // J31: on linked returns, the T776's copy button (confirmed) copies the rental to the spouse's return and splits
+        // On linked returns, the T776's copy button (confirmed) copies the rental to the spouse's return and splits
         // the ownership in half; each return's line 126 takes its share of the rents.
         [Fact]
         public void RentalIsCopiedToTheLinkedSpouse() {
@@ -421,7 +421,7 @@ namespace Tests {
             Assert.Equal(new[] { "50", "12000", "50", "50 00", "6000", "6000" }, got);
         }
 
-        // J31: on linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses (two on its page, the
+        // On linked returns, Ontario Schedule 12's copy button (confirmed) copies its expenses (two on its page, the
         // second on its row 1; one on the continuation page its link opens) and totals (line 2 the expenses' total) to the
         // spouse's return.
         [Fact]
@@ -447,7 +447,7 @@ namespace Tests {
             Assert.Equal(new[] { "2", "Grab bars Inc.", "800", "Ramps Ltd.", "400", "3200", "4400", "800" }, got);
         }
 
-        // J18: a British Columbia filer born before 1949 fills BC Schedule 12 (two expenses on its page, one on the
+        // A British Columbia filer born before 1949 fills BC Schedule 12 (two expenses on its page, one on the
         // continuation its link opens, line 5): line 2 totals the three, BC479 line 6048 is 10% of line 5 and line 479
         // moves by it; File > Print puts Schedule 12 and its continuation with those amounts on the printer.
         [Fact]
@@ -487,7 +487,7 @@ namespace Tests {
             Assert.Contains("950 00", printed);
         }
 
-        // J18: amounts typed on T1 page 2 go to the engine and lines 121 and 150 show the new totals; a text, a date
+        // Amounts typed on T1 page 2 go to the engine and lines 121 and 150 show the new totals; a text, a date
         // (a partial date is refused and cleared) and the language check boxes (one clears the other) on page 1.
         [Fact]
         public void FormFieldsWriteTheReturnAndShowTheRecalculatedLines() {
@@ -517,7 +517,7 @@ namespace Tests {
             Assert.Equal(new[] { "1,234 56", "934 56", "Ottawa", "2013/05/01", "√", "" }, shown);
         }
 
-        // J14: View > Zoom 150%, 200%, 100% resize the form pages and their fields by that factor.
+        // View > Zoom 150%, 200%, 100% resize the form pages and their fields by that factor.
         [Fact]
         public void ZoomScalesThePagesAndTheirFields() {
             var sizes = new System.Collections.Generic.List<float[]>();
@@ -540,7 +540,7 @@ namespace Tests {
                 + " / " + string.Join("|", Enumerable.Range(0, tree.RowCount).Select(tree.TextAtRow).TakeWhile(r => r != "T Slips"));
         }
 
-        // J16: the Forms dialog adds an optional federal and provincial schedule (tabs and explorer rows appear), then
+        // The Forms dialog adds an optional federal and provincial schedule (tabs and explorer rows appear), then
         // removes the federal one again; a form moved in a cancelled dialog is not added at the next OK.
         [Fact]
         public void FormsDialogAddsAndRemovesOptionalForms() {

@@ -74,7 +74,7 @@ namespace Tests {
             };
         }
 
-        // J13: Tools > Validate writes the errors that stop a filing (here a SIN failing its check digit and no date of birth)
+        // Tools > Validate writes the errors that stop a filing (here a SIN failing its check digit and no date of birth)
         // into the messages view, or that there is no problem.
         [Fact]
         public void ValidateReportsAMissingDateOfBirthAndNoProblemForACompleteReturn() {
@@ -93,7 +93,7 @@ namespace Tests {
             Assert.Equal("\n" + TaxEngineNLS.ErrorMessage(MSGID.galnevanMess051), shown[1]);
         }
 
-        // J11: File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer,
+        // File > Print, the wizard's checks and print options, then Print: the return's pages go to the stand-in printer,
         // the Form 428 amounts with their cents, Ontario Schedule 12 with the expenses of its rows 0 to 14 and its continuation with row 15, the T4 slip but not an empty second one; a copy with the 2D
         // barcode only has the condensed pages, line 428 with its cents.
         [Fact]
@@ -151,7 +151,7 @@ namespace Tests {
             Assert.Contains("50,870 00", printed[2]);
         }
 
-        // J12: File > NetFile sends a saved return to the service (the stand-in, at the address of the setting) and
+        // File > NetFile sends a saved return to the service (the stand-in, at the address of the setting) and
         // stores the confirmation; filing it again warns first; a copy saved before filing is refused by the service, which shows why and stores nothing.
         [Fact]
         public void FilingStoresTheConfirmationWarnsWhenFiledAgainAndShowsTheServiceRefusal() {
@@ -194,7 +194,7 @@ namespace Tests {
             Assert.Equal(new[] { "", "" }, copy);
         }
 
-        // J12 for a Québec resident: NETFILE also files the TP-1 with Revenu Québec's service (the stand-in's own path, at the
+        // For a Québec resident: NETFILE also files the TP-1 with Revenu Québec's service (the stand-in's own path, at the
         // address of its setting). That service not reachable (a closed port), the T1 is filed and the TP-1 refused; NETFILE again
         // sends the TP-1 alone and shows both confirmations; filing again, the duplicate-filing prompt cites Québec's.
         [Fact]

@@ -77,7 +77,7 @@ namespace Tests {
             Assert.Equal("Ann Kovacs|" + path, TaxApplication.RecentReturns[0]);
             string settings = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".zenlerex", "settings2013.txt"));
             Assert.Contains("Ann Kovacs|" + path, settings);
-            // J8: a change, then Save (the SIN changed too: the file keeps one return per SIN).
+            // A change, then Save (the SIN changed too: the file keeps one return per SIN).
             eng.SetData("UserIncome", "Line104", 60000.0);
             eng.SetData("UserInfo", "SIN", 233333333);
             Assert.False(eng.DataSaved);
@@ -116,7 +116,7 @@ namespace Tests {
             eng = Open(path, "s3cret");
             Assert.Equal("Zoltan", eng.GetString("UserInfo", "FirstName"));
             Assert.Equal("s3cret", eng.Password);
-            // J41: the password removed, the file rewritten opens without one.
+            // The password removed, the file rewritten opens without one.
             eng.Password = "";
             eng.CloseDb();
             File.Delete(path);
@@ -159,7 +159,7 @@ namespace Tests {
             Assert.Equal(0.0, eng.GetValue("UserIncome", "Line104"));
             eng.Close();
 
-            // J3 in the program after a first return made through the wizard: the toolbar's Import shows the imported
+            // In the program after a first return made through the wizard: the toolbar's Import shows the imported
             // names and SIN on the wizard's page 1.
             string[] page1 = null;
             Run(main => {
@@ -176,7 +176,7 @@ namespace Tests {
             Assert.Equal(new[] { "Ann", "Kovacs", "255", "555", "555" }, page1);
         }
 
-        // J7: a file whose linked spouse is the open return is refused as already open; the open return stays open and current.
+        // A file whose linked spouse is the open return is refused as already open; the open return stays open and current.
         [Fact]
         public void AFileLinkedToTheOpenReturnIsRefusedAndTheOpenReturnStays() {
             string ann = NewPath(".13t"), bob = NewPath(".13t");

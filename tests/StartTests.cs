@@ -6,7 +6,7 @@ using ZenleRex.TaxEngine;
 
 namespace Tests {
     public class StartTests {
-        // J1: MainClass.Main -> NSApplication.Main -> FinishedLaunching -> MainWindow.AwakeFromNib ends at the start
+        // MainClass.Main -> NSApplication.Main -> FinishedLaunching -> MainWindow.AwakeFromNib ends at the start
         // window with its buttons (images loaded) and up to four recent returns whose files exist; then it quits.
         [Fact]
         public void MainShowsTheStartWindowWithRecentReturnsThenQuits() {

@@ -11,7 +11,7 @@ using static Tests.ProgramDriver;
 
 namespace Tests {
     public class ToolsJobsTests {
-        // J44: the app menu's About shows the about box with the version; OK closes it.
+        // The app menu's About shows the about box with the version; OK closes it.
         [Fact]
         public void AboutBoxShowsTheVersionAndCloses() {
             string version = null;
@@ -25,7 +25,7 @@ namespace Tests {
             Assert.False(about.IsVisible);
         }
 
-        // J4: the wizard on an existing return (Tools > Quick Start Wizard): a SIN failing its check digit is refused as not valid; a
+        // The wizard on an existing return (Tools > Quick Start Wizard): a SIN failing its check digit is refused as not valid; a
         // new SIN marks the return for a counted save, a married filer turned single loses the spouse's names and SIN, a
         // new province replaces the tax processor, and the date of death and the pre-bankruptcy answers are kept; the
         // toolbar and the T1GEN link show the kept answers again.
@@ -114,7 +114,7 @@ namespace Tests {
             }
         }
 
-        // J41: Tools > Set Password on a saved return: two different entries are refused (the panel stays open); a
+        // Tools > Set Password on a saved return: two different entries are refused (the panel stays open); a
         // password encrypts the file, a new one replaces it, and the reset box removes it. With a second saved return
         // current, File > Open of the first one's file is refused (already open) and a password goes to the second's file only.
         [Fact]
@@ -167,7 +167,7 @@ namespace Tests {
             Assert.Equal(new[] { "True True", "True []", "False True", "False True", "True 0", "True True Bob Smith" }, got);
         }
 
-        // J42: Tools > Options sets the forms refresh mode in the settings; the next start of the program uses it.
+        // Tools > Options sets the forms refresh mode in the settings; the next start of the program uses it.
         [Fact]
         public void OptionsSetTheFormsRefreshModeForTheNextStart() {
             var modes = new List<int>();
@@ -204,7 +204,7 @@ namespace Tests {
 
         static string Get(string table, string col) { return TaxApplication.CurrentEngineManager.GetString(table, col); }
 
-        // J22, J23: the T1 line 104 and 115 links' dialogs add up their sources (a typing mistake is cleared, not
+        // The T1 line 104 and 115 links' dialogs add up their sources (a typing mistake is cleared, not
         // counted; an amount cleared on reopening is taken out; an amount typed in line 115's "From T4A" box counts) and put the total on lines 104 and 115, which
         // the total income (line 150) takes in.
         [Fact]
@@ -237,7 +237,7 @@ namespace Tests {
             Assert.Equal(new[] { "|1500.0", "1000", "0", "250", "1250", "2000", "300", "6300", "7550" }, got);
         }
 
-        // J24: the T1 line 130 link's dialog takes other income from its list of amounts and its "From T4A" box; loss
+        // The T1 line 130 link's dialog takes other income from its list of amounts and its "From T4A" box; loss
         // recoveries above the total are refused, not stored, and the dialog stays open; then line 130 and its parts are
         // stored.
         [Fact]
@@ -263,7 +263,7 @@ namespace Tests {
             Assert.Equal(new[] { "True 1 [0]", "False", "300.5", "100", "800.5", "800.5" }, got);
         }
 
-        // J25: with the pension split elected and, on the T1032 form, Yes to "Are you the pensioner" (this return gives the
+        // With the pension split elected and, on the T1032 form, Yes to "Are you the pensioner" (this return gives the
         // split), the L6802 link's dialog stores the eligible pension by source on T1032, and half of it becomes the line
         // 210 deduction.
         [Fact]
@@ -295,7 +295,7 @@ namespace Tests {
             Assert.Equal(new[] { "Are you the pensioner (the one who gives the split)?", "###", "10000", "6000", "5000" }, got);
         }
 
-        // J28: the StChg link's dialog. Widowed: the spouse's date of death (after June 30) is stored. Separated: the
+        // The StChg link's dialog. Widowed: the spouse's date of death (after June 30) is stored. Separated: the
         // change and the breakdown are stored, then the spouse's net income is asked until one is given.
         [Fact]
         public void MaritalStatusChangeIsStored() {
@@ -335,7 +335,7 @@ namespace Tests {
             Assert.Equal(new[] { "20130801 Yes Yes Yes", "StudioTax 2013 Error", "Yes Yes Yes 15000" }, got);
         }
 
-        // J35: the toolbar's Dependants: a dependant without a last name is not added; a son born in 2008 with no income
+        // The toolbar's Dependants: a dependant without a last name is not added; a son born in 2008 with no income
         // is stored and gives a single parent the eligible dependant (line 305) and child (line 367) amounts; a daughter
         // of 19 marked infirm gives the amount for infirm dependants (line 306).
         [Fact]
@@ -384,7 +384,7 @@ namespace Tests {
             Assert.Equal(new[] { "0", "1", "Tim", "Smith", "Son", "20080510", "Yes", "11038", "2234", "6530" }, got);
         }
 
-        // J36: Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the question's Cancel
+        // Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the question's Cancel
         // keeps the dialog open; with a limit the largest deduction is claimed on line 208.
         [Fact]
         public void RrspDialogClaimsTheContributions() {
@@ -407,7 +407,7 @@ namespace Tests {
             Assert.Equal(new[] { "StudioTax 2013: Contributions are entered but there is no RRSP deduction limit. Do you want to continue?", "True", "5000", "3000", "3000", "3000" }, got);
         }
 
-        // J37: Tools > Medical Expenses: a mistyped amount is cleared; attendant care, the patient's name and the other
+        // Tools > Medical Expenses: a mistyped amount is cleared; attendant care, the patient's name and the other
         // expenses of the dialog's list make line 330.
         [Fact]
         public void MedicalExpensesMakeLine330() {
@@ -431,7 +431,7 @@ namespace Tests {
             Assert.Equal(new[] { "[]", "Ann", "2000", "500", "2500" }, got);
         }
 
-        // J38: Tools > Charitable Donations: other donations from the dialog's list and those carried from last year are
+        // Tools > Charitable Donations: other donations from the dialog's list and those carried from last year are
         // claimed, less those carried to next year (no more than what is available).
         [Fact]
         public void CharitableDonationsAreClaimed() {
@@ -454,7 +454,7 @@ namespace Tests {
             Assert.Equal(new[] { "500", "400", "100", "50", "450" }, got);
         }
 
-        // J26: the CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
+        // The CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
         // a date without a four-digit year is not stored; the dialog shows the stored dates again.
         [Fact]
         public void Cpt30DatesAreStored() {
@@ -482,7 +482,7 @@ namespace Tests {
             Assert.Equal(new[] { "20130430 ", "April 30" }, got);
         }
 
-        // J27: the Manitoba line 6130 link's dialog refuses a share above 1 and keeps the dialog open, then stores the
+        // The Manitoba line 6130 link's dialog refuses a share above 1 and keeps the dialog open, then stores the
         // share typed in P479.
         [Fact]
         public void ManitobaResidencyShareIsCheckedAndStored() {
@@ -503,7 +503,7 @@ namespace Tests {
             Assert.Equal("0.25  Y", got);
         }
 
-        // J40: Tools > Link Returns refuses while the spouse's return is not open; with both returns open, married to
+        // Tools > Link Returns refuses while the spouse's return is not open; with both returns open, married to
         // each other, it links them (the next save goes to a new file); Unlink Returns parts them again.
         [Fact]
         public void LinkAndUnlinkSpousesReturns() {
@@ -524,7 +524,7 @@ namespace Tests {
             Assert.Equal(new[] { "False 1", "True True True True []", "False False" }, got);
         }
 
-        // J39: the toolbar's Optimizer refuses linked returns with nothing to optimize; with donations on both returns it
+        // The toolbar's Optimizer refuses linked returns with nothing to optimize; with donations on both returns it
         // finds the transfer between the spouses that makes their refunds larger, and Accept applies it. Started from the
         // spouse without medical expenses, it transfers no more than the other's 4,650.
         [Fact]
@@ -571,7 +571,7 @@ namespace Tests {
             Assert.Equal(new[] { "True", "40.22", "40.22", "1000 0", "4650 4650" }, got);
         }
 
-        // J43: the Help menu, the start window's buttons and the toolbar's Help open the help, how-to and tutorial pages the program ships.
+        // The Help menu, the start window's buttons and the toolbar's Help open the help, how-to and tutorial pages the program ships.
         [Fact]
         public void HelpMenuAndStartWindowOpenTheHelpPages() {
             NSWorkspace.Opened.Clear();
@@ -586,7 +586,7 @@ namespace Tests {
             Assert.All(NSWorkspace.Opened, p => Assert.True(File.Exists(p), p));
         }
 
-        // J45: the donate and Facebook buttons and their link labels open the two web pages.
+        // The donate and Facebook buttons and their link labels open the two web pages.
         [Fact]
         public void DonateAndFacebookOpenTheirPages() {
             NSWorkspace.Opened.Clear();

@@ -8,7 +8,7 @@ using static Tests.ProgramDriver;
 
 namespace Tests {
     public class WizardTests {
-        // J2/J4: the start window's New opens the quick start wizard; its pages, walked from the first to Finish, put
+        // The start window's New opens the quick start wizard; its pages, walked from the first to Finish, put
         // the names, SIN, address, province and marital status (the list's index + 1) in the new return's UserInfo.
         [Fact]
         public void NewReturnWizardFillsUserInfo() {
