@@ -294,7 +294,7 @@ namespace Tests {
             Assert.Equal("T1 General: Page 1", page);
         }
 
-        // Issue 21: on a Manitoba return, a double click on MB479 line 6130 opens its dialog, which stores the share; on the
+        // On a Manitoba return, a double click on MB479 line 6130 opens its dialog, which stores the share; on the
         // T1013's page 2, the Part 2 button loads the representative saved as the default (not Part 1) and the link prints
         // the T1013's pages.
         [Fact]

@@ -131,7 +131,7 @@ namespace Tests {
             Near(30000, b.GetValue("UserIncome", "Line116"));
         }
 
-        // Issue 26, from the program's start on an Ontario return: Schedule 3's line 132 typed, then its T5008 slips (a
+        // From the program's start on an Ontario return: Schedule 3's line 132 typed, then its T5008 slips (a
         // capital gain to line 132, an investment to line 121) move line 127; the T2209's foreign income dialogs (non-business
         // income and tax by country, business income) give the foreign tax credit, each part within its limit. T2125(1)'s and
         // T2125(3)'s sales dialogs and T2125(2)'s other income dialog (recapture and other income) each fill their own
