@@ -641,13 +641,12 @@ namespace ElbeNor
                     {
                         int idxb = tmpPrintList.Count;
                         int[] res = form.AddPrintForms(tmpPrintList);
-                        int z = idxb;
                         // Each page AddPrintForms appended needs a row entry. res must hold at
                         // least as many values as pages were added.
-                        for (int k = 0; z < tmpPrintList.Count; ++k)
+                        for (int k = 0; idxb < tmpPrintList.Count; ++k)
                         {
                             tmpRows[count++] = res[k];
-                            ++z;
+                            ++idxb;
                         }
                     }
                 }
@@ -670,11 +669,10 @@ namespace ElbeNor
                     {
                         int idxb = tmpPrintList.Count;
                         Int32[] res = form.AddPrintForms(tmpPrintList);
-                        int z = idxb;
-                        for (int k = 0; z < tmpPrintList.Count; ++k)
+                        for (int k = 0; idxb < tmpPrintList.Count; ++k)
                         {
                             tmpRows[count++] = res[k];
-                            ++z;
+                            ++idxb;
                         }
                     }
                 }
@@ -805,11 +803,10 @@ namespace ElbeNor
                         {
                             int idxb = tmpPrintList.Count;
                             int[] res = form.AddPrintForms(tmpPrintList);
-                            int z = idxb;
-                            for (int k = 0; z < tmpPrintList.Count; ++k)
+                            for (int k = 0; idxb < tmpPrintList.Count; ++k)
                             {
                                 tmpRows[idx++] = res[k];
-                                ++z;
+                                ++idxb;
                             }
                         }
                     }
@@ -838,11 +835,10 @@ namespace ElbeNor
                         {
                             int idxb = tmpPrintList.Count;
                             Int32[] res = form.AddPrintForms(tmpPrintList);
-                            int z = idxb;
-                            for (int k = 0; z < tmpPrintList.Count; ++k)
+                            for (int k = 0; idxb < tmpPrintList.Count; ++k)
                             {
                                 tmpRows[idx++] = res[k];
-                                ++z;
+                                ++idxb;
                             }
                         }
                     }
