@@ -18,7 +18,7 @@ namespace ZenleRex.Forms
 		/// </summary>
 		public void AddFormFromDT(DataTable tab, string title1, string title2)
 		{
-			STPoint dummy1 = new STPoint(), dummy2 = new STPoint();
+			STPoint boxStart = new STPoint(), dummy2 = new STPoint();
 			if (_primtiveList == null)
 			{
 				_primtiveList = new TaxComponentWinCollection(true, 1275, 1650);
@@ -84,13 +84,13 @@ namespace ZenleRex.Forms
 							tfl.Label = field;
 					}
 				}
-				elem.Bbox(ref dummy1, ref dummy2);
+				elem.Bbox(ref boxStart, ref dummy2);
 				foreach (TaxFormComponent tc in elem.CompList)
 				{
-					if (dummy1.Y > _nextY)
-						tc.MinusY((float)(dummy1.Y - _nextY));
+					if (boxStart.Y > _nextY)
+						tc.MinusY((float)(boxStart.Y - _nextY));
 					else
-						tc.PlusY((float)(_nextY - dummy1.Y));
+						tc.PlusY((float)(_nextY - boxStart.Y));
 					_primtiveList.Add(tc);
 				}
 				_primtiveList.Add(elem);

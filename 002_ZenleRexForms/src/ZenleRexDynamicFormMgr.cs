@@ -329,7 +329,7 @@ namespace ZenleRex.Forms
 			if (_nextY != -1 && CheckCreateNewPage(_nextY + 25) == false)
 				_nextY += 25;
 
-			STPoint dummy1, dummy2;
+			STPoint boxStart, dummy2;
 			// This is a selection sort by top Y. Each pass picks the print element with the
 			// smallest top edge and moves a clone of it, with its child components, into
 			// sortFormCollection.
@@ -339,7 +339,7 @@ namespace ZenleRex.Forms
 				// 10000 acts as a sentinel above any top edge on a 1650-high page, so the first
 				// element seen always replaces it.
 				int savePos = 10000;
-				dummy1 = new STPoint();
+				boxStart = new STPoint();
 				dummy2 = new STPoint();
 				TaxFormCRAPrintElm nextElem =  null;
 				foreach(TaxFormComponent tc in formCollection)
@@ -349,10 +349,10 @@ namespace ZenleRex.Forms
 						TaxFormCRAPrintElm elem = tc as TaxFormCRAPrintElm;
 						found = true;
 
-						elem.Bbox(ref dummy1, ref dummy2);
-						if(savePos > dummy1.Y)
+						elem.Bbox(ref boxStart, ref dummy2);
+						if(savePos > boxStart.Y)
 						{
-							savePos = dummy1.Y;
+							savePos = boxStart.Y;
 							nextElem = elem;
 						}
 									
@@ -377,7 +377,7 @@ namespace ZenleRex.Forms
 				_primtiveList = new TaxComponentWinCollection(formCollection.IsFed, formCollection.WorldWidth, formCollection.WorldHeight);
 				_formList.Add(_primtiveList);
 			}
-			dummy1 = new STPoint();
+			boxStart = new STPoint();
 			dummy2 = new STPoint();
 			foreach(TaxFormComponent tc in sortFormCollection)
 			{
@@ -392,26 +392,26 @@ namespace ZenleRex.Forms
 						foreach(TaxFormComponent tcc in elem.CompList)
 							_primtiveList.Add(tcc);
 						_primtiveList.Add(elem);
-						elem.Bbox(ref dummy1, ref dummy2);
-						_nextY = dummy1.Y + 25;
+						elem.Bbox(ref boxStart, ref dummy2);
+						_nextY = boxStart.Y + 25;
 					}
 					else if(!Zero(_taxEngine.GetValue(elem.TableName, elem.ColumName)) || ExpCol(elem.ColumName))
 					{	//Add component on Y position
-						elem.Bbox(ref dummy1, ref dummy2);
+						elem.Bbox(ref boxStart, ref dummy2);
 						// -1 means nothing has been placed yet, so the first kept line stays where
 						// the layout put it.
 						if (_nextY == -1)
-							_nextY = dummy1.Y;
+							_nextY = boxStart.Y;
 						TaxFormCRAPrintElm moveElem = elem.Clone() as TaxFormCRAPrintElm;
 						foreach(TaxFormComponent tcc in moveElem.CompList)
 						{
 							// This shifts the clone's children so that its top lands on _nextY.
 							// For example, a top of 400 with _nextY 130 moves every child up by
 							// 270.
-							if (dummy1.Y > _nextY)
-								tcc.MinusY((float) (dummy1.Y - _nextY));
+							if (boxStart.Y > _nextY)
+								tcc.MinusY((float) (boxStart.Y - _nextY));
 							else
-								tcc.PlusY((float) (_nextY - dummy1.Y));
+								tcc.PlusY((float) (_nextY - boxStart.Y));
 							_primtiveList.Add(tcc);
 						}
                         _nextY += 25;
@@ -516,7 +516,7 @@ namespace ZenleRex.Forms
         /// </summary>
         private void AddDetailTable(string tbName)
         {
-            STPoint dummy1 = new STPoint(), dummy2 = new STPoint();
+            STPoint boxStart = new STPoint(), dummy2 = new STPoint();
             System.Data.DataTable table = _taxEngine.FindTable(tbName);
 
             foreach (System.Data.DataRow row in table.Rows)
@@ -542,17 +542,17 @@ namespace ZenleRex.Forms
                             }
                         }
                     }
-                    elem.Bbox(ref dummy1, ref dummy2);
+                    elem.Bbox(ref boxStart, ref dummy2);
                     // The same rules apply as in AddForm: -1 keeps the template Y, and each line
                     // is then shifted onto _nextY.
                     if (_nextY == -1)
-                        _nextY = dummy1.Y;
+                        _nextY = boxStart.Y;
                     foreach (TaxFormComponent tcc in elem.CompList)
                     {
-                        if (dummy1.Y > _nextY)
-                            tcc.MinusY((float)(dummy1.Y - _nextY));
+                        if (boxStart.Y > _nextY)
+                            tcc.MinusY((float)(boxStart.Y - _nextY));
                         else
-                            tcc.PlusY((float)(_nextY - dummy1.Y));							
+                            tcc.PlusY((float)(_nextY - boxStart.Y));							
                         _primtiveList.Add(tcc);
                     }
                     _primtiveList.Add(elem);
@@ -563,7 +563,7 @@ namespace ZenleRex.Forms
         }
         private void AddTitle(string tslipName_en, string tslipName_fr)
         {
-            STPoint dummy1 = new STPoint(), dummy2 = new STPoint();
+            STPoint boxStart = new STPoint(), dummy2 = new STPoint();
             // This reserves 75 units, the 25-unit gap plus room for a subtitle, so a title is not
             // left alone at the foot of a page.
             if (CheckCreateNewPage(_nextY + 25 + 50) == false) //Need space for at minimum first title2 line
@@ -572,19 +572,19 @@ namespace ZenleRex.Forms
             // which one shows.
             TaxFormLabel l1 = _title1.Clone() as TaxFormLabel;
             l1.Label = tslipName_en;
-            l1.Bbox(ref dummy1, ref dummy2);
-            if (dummy1.Y > _nextY)
-                l1.MinusY((float)(dummy1.Y - _nextY));
+            l1.Bbox(ref boxStart, ref dummy2);
+            if (boxStart.Y > _nextY)
+                l1.MinusY((float)(boxStart.Y - _nextY));
             else
-                l1.PlusY((float)(_nextY - dummy1.Y));
+                l1.PlusY((float)(_nextY - boxStart.Y));
             _primtiveList.Add(l1);
             TaxFormLabel l1fr = _title1_fr.Clone() as TaxFormLabel;
             l1fr.Label = tslipName_fr;
-            l1fr.Bbox(ref dummy1, ref dummy2);
-            if (dummy1.Y > _nextY)
-                l1fr.MinusY((float)(dummy1.Y - _nextY));
+            l1fr.Bbox(ref boxStart, ref dummy2);
+            if (boxStart.Y > _nextY)
+                l1fr.MinusY((float)(boxStart.Y - _nextY));
             else
-                l1fr.PlusY((float)(_nextY - dummy1.Y));
+                l1fr.PlusY((float)(_nextY - boxStart.Y));
             _primtiveList.Add(l1fr);
             _nextY += 25;
         }
@@ -595,7 +595,7 @@ namespace ZenleRex.Forms
         {
             if (!String.IsNullOrEmpty(title2))
             {
-                STPoint dummy1 = new STPoint(), dummy2 = new STPoint();
+                STPoint boxStart = new STPoint(), dummy2 = new STPoint();
 
                 // A new page is started unless there is room for the subtitle and at least one
                 // line under it.
@@ -604,19 +604,19 @@ namespace ZenleRex.Forms
 
                 TaxFormLabel l2 = _title2.Clone() as TaxFormLabel;
                 l2.Label = title2;
-                l2.Bbox(ref dummy1, ref dummy2);
-                if (dummy1.Y > _nextY)
-                    l2.MinusY((float)(dummy1.Y - _nextY));
+                l2.Bbox(ref boxStart, ref dummy2);
+                if (boxStart.Y > _nextY)
+                    l2.MinusY((float)(boxStart.Y - _nextY));
                 else
-                    l2.PlusY((float)(_nextY - dummy1.Y));
+                    l2.PlusY((float)(_nextY - boxStart.Y));
                 _primtiveList.Add(l2);
                 TaxFormLabel l2fr = _title2_fr.Clone() as TaxFormLabel;
                 l2fr.Label = title2; 
-                l2fr.Bbox(ref dummy1, ref dummy2);
-                if (dummy1.Y > _nextY)
-                    l2fr.MinusY((float)(dummy1.Y - _nextY));
+                l2fr.Bbox(ref boxStart, ref dummy2);
+                if (boxStart.Y > _nextY)
+                    l2fr.MinusY((float)(boxStart.Y - _nextY));
                 else
-                    l2fr.PlusY((float)(_nextY - dummy1.Y));
+                    l2fr.PlusY((float)(_nextY - boxStart.Y));
                 _primtiveList.Add(l2fr);
                 _nextY += 25;
             }
@@ -712,7 +712,7 @@ namespace ZenleRex.Forms
 		/// </summary>
 		public void AddTslipInfo(string tslipName_en, string tslipName_fr, string tslipId, TslipInfoCollection col)
 		{
-			STPoint dummy1 = new STPoint(), dummy2 = new STPoint();
+			STPoint boxStart = new STPoint(), dummy2 = new STPoint();
 			if (tslipName_en.Length > 0)
                 AddTitle(tslipName_en, tslipName_fr);
             AddSubTitle(tslipId);
@@ -759,13 +759,13 @@ namespace ZenleRex.Forms
 							tfl.Label = tInfo.box;
 					}
 				}
-				elem.Bbox(ref dummy1, ref dummy2);
+				elem.Bbox(ref boxStart, ref dummy2);
 				foreach(TaxFormComponent tc in elem.CompList)
 				{
-					if (dummy1.Y > _nextY)
-						tc.MinusY((float) (dummy1.Y - _nextY));
+					if (boxStart.Y > _nextY)
+						tc.MinusY((float) (boxStart.Y - _nextY));
 					else
-						tc.PlusY((float) (_nextY - dummy1.Y));
+						tc.PlusY((float) (_nextY - boxStart.Y));
 					_primtiveList.Add(tc);
 				}
 				_primtiveList.Add(elem);
@@ -780,7 +780,7 @@ namespace ZenleRex.Forms
 		/// </summary>
 		public void AddTslipInfoForDisplay(string tslipName_en, string tslipName_fr, string tslipId, TslipInfoCollection col)
 		{
-			STPoint dummy1 = new STPoint(), dummy2 = new STPoint();
+			STPoint boxStart = new STPoint(), dummy2 = new STPoint();
 			_nextY = 0;
 			if (_primtiveList == null)
 			{
@@ -872,13 +872,13 @@ namespace ZenleRex.Forms
 							tfl.Label = " " + tInfo.box;
 					}
 				}
-				elem.Bbox(ref dummy1, ref dummy2);
+				elem.Bbox(ref boxStart, ref dummy2);
                 foreach (TaxFormComponent tc in elem.CompList)
                 {
-                    if (dummy1.Y > _nextY)
-                        tc.MinusY((float)(dummy1.Y - _nextY));
+                    if (boxStart.Y > _nextY)
+                        tc.MinusY((float)(boxStart.Y - _nextY));
                     else
-                        tc.PlusY((float)(_nextY - dummy1.Y));
+                        tc.PlusY((float)(_nextY - boxStart.Y));
                     _primtiveList.Add(tc);
                 }
 				_primtiveList.Add(elem);

@@ -959,16 +959,16 @@ namespace ZenleRex.Forms
         /// </summary>
         public override bool GoToForms(string toForm, out bool added)
         {
-            bool g = false;
+            bool found = false;
             added = false;
             TabPageInterface tpPanel = this.pageCol.Get(toForm);
             if (tpPanel != null)
             {
                 tpPanel.Selected = true;
-                g = true;
+                found = true;
             }
 
-            if (!g)
+            if (!found)
             {
                 added = true;
                 this.AddForm(toForm);

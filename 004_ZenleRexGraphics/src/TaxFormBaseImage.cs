@@ -53,7 +53,7 @@ namespace ZenleRex.Graphics
         /// </summary>
         public override string ComponentName
         {
-            // ComponentName reads and writes z, the same value saved under "Name".
+            // ComponentName reads and writes componentName, the same value saved under "Name".
             get { return componentName; }
             set { componentName = value; }
         }

@@ -398,10 +398,10 @@ namespace ElbeNor
 				{
 					valNum = ConvertToDouble(textFields[end].StringValue);
 					
-					int rowz=System.Convert.ToInt32(infoList[end, 5]);
+					int totalRow=System.Convert.ToInt32(infoList[end, 5]);
 					if (_row == -1)
 					{
-						taxEngine.SetData(infoList[end, 2], infoList[end, 3], rowz, valNum);
+						taxEngine.SetData(infoList[end, 2], infoList[end, 3], totalRow, valNum);
 					}
 					else
 					{

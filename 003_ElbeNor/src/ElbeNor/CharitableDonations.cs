@@ -94,16 +94,16 @@ namespace ElbeNor
             textToCarryForward.StringValue = string.Format("{0:#.##}", toCF);
             
             string tableName = "S9Details";
-            double exettalCash = 0;
+            double otherDonations = 0;
             for (int i = 0; i < engMgr.RowCount(tableName); i++)
             {
                 double amount = engMgr.GetValue(tableName, "Amount", i);
                 // Values within 0.0001 of zero are treated as zero and skipped.
-                if(amount >= .0001 || amount <= -.0001 ) exettalCash += amount;
+                if(amount >= .0001 || amount <= -.0001 ) otherDonations += amount;
 
             }
             
-            textOther.StringValue = AdditionInfo.AmountToString(exettalCash);
+            textOther.StringValue = AdditionInfo.AmountToString(otherDonations);
 
             // Recalculate whenever an editable amount changes so the total and claim stay current.
             textCarryForward.Changed += (sender, e) =>{Calculate();};
