@@ -726,19 +726,19 @@ namespace ZenleRex.Graphics
 			switch (name)
 			{	
 				case 3:
-					prmtv = (TaxFormComponent) NewTaxFormRectangle();
+					prmtv = NewTaxFormRectangle();
 					break;
 				case 4:
-					prmtv = (TaxFormComponent) NewTaxFormLabel();
+					prmtv = NewTaxFormLabel();
 					break;
 				case 5:
-					prmtv = (TaxFormComponent) NewTaxFormClearArea();
+					prmtv = NewTaxFormClearArea();
 					break;
 				case 6:
 				{
 					TaxFormBaseCheckBox chkB = NewTaxFormCheckBox();
 					AddPmtvToParent(chkB,nextIndex);
-					prmtv = (TaxFormComponent) chkB;
+					prmtv = chkB;
 				}
 					break;
 				case 7:
@@ -757,7 +757,7 @@ namespace ZenleRex.Graphics
 				case 9:
 				{
 					TaxFormBaseInputLine iLine = NewTaxFormInputLine();
-					prmtv = (TaxFormComponent) iLine;
+					prmtv = iLine;
 					break;
 				}
 				case 10:
@@ -765,7 +765,7 @@ namespace ZenleRex.Graphics
 					
 					TaxFormCheckBoxNoPrint chkB = new TaxFormCheckBoxNoPrint();
 				
-					prmtv = (TaxFormComponent) chkB;
+					prmtv = chkB;
 					break;
 				}
 				case 11:
@@ -773,44 +773,44 @@ namespace ZenleRex.Graphics
 					
 					TaxFormBaseDate iDate = NewTaxFormDate();
 					SetPmtvParentColor(iDate,isfed);
-					prmtv = (TaxFormComponent) iDate;
+					prmtv = iDate;
 					break;
 				}
 				case 12:
 				{
 					TaxFormSIN iSIN= new TaxFormSIN();
 					SetPmtvParentColor(iSIN,isfed);					
-					prmtv = (TaxFormComponent) iSIN;
+					prmtv = iSIN;
 					break;
 				}
 				case 13:
 				{
 					TaxFormRotatedLabel iLabel = new TaxFormRotatedLabel();
 					
-					prmtv = (TaxFormComponent) iLabel;
+					prmtv = iLabel;
 					break;
 				}
 
 				case 14:
-					prmtv = (TaxFormComponent) NewTaxFormLine();
+					prmtv = NewTaxFormLine();
 					break;
 				
 				case 15:
-					prmtv = (TaxFormComponent) NewTaxFormPolygon();
+					prmtv = NewTaxFormPolygon();
 					break;
 				
 				case 16:
 				{
 					TaxFormBaseCells iTable = NewTaxFormCells();
 					SetPmtvParentColor(iTable,isfed);
-					prmtv = (TaxFormComponent) iTable;
+					prmtv = iTable;
 					break;
 				}					
 				case 17:
 				{
 					TaxFormBaseButton iButton = NewTaxFormButton();
 					
-					prmtv = (TaxFormComponent) iButton;
+					prmtv = iButton;
 				
 					break;
 				}
@@ -818,14 +818,14 @@ namespace ZenleRex.Graphics
 				{
 					
 					TaxFormLabelLine iLLabel = new TaxFormLabelLine();
-					prmtv = (TaxFormComponent) iLLabel;
+					prmtv = iLLabel;
 					
 					break;
 				}
 				case 19:
 				{
 					TaxFormTPFText iTPFText = new TaxFormTPFText();
-					prmtv = (TaxFormComponent) iTPFText;
+					prmtv = iTPFText;
 					break;
 				}
 						
@@ -839,7 +839,7 @@ namespace ZenleRex.Graphics
 				case 21:
 				{
 					TaxFormCRAPrintElm cRPrintE = new TaxFormCRAPrintElm();
-					prmtv = (TaxFormComponent)cRPrintE;
+					prmtv = cRPrintE;
 					break;
 				}
 							

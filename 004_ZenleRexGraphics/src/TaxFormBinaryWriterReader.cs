@@ -80,31 +80,31 @@ namespace ZenleRex.Graphics
         {
             // BinaryWriter stores the string with a length prefix; a null string throws
             // ArgumentNullException.
-            outFile.Write((string)val);
+            outFile.Write(val);
         }
         public override void Write(string name, float val)
         {
-            outFile.Write((float)val);
+            outFile.Write(val);
         }
         public override void Write(string name, int val)
         {
-            outFile.Write((int)val);
+            outFile.Write(val);
         }
         public override void Write(string name, byte val)
         {
-            outFile.Write((byte)val);
+            outFile.Write(val);
         }
         public override void Write(string name, STPoint val)
         {
             // X then Y, 4 bytes each. ReadPoint relies on C# evaluating arguments left to right to
             // read them back in this order.
-            outFile.Write((int)val.X);
-            outFile.Write((int)val.Y);
+            outFile.Write(val.X);
+            outFile.Write(val.Y);
         }
         public override void Write(string name, STPointF val)
         {
-            outFile.Write((float)val.X);
-            outFile.Write((float)val.Y);
+            outFile.Write(val.X);
+            outFile.Write(val.Y);
         }
         public override int GetNewFormId(string name)
         {
@@ -112,19 +112,19 @@ namespace ZenleRex.Graphics
         }
         public override string ReadString(string name)
         {
-            return (string)inFile.ReadString();
+            return inFile.ReadString();
         }
         public override float ReadFloat(string name)
         {
-            return (float)inFile.ReadSingle();
+            return inFile.ReadSingle();
         }
         public override byte ReadByte(string name)
         {
-            return (byte)inFile.ReadByte();
+            return inFile.ReadByte();
         }
         public override int ReadInt(string name)
         {
-            return (int)inFile.ReadInt32();
+            return inFile.ReadInt32();
         }
         public override STPoint ReadPoint(string name)
         {
