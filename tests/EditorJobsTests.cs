@@ -362,7 +362,7 @@ namespace Tests {
         }
 
         // With a son entered in the Dependants dialog, Schedule 5's pick button puts his names on line 305; the
-        // clear button removes them; a cancelled pick changes nothing.
+        // clear button removes them; a cancelled pick changes nothing; a child row without names is not offered.
         [Fact]
         public void DependantIsPickedAndClearedOnAForm() {
             var got = new System.Collections.Generic.List<string>();
@@ -391,8 +391,16 @@ namespace Tests {
                 names();
                 button("Clear");
                 names();
+                // A child row without names, before Tim's, is not offered, and the pick still gives Tim.
+                TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+                foreach (string c in new[] { "child", "fname", "lname", "IncNil" })
+                    eng.SetData("Dependant", c, 1, eng.GetString("Dependant", c, 0));
+                eng.SetData("Dependant", "fname", 0, "");
+                Modal(w => Click(w, "OK"));
+                button("Pick a dependant");
+                names();
             });
-            Assert.Equal(new[] { " ", "Tim Doe", " " }, got);
+            Assert.Equal(new[] { " ", "Tim Doe", " ", "Tim Doe" }, got);
         }
 
         // Ann's and Bob's new returns, married to each other and linked; answers the current return.
