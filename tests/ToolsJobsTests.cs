@@ -455,7 +455,7 @@ namespace Tests {
         }
 
         // The CPT30 link's dialog stores the election and revocation dates as yyyyMMdd (months counted from 1);
-        // a date without a four-digit year is not stored; the dialog shows the stored dates again.
+        // a date without a four-digit year or without a day is not stored; the dialog shows the stored dates again.
         [Fact]
         public void Cpt30DatesAreStored() {
             var got = new List<string>();
@@ -478,8 +478,15 @@ namespace Tests {
                     Click(w, "Cancel");
                 });
                 Link("CPT30");
+                Modal(w => {
+                    Type(w.WindowController, "revocYear", "2013");
+                    Outlet<NSPopUpButton>(w.WindowController, "revocMonth").Choose("December");
+                    Click(w, "OK");
+                });
+                Link("CPT30");
+                got.Add(Get("FS8", "CPT30dt1") + " " + Get("FS8", "CPT30dt2"));
             });
-            Assert.Equal(new[] { "20130430 ", "April 30" }, got);
+            Assert.Equal(new[] { "20130430 ", "April 30", "20130430 " }, got);
         }
 
         // The Manitoba line 6130 link's dialog refuses a share above 1 and keeps the dialog open, then stores the
