@@ -272,25 +272,17 @@ namespace ElbeNor
             var appName = Assembly.GetExecutingAssembly().GetName().Name;
             var me = Assembly.GetExecutingAssembly();
 
-            var stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.canadaflag.gif");
-            caflag = NSImage.FromStream(stream);
-            stream.Dispose();
+            caflag = LoadImage(me, appName + ".images.TaxExplorer.canadaflag.gif");
             // The flag is wider than the 16-point form icons to keep its aspect.
             caflag.Size = new SizeF(28, 16);
 
-            stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.forms.png");
-            folder = NSImage.FromStream(stream);
-            stream.Dispose();
+            folder = LoadImage(me, appName + ".images.TaxExplorer.forms.png");
             folder.Size = new SizeF(24, 24);
 
-            stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.form.png");
-            form = NSImage.FromStream(stream);
-            stream.Dispose();
+            form = LoadImage(me, appName + ".images.TaxExplorer.form.png");
             form.Size = new SizeF(16, 16);
 
-            stream = me.GetManifestResourceStream(appName + ".images.TaxExplorer.tslip.png");
-            tslip = NSImage.FromStream(stream);
-            stream.Dispose();
+            tslip = LoadImage(me, appName + ".images.TaxExplorer.tslip.png");
             tslip.Size = new SizeF(16, 16);
 
             ab = LoadImage(me, appName + ".images.TaxExplorer.ab.png");
