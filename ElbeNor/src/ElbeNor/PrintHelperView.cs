@@ -534,10 +534,6 @@ namespace ElbeNor
                             }
                             text3 += ((!isEn) ? "   Numéro d’autorisation: " : "  Authorization number: ") + taxEngine.GetData("TP_D", "AuthNum").ToString().TrimEnd(new char[0]);
                         }
-                        FontFamily fontFamily = new FontFamily("Arial");
-                        Font font = new Font(fontFamily, 9f, FontStyle.Regular, GraphicsUnit.Pixel, 204);
-                        font.Dispose();
-                        fontFamily.Dispose();
                         SizeF size = new SizeF(1200f, 9f);
                         // Text width is estimated at 4.5 points per character to right-align the
                         // line at x = 820. A 100-character line starts at 820 − 450 = 370.
