@@ -64,7 +64,6 @@ namespace ElbeNor
 			get { return TaxApplication.CurrentEngineManager; }
 		}
 		
-		private EditAmountList _editList;
 		private System.Collections.Generic.Dictionary<string, EditAmountList> _editLists = new System.Collections.Generic.Dictionary<string, EditAmountList>();
 		public override void AwakeFromNib ()
 		{
@@ -246,16 +245,17 @@ namespace ElbeNor
                     	int t = Convert.ToInt32(bnt.Tag);
                     	// One itemised-list dialog is kept per table and reused when a "D"
                     	// button of that table is pressed again.
-                    	if (!_editLists.TryGetValue(infoList[t, 2], out this._editList))
+                    	EditAmountList editList;
+                    	if (!_editLists.TryGetValue(infoList[t, 2], out editList))
                     	{
-							this._editList = new EditAmountList(infoList[t, 2], false);
-							_editLists[infoList[t, 2]] = this._editList;
+							editList = new EditAmountList(infoList[t, 2], false);
+							_editLists[infoList[t, 2]] = editList;
 						}
 						// Only a confirmed list replaces the shown amount; the total is recomputed
 						// either way.
-						if (_editList.ShowModal(this.Window))
+						if (editList.ShowModal(this.Window))
 						{
-							textFields[t].StringValue = AmountToString(_editList.Total);
+							textFields[t].StringValue = AmountToString(editList.Total);
 						}
 						ValueChanged(null, null);
         			};
@@ -417,7 +417,6 @@ namespace ElbeNor
 					list.Dispose();
 				}
 				_editLists.Clear();
-				_editList = null;
 				taxEngine.RefreshTable(infoList[1, 2]);
 			}
 			catch(Exception ex)
