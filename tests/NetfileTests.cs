@@ -53,12 +53,6 @@ namespace Tests {
             return path;
         }
 
-        // File > Open of a return file, through the open panel.
-        static void Open(ElbeNor.MainWindow main, string path) {
-            Modal(p => ((NSOpenPanel)p).Url = NSUrl.FromFilename(path));
-            Menu("Open...");
-        }
-
         static T Outlet<T>(NSWindow w, string name) {
             return ProgramDriver.Outlet<T>(w.WindowController, name);
         }
@@ -84,7 +78,7 @@ namespace Tests {
             var shown = new List<string>();
             Run(main => {
                 foreach (string path in paths) {
-                    Open(main, path);
+                    OpenFile(main, path);
                     Menu("Validate");
                     shown.Add(ProgramDriver.Outlet<NSTextView>(main, "_messagesTextView").Value);
                 }
@@ -113,7 +107,7 @@ namespace Tests {
                     // The Ontario return is printed again (null) with the 2D barcode only: its condensed pages.
                     foreach (string path in new[] { paths[0], null, paths[1] }) {
                         if (path != null)
-                            Open(main, path);
+                            OpenFile(main, path);
                         Modal(w => {
                             NSButton next = Outlet<NSButton>(w, "_next");
                             next.PerformClick(null);
@@ -163,7 +157,7 @@ namespace Tests {
             string[] copy = null;
             try {
                 Run(main => {
-                    Open(main, paths[0]);
+                    OpenFile(main, paths[0]);
                     Modal(FileInWizard(seen));
                     Menu("NETFILE...");
                     conf = TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation");
@@ -175,7 +169,7 @@ namespace Tests {
                     });
                     Menu("NETFILE...");
                     Menu("Close");
-                    Open(main, paths[1]);
+                    OpenFile(main, paths[1]);
                     Modal(FileInWizard(seen));
                     Menu("NETFILE...");
                     copy = new[] { TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation"), TaxApplication.CurrentEngineManager.GetString("UserInfo", "FileTmDt") };
@@ -206,7 +200,7 @@ namespace Tests {
             var seen = new List<string>();
             try {
                 Run(main => {
-                    Open(main, path);
+                    OpenFile(main, path);
                     Modal(FileInWizard(seen));
                     Menu("NETFILE...");
                     conf = TaxApplication.CurrentEngineManager.GetString("UserInfo", "Confirmation");

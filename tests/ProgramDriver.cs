@@ -59,6 +59,12 @@ namespace Tests {
 
         public static void Menu(string title) { NSApplication.SharedApplication.FindMenuItem(title).PerformClick(); }
 
+        // File > Open of a return file, through the open panel.
+        public static void OpenFile(ElbeNor.MainWindow main, string path) {
+            Modal(p => ((NSOpenPanel)p).Url = MonoMac.Foundation.NSUrl.FromFilename(path));
+            Menu("Open...");
+        }
+
         // A new return through the start window's New button and the quick start wizard: names, SIN, born 1970-01-01,
         // an address in the province (prov its symbol); then each later page (marital status, more info, ...) goes to atPage before Next; without atPage the filer is single;
         // correspondence in English, no GST/HST credit, no foreign property, not a Canadian citizen (no Elections Canada question).

@@ -195,10 +195,8 @@ namespace Tests {
             CloseAll(eng);
             string got = null;
             Run(main => {
-                foreach (string path in new[] { ann, bob }) {
-                    Modal(p => ((NSOpenPanel)p).Url = NSUrl.FromFilename(path));
-                    Menu("Open...");
-                }
+                OpenFile(main, ann);
+                OpenFile(main, bob);
                 TaxEngineManager current = TaxApplication.CurrentEngineManager;
                 got = current.ReturnName + " " + (TaxApplication.Engine(46454286) == current) + " " + (TaxApplication.Engine(193456787) == null);
             });

@@ -156,8 +156,7 @@ namespace Tests {
                 string bob = Path.Combine(Path.GetDirectoryName(file), "Bob.13t");
                 Modal(p => ((NSSavePanel)p).Url = new NSUrl("file://" + bob));
                 Menu("Save As...");
-                Modal(p => ((NSOpenPanel)p).Url = new NSUrl("file://" + file));
-                Menu("Open...");
+                OpenFile(main, file);
                 dialog(() => {
                     t1.StringValue = t2.StringValue = "bob";
                     Click(panel, "OK");
