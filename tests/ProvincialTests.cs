@@ -122,6 +122,7 @@ namespace Tests {
             var qc = new StudioTaxQCForms(eng, null, 1275, 1650);
             var proc = (QuebecTaxProcessor)eng.taxProcessor;
             var forms = qc.GetPrintForms(proc).Cast<string>().ToList();
+            Assert.DoesNotContain("TP1Line250", qc.GetRecordPrintForms(proc).Cast<string>()); // line 401 is no line 250 detail
             Assert.DoesNotContain("SH", forms);
             Assert.DoesNotContain("TP59(1)", forms);
             Assert.DoesNotContain("TPFY(1)", forms);

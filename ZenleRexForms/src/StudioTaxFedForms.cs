@@ -55,16 +55,17 @@ namespace ZenleRex.Forms
 		private static string[] t1dd = new string[]{"Federal\\"+"T1DD_p1.tfd", "Federal\\"+"T1DD_p2.tfd", "Federal\\"+"T1DD_p3.tfd"};
 
 		/// <summary>
-		/// Quebec versions of federal schedules, used by AllForms when the province is QC. FS1, FS2
-		/// and FS8 carry the same ids as their federal entries in fedForms (79, 81 and 88), so
-		/// swapping them in keeps those ids. AllForms reads this array by position: 0 is FS1, 1 is
-		/// FS2, 2 is FS10, 3 is FS11 and 4 is FS8. Reordering it changes which form is substituted.
+		/// Quebec versions of federal schedules, used by AllForms when the province is QC. FS1, FS2,
+		/// FS8 and FS11 carry the same ids as their federal entries in fedForms (79, 81, 88 and 90),
+		/// so swapping them in keeps those ids; FS10, which has none, takes 180, one past the last.
+		/// AllForms reads this array by position: 0 is FS1, 1 is FS2, 2 is FS10, 3 is FS11 and 4 is
+		/// FS8. Reordering it changes which form is substituted.
 		/// </summary>
 		private static ZenleRexForm []qcForms = new ZenleRexForm[]{
 			new ZenleRexForm(79, "FS1", "Quebec\\"+"5005-s1-p1.tfd", "Quebec\\"+"5005-s1-p2.tfd", "Schedule1: Federal Tax", "Annexe1: Impôt fédéral", false),
 				new ZenleRexForm(81, "FS2", "Quebec\\"+"5005-s2.tfd", "Schedule2: Federal Amounts Transferred From Your Spouse or Common-law Partner", "Annexe2: Montants fédéraux transférés de votre époux ou conjoint de fait", true),
-				new ZenleRexForm(90, "FS10", "Quebec\\"+"5005-s10.tfd", "Schedule10: Employment Insurance (EI) and Provincial Parental Insurance Plan (PPIP) Premiums", "Annexe10: Cotisations à l'assurance-emploi (AE) et au Régime provincial d'assurance parentale (RPAP)", true),
-				new ZenleRexForm(91, "FS11", "Quebec\\"+"5005-s11.tfd", "Schedule11: Federal Tuition and Education Amounts", "Annexe11: Frais de scolarité et montant relatif aux études fédéraux", true),
+				new ZenleRexForm(180, "FS10", "Quebec\\"+"5005-s10.tfd", "Schedule10: Employment Insurance (EI) and Provincial Parental Insurance Plan (PPIP) Premiums", "Annexe10: Cotisations à l'assurance-emploi (AE) et au Régime provincial d'assurance parentale (RPAP)", true),
+				new ZenleRexForm(90, "FS11", "Quebec\\"+"5005-s11.tfd", "Schedule11: Federal Tuition and Education Amounts", "Annexe11: Frais de scolarité et montant relatif aux études fédéraux", true),
 				new ZenleRexForm(88, "FS8", "Quebec\\"+"5005-s8.tfd", "Schedule8: CPP Contributions on Self-Employment and Other Earnings", "Annexe8: Cotisations au RPC pour le revenu d’un travail indépendant et pour d’autres revenus", true)};
 		// the next lines are to be used to facilitate future addition of new federal forms
 		private static int _fedFrmId=79;

@@ -388,15 +388,12 @@ namespace ZenleRex.Forms
                     int c = 0;
                     for (int i = 0; i < _QuebecForms.Length; i++)
                     {
-                        // The static QC_MAX_PUB_FORMID is set only once per process, on the first
-                        // scan that meets "MR69". It ends up as one past MR69's array position, so
-                        // every later call and every instance shares that value.
-                        if (QC_MAX_PUB_FORMID == -1 && _QuebecForms[i].name.Equals("MR69"))
+                        // The static QC_MAX_PUB_FORMID is one past MR69's array position, so
+                        // every call and every instance shares that value.
+                        if (_QuebecForms[i].name.Equals("MR69"))
                         {
                             // QC_MAX_PUB_FORMID is the position after MR69 in _QuebecForms, not in
-                            // the filtered array. MR69 itself is skipped only on the run that
-                            // first sets the value. On later PUB calls the guard is false, so MR69
-                            // is copied into the result.
+                            // the filtered array. MR69 itself is skipped on every PUB call.
                             QC_MAX_PUB_FORMID = i + 1;
                             continue;
                         }
@@ -816,7 +813,7 @@ namespace ZenleRex.Forms
             }
 
 
-            if (Nzero(GetValue("TP_D", "Line401")))
+            if (Nzero(GetValue("TP_D", "Line250")))
                 retVal.Add("TP1Line250");
 
             if (Nzero(GetValue("TP_D", "Line297")))
