@@ -357,7 +357,7 @@ namespace ElbeNor
 			int expCount = taxEngine.RowCount ("DependExp");
 			LocalSetData ("UserT778", "exp_count", expCount);
             
-			for (int i = 0; i <= expCount; i++) {
+			for (int i = 0; i < expCount; i++) {
 				string tempString = taxEngine.GetData ("DependExp", "fname", i).ToString ();
 				for (int j = 0; j < ChildInfos.Count; j++) {
 					// Expense rows are tied to dependants by first name only. Each row goes to the
@@ -1476,6 +1476,7 @@ namespace ElbeNor
 				return;
 			}
 			DependTrsfer depTrsf = ChildInfos [childId].transfer;
+			_lessTh18 = false;
 			if (_dobYear.StringValue.Length == 4) {
 				int year = Convert.ToInt32 (_dobYear.StringValue);
 				// Age is taken as tax year minus birth year, ignoring month and day. For example,
@@ -1508,6 +1509,9 @@ namespace ElbeNor
 			if (!_lessTh18) {
 				_trsfFedLine2.Editable = false;
 				_trsfProvLine2.Editable = false;
+			} else {
+				_trsfFedLine2.Editable = true;
+				_trsfProvLine2.Editable = true;
 			}
 			// BeginSheet followed by RunModalForWindow blocks here until DisTrsfOK or
 			// DisTrsfCancel calls StopModal. Those handlers must stop the modal session before

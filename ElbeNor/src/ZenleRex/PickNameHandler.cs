@@ -294,9 +294,10 @@ namespace ZenleRex
         {
             taxEngine.StartTransaction();
             // The eligibility check runs before anything is written, so an ineligible pick leaves
-            // the slot unchanged.
+            // the slot unchanged; the transaction is still ended.
             if (!DependEligiblefor_SH(taxEngine, t778idx))
             {
+                taxEngine.CommitTransaction();
                 return;
             }
             InitSH(cmp.ColumnName, t778idx, taxEngine);
