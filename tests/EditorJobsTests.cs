@@ -411,6 +411,37 @@ namespace Tests {
             return TaxApplication.CurrentEngineManager;
         }
 
+        // On returns linked by the new return's wizard, the wizard run again moves both returns to Manitoba; the current
+        // return gets a Manitoba processor of its own.
+        [Fact]
+        public void WizardMovesLinkedReturnsToAnotherProvince() {
+            string[] got = null;
+            Run(main => {
+                var married = MarriedTo("Bob", "Doe", "193456787");
+                NewReturn(main, "Ann", "Doe", "046454286", "ON", "Ontario", page => {
+                    married(page);
+                    if (page is ElbeNor.WizardMaritalStatus) {
+                        Outlet<NSButton>(page, "_createLinkedReturn").PerformClick(null);
+                        Type(page, "_yearTxt", "1970");
+                        Outlet<NSPopUpButton>(page, "_monthList").Choose(0);
+                        Outlet<NSPopUpButton>(page, "_dayList").Choose(0);
+                    }
+                });
+                TaxEngineManager me = TaxApplication.CurrentEngineManager;
+                got = new[] { me.IsLinkedReturns.ToString() };
+                Modal(w => {
+                    Click(w, "Next >");
+                    Click(w, "Next >");
+                    Outlet<NSPopUpButton>(Field<NSViewController>(w.WindowController, "_addrPg"), "_addressDec31Prov").Choose("Manitoba");
+                    WizardPages(w, null);
+                });
+                Menu("Quick Start Wizard...");
+                TaxProcessor proc = Field<TaxProcessor>(main, "taxProcessor");
+                got = new[] { got[0], proc.ProvSymbol, Field<int>(proc, "returnId") == me.ID ? "own" : "other", me.SpouseEngineMgr.GetString("UserInfo", "ResDec31") };
+            });
+            Assert.Equal(new[] { "True", "MB", "own", "Manitoba" }, got);
+        }
+
         // On linked returns, the T776's copy button (confirmed) copies the rental to the spouse's return and splits
         // the ownership in half; each return's line 126 takes its share of the rents.
         [Fact]

@@ -2462,7 +2462,7 @@ namespace ElbeNor
 
                             double spIncome = taxEngine.GetValue("UserNetIncome", "Line236");
 
-                            taxEngine.Activate(newSin);
+                            this.currentReturnId = taxEngine.Activate(newSin);
 
                             taxEngine.SetData("UserInfo", "SpouceNetIncome", spIncome);
                         }
@@ -2891,9 +2891,9 @@ namespace ElbeNor
             }
             catch (Exception)
             {
-                // If the rewrite fails after the original was deleted, the backup is copied back
-                // in its place.
-                if (!File.Exists(_fileName) && File.Exists(bak))
+                // If the rewrite fails after the backup was made, the backup is copied back in
+                // place of the original or of the partly written file.
+                if (File.Exists(bak))
                     File.Copy(bak, _fileName, true);
             }
             finally
