@@ -384,7 +384,8 @@ namespace Tests {
         }
 
         // Tools > RRSP/HBP/LLP: contributions from the dialog's list; with no deduction limit the question's Cancel
-        // keeps the dialog open; with a limit the largest deduction is claimed on line 208.
+        // keeps the dialog open; with a limit the largest deduction is claimed on line 208. Reopened with a 2013 T10
+        // reversal, the dialog claims up to the limit plus the reversal.
         [Fact]
         public void RrspDialogClaimsTheContributions() {
             var got = new List<string>();
@@ -402,8 +403,14 @@ namespace Tests {
                 Menu("RRSP/HBP/LLP...");
                 foreach (string c in new[] { "UserSchedule7.Limit", "UserSchedule7.Line2", "UserSchedule7.Line10", "UserNetIncome.Line208" })
                     got.Add(Get(c.Split('.')[0], c.Split('.')[1]));
+                TaxEngineManager eng = TaxApplication.CurrentEngineManager;
+                eng.SetData("UserSchedule7", "Limit", 1000.0);
+                eng.SetData("UserT10", "Line1", 0, 2013);
+                eng.SetData("UserT10", "Line2", 0, 2000.0);
+                Modal(w => { got.Add(Outlet<NSTextField>(w.WindowController, "_rrspClaim").StringValue); Click(w, "Cancel"); });
+                Menu("RRSP/HBP/LLP...");
             });
-            Assert.Equal(new[] { "StudioTax 2013: Contributions are entered but there is no RRSP deduction limit. Do you want to continue?", "True", "5000", "3000", "3000", "3000" }, got);
+            Assert.Equal(new[] { "StudioTax 2013: Contributions are entered but there is no RRSP deduction limit. Do you want to continue?", "True", "5000", "3000", "3000", "3000", "3000.00" }, got);
         }
 
         // Tools > Medical Expenses: a mistyped amount is cleared; attendant care, the patient's name and the other

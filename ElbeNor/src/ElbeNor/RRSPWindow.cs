@@ -235,6 +235,8 @@ namespace ElbeNor
 			this._lppMinRepayment.StringValue	= AdditionInfo.AmountToString(this.taxEngine.GetValue("UserSchedule7", "LLPmin"));
 			this._rrspTransfers.StringValue		= AdditionInfo.AmountToString(this.taxEngine.GetValue("UserSchedule7", "Line11"));
 							
+			// Taken once per opening of the dialog, and added to the limit in every ComputeClaim.
+			_parValue = this.GetPAR();
 			// Run once after loading so the claim reflects the current Maximize setting.
 			this.ComputeClaim(null);
 
@@ -277,9 +279,6 @@ namespace ElbeNor
 			this._lppMinRepayment.Changed += delegate {
 				this.ComputeClaim(this._lppMinRepayment);
 			};
-			// Taken once per opening of the dialog, and added to the limit in every ComputeClaim.
-			// The ComputeClaim call above runs before this, while the value is still 0.
-			_parValue = this.GetPAR();
 		}
 		
 		/// <summary>
