@@ -66,7 +66,8 @@ namespace Tests {
         }
 
         // A new return through the start window's New button and the quick start wizard: names, SIN, born 1970-01-01,
-        // an address in the province (prov its symbol); then each later page (marital status, more info, ...) goes to atPage before Next; without atPage the filer is single;
+        // an address in the province (prov its symbol); then each later page (marital status, more info, ...) goes to atPage before Next; without atPage the filer is single
+        // and answers No on a province page;
         // correspondence in English, no GST/HST credit, no foreign property, not a Canadian citizen (no Elections Canada question).
         public static void NewReturn(ElbeNor.MainWindow main, string first, string last, string sin, string prov, string province,
                                      Action<NSViewController> atPage = null) {
@@ -98,6 +99,9 @@ namespace Tests {
                             Outlet<NSButtonCell>(page, c).PerformClick(null);
                     if (page is ElbeNor.WizardElectionCanada)
                         Outlet<NSButton>(page, "_citizenNo").PerformClick(null);
+                    if (page is ElbeNor.WizardProvInfoPage && atPage == null)
+                        foreach (string c in new[] { "_q1No", "_q2No" })
+                            Outlet<NSButton>(page, c)?.PerformClick(null);
                     atPage?.Invoke(page);
                 });
             });

@@ -49,7 +49,8 @@ namespace Tests {
                 string.Join(" ", got.Select(p => p.Key + "=" + p.Value)));
         }
 
-        // A Québec resident's wizard asks the Québec page before Finish, and keeps its answers. In the same session, after
+        // A Québec resident's wizard asks the Québec page before Finish, with Next off until both questions are
+        // answered, and keeps its answers. In the same session, after
         // a Newfoundland return, a married Ontario filer's wizard asks the spouse's income (5,000: line 303 6,038) and no
         // province page.
         [Fact]
@@ -61,8 +62,10 @@ namespace Tests {
                     if (page is ElbeNor.WizardMaritalStatus)
                         Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Single");
                     if (page is ElbeNor.WizardQCProvInfo)
-                        foreach (string c in new[] { "_q1Yes", "_q2No" })
+                        foreach (string c in new[] { "_q1Yes", "_q2No" }) {
+                            pages.Add(Outlet<NSButton>(page.View.Window.WindowController, "_buttonNext").Enabled.ToString());
                             Outlet<NSButton>(page, c).PerformClick(null);
+                        }
                 });
                 TaxEngineManager eng = TaxApplication.CurrentEngineManager;
                 got = eng.GetString("UserInfo", "QCLiveAlone") + eng.GetString("UserInfo", "QCSolidarity");
@@ -77,7 +80,8 @@ namespace Tests {
                 });
                 pages.Add(TaxApplication.CurrentEngineManager.GetString("UserFederalTax", "Line303"));
             });
-            Assert.Equal("YesNo", got);
+            Assert.Equal("YesNo False False", got + " " + pages[0] + " " + pages[1]);
+            pages.RemoveRange(0, 2);
             Assert.Equal("WizardMaritalStatus WizardSpouseIncome WizardMoreInfo WizardLanguagePage WizardElectionCanada WizardFinishPage 6038",
                 string.Join(" ", pages));
         }

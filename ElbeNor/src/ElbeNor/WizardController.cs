@@ -510,7 +510,7 @@ namespace ElbeNor
 			}
 		}
 		/// <summary>
-		/// Adds a province page at most once, before the finish page.
+		/// Adds a province page at most once, before the finish page; the page switches Next as the others do.
 		/// </summary>
 		private void AddProvPage(NSViewController vc)
 		{
@@ -519,6 +519,9 @@ namespace ElbeNor
 					return;
 				}
 			}
+			(vc as WizardPageInterface).EnableNext += delegate(object sender, bool enable) {
+				_buttonNext.Enabled = enable;
+			};
 			_pages.Insert (_pages.IndexOf (_finishPg), vc);
 		}
 		
