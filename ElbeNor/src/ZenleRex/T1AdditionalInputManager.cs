@@ -897,7 +897,7 @@ namespace ZenleRex
         static string[,] TPBLine61 ={ {"Amount of your rent","Montant de votre loyer","","","$",""},  
                                       {"Amount of your rent","Montant de votre loyer","TP_B","Line61","Y","-1"},
                                       {"Landlord information","Information sur le locateur","TP_B","Line61_1","T","-1"},
-                                      {"Total", "Total", "TP_D","Line130","N","-1"}
+                                      {"","","","","N","-1"}
                                     };
 
         static string[,] TPBLine62 ={ {"Line 62: Property taxes","Ligne 62 : Impôts fonciers","","","$",""},  
@@ -974,7 +974,7 @@ namespace ZenleRex
                                        {"Enter the second year of the losses","Inscrivez la deuxième année des pertes","TP_D","L2902","T","-1"},
                                        {"Enter the third year of the losses","Inscrivez la troisième année des pertes","TP_D","L2903","T","-1"},
                                        {"Enter the fourth year of the losses","Inscrivez la quatrième année des pertes","TP_D","L2904","T","-1"},
-                                       {"Enter the fifth year of the losses","Inscrivez la cinquième année des pertes","TP_D","L2904","T","-1"},
+                                       {"Enter the fifth year of the losses","Inscrivez la cinquième année des pertes","TP_D","L2905","T","-1"},
                                        {"","","","","N","-1"}
                                      };
 

@@ -628,14 +628,13 @@ namespace ZenleRex
 	    { "Québec income tax withheld", "Impôt du Québec retenu", "G", "LineG", "$", string.Empty, "I" } };
 
 	    /// <summary>
-	    /// Row "B" stores into "LineD", the same field name as row "D", so both rows read and write
-	    /// one engine column.
+	    /// Each box row stores into the column of its own letter.
 	    /// </summary>
 	    internal static string[,] RL7Def = new string[,] {
 	    { "Relevé 7 - Investments in an investment plan", "Relevé 7 - Placements dans un régime d'investissement", "RL7", "RL7", "$", "N", string.Empty },
 	    { "Additional information", "Information additionnelle", "-", "Desc", "T", "N", "I"},
 	    { "Adjusted cost of shares and securities purchased and included in your stock savings plan II (SSP II)", "Coût rajusté des actions et des titres achetés et inclus dans vos REA II", "A", "LineA", "$", string.Empty, "I" },
-	    { "Adjusted cost of valid shares purchased and included in your SSP II", "Coût rajusté des actions valides achetées et incluses dans vos REA II", "B", "LineD", "$", string.Empty, "I" },
+	    { "Adjusted cost of valid shares purchased and included in your SSP II", "Coût rajusté des actions valides achetées et incluses dans vos REA II", "B", "LineB", "$", string.Empty, "I" },
 	    { "Adjusted cost of shares and securities withdrawn from your SSP II", "Coût rajusté des actions et des titres retirés de vos REA II", "C", "LineC", "$", string.Empty, "I" },
 	    { "Coverage deficiency amount resulting from the non-purchase of replacement shares or securities within the prescribed time period", "Montant résultant du non-achat d’actions ou de titres de remplacement dans les délais prévus", "D", "LineD", "$", string.Empty, "I" },
 	    { "Adjusted cost of shares transferred to the SSP II from another SSP II", "Coût rajusté des actions transférées au REA II", "E", "LineE", "$", string.Empty, "I" },
