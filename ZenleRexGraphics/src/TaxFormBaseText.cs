@@ -22,7 +22,7 @@ namespace ZenleRex.Graphics
         #endregion
         #region Justification flags
         public const int LEFT_JUSTIFIED = 2;
-        public const int MIDL_JUSTIFIED = 3;
+        public const int MIDL_JUSTIFIED = 8;
         public const int RIGH_JUSTIFIED = 4;
         public static class Justify { public const int RIGHT = RIGH_JUSTIFIED; }
         #endregion

@@ -98,9 +98,9 @@ namespace ZenleRex.Graphics
             txtField.Font = hf;
             txtField.Bordered = false;
             txtField.Alignment = NSTextAlignment.Left;
-            // Bits 1 and 2 both set (3, 7) center the text. Otherwise bit 4 (4, 5, 6)
-            // right-aligns, and anything else stays left.
-            if ((justification & 3) == 3)
+            // Bit 8 (8, 9) centers the text. Otherwise bit 4 (4, 5) right-aligns, and anything
+            // else (2, and 3 when bold) stays left.
+            if ((justification & MIDL_JUSTIFIED) == MIDL_JUSTIFIED)
             {
                 txtField.Alignment = NSTextAlignment.Center;
             }
