@@ -1506,13 +1506,8 @@ namespace ElbeNor
 			_transfer = depTrsf;
 			InitDependDisabTrsf ();
 			_needsToPromptDisability = false;
-			if (!_lessTh18) {
-				_trsfFedLine2.Editable = false;
-				_trsfProvLine2.Editable = false;
-			} else {
-				_trsfFedLine2.Editable = true;
-				_trsfProvLine2.Editable = true;
-			}
+			_trsfFedLine2.Editable = _lessTh18;
+			_trsfProvLine2.Editable = _lessTh18;
 			// BeginSheet followed by RunModalForWindow blocks here until DisTrsfOK or
 			// DisTrsfCancel calls StopModal. Those handlers must stop the modal session before
 			// EndSheet, or the run loop keeps waiting.
