@@ -428,7 +428,7 @@ namespace Tests {
                     }
                 });
                 TaxEngineManager me = TaxApplication.CurrentEngineManager;
-                got = new[] { me.IsLinkedReturns.ToString() };
+                bool linked = me.IsLinkedReturns;
                 Modal(w => {
                     Click(w, "Next >");
                     Click(w, "Next >");
@@ -437,7 +437,7 @@ namespace Tests {
                 });
                 Menu("Quick Start Wizard...");
                 TaxProcessor proc = Field<TaxProcessor>(main, "taxProcessor");
-                got = new[] { got[0], proc.ProvSymbol, Field<int>(proc, "returnId") == me.ID ? "own" : "other", me.SpouseEngineMgr.GetString("UserInfo", "ResDec31") };
+                got = new[] { linked.ToString(), proc.ProvSymbol, Field<int>(proc, "returnId") == me.ID ? "own" : "other", me.SpouseEngineMgr.GetString("UserInfo", "ResDec31") };
             });
             Assert.Equal(new[] { "True", "MB", "own", "Manitoba" }, got);
         }

@@ -57,13 +57,14 @@ namespace Tests {
         public void QuebecResidentAnswersTheQuebecPage() {
             string got = null;
             var pages = new List<string>();
+            var next = new List<string>();
             Run(main => {
                 NewReturn(main, "Luc", "Roy", "046454286", "QC", "Québec", page => {
                     if (page is ElbeNor.WizardMaritalStatus)
                         Outlet<NSPopUpButton>(page, "_maritalStatusList").Choose("Single");
                     if (page is ElbeNor.WizardQCProvInfo)
                         foreach (string c in new[] { "_q1Yes", "_q2No" }) {
-                            pages.Add(Outlet<NSButton>(page.View.Window.WindowController, "_buttonNext").Enabled.ToString());
+                            next.Add(Outlet<NSButton>(page.View.Window.WindowController, "_buttonNext").Enabled.ToString());
                             Outlet<NSButton>(page, c).PerformClick(null);
                         }
                 });
@@ -80,8 +81,7 @@ namespace Tests {
                 });
                 pages.Add(TaxApplication.CurrentEngineManager.GetString("UserFederalTax", "Line303"));
             });
-            Assert.Equal("YesNo False False", got + " " + pages[0] + " " + pages[1]);
-            pages.RemoveRange(0, 2);
+            Assert.Equal("YesNo False False", got + " " + string.Join(" ", next));
             Assert.Equal("WizardMaritalStatus WizardSpouseIncome WizardMoreInfo WizardLanguagePage WizardElectionCanada WizardFinishPage 6038",
                 string.Join(" ", pages));
         }
