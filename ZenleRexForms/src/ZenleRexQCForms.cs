@@ -253,7 +253,7 @@ namespace ZenleRex.Forms
 			new ZenleRexForm(_frmId++, "TP1029_ER(1)", 0, TP1029_ER,
                 "TP-1029.ER-V(1): Tax Credit for Eco-Friendly Home Renovation (EcoRenov)", 
                 "TP-1029.ER(1): Cr�dit d�imp�t �coR�nov", true),
-			new ZenleRexForm(_frmId++, "TP1029_ER(2)", 10, TP1029_ER,
+			new ZenleRexForm(_frmId++, "TP1029_ER(2)", 1, TP1029_ER,
                 "TP-1029.ER-V(2): Tax Credit for Eco-Friendly Home Renovation (EcoRenov)", 
                 "TP-1029.ER(2): Cr�dit d�imp�t �coR�nov", true),
 			new ZenleRexForm(_frmId++, "TP348(1)", 0, tp348,

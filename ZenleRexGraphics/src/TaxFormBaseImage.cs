@@ -370,7 +370,11 @@ namespace ZenleRex.Graphics
         /// <returns></returns>
         public override TaxFormComponent Clone(STPointF pt1)
         {
-            return this;
+            TaxFormBaseImage img = (TaxFormBaseImage)MemberwiseClone();
+            img.origin = new PointF(pt1.X, pt1.Y);
+            // As after Read, so a subclass copy builds its own view.
+            img.Initialize();
+            return img;
         }
 	}
 }

@@ -188,9 +188,15 @@ namespace ZenleRex.Graphics
         #region Clone method
         public override TaxFormComponent Clone(STPointF pt1)
         {
-            // Gives back this same instance and ignores the point, so changes to the result also
-            // change the original.
-            return this;
+            // A copy at pt1, with its own captions and check box.
+            TaxFormCheckBoxNoPrint icb = new TaxFormCheckBoxNoPrint(new STPoint((int)pt1.X, (int)pt1.Y), origin, name, txtEnglish, txtFrench);
+            icb.width = width;
+            icb.height = height;
+            icb.TableName = TableName;
+            icb.ColumnName = ColumnName;
+            icb.ComponentFieldType = ComponentFieldType;
+            icb.Initialize();
+            return icb;
         }
         #endregion
 
